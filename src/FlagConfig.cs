@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "FlagConfig", menuName = "Trophy Slug/FlagConfig", order = 1)]
+public class FlagConfig : ScriptableObject
+{
+    public Sprite[] flagSprites;
+
+    /// <summary>
+    /// Linear scan for a sprite whose asset name equals countryID exactly, case included; returns
+    /// null when none matches or the array is empty.
+    /// </summary>
+    public Sprite GetFlagSprite(string countryID)
+    {
+        Sprite retSprite = null;
+        foreach (Sprite s in flagSprites)
+        {
+            if (s.name == countryID)
+            {
+                retSprite = s;
+                break;
+            }
+        }
+        return retSprite;
+    }
+
+    /// <summary>
+    /// Lower-cases the language ID and keeps only its last two characters, e.g. "en-GB" becomes
+    /// "gb"; IDs of two characters or fewer are used whole.
+    /// </summary>
+    public Sprite GetFlagSpriteFromLanguage(string languageID)
+    {
+        Sprite retSprite = null;
+        string returnString = languageID.ToLower();
+        // Length is taken from the original string, which matches the lower-cased copy, so the cut
+        // is the same.
+        if (languageID.Length > 2)
+            returnString = returnString.Remove(0, languageID.Length - 2);
+        Debug.Log(returnString);
+        foreach (Sprite s in flagSprites)
+        {
+            if (s.name == returnString)
+            {
+                retSprite = s;
+                break;
+            }
+        }
+        return retSprite;
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class JsonUtilityFunctions : MonoBehaviour
+{
+	/// <summary>
+	/// Each element of a JSON array token is converted to T in order; the result length equals the
+	/// token's element count.
+	/// </summary>
+	public static T[] CreateArray<T>(JToken token)
+	{
+		var those = token.ToObject<JToken[]>();
+		T[] them = new T[those.Length];
+
+		int i = 0;
+		foreach (var JProduct in those)
+		{
+			them[i++] = JProduct.ToObject<T>();
+		}
+		return them;
+	}
+
+	public static List<T> CreateList<T>(JToken token)
+	{
+		var those = token.ToObject<JToken[]>();
+		List<T> them = new List<T>();
+
+		foreach (var JProduct in those)
+		{
+			them.Add(JProduct.ToObject<T>());
+		}
+		return them;
+	}
+
+	/// <summary>
+	/// Counts a JSON null value as absent as well as a missing token; any exception while checking
+	/// also gives false.
+	/// </summary>
+	public static bool CheckIfJTokenExists(JToken token)
+	{
+		try
+		{
+			return (null != token) && (JTokenType.Null != token.Type);
+		}
+		catch
+		{
+			return false;
+		}
+	}
+}
