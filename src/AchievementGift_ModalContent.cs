@@ -4,11 +4,9 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
 using I2.Loc;
-using BayatGames.SaveGameFree;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
-using AssemblyCSharp;
 using Privelia;
 
 public class AchievementGift_ModalContent : MonoBehaviour

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Privelia;
-using Privelia.Types;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Privelia.Types;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

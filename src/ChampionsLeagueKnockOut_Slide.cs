@@ -1,6 +1,6 @@
 using Newtonsoft.Json.Linq;
 using Privelia;
-using Privelia.Match;
+using static Privelia.Match;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using i2.ui;
 using I2.Loc;
 using Privelia;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using EnhancedUI.EnhancedScroller;
-using EnhancedUiScroller;
 using I2.Loc;
 using UnityEngine;
 

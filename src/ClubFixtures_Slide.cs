@@ -1,5 +1,4 @@
 using Newtonsoft.Json.Linq;
-using NodeBus;
 using Privelia;
 using System.Collections.Generic;
 using UnityEngine;

@@ -3,7 +3,6 @@ using UnityEngine;
 using Newtonsoft.Json.Linq;
 using System;
 using TMPro;
-using DG.Tweening;
 using I2.Loc;
 using UnityEngine.UI;
 using Privelia;

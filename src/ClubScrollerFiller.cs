@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using EnhancedUI.EnhancedScroller;
-using Privelia.Forge.Entity;
 using System.Linq;
 using UnityEngine.UI;
 using Privelia;

@@ -8,9 +8,7 @@ using Facebook.Unity;
 using TMPro;
 using UnityEngine.Purchasing;
 using UnityEngine.Events;
-using Firebase.Analytics;
 using I2.Loc;
-using DG.Tweening;
 using UnityEngine.Networking;
 
 /// <summary>

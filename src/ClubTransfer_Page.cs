@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using TMPro;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using API;
-using Pro11API;
 
 public class ClubTransfer_Page : TalbeTo {
     public enum Slides {

@@ -4,10 +4,8 @@ using TMPro;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using API;
 using EnhancedUI.EnhancedScroller;
 using Privelia;
-using Pro11API;
 
 public class ClubTransfer_Slide : Slide {
     public ClubTransfer_ScrollerController scrollerToFill;

@@ -1,4 +1,3 @@
-using Firebase.Analytics;
 using Newtonsoft.Json.Linq;
 using System;
 using EnhancedUI.EnhancedScroller;

@@ -1,6 +1,5 @@
 using I2.Loc;
 using TMPro;
-using Toastr.Runtime.Util;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using Trophy;
 using UnityEngine;
 
 /// <summary>

@@ -51,3 +51,14 @@ public class JsonUtilityFunctions : MonoBehaviour
 		}
 	}
 }
+
+/// <summary>
+/// token.CheckIfJTokenExists() for JsonUtilityFunctions.CheckIfJTokenExists(token).
+/// </summary>
+public static class JTokenExtensions
+{
+	public static bool CheckIfJTokenExists(this JToken token)
+	{
+		return JsonUtilityFunctions.CheckIfJTokenExists(token);
+	}
+}

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.EventSystems;

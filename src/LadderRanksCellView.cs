@@ -2,6 +2,7 @@ using EnhancedUI.EnhancedScroller;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using Privelia;
 
 /// <summary>
 /// Ranking list row. One prefab acts as either a club row or the trailing "show more" pager, chosen

@@ -1,11 +1,9 @@
 using UnityEngine;
-using UI.Sidebar;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Privelia;
-using UI.Timer;
 using I2.Loc;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine.Serialization;

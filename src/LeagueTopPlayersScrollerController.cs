@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
 using EnhancedUI.EnhancedScroller;
-using DG.Tweening;
 
 using Privelia;
 

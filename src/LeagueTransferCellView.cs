@@ -1,6 +1,4 @@
 using Privelia;
-using UI.Components;
-using UI.Timer;
 using UnityEngine;
 using EnhancedUI.EnhancedScroller;
 using I2.Loc;

@@ -36,9 +36,9 @@ public class LiveTacticsChangeList : MonoBehaviour, IEnhancedScrollerDelegate {
     public void SetData(Tactics.TacticsChangeType listType, MatchClub.MatchData data) {
         Debug.Log("type : " + listType);
         listData = new List<TacticsLiveChange>();
-        // Mentality offers values 1–6 matched against attackingStyle; anything else offers focus
-        // 1–4. If the current value is out of range, nothing is selected.
-        if (listType == Tactics.TacticsChangeType.MENTALITY) {
+        // ATTACK offers the attacking styles 1–6, matched against attackingStyle; anything else
+        // offers focus 1–4. If the current value is out of range, nothing is selected.
+        if (listType == Tactics.TacticsChangeType.ATTACK) {
             for (int i = 1; i < 7; i++) {
                 TacticsLiveChange change = new TacticsLiveChange();
                 change.type = listType;

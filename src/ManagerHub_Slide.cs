@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using I2.Loc;
 using Newtonsoft.Json.Linq;
 using Privelia;
-using Pro11Helper;
+using static Pro11Helper;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ArabicSupport;
 using Privelia;
 using TMPro;
 using UnityEngine;
@@ -212,7 +211,7 @@ public class MatchBar : MonoBehaviour
 				};
 			}
 
-			if (_matchController.matchRunningType == MatchController.MatchRunningType.PLAY && _matchController.canSkip)
+			if (_matchController.matchRunningType == MatchController.MatchRunningType.LIVEMATCH && _matchController.canSkip)
 			{
 				skipButton.gameObject.SetActive(true);
 				skipButton.ButtonClick = delegate ()

@@ -4,13 +4,12 @@ using System.Collections;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using Privelia;
-using SimpleJSON;
 using I2.Loc;
-using UtilityFunctions;
+using static UtilityFunctions;
 
 using CymeTia;
-using FixturesAndMatches;
 using System.Text.RegularExpressions;
+using Match = Privelia.Match;
 using System.Linq;
 
 public class MatchController : MonoBehaviour 

@@ -1,7 +1,5 @@
 using Privelia;
 using System;
-using Tactics.Parsers;
-using MiteTia.Purchasing;
 using UnityEngine;
 using UnityEngine.UI;
 using static MatchController;

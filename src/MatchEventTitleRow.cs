@@ -111,7 +111,7 @@ public class MatchEventTitleRow : MonoBehaviour
 			penalties.gameObject.SetActive (true);
 		}
 
-		else if (_matchController.matchRunningType == MatchController.MatchRunningType.ONLINE) 
+		else if (_matchController.matchRunningType == MatchController.MatchRunningType.LIVEMATCH) 
 		{
 			text_Min.text = min + "'";
 		}

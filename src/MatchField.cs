@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using I2.Loc;
 using Privelia;
-using RTLTMPro;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

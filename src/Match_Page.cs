@@ -320,7 +320,7 @@ public class Match_Page : TalbeTo
             if (_matchController.loadMatchRunning)
             {
                 // Reloads for websocket matches, or when the load API call has not returned.
-                if (_matchController.matchRunningType == MatchController.MatchRunningType.WEBSOCKET || _matchController.loadAPICallReturned == false)
+                if (_matchController.matchRunningType == MatchController.MatchRunningType.LIVEMATCH || _matchController.loadAPICallReturned == false)
                 {
                     string wsState = _matchController._con.LiveMatchGetConnectionState();
                     bool apiSuccess = _matchController.loadAPICallReturned;

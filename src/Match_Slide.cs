@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
-using Privelia.MatchReport;
+using static Privelia.MatchReport;
 using UnityEngine;
 using UnityEngine.UI;
 using I2.Loc;
@@ -824,13 +824,13 @@ public class Match_Slide : Slide
 
     #region BOOSTER API
     /// <summary>
-    /// Orders the server to apply a boost at the given minute. EMPTY sends nothing, and the command
+    /// Orders the server to apply a boost at the given minute. NONE sends nothing, and the command
     /// key uses the server's indexed form field format.
     /// </summary>
     private void PostSubmitChanges(BoosterCard.MatchBooster card, int min)
     {
 
-        if (card == BoosterCard.MatchBooster.EMPTY) return;
+        if (card == BoosterCard.MatchBooster.NONE) return;
 
         Dictionary<string, string> post = new Dictionary<string, string>();
         post["match_id"] = _matchController.matchId + "";

@@ -579,13 +579,13 @@ public class NextMatch_Slide : Slide
 			for (int i = 0; i < 3; i++)
 			{
 				Player player = tutorialMatch.clubs.home.players[Random.Range(0, tutorialMatch.clubs.home.players.Count)];
-				while (player.type_simplified == Player.Type_Simplified.GK)
+				while (player.type_simplified == Player.PlayerTypeSimplified.goalkeeper)
 				{
 					player = tutorialMatch.clubs.home.players[Random.Range(0, tutorialMatch.clubs.home.players.Count)];
 				}
 				list.Add(player);
 				player = tutorialMatch.clubs.away.players[Random.Range(0, tutorialMatch.clubs.away.players.Count)];
-				while (player.type_simplified == Player.Type_Simplified.GK)
+				while (player.type_simplified == Player.PlayerTypeSimplified.goalkeeper)
 				{
 					player = tutorialMatch.clubs.away.players[Random.Range(0, tutorialMatch.clubs.away.players.Count)];
 				}

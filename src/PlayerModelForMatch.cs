@@ -26,7 +26,7 @@ public class PlayerModelForMatch : MonoBehaviour
 
     public void SetModelsForMatch(List<Player> homeTeamPlayers, List<Player> awayTeamPlayers)
     {
-        if (Config.GAME == Config.Type.PRIVELIA)
+        if (Config.GAME == Config.GAMES.PRIVELIA)
         {
             directionalOne.intensity = 1.2f;
             directionalTwo.intensity = 1.2f;
@@ -118,7 +118,7 @@ public class PlayerModelForMatch : MonoBehaviour
 
     public void SetModelsForMatchBlack(bool hometeamUnknown = false)
     {
-        if (Config.GAME == Config.Type.PRIVELIA)
+        if (Config.GAME == Config.GAMES.PRIVELIA)
         {
             directionalOne.intensity = 1.2f;
             directionalTwo.intensity = 1.2f;

@@ -1,7 +1,7 @@
 using I2.Loc;
 using Newtonsoft.Json.Linq;
 using Privelia;
-using Privelia.PostMatch;
+using static Privelia.PostMatch;
 using System;
 using System.Collections.Generic;
 using System.Linq;

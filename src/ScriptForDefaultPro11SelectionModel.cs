@@ -1,5 +1,4 @@
 using UnityEngine;
-using HutongGames.PlayMaker;
 /// <summary>
 /// Holds a fixed sample player record used for previews and tests.
 /// </summary>

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using Privelia;
 using System.Collections;
 using System.Text.RegularExpressions;
+using Match = System.Text.RegularExpressions.Match;
 using Newtonsoft.Json.Linq;
 
 public class SearchClub_ModalContent : MonoBehaviour

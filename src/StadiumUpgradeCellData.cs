@@ -2,7 +2,6 @@ using UnityEngine;
 using EnhancedUI.EnhancedScroller;
 using Newtonsoft.Json.Linq;
 using TMPro;
-using DG.Tweening;
 using UnityEngine.UI;
 using I2.Loc;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using EnhancedUI.EnhancedScroller;
 using Newtonsoft.Json.Linq;
 using TMPro;
-using DG.Tweening;
 using System;
 using I2.Loc;
 using Newtonsoft.Json;

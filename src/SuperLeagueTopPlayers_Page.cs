@@ -2,7 +2,6 @@ using UnityEngine;
 using Privelia;
 using UnityEngine.UI;
 using EnhancedUI.EnhancedScroller;
-using SmartLocalization;
 
 //This is the page for the Super League systel
 public class SuperLeagueTopPlayers_Page : TalbeTo {

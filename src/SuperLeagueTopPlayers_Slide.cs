@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json.Linq;
 using static Privelia.Club;
-using SmartLocalization;
 using TMPro;
 using Privelia;
 

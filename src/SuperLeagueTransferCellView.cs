@@ -1,7 +1,7 @@
 using UnityEngine;
 using TMPro;
 using EnhancedUI.EnhancedScroller;
-using SkillCircleConfig;
+using static SkillCircleConfig;
 using Privelia;
 
 /// <summary>

@@ -188,9 +188,9 @@ public class Tactics : MonoBehaviour
 
         atackingStyle.SetLabel(LocalizeHelper.AttackingStyle(_matchData.attackingStyle));
         focusSide.SetLabel(LocalizeHelper.FocusSide(_matchData.focus));
-        // The style and focus buttons only get click handlers in a normal match. Other match types
+        // The style and focus buttons only get click handlers in a live match. Other match types
         // show the labels only.
-        if (_controller.matchRunningType == MatchController.MatchRunningType.NORMAL)
+        if (_controller.matchRunningType == MatchController.MatchRunningType.LIVEMATCH)
         {
             atackingStyle.ButtonClick = () =>
             {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AssemblyCSharp;
 
 /// <summary>
 /// Attack focus picker. Values are 1 balanced, 2 left, 3 central, 4 right; each one is sent to the

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Privelia;
 using TMPro;
-using AssemblyCSharp;
 
 /// <summary>
 /// Lists players on the field who are not substitutes. Goalkeepers are left out for set pieces and

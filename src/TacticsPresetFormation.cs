@@ -1,8 +1,7 @@
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using Privelia.UI;
-using Privelia.MatchPlayer;
+using static Privelia.MatchPlayer;
 using System.Collections.Generic;
 
 /// <summary>

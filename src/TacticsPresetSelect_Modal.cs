@@ -1,10 +1,9 @@
 using System;
-using Privelia.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using Facebook.Unity;
-using Privelia.MatchPlayer;
+using static Privelia.MatchPlayer;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 

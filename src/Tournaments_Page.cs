@@ -2,7 +2,6 @@ using I2.Loc;
 using UnityEngine;
 using Privelia;
 using Newtonsoft.Json;
-using Stores;
 
 /// <summary>
 /// Page that holds the tournaments slides and gives its localized title.

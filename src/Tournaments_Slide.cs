@@ -1,5 +1,4 @@
 using I2.Loc;
-using Mopsicus.Plugins;
 using UnityEngine;
 using UnityEngine.UI;
 using Privelia;

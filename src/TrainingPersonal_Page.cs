@@ -1,6 +1,5 @@
 using UnityEngine;
 using I2.Loc;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Page that hosts the personal training slide.

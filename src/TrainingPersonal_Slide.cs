@@ -4,10 +4,7 @@ using Privelia;
 using Newtonsoft.Json.Linq;
 using EnhancedUI.EnhancedScroller;
 using I2.Loc;
-using UnityEngine.UI.Extensions;
-using EnhancedScrollerDemos.MostPopulatedCountries;
 using TMPro;
-using Coffee.UIExtensions;
 
 /// <summary>
 /// Slide that lists training costs per player and shows any time-limited offer with a countdown.

@@ -2,7 +2,6 @@ using UnityEngine;
 using EnhancedUI.EnhancedScroller;
 using TMPro;
 using UnityEngine.UI;
-using Face;
 using I2.Loc;
 using Newtonsoft.Json.Linq;
 using Privelia;

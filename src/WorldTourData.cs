@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using I2.Loc;
 using Newtonsoft.Json.Linq;
 using Privelia;
-using Toastr.Runtime.Util;
 
 /// <summary>
 /// One country in the tour, built from server JSON; fields missing from the JSON keep their

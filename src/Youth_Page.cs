@@ -2,7 +2,7 @@ using UnityEngine;
 using I2.Loc;
 using UnityEngine.UI;
 using TMPro;
-using UtilityFunctions;
+using static UtilityFunctions;
 
 public class Youth_Page : TalbeTo
 {

@@ -164,7 +164,7 @@ namespace Privelia
                         if (Config.DEBUG) AlreRix.Log("APPRATING!", DataManager.Instance.LANGUAGE);
 
                         // Any Android store setting other than Amazon falls back to Google Play.
-                        DraroLin.AppRating.AndroidStore store = Config.ANDROID_STORE == ANDROID_STORES.AMAZON ? DraroLin.AppRating.AndroidStore.AmazonAppStore : DraroLin.AppRating.AndroidStore.GooglePlay;
+                        DraroLin.AppRating.AndroidStore store = Config.ANDROID_STORE == ANDROID_STORES.AMAZON ? DraroLin.AppRating.AndroidStore.AMAZON : DraroLin.AppRating.AndroidStore.GOOGLEPLAY;
                         DraroLin.AppRating appRating = DraroLin.AppRating.Create(PageManager.Instance.topCameraManager, store);
                         appRating.iOSAppID = "IOS_APP_ID";
                         appRating.winStoreID = "WINDOWS_STORE_ID";

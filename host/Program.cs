@@ -1,0 +1,101 @@
+// The host: does the engine's part for the game. It builds what the first scene holds (the loader
+// with AppInitializer and its LoaderBar child), points Config.API_DOMAIN at the server stand-in,
+// runs frames, and between frames reads commands from standard input:
+//   tap NAME     a touch on the active object of that name
+//   screen       prints the current page and its active texts
+//   frames N     runs N more frames
+//   quit
+using System;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Program
+    {
+        public const int FRAMES_PER_COMMAND = 90;
+
+        public static bool ServerSelectMode;
+
+        /// <summary>
+        /// The first scene: the loader object whose first child holds the loader bar.
+        /// </summary>
+        public static void BuildScene()
+        {
+            GameObject loader = new GameObject("Loader", typeof(RectTransform));
+            GameObject loadingImage = new GameObject("LoadingImage", typeof(RectTransform));
+            loadingImage.transform.SetParent(loader.transform, false);
+            loadingImage.GetComponent<RectTransform>().sizeDelta = new Vector2(700, 40);
+            GameObject loaderBar = new GameObject("LoaderBar", typeof(RectTransform));
+            loaderBar.transform.SetParent(loadingImage.transform, false);
+            loader.SetActive(false);
+            AppInitializer initializer = loader.AddComponent<AppInitializer>();
+            initializer.pagesToPreload = new PageState[0];
+            initializer.serverSelectgMode = ServerSelectMode;
+            loader.SetActive(true);
+        }
+
+        /// <summary>
+        /// Starts the game against the server at apiDomain.
+        /// </summary>
+        public static void Start(string apiDomain, bool serverSelectMode)
+        {
+            Config.API_DOMAIN = apiDomain;
+            ServerSelectMode = serverSelectMode;
+            PlayerLoop.SceneBuilder = BuildScene;
+            BuildScene();
+        }
+
+        public static string Screen()
+        {
+            string page = PageManager.IsInstantiated ? PageManager.Instance.CurrentPageState.ToString() : "None";
+            return "page: " + page + Environment.NewLine + string.Join(Environment.NewLine, PlayerLoop.ScreenTexts());
+        }
+
+        public static void Main(string[] args)
+        {
+            string api = "http://127.0.0.1:8085";
+            bool serverSelect = false;
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--api" && i + 1 < args.Length)
+                {
+                    api = args[++i];
+                }
+                else if (args[i] == "--server-select")
+                {
+                    serverSelect = true;
+                }
+            }
+            Start(api, serverSelect);
+            PlayerLoop.RunFrames(FRAMES_PER_COMMAND * 3);
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line == "quit")
+                {
+                    break;
+                }
+                if (line == "screen")
+                {
+                    Console.WriteLine(Screen());
+                }
+                else if (line.StartsWith("tap "))
+                {
+                    string name = line.Substring(4).Trim();
+                    Console.WriteLine(PlayerLoop.Tap(name) ? "tapped " + name : "no active object named " + name);
+                    PlayerLoop.RunFrames(FRAMES_PER_COMMAND);
+                }
+                else if (line.StartsWith("frames "))
+                {
+                    int frames;
+                    PlayerLoop.RunFrames(int.TryParse(line.Substring(7), out frames) ? frames : FRAMES_PER_COMMAND);
+                }
+                else if (line.Length > 0)
+                {
+                    Console.WriteLine("commands: tap NAME, screen, frames N, quit");
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+// Stand-in for LeanTweenType (LeanTween tweening library): the ease names the code picks; the stand-in records them, nothing is eased.
+public enum LeanTweenType
+{
+    notUsed,
+    linear,
+    easeOutQuad,
+    easeInQuad,
+    easeInOutQuad,
+    easeInCubic,
+    easeOutCubic,
+    easeInOutCubic,
+    easeInQuart,
+    easeOutQuart,
+    easeInOutQuart,
+    easeOutQuint,
+    easeInOutQuint,
+    easeInSine,
+    easeOutSine,
+    easeInOutSine,
+    easeInExpo,
+    easeOutExpo,
+    easeInCirc,
+    easeOutCirc,
+    easeInOutCirc,
+    easeOutBounce,
+    easeInBack,
+    easeOutBack,
+    easeOutElastic,
+    easeInOutElastic,
+    easeShake,
+    punch
+}

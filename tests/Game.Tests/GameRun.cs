@@ -1,0 +1,58 @@
+using System;
+using Server;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// One run of the game as the host starts it: a fresh engine, the server stand-in on a free
+    /// loopback port, and the first scene built by the host.
+    /// </summary>
+    public sealed class GameRun : IDisposable
+    {
+        public readonly StubServer Server;
+
+        public GameRun(bool serverSelect = false, Action<StubServer> beforeStart = null)
+        {
+            PlayerLoop.Reset();
+            Server = new StubServer();
+            Server.Start(0);
+            if (beforeStart != null)
+            {
+                beforeStart(Server);
+            }
+            Host.Program.Start(Server.Domain, serverSelect);
+        }
+
+        public PageState Page
+        {
+            get { return PageManager.IsInstantiated ? PageManager.Instance.CurrentPageState : PageState.None; }
+        }
+
+        public string Screen
+        {
+            get { return string.Join("\n", PlayerLoop.ScreenTexts()); }
+        }
+
+        public void WaitForPage(PageState page, int maxFrames = 600)
+        {
+            Assert.True(PlayerLoop.RunUntil(() => Page == page, maxFrames), "page " + Page + " instead of " + page + "\n" + Screen);
+            PlayerLoop.RunFrames(30);
+        }
+
+        public void Tap(string name)
+        {
+            Assert.True(PlayerLoop.Tap(name), "no active object named " + name + "\n" + Screen);
+            PlayerLoop.RunFrames(30);
+        }
+
+        public void Dispose()
+        {
+            PlayerLoop.Reset();
+            Server.Dispose();
+        }
+    }
+}
