@@ -72,6 +72,32 @@ public class APICallManager : MonoBehaviour
         StartCoroutine(Send(data, path, onSuccess, onFail, REPOST_ATTEMPTS, true));
     }
 
+    public void Post(WWWForm form, string path, Action<JObject> onSuccess, Action<string> onFail = null)
+    {
+        StartCoroutine(SendForm(form, path, onSuccess, onFail));
+    }
+
+    private IEnumerator SendForm(WWWForm form, string path, Action<JObject> onSuccess, Action<string> onFail)
+    {
+        string token = DataManager.Instance.ApiToken;
+        if (!string.IsNullOrEmpty(token))
+        {
+            form.AddField("token", token);
+        }
+        UnityWebRequest request = UnityWebRequest.Post(_apiUrl + "/" + path, form);
+        yield return request.SendWebRequest();
+        if (request.isNetworkError)
+        {
+            ConfigManager.Instance.modalConfig.PopLostConnection();
+            if (onFail != null)
+            {
+                onFail(request.error);
+            }
+            yield break;
+        }
+        Answer(request, path, onSuccess, onFail, true);
+    }
+
     public void PostNoRepost(Dictionary<string, string> data, string path, Action<JObject> onSuccess = null, Action<string> onFail = null)
     {
         StartCoroutine(Send(data, path, onSuccess, onFail, 1, true));

@@ -11,6 +11,11 @@ public class AppManager : MonoBehaviour
     public bool IsIntestingMode { get; set; }
 
     /// <summary>
+    /// The Facebook sign-in, invites and gift requests.
+    /// </summary>
+    public Trophy_Facebook faceBookModule;
+
+    /// <summary>
     /// The page LoginManager opens once the club is loaded.
     /// </summary>
     public PageState FirstPageAfterLogin { get; set; }
@@ -35,6 +40,7 @@ public class AppManager : MonoBehaviour
     {
         _instance = this;
         FirstPageAfterLogin = PageState.Page_Next_Match;
+        faceBookModule = gameObject.AddComponent<Trophy_Facebook>();
         DontDestroyOnLoad(gameObject);
     }
 

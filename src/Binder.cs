@@ -266,7 +266,7 @@ public class Binder : MonoBehaviour, IDragHandler
     }
 
 
-    public void UpdatePlayersData(List<Player> playersDatas, bool goToNextPage)
+    public void UpdatePlayersData(List<Player> playersDatas, bool goToNextPage = false)
     {
         timePassedSinceCall = Time.time;
         newlyAddedPlayers = playersDatas;

@@ -47,7 +47,7 @@ public class ClubPlayers_Slide : Slide
 
     protected override void OnShow()
     {
-        ShowLoadingOverlay(show: true);
+        ShowLoadingOverlay(hasDimmedBackground: true);
         LoadData();
     }
 

@@ -46,7 +46,7 @@
 			Resize (true);
 		}
 
-		public void SetState(bool expanded, bool animate) {
+		public void SetState(bool expanded, bool animate = true) {
 			_initialized = true;
 			this.expanded = expanded;
 			Resize (animate);

@@ -122,6 +122,31 @@ public class LoginManager : MonoBehaviour
         }, delegate (string error) { callback(false); });
     }
 
+    /// <summary>
+    /// Asks the server to match the friends of the linked Facebook account again (user/get-friends
+    /// with the Facebook token), so the friends lists show them. Without a token nothing is sent.
+    /// </summary>
+    public void UpdateFacebookFriends()
+    {
+        if (string.IsNullOrEmpty(DataManager.Instance.FacebookToken))
+        {
+            return;
+        }
+        Dictionary<string, string> data = new Dictionary<string, string>();
+        data["offset"] = "0";
+        data["facebook_token"] = DataManager.Instance.FacebookToken;
+        APICallManager.Instance.Post(data, "user/get-friends", delegate (JObject result)
+        {
+            if (Config.DEBUG && JsonUtilityFunctions.CheckIfJTokenExists(result["data"]))
+            {
+                AlreRix.Log("FACEBOOK FRIENDS", result["data"]["total"]);
+            }
+        }, delegate (string error)
+        {
+            AlreRix.Log("FACEBOOK FRIENDS", error);
+        });
+    }
+
     public void ResetLoginManager()
     {
         isConnected = false;

@@ -151,7 +151,7 @@ public class ModalConfig : ScriptableObject
     /// <summary>
     /// Both cancel and close run cancelClick; either callback may be null and is then skipped.
     /// </summary>
-    public void PopConfirmModal(string msg, System.Action buttonClick, System.Action cancelClick)
+    public void PopConfirmModal(string msg, System.Action buttonClick, System.Action cancelClick = null)
     {
         ConfirmModal_ModalContent content = Instantiate(confirmModal);
         content.SetContent(msg);

@@ -201,17 +201,22 @@ public class PageManager : MonoBehaviour
         }
     }
 
-    public static void ShowLoadingOverlay(bool show = true)
+    public static void ShowLoadingOverlay(bool hasDimmedBackground = true)
+    {
+        SetLoadingOverlay(true);
+    }
+
+    public static void HideLoadingOverlay()
+    {
+        SetLoadingOverlay(false);
+    }
+
+    private static void SetLoadingOverlay(bool show)
     {
         if (Instance.loadingOverlay != null)
         {
             Instance.loadingOverlay.SetActive(show);
         }
-    }
-
-    public static void HideLoadingOverlay()
-    {
-        ShowLoadingOverlay(false);
     }
 
     public static void BlockSliding(bool block = true)

@@ -25,6 +25,12 @@ public class PageOptions
         return this;
     }
 
+    public PageOptions SetData(JObject data)
+    {
+        Data = data;
+        return this;
+    }
+
     public bool Has(string key)
     {
         return _values.ContainsKey(key);

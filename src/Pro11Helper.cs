@@ -63,11 +63,24 @@ public static class Pro11Helper
 
     /// <summary>
     /// Quest types that have a text; non_existing marks a quest type the game has no text for,
-    /// which the manager hub leaves out.
+    /// which the manager hub leaves out. Each name is the server's quest "type" and the last part
+    /// of its text's term, "Game/Quests/&lt;type&gt;".
     /// </summary>
     public enum I2LConversionTypes
     {
-        non_existing
+        non_existing,
+        play_matches,
+        win_matches,
+        win_league_matches,
+        win_cup_matches,
+        play_friendlies,
+        score_goals,
+        keep_clean_sheets,
+        train_players,
+        buy_players,
+        sell_players,
+        youth_pulls,
+        use_boosters
     }
 
     private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);

@@ -95,7 +95,7 @@ public partial class Youth_Slide : Slide
         // The not-ready countdown reloads the page when it ends, so the next search state comes
         // from the server.
         searchNotReadyLabel.OnCountdownEnd = CountDownTimerEnded;
-        ShowLoadingOverlay(show: true); // hide the content while we are loading the content
+        ShowLoadingOverlay(hasDimmedBackground: true); // hide the content while we are loading the content
 
         // Slider values start at 1 while tier indices start at 0.
         tierChosen = (int)(sliderForQuality.value - 1);
@@ -642,7 +642,7 @@ public partial class Youth_Slide : Slide
                     freeInLabel.text = freeInTemplate + ""; // This is just "Drops x per day"
                     buttonPullPaid.SetLabelPro((long)(tiers[currentTier][0]), "");
                 }
-                buttonPullPaid.CancelConfirmAnimation(immediateReset: true);
+                buttonPullPaid.CancelConfirmAnimation(doInstantly: true);
             }
             else // The pull is free
             {
@@ -1337,7 +1337,7 @@ public partial class Youth_Slide : Slide
             Debug.Log("player id sell: " + thisPlayersID);
         }
         playerToSell = player;
-        ShowLoadingOverlay(show: true);
+        ShowLoadingOverlay(hasDimmedBackground: true);
 
         var values = new Dictionary<string, string>();
         values["player_id"] = thisPlayersID;

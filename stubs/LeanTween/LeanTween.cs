@@ -251,6 +251,14 @@ public static class LeanTween
         return tween;
     }
 
+    public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback)
+    {
+        LTDescr tween = Add(gameObject, 0f);
+        tween.delay = delayTime;
+        tween.onComplete = callback;
+        return tween;
+    }
+
     // Drops the object's pending and looping tweens; none of their callbacks run.
     public static void cancel(GameObject gameObject)
     {
