@@ -38,6 +38,7 @@ namespace EnhancedUI.EnhancedScroller
             public ScrollRect scrollRect;
             public float scrollPosition;
             public float contentSize;
+            public bool reloadPending;
             public readonly List<EnhancedScrollerCellView> activeCellViews = new List<EnhancedScrollerCellView>();
             public readonly List<EnhancedScrollerCellView> recycledCellViews = new List<EnhancedScrollerCellView>();
             public readonly Dictionary<EnhancedScrollerCellView, EnhancedScrollerCellView> prefabOfCellView = new Dictionary<EnhancedScrollerCellView, EnhancedScrollerCellView>();
@@ -64,7 +65,8 @@ namespace EnhancedUI.EnhancedScroller
         public IEnhancedScrollerDelegate Delegate
         {
             get { return S.scrollerDelegate; }
-            set { S.scrollerDelegate = value; }
+            // As the plug-in does, a new delegate makes the list reload on the next Update.
+            set { S.scrollerDelegate = value; S.reloadPending = true; }
         }
 
         // The scroll rect on the scroller's object (added if the object has none, as the plug-in requires one).
@@ -232,6 +234,7 @@ namespace EnhancedUI.EnhancedScroller
         public void _Resize(bool keepPosition = false)
         {
             float oldPosition = S.scrollPosition;
+            S.reloadPending = false;
             RecycleAllCells();
             S.cellViewSizes.Clear();
             S.cellViewOffsets.Clear();
@@ -269,6 +272,14 @@ namespace EnhancedUI.EnhancedScroller
                 }
             }
             S.scrollPosition = keepPosition ? Mathf.Clamp(oldPosition, 0f, ScrollSize) : 0f;
+        }
+
+        void Update()
+        {
+            if (S.reloadPending)
+            {
+                ReloadData();
+            }
         }
 
         Transform Content
