@@ -13,12 +13,14 @@ namespace Facebook.Unity
         internal static string UserId;
         internal static string Token;
 
-        // Sets the user a login signs in (null, null = nobody); any current session is signed out.
+        // Sets the user a login signs in (null, null = nobody); any current session is signed out
+        // and the SDK counts as not started, as on a fresh app start.
         public static void SetUser(string userId, string token)
         {
             UserId = userId;
             Token = token;
             FB.LogOut();
+            FB.ResetInit();
         }
     }
 
@@ -27,6 +29,11 @@ namespace Facebook.Unity
         static int lastRequestId;
 
         public static bool IsInitialized { get; private set; }
+
+        internal static void ResetInit()
+        {
+            IsInitialized = false;
+        }
 
         public static bool IsLoggedIn
         {

@@ -84,5 +84,83 @@ namespace Game.Tests
                 Assert.Equal(before, DataManager.Instance.SOUNDMUTED);
             }
         }
+        [Fact]
+        public void AUserWithAClubOnFacebookRecoversItOnANewDevice()
+        {
+            using (GameRun run = new GameRun())
+            {
+                Facebook.Unity.FacebookStandIn.SetUser("fb-77", "fb-token-77");
+                run.WaitForPage(PageState.Page_Login_Select_Team);
+                run.Tap("buttonAlreadyHaveClub");
+                run.Tap("buttonFacebook");
+                run.WaitForPage(PageState.Page_Landing_Page);
+                Assert.Equal("fb-token-77", run.Server.LastFields("user/reconnect-facebook")["facebook_token"]);
+                Assert.Equal("recovered", run.Server.LastFields("user/login")["token"]);
+                Assert.Equal("recovered", PlayerPrefs.GetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN));
+                Assert.Equal("Harbour Town", DataManager.Instance.Club.name);
+            }
+        }
+
+        [Fact]
+        public void AGooglePlayAccountWithAnotherClubDisconnectsTheNewUser()
+        {
+            using (GameRun run = new GameRun())
+            {
+                GooglePlayGamesPlugin.GooglePlayStandIn.SetUser("g-5", "Gee", "recovered");
+                run.WaitForPage(PageState.Page_Login_Select_Team);
+                string newUserToken = DataManager.Instance.ApiToken;
+                run.Tap("buttonAlreadyHaveClub");
+                run.Tap("buttonGoogle");
+                run.WaitForPage(PageState.Page_Landing_Page);
+                Assert.Equal(newUserToken, run.Server.LastFields("user/reconnect-google")["disconnect_token"]);
+                Assert.Equal("1001", run.Server.LastFields("user/reconnect-google")["disconnect_user_id"]);
+                Assert.Equal(5002, DataManager.Instance.CLUBID);
+            }
+        }
+
+        [Fact]
+        public void NoClubOnTheAccountShowsAnErrorAndKeepsTheNewUser()
+        {
+            using (GameRun run = new GameRun())
+            {
+                Facebook.Unity.FacebookStandIn.SetUser("fb-78", "fb-token-78");
+                run.WaitForPage(PageState.Page_Login_Select_Team);
+                run.Server.Set("user/reconnect-facebook", "{\"data\":{}}");
+                run.Tap("buttonAlreadyHaveClub");
+                run.Tap("buttonFacebook");
+                Assert.Contains("Users/Sorry, no club was found", run.Screen);
+                Assert.Equal(PageState.Page_Login_Select_Team, run.Page);
+                Assert.Equal(1, run.Server.Requests.Count(r => r == "POST user/login"));
+
+                run.Server.Stop();
+                run.Tap("buttonAlreadyHaveClub");
+                run.Tap("buttonFacebook");
+                Assert.Contains("Game/Error/Club could not be found", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void TwoClubsOnOneLoginLetTheUserKeepOne()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.WaitForPage(PageState.Page_Login_Select_Team);
+                DataManager.Instance.FacebookToken = "fb-token-9";
+                string club = "{\"name\":\"Harbour Town\",\"manager_name\":\"Alex Marr\",\"cash\":3100000,\"league_type\":\"ll\",\"league_division\":10}";
+                Newtonsoft.Json.Linq.JToken clubs = Newtonsoft.Json.Linq.JToken.Parse(
+                    "{\"old\":{\"user_id\":1002,\"credits\":45,\"user_created\":1760000000,\"club\":" + club + "},"
+                    + "\"new\":{\"user_id\":1001,\"credits\":20,\"user_created\":1765670400}}");
+                ConfigManager.Instance.modalConfig.PopSelectClub(clubs, "Facebook", true);
+                PlayerLoop.RunFrames(5);
+                Assert.Contains("Harbour Town", run.Screen);
+                run.Tap("selectOldClub");
+                Assert.Equal("1002", run.Server.LastFields("user/select-from-double-users-facebook")["selected_user_id"]);
+                Assert.Equal("fb-token-9", run.Server.LastFields("user/select-from-double-users-facebook")["facebook_token"]);
+                // The login comes back to the page the modal was popped on.
+                Assert.True(PlayerLoop.RunUntil(() => DataManager.Instance.CLUBID == 5002, 300));
+                Assert.Equal("recovered", run.Server.LastFields("user/login")["token"]);
+                Assert.Equal(PageState.Page_Login_Select_Team, run.Page);
+            }
+        }
     }
 }
