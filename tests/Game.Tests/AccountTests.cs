@@ -162,5 +162,57 @@ namespace Game.Tests
                 Assert.Equal(PageState.Page_Login_Select_Team, run.Page);
             }
         }
+        // What the settings page's close and restart account buttons do.
+        static void PopAccountConfirm(ConfirmModal_ModalContent.confirmType type)
+        {
+            ConfirmModal_ModalContent modal = Object.Instantiate(ConfigManager.Instance.modalConfig.confirmModal);
+            Modal.Instance.OnBeforeShow = () => { modal.SetData(type); };
+            Modal.Instance.SetContent(modal.gameObject).Show(false);
+            PlayerLoop.RunFrames(5);
+        }
+
+        [Fact]
+        public void ClosingTheAccountDeletesTheUserAndWipesTheDevice()
+        {
+            using (GameRun run = new GameRun(false, server => PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "recovered")))
+            {
+                Assert.True(PlayerLoop.RunUntil(() => DataManager.Instance.CLUBID == 5002, 300));
+                PopAccountConfirm(ConfirmModal_ModalContent.confirmType.close);
+                Assert.Contains("Users/confirm_closeaccount", run.Screen);
+                run.Tap("confirmButton");
+                Assert.Null(run.Server.LastFields("user/delete-user"));
+                run.Tap("confirmButton");
+                Assert.Equal("recovered", run.Server.LastFields("user/delete-user")["token"]);
+                Assert.Contains("Users/account_closed", run.Screen);
+                Assert.Equal(string.Empty, DataManager.Instance.ApiToken);
+                Assert.False(PlayerPrefs.HasKey(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN));
+                Assert.False(Object.FindObjectOfType<ConfirmModal_ModalContent>().closeButton.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void RestartingTheAccountAsksTheSameAndAnErrorKeepsEverything()
+        {
+            using (GameRun run = new GameRun(false, server => PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "recovered")))
+            {
+                Assert.True(PlayerLoop.RunUntil(() => DataManager.Instance.CLUBID == 5002, 300));
+                run.Server.Set("user/delete-user", "{\"error\":\"not now\"}");
+                PopAccountConfirm(ConfirmModal_ModalContent.confirmType.restart);
+                Assert.Contains("Users/confirm_restartaccount", run.Screen);
+                run.Tap("confirmButton");
+                run.Tap("confirmButton");
+                Assert.NotNull(run.Server.LastFields("user/delete-user"));
+                Assert.False(Modal.Instance.IsVisible);
+                Assert.Equal("recovered", DataManager.Instance.ApiToken);
+                Assert.Equal(5002, DataManager.Instance.CLUBID);
+
+                run.Server.Set("user/delete-user", null);
+                PopAccountConfirm(ConfirmModal_ModalContent.confirmType.restart);
+                run.Tap("confirmButton");
+                run.Tap("confirmButton");
+                Assert.Contains("Users/account_restarted", run.Screen);
+                Assert.Equal(0, DataManager.Instance.CLUBID);
+            }
+        }
     }
 }
