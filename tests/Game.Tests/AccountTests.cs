@@ -214,5 +214,87 @@ namespace Game.Tests
                 Assert.Equal(0, DataManager.Instance.CLUBID);
             }
         }
+        // What the change-club modal of the club settings, next match and fan pages leads to.
+        static void OpenClubCreate(GameRun run)
+        {
+            SettingsChangeClub_ModalContent modal = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Modals/SettingsChangeClub")).GetComponent<SettingsChangeClub_ModalContent>();
+            Modal.Instance.SetContent(modal.gameObject).Show();
+            modal.Set(0, 7);
+            modal.OnChangeClub = () => { PageManager.Instance.ShowPage(PageState.Page_ClubCreate, false); };
+            PlayerLoop.RunFrames(5);
+            Assert.Contains("Users/confirm_franchise_change", run.Screen);
+            run.Tap("buttonConfirmFree");
+            run.WaitForPage(PageState.Page_ClubCreate);
+        }
+
+        [Fact]
+        public void ANewUserFoundsACustomClubStepByStep()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.WaitForPage(PageState.Page_Login_Select_Team);
+                OpenClubCreate(run);
+                Assert.Contains("Staff/intro_text1", run.Screen);
+                run.Tap("startButton");
+                Assert.Contains("Misc/Countries/en", run.Screen);
+                run.Tap("nextButton");
+                Assert.Equal("Kingsport United", Object.FindObjectOfType<CreateClub_Slide>().clubNameInput.text);
+                run.Tap("randomClubNameButton");
+                Assert.Equal("en", run.Server.LastFields("public/get-random-club-name")["country"]);
+                Assert.Contains("Millbrook Town", run.Screen);
+                run.Tap("nextButton");
+                run.Tap("editKitButton");
+                run.Tap("shuffleKitButton");
+                run.Tap("confirmKitButton");
+                run.Tap("nextButton");
+
+                Assert.Contains("Millbrook Town<sprite name=\"en\">", run.Screen);
+                Assert.Contains("Sam Whitfield", run.Screen);
+                run.Tap("btnConfirm");
+                var fields = run.Server.LastFields("user/create-club");
+                Assert.Equal("Millbrook Town", fields["name"]);
+                Assert.Equal("Millbrook", fields["city"]);
+                Assert.Equal("en", fields["country"]);
+                Assert.Equal("Sam Whitfield", fields["manager_name"]);
+                Assert.Contains("shirt_pattern", fields["kit"]);
+                run.WaitForPage(PageState.Page_Landing_Page);
+                Assert.Equal(5001, DataManager.Instance.CLUBID);
+            }
+        }
+        [Fact]
+        public void ACustomClubIsOnlyCreatedWithoutAClubAndAFailureKeepsTheModal()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.WaitForPage(PageState.Page_Login_Select_Team);
+                run.Server.Set("user/create-club", "{\"error\":\"name taken\"}");
+                OpenClubCreate(run);
+                run.Tap("startButton");
+                run.Tap("nextButton");
+                run.Tap("nextButton");
+                run.Tap("nextButton");
+                run.Tap("btnConfirm");
+                Assert.Equal("Kingsport United", run.Server.LastFields("user/create-club")["name"]);
+                PlayerLoop.RunFrames(150);
+                Assert.Equal(PageState.Page_ClubCreate, run.Page);
+                Assert.True(Modal.Instance.IsVisible);
+
+                DataManager.Instance.SetClub(Privelia.Club.ClubFromToken(Newtonsoft.Json.Linq.JToken.Parse("{\"id\":77}")));
+                int posts = run.Server.Requests.Count(r => r == "POST user/create-club");
+                run.Tap("btnConfirm");
+                Assert.Equal(posts, run.Server.Requests.Count(r => r == "POST user/create-club"));
+            }
+        }
+
+        [Fact]
+        public void AUserWhoseClubWasDeletedIsToldOnTeamSelect()
+        {
+            using (GameRun run = new GameRun(false, server => server.Set("user/login",
+                "{\"data\":{\"user\":{\"id\":1003,\"name\":\"\",\"credits\":0},\"club_deleted\":true}}")))
+            {
+                run.WaitForPage(PageState.Page_Login_Select_Team);
+                Assert.Contains("Users/clubinactive_startnew", run.Screen);
+            }
+        }
     }
 }
