@@ -31,16 +31,96 @@ namespace Game.Tests
             return run;
         }
 
+        static void GoToSlide(GameRun run, int index)
+        {
+            PageManager.Instance.CurrentUI_Page.GoToSlide(index, false);
+            PlayerLoop.RunFrames(30);
+        }
+
         [Fact]
-        public void HubOpensFromTheBurgerMenuAndLeadsToTheLeague()
+        public void HubLeadsToTheLeagueTableFixturesStatsTransfersAndRanks()
         {
             using (GameRun run = AtTournaments())
             {
                 run.Tap("buttonLeague");
                 run.WaitForPage(PageState.Page_Tournaments_League);
-                System.Console.WriteLine(run.Screen);
-                Assert.Contains("Eastfield Athletic", run.Screen);
                 Assert.Equal("501", run.Server.LastFields("tournament/get-league-2")["club_id"]);
+                Assert.Contains("Eastfield Athletic", run.Screen);
+                Assert.Contains("+9", run.Screen);
+                Assert.Contains("Staff/Staff_modals/Finish top 7", run.Screen);
+                Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.LEAGUE_EVENT));
+                run.Tap("mainButton");
+                Assert.DoesNotContain("Staff/Staff_modals/Finish top 7", run.Screen);
+
+                GoToSlide(run, 1);
+                Assert.Contains("Tournaments/Matchday:  1", run.Screen);
+                Assert.Contains("1-2", run.Screen);
+                GoToSlide(run, 2);
+                Assert.Contains("Players/Stats/Goals(scored by player): 7", run.Screen);
+                Assert.Contains("Players/Stats/AvrRating: 7.9", run.Screen);
+                GoToSlide(run, 3);
+                Assert.Contains("Niko Varga", run.Screen);
+                Assert.Equal("10", run.Server.LastFields("tournament/get-league-transfers")["limit"]);
+                GoToSlide(run, 4);
+                Assert.Contains("POST tournament/get-league", run.Server.Requests);
+
+                GoToSlide(run, 2);
+                run.Tap("buttonShowMoreTopAssister");
+                run.WaitForPage(PageState.Page_Tournaments_League_Top_Players);
+                Assert.Equal("assists", run.Server.LastFields("tournament/get-league-stats")["stats_type"]);
+                Assert.Contains("Players/Stats/Top Assistmaker", run.Screen);
+                Assert.Contains("Liam Ashcombe", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void SuperLeagueOpensOnThePremierDivisionAndTheDivisionPickerLoadsAnother()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                DataManager.Instance.SL_ENABLED = true;
+                run.Tap("buttonSuperLeague");
+                run.WaitForPage(PageState.Page_Tournaments_SuperLeague);
+                Assert.Equal("pd1", run.Server.LastFields("tournament/get-league-2")["division"]);
+                Assert.Contains("Kingsport United", run.Screen);
+                Assert.Contains("Tournaments/TourneyNames/Premier Division", run.Screen);
+
+                run.Tap("changeLeagueBtn");
+                run.Tap("btnDivision");
+                GameObject[] divisions = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(PlayerLoop.SceneObjects(), o => o.name == "DivisionButton(Clone)" && o.activeInHierarchy));
+                Assert.Equal(2, divisions.Length);
+                Assert.True(PlayerLoop.Tap(divisions[1]));
+                PlayerLoop.RunFrames(30);
+                run.Tap("updateLeagueSelection");
+                PlayerLoop.RunFrames(60);
+                Assert.Equal("sl2", run.Server.LastFields("tournament/get-league-2")["division"]);
+                Assert.Contains("Montclair SC", run.Screen);
+                Assert.Contains("Tournaments/TourneyNames/Super League", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void SuperLeagueButtonShowsThePresidentNoticeWhileItIsNotOpen()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                DataManager.Instance.SL_ENABLED = false;
+                run.Tap("buttonSuperLeague");
+                Assert.Equal(PageState.Page_Tournaments, run.Page);
+                Assert.Contains("Staff/Staff_modals/Super League", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void LeagueDuringASeasonUpdateShowsThePendingNoticeInsteadOfTheTable()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                run.Server.Set("tournament/get-league-2", "{\"data\":{\"season_update\":true}}");
+                run.Tap("buttonLeague");
+                run.WaitForPage(PageState.Page_Tournaments_League);
+                Assert.DoesNotContain("Eastfield Athletic", run.Screen);
+                Assert.NotNull(PlayerLoop.FindActive("suPendingObj"));
             }
         }
     }
