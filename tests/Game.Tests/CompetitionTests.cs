@@ -123,5 +123,41 @@ namespace Game.Tests
                 Assert.NotNull(PlayerLoop.FindActive("suPendingObj"));
             }
         }
+
+        [Fact]
+        public void InternationalCupOpensOnOurGroupWithItsStandingsAndMatches()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                run.Tap("buttonChampions");
+                run.WaitForPage(PageState.Page_Tournaments_CL_GroupView);
+                Assert.Contains("POST tournament/get-international-cup", run.Server.Requests);
+                Assert.Equal(1, PageManager.Instance.CurrentSlideIndex);
+                Assert.Contains("Tournaments/Group B", run.Screen);
+                Assert.Contains("Northbridge Rovers", run.Screen);
+                Assert.Contains("2 - 1", run.Screen);
+                GoToSlide(run, 0);
+                Assert.Contains("Tournaments/Group A", run.Screen);
+                Assert.Contains("Aurora FC", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void InternationalCupShowsNotQualifiedOrWaitingForTheDraw()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                run.Server.Set("tournament/get-international-cup", "{\"data\":{\"cup_drawn\":true,\"in_cup\":false,\"status\":\"group\"}}");
+                run.Tap("buttonChampions");
+                run.WaitForPage(PageState.Page_Tournaments_CL_NotQualified);
+                run.Tap("backButton");
+                run.WaitForPage(PageState.Page_Tournaments);
+
+                run.Server.Set("tournament/get-international-cup", "{\"data\":{\"cup_drawn\":false}}");
+                run.Tap("buttonChampions");
+                run.WaitForPage(PageState.Page_Tournaments_ChampionsLeagueHub);
+                Assert.Contains("Matches/NextMatch/WaitingForDraw", run.Screen);
+            }
+        }
     }
 }
