@@ -159,5 +159,75 @@ namespace Game.Tests
                 Assert.Contains("Matches/NextMatch/WaitingForDraw", run.Screen);
             }
         }
+
+        // The fan ladder is opened from the next-match page's fan-ladder button, as that page does.
+        static GameRun AtLadder(string ladderMain = null)
+        {
+            GameRun run = Returning();
+            if (ladderMain != null)
+            {
+                run.Server.Set("tournament/get-ladder-main", ladderMain);
+            }
+            PageManager.Instance.ShowPage(PageState.Page_Ladder_Match);
+            run.WaitForPage(PageState.Page_Ladder_Match);
+            return run;
+        }
+
+        [Fact]
+        public void LadderShowsOpponentsAndRanksAndAChallengeStartsAMatch()
+        {
+            using (GameRun run = AtLadder())
+            {
+                Assert.Contains("Tournaments/Ladder points: 1240", run.Screen);
+                Assert.Contains("Eastfield", run.Screen);
+                Assert.Contains("+15Tournaments/points.abbr_pts", run.Screen);
+                Assert.Contains("812", run.Screen);
+                run.Tap("challengeButton");
+                Assert.Equal("502", run.Server.LastFields("tournament/create-ladder-match")["opponent_id"]);
+                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
+                Assert.Equal(8801L, PageManager.Instance.CurrentPageOptions.GetLong("matchId"));
+            }
+        }
+
+        [Fact]
+        public void LadderRanksListTheClubsAndSortByCountry()
+        {
+            using (GameRun run = AtLadder())
+            {
+                run.Tap("ShowMoreButton");
+                run.WaitForPage(PageState.Page_Ladder_Ranks);
+                Assert.Equal("1", run.Server.LastFields("tournament/get-ladder")["global"]);
+                Assert.Contains("Eastfield Athletic", run.Screen);
+                run.Tap("countryRank");
+                Assert.Equal("1", run.Server.LastFields("tournament/get-ladder")["country"]);
+            }
+        }
+
+        [Fact]
+        public void LadderRewardsAreClaimedBeforeTheOpponentsShow()
+        {
+            string main = "{\"data\":{\"opponents\":[],\"rating\":1500,\"rewards\":[{\"type\":\"ladder_country\",\"reward\":{\"amount\":40}}]}}";
+            using (GameRun run = AtLadder(main))
+            {
+                Assert.Contains("40 <sprite=5>", run.Screen);
+                run.Tap("claimCountryRewardBtn");
+                Assert.Equal("ladder_country", run.Server.LastFields("tournament/claim-ladder-reward")["type"]);
+                Assert.Contains("25 <sprite=5>", run.Screen);
+                Assert.Null(PlayerLoop.FindActive("claimHolder"));
+                Assert.NotNull(PlayerLoop.FindActive("statsHolder"));
+            }
+        }
+
+        [Fact]
+        public void LadderAtTheDailyMaximumBlocksChallenges()
+        {
+            string main = "{\"data\":{\"opponents\":[],\"rating\":1500,\"ladder_max_reached\":10}}";
+            using (GameRun run = AtLadder(main))
+            {
+                Assert.NotNull(PlayerLoop.FindActive("challengeBlockHolder"));
+                Assert.Contains("Tournaments/ladder_dailymax", run.Screen);
+                Assert.Null(PlayerLoop.FindActive("challengeButton"));
+            }
+        }
     }
 }
