@@ -1,0 +1,233 @@
+using DraroLin;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Competitions: the tournaments hub, the leagues, the international cup, the fan ladder and
+    /// the world tour, reached from the burger menu by a returning user past the first match.
+    /// </summary>
+    public class CompetitionTests
+    {
+        static GameRun Returning()
+        {
+            GameRun run = new GameRun(false, server =>
+            {
+                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
+                TutorialProgress.MarkEventAsCompleted(TutorialEvent.FIRST_MATCH_DONE);
+                TutorialProgress.MarkEventAsCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_A);
+            });
+            run.WaitForPage(PageState.Page_Next_Match);
+            return run;
+        }
+
+        static GameRun AtTournaments()
+        {
+            GameRun run = Returning();
+            run.Tap("buttonMenu");
+            run.Tap("buttonMenuTournament");
+            run.WaitForPage(PageState.Page_Tournaments);
+            return run;
+        }
+
+        static void GoToSlide(GameRun run, int index)
+        {
+            PageManager.Instance.CurrentUI_Page.GoToSlide(index, false);
+            PlayerLoop.RunFrames(30);
+        }
+
+        [Fact]
+        public void HubLeadsToTheLeagueTableFixturesStatsTransfersAndRanks()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                run.Tap("buttonLeague");
+                run.WaitForPage(PageState.Page_Tournaments_League);
+                Assert.Equal("501", run.Server.LastFields("tournament/get-league-2")["club_id"]);
+                Assert.Contains("Eastfield Athletic", run.Screen);
+                Assert.Contains("+9", run.Screen);
+                Assert.Contains("Staff/Staff_modals/Finish top 7", run.Screen);
+                Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.LEAGUE_EVENT));
+                run.Tap("mainButton");
+                Assert.DoesNotContain("Staff/Staff_modals/Finish top 7", run.Screen);
+
+                GoToSlide(run, 1);
+                Assert.Contains("Tournaments/Matchday:  1", run.Screen);
+                Assert.Contains("1-2", run.Screen);
+                GoToSlide(run, 2);
+                Assert.Contains("Players/Stats/Goals(scored by player): 7", run.Screen);
+                Assert.Contains("Players/Stats/AvrRating: 7.9", run.Screen);
+                GoToSlide(run, 3);
+                Assert.Contains("Niko Varga", run.Screen);
+                Assert.Equal("10", run.Server.LastFields("tournament/get-league-transfers")["limit"]);
+                GoToSlide(run, 4);
+                Assert.Contains("POST tournament/get-league", run.Server.Requests);
+
+                GoToSlide(run, 2);
+                run.Tap("buttonShowMoreTopAssister");
+                run.WaitForPage(PageState.Page_Tournaments_League_Top_Players);
+                Assert.Equal("assists", run.Server.LastFields("tournament/get-league-stats")["stats_type"]);
+                Assert.Contains("Players/Stats/Top Assistmaker", run.Screen);
+                Assert.Contains("Liam Ashcombe", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void SuperLeagueOpensOnThePremierDivisionAndTheDivisionPickerLoadsAnother()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                DataManager.Instance.SL_ENABLED = true;
+                run.Tap("buttonSuperLeague");
+                run.WaitForPage(PageState.Page_Tournaments_SuperLeague);
+                Assert.Equal("pd1", run.Server.LastFields("tournament/get-league-2")["division"]);
+                Assert.Contains("Kingsport United", run.Screen);
+                Assert.Contains("Tournaments/TourneyNames/Premier Division", run.Screen);
+
+                run.Tap("changeLeagueBtn");
+                run.Tap("btnDivision");
+                GameObject[] divisions = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(PlayerLoop.SceneObjects(), o => o.name == "DivisionButton(Clone)" && o.activeInHierarchy));
+                Assert.Equal(2, divisions.Length);
+                Assert.True(PlayerLoop.Tap(divisions[1]));
+                PlayerLoop.RunFrames(30);
+                run.Tap("updateLeagueSelection");
+                PlayerLoop.RunFrames(60);
+                Assert.Equal("sl2", run.Server.LastFields("tournament/get-league-2")["division"]);
+                Assert.Contains("Montclair SC", run.Screen);
+                Assert.Contains("Tournaments/TourneyNames/Super League", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void SuperLeagueButtonShowsThePresidentNoticeWhileItIsNotOpen()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                DataManager.Instance.SL_ENABLED = false;
+                run.Tap("buttonSuperLeague");
+                Assert.Equal(PageState.Page_Tournaments, run.Page);
+                Assert.Contains("Staff/Staff_modals/Super League", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void LeagueDuringASeasonUpdateShowsThePendingNoticeInsteadOfTheTable()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                run.Server.Set("tournament/get-league-2", "{\"data\":{\"season_update\":true}}");
+                run.Tap("buttonLeague");
+                run.WaitForPage(PageState.Page_Tournaments_League);
+                Assert.DoesNotContain("Eastfield Athletic", run.Screen);
+                Assert.NotNull(PlayerLoop.FindActive("suPendingObj"));
+            }
+        }
+
+        [Fact]
+        public void InternationalCupOpensOnOurGroupWithItsStandingsAndMatches()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                run.Tap("buttonChampions");
+                run.WaitForPage(PageState.Page_Tournaments_CL_GroupView);
+                Assert.Contains("POST tournament/get-international-cup", run.Server.Requests);
+                Assert.Equal(1, PageManager.Instance.CurrentSlideIndex);
+                Assert.Contains("Tournaments/Group B", run.Screen);
+                Assert.Contains("Northbridge Rovers", run.Screen);
+                Assert.Contains("2 - 1", run.Screen);
+                GoToSlide(run, 0);
+                Assert.Contains("Tournaments/Group A", run.Screen);
+                Assert.Contains("Aurora FC", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void InternationalCupShowsNotQualifiedOrWaitingForTheDraw()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                run.Server.Set("tournament/get-international-cup", "{\"data\":{\"cup_drawn\":true,\"in_cup\":false,\"status\":\"group\"}}");
+                run.Tap("buttonChampions");
+                run.WaitForPage(PageState.Page_Tournaments_CL_NotQualified);
+                run.Tap("backButton");
+                run.WaitForPage(PageState.Page_Tournaments);
+
+                run.Server.Set("tournament/get-international-cup", "{\"data\":{\"cup_drawn\":false}}");
+                run.Tap("buttonChampions");
+                run.WaitForPage(PageState.Page_Tournaments_ChampionsLeagueHub);
+                Assert.Contains("Matches/NextMatch/WaitingForDraw", run.Screen);
+            }
+        }
+
+        // The fan ladder is opened from the next-match page's fan-ladder button, as that page does.
+        static GameRun AtLadder(string ladderMain = null)
+        {
+            GameRun run = Returning();
+            if (ladderMain != null)
+            {
+                run.Server.Set("tournament/get-ladder-main", ladderMain);
+            }
+            PageManager.Instance.ShowPage(PageState.Page_Ladder_Match);
+            run.WaitForPage(PageState.Page_Ladder_Match);
+            return run;
+        }
+
+        [Fact]
+        public void LadderShowsOpponentsAndRanksAndAChallengeStartsAMatch()
+        {
+            using (GameRun run = AtLadder())
+            {
+                Assert.Contains("Tournaments/Ladder points: 1240", run.Screen);
+                Assert.Contains("Eastfield", run.Screen);
+                Assert.Contains("+15Tournaments/points.abbr_pts", run.Screen);
+                Assert.Contains("812", run.Screen);
+                run.Tap("challengeButton");
+                Assert.Equal("502", run.Server.LastFields("tournament/create-ladder-match")["opponent_id"]);
+                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
+                Assert.Equal(8801L, PageManager.Instance.CurrentPageOptions.GetLong("matchId"));
+            }
+        }
+
+        [Fact]
+        public void LadderRanksListTheClubsAndSortByCountry()
+        {
+            using (GameRun run = AtLadder())
+            {
+                run.Tap("ShowMoreButton");
+                run.WaitForPage(PageState.Page_Ladder_Ranks);
+                Assert.Equal("1", run.Server.LastFields("tournament/get-ladder")["global"]);
+                Assert.Contains("Eastfield Athletic", run.Screen);
+                run.Tap("countryRank");
+                Assert.Equal("1", run.Server.LastFields("tournament/get-ladder")["country"]);
+            }
+        }
+
+        [Fact]
+        public void LadderRewardsAreClaimedBeforeTheOpponentsShow()
+        {
+            string main = "{\"data\":{\"opponents\":[],\"rating\":1500,\"rewards\":[{\"type\":\"ladder_country\",\"reward\":{\"amount\":40}}]}}";
+            using (GameRun run = AtLadder(main))
+            {
+                Assert.Contains("40 <sprite=5>", run.Screen);
+                run.Tap("claimCountryRewardBtn");
+                Assert.Equal("ladder_country", run.Server.LastFields("tournament/claim-ladder-reward")["type"]);
+                Assert.Contains("25 <sprite=5>", run.Screen);
+                Assert.Null(PlayerLoop.FindActive("claimHolder"));
+                Assert.NotNull(PlayerLoop.FindActive("statsHolder"));
+            }
+        }
+
+        [Fact]
+        public void LadderAtTheDailyMaximumBlocksChallenges()
+        {
+            string main = "{\"data\":{\"opponents\":[],\"rating\":1500,\"ladder_max_reached\":10}}";
+            using (GameRun run = AtLadder(main))
+            {
+                Assert.NotNull(PlayerLoop.FindActive("challengeBlockHolder"));
+                Assert.Contains("Tournaments/ladder_dailymax", run.Screen);
+                Assert.Null(PlayerLoop.FindActive("challengeButton"));
+            }
+        }
+    }
+}
