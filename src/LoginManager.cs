@@ -60,6 +60,12 @@ public class LoginManager : MonoBehaviour
         }
         JToken login = data["data"];
         DataManager.Instance.SetUser(User.UserFromToken(login["user"]));
+        // Tutorial steps are kept on the device; a user the server knows as past the tutorial
+        // does not go through it again on a new install.
+        if (DataManager.Instance.TutorialHasBeenCompleted)
+        {
+            TutorialProgress.MarkALLEventsAsCompleted();
+        }
         DataManager.Instance.OldClubWasDeleted = JsonUtilityFunctions.CheckIfJTokenExists(login["club_deleted"]) && login["club_deleted"].ToObject<bool>();
         if (JsonUtilityFunctions.CheckIfJTokenExists(login["club"]))
         {

@@ -25,5 +25,19 @@ namespace Game.Tests
                 Assert.Contains("Eastmoor", run.Screen);
             }
         }
+
+        [Fact]
+        public void Hub()
+        {
+            using (GameRun run = Returning())
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                run.Tap("buttonMenu");
+                System.Console.WriteLine("----MENU\n" + run.Screen);
+                run.Tap("buttonMenuHub");
+                run.WaitForPage(PageState.Page_ManagerHub);
+                System.Console.WriteLine("----HUB\n" + run.Screen);
+            }
+        }
     }
 }
