@@ -285,6 +285,7 @@ public class TopAppBar : MonoBehaviour
                         // Because the list was just cleared, OnPageSwipe returns early for
                         // single-slide pages.
                         ScrollContainer.GetComponent<CanvasGroup>().alpha = 0f;
+                        UpdateCurrencies();
 
                         return;
                 }

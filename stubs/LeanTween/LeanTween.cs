@@ -369,8 +369,8 @@ public static class LeanTween
         runner = go.AddComponent<LeanTweenRunner>();
     }
 
-    // Called by the runner once per frame: runs every tween made on an earlier frame whose delay has
-    // passed, in the order they were made.
+    // Called by the runner once per frame: runs every tween made on an earlier frame whose delay and
+    // duration have passed (an endless loop: its delay), in the order they were made.
     internal static void Tick(LeanTweenRunner caller)
     {
         if (caller != runner)
@@ -381,7 +381,7 @@ public static class LeanTween
         List<LTDescr> due = new List<LTDescr>();
         foreach (LTDescr tween in tweens)
         {
-            if (!tween.started && tween.createdFrame < caller.frame && now - tween.startTime >= tween.delay - 0.0001f)
+            if (!tween.started && tween.createdFrame < caller.frame && now - tween.startTime >= tween.delay + (tween.IsLoopingForever ? 0f : tween.time) - 0.0001f)
             {
                 due.Add(tween);
             }

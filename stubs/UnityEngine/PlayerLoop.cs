@@ -290,15 +290,19 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject root in roots.ToArray())
+            // Objects made while others are torn down (an OnDisable reaching a singleton) go too.
+            for (int pass = 0; pass < 5 && roots.Count > 0; pass++)
             {
-                try
+                foreach (GameObject root in roots.ToArray())
                 {
-                    DestroyNow(root);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
+                    try
+                    {
+                        DestroyNow(root);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
                 }
             }
             roots.Clear();

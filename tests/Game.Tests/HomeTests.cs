@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,9 +11,29 @@ namespace Game.Tests
     /// </summary>
     public class HomeTests
     {
-        static GameRun Returning()
+        static GameRun Returning(System.Action<Server.StubServer> setup = null)
         {
-            return new GameRun(false, server => PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning"));
+            return new GameRun(false, server =>
+            {
+                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
+                if (setup != null)
+                {
+                    setup(server);
+                }
+            });
+        }
+
+        static string NextMatchWithGift(string gift)
+        {
+            JObject data = JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(Server.StubServer.FindDataDir(), "match", "get-next-match.json")));
+            data["data"]["gifts"] = JObject.Parse(gift);
+            return data.ToString();
+        }
+
+        static T Shown<T>() where T : Component
+        {
+            T found = Object.FindObjectOfType<T>();
+            return found != null && found.gameObject.activeInHierarchy ? found : null;
         }
 
         [Fact]
@@ -21,22 +42,238 @@ namespace Game.Tests
             using (GameRun run = Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
-                System.Console.WriteLine(run.Screen);
+                Assert.NotNull(run.Server.LastFields("match/get-next-match"));
+                Assert.Contains("Northbridge", run.Screen);
                 Assert.Contains("Eastmoor", run.Screen);
+                Assert.Contains("Rosa Lindqvist", run.Screen);
+                Assert.Contains("Matches/NextMatch/GoToMatch", run.Screen);
+                run.Tap("matchReadyButton");
+                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
+                Assert.Equal(90017L, PageManager.Instance.CurrentPageOptions.GetLong("matchId"));
             }
         }
 
         [Fact]
-        public void Hub()
+        public void NextMatchTabsJumpToTheRightCompetition()
+        {
+            using (GameRun run = Returning())
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                run.Tap("buttonSelectionCup");
+                Assert.Contains("Valdora", run.Screen);
+                Assert.DoesNotContain("Eastmoor", run.Screen);
+                run.Tap("waitingPrepareTacticsButton");
+                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
+                Assert.Equal(90112L, PageManager.Instance.CurrentPageOptions.GetLong("matchId"));
+
+                run.Tap("buttonMenu");
+                run.Tap("buttonMenuNextMatch");
+                run.WaitForPage(PageState.Page_Next_Match);
+                run.Tap("buttonSelectionFanLeague");
+                run.Tap("worldTourButton");
+                Assert.Equal(PageState.Page_World_Tour, run.Page);
+            }
+        }
+
+        [Fact]
+        public void SeasonDoneOffersTheLeagueAndAClubChangeAtTheServersPrice()
+        {
+            string done = "{\"data\":{\"match\":{\"match_status\":{\"match_tab\":\"l\",\"l\":\"season_done\",\"c\":\"dnq\",\"cl\":\"dnq\"}}}}";
+            using (GameRun run = Returning(server => server.Set("match/get-next-match", done)))
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.Contains("Matches/NextMatch/Season Done", run.Screen);
+                run.Tap("buttonRelegated");
+                Assert.NotNull(run.Server.LastFields("user/get-settings"));
+                Assert.Contains("<sprite=12>25", run.Screen);
+                run.Tap("buttonConfirmPro");
+                Assert.Equal(PageState.Page_ClubCreate, run.Page);
+            }
+        }
+
+        [Fact]
+        public void NextMatchErrorShowsNoMatch()
+        {
+            using (GameRun run = Returning(server => server.Set("match/get-next-match", "{\"error\":\"Season is being prepared\"}")))
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.DoesNotContain("Eastmoor", run.Screen);
+                Assert.Null(PlayerLoop.FindActive("matchReadyButton"));
+            }
+        }
+
+        [Fact]
+        public void ManagerHubShowsQuestsManagerLevelAndFixtures()
         {
             using (GameRun run = Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonMenu");
-                System.Console.WriteLine("----MENU\n" + run.Screen);
                 run.Tap("buttonMenuHub");
                 run.WaitForPage(PageState.Page_ManagerHub);
-                System.Console.WriteLine("----HUB\n" + run.Screen);
+                Assert.False(run.Server.LastFields("club/get-manager-hub").ContainsKey("fake_match"));
+                string screen = run.Screen;
+                Assert.Contains("Game/Quests/win_matches", screen);
+                Assert.Contains("1/3", screen);
+                Assert.Contains("<sprite=3>150,000", screen);
+                Assert.Contains("Clubs/Experience Level 5", screen);
+                Assert.Contains("1500 / 2000", screen);
+                Assert.Contains("Eastmoor Athletic", screen);
+                Assert.Contains("2-1", screen);
+                Assert.Contains("Harlow", screen);
+                run.Tap("btnKickoff");
+                Assert.Equal(PageState.Page_Next_Match, run.Page);
+            }
+        }
+
+        [Fact]
+        public void FirstDayRewardIsClaimedWhenItsCountdownIsOver()
+        {
+            using (GameRun run = Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_1\",\"countdown\":0}"))))
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.NotNull(Shown<LoginReward_ModalContent>());
+                Assert.Contains("Game/Campaigns/Login reward", run.Screen);
+                run.Tap("claimButton");
+                Assert.Equal("DAY_1", run.Server.LastFields("tutorial/claim-gift2")["gift_type"]);
+                Assert.Null(Shown<LoginReward_ModalContent>());
+                Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.RETENTION_DAY1_ISON));
+            }
+        }
+
+        [Fact]
+        public void SecondDayRewardClaimStartsTheNextCountdownAndAFailedClaimDoesNot()
+        {
+            string gift = NextMatchWithGift("{\"type\":\"DAY_2\",\"countdown\":0}");
+            using (GameRun run = Returning(server => server.Set("match/get-next-match", gift)))
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.Contains("Misc/Day X", run.Screen);
+                run.Tap("claimButton");
+                Assert.Equal("DAY_2", run.Server.LastFields("tutorial/claim-gift2")["gift_type"]);
+                Assert.Null(Shown<LoginReward2t4_ModalContent>());
+                Assert.Contains("23:59:", run.Screen);
+            }
+            using (GameRun run = Returning(server =>
+            {
+                server.Set("match/get-next-match", gift);
+                server.Set("tutorial/claim-gift2", "{\"error\":\"Gift already claimed\"}");
+            }))
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                run.Tap("claimButton");
+                Assert.Null(Shown<LoginReward2t4_ModalContent>());
+                Assert.DoesNotContain("23:59:", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void SeventhDayOfTheWeekRewardClaimsAndReportsTheTutorialStep()
+        {
+            using (GameRun run = Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_11\",\"countdown\":0,\"days\":7}"))))
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.NotNull(Shown<LoginReward5t11_ModalContent>());
+                Assert.Contains("Game/Campaigns/Log in X days", run.Screen);
+                run.Tap("claimButton");
+                Assert.Equal("DAY_11", run.Server.LastFields("tutorial/claim-gift2")["gift_type"]);
+                Dictionary<string, string> delta = run.Server.LastFields("public/send-delta-event");
+                Assert.Equal("tutorialStep2", delta["name"]);
+                Assert.Equal("1001", delta["user_id"]);
+                Assert.Equal("12", (string)JObject.Parse(delta["params"])["tutorialStep"]);
+                Assert.Null(Shown<LoginReward5t11_ModalContent>());
+            }
+        }
+
+        [Fact]
+        public void RetentionRewardIntroShowsOnceAndTheCountdownRunsOnThePage()
+        {
+            using (GameRun run = Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_1\",\"countdown\":3600}"))))
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.Null(Shown<RetentionReward_ModalContent>());
+                TutorialProgress.MarkEventAsUncompleted(TutorialEvent.NEXTMATCH_REWARD_CHECK);
+                run.Tap("buttonMenu");
+                run.Tap("buttonMenuNextMatch");
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.NotNull(Shown<RetentionReward_ModalContent>());
+                Assert.Contains("Game/Login reward", run.Screen);
+                run.Tap("mainButton");
+                PlayerLoop.RunFrames(60);
+                Assert.Null(Shown<RetentionReward_ModalContent>());
+                Assert.Contains("59:", run.Screen);
+                Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.NEXTMATCH_REWARD_CHECK));
+            }
+        }
+
+        [Fact]
+        public void BonusOfferLinksToItsPageAndTheHubAsksForAnEngagement()
+        {
+            using (GameRun run = Returning())
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                run.Tap("buttonMenu");
+                run.Tap("buttonMenuHub");
+                run.WaitForPage(PageState.Page_ManagerHub);
+                Assert.False(Modal.Instance.IsVisible);
+
+                ConfigManager.Instance.modalConfig.PopBonusOffer(JObject.Parse("{\"type\":\"youth_price\",\"expires_in\":3600}"));
+                PlayerLoop.RunFrames(30);
+                Assert.Contains("Push/offer_youthdiscount", run.Screen);
+                run.Tap("thanksButton");
+                Assert.Equal(PageState.Page_Youth, run.Page);
+            }
+        }
+
+        [Fact]
+        public void LiveMatchesShowInTheMenuAndOpenTheMatch()
+        {
+            using (GameRun run = Returning())
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                PageManager.Instance.burgerMenu.LiveMatchNotif(true, JArray.Parse(
+                    "[{\"match_id\":90245,\"shirts\":{\"home\":{},\"away\":{}},\"names\":{\"home\":{\"name_short\":\"Valdora\"},\"away\":{\"name_short\":\"Eastmoor\"}}}]"));
+                run.Tap("buttonMenu");
+                Assert.Contains("VAL", run.Screen);
+                Assert.Contains("EAS", run.Screen);
+                run.Tap("goToMatchButton");
+                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
+                Assert.Equal(90245L, PageManager.Instance.CurrentPageOptions.GetLong("matchId"));
+                Assert.False(PageManager.Instance.burgerMenu.MenuIsOpen);
+            }
+        }
+
+        [Fact]
+        public void BurgerMenuAndTopBarTakeTheUserToEveryPageTheyName()
+        {
+            Dictionary<string, PageState> menu = new Dictionary<string, PageState>
+            {
+                { "buttonMenuSquad", PageState.Page_Squad }, { "buttonMenuTraining", PageState.Page_Training_Redirect },
+                { "buttonMenuClub", PageState.Page_Club_Own_Hub }, { "buttonMenuYouth", PageState.Page_Youth },
+                { "buttonMenuTactics", PageState.Page_Tactics }, { "buttonMenuFans", PageState.Page_Fan_Menu },
+                { "buttonMenuTransfer", PageState.Page_Transfer }, { "buttonMenuTournament", PageState.Page_Tournaments },
+                { "buttonMenuSettings", PageState.Page_Settings }, { "buttonMenuVideo", PageState.Page_Offers },
+                { "buttonMenuInbox", PageState.Page_Inbox }, { "buttonMenuFriends", PageState.Page_Friends_Center },
+                { "buttonMenuHub", PageState.Page_ManagerHub }, { "buttonMenuNextMatch", PageState.Page_Next_Match },
+            };
+            using (GameRun run = Returning())
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.Contains("<sprite=3>2,500,000", run.Screen);
+                Assert.Contains("<sprite=12>35", run.Screen);
+                foreach (KeyValuePair<string, PageState> item in menu)
+                {
+                    if (!PageManager.Instance.burgerMenu.MenuIsOpen)
+                    {
+                        run.Tap("buttonMenu");
+                    }
+                    run.Tap(item.Key);
+                    Assert.Equal(item.Value, run.Page);
+                }
+                run.Tap("buttonBack");
+                Assert.Equal(PageState.Page_ManagerHub, run.Page);
+                run.Tap("buttonPro");
+                Assert.NotNull(Object.FindObjectOfType<BuyPro_ModalContent>());
             }
         }
     }

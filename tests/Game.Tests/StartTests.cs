@@ -24,6 +24,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ReturningUserLandsOnTheFirstPageAfterLogin()
+        {
+            using (GameRun run = new GameRun(false, server => PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning")))
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.Equal("returning", run.Server.LastFields("user/login")["token"]);
+                Assert.Equal(501, DataManager.Instance.CLUBID);
+                Assert.NotNull(run.Server.LastFields("match/get-next-match"));
+                Assert.Contains("Northbridge", run.Screen);
+                Assert.Contains("<sprite=3>", run.Screen);
+            }
+        }
+
+        [Fact]
         public void ServerSelectComesFirstAndEachChoiceSetsTheDomain()
         {
             using (GameRun run = new GameRun(true))
