@@ -42,6 +42,7 @@ namespace Game.Tests
         {
             using (GameRun run = AtTournaments())
             {
+                TutorialProgress.MarkEventAsUncompleted(TutorialEvent.LEAGUE_EVENT);
                 run.Tap("buttonLeague");
                 run.WaitForPage(PageState.Page_Tournaments_League);
                 Assert.Equal("501", run.Server.LastFields("tournament/get-league-2")["club_id"]);
