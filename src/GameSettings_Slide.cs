@@ -242,11 +242,16 @@ public class GameSettings_Slide : Slide
 
         rateButton.ButtonClick = () =>
         {
+            AppRating appRating = AppRating.Create(PageManager.Instance.topCameraManager, Config.ANDROID_STORE == ANDROID_STORES.AMAZON ? AppRating.AndroidStore.AMAZON : AppRating.AndroidStore.GOOGLEPLAY);
+            appRating.OnRespond = (response) => { hasRatedApp = response == AppRating.Response.YES; SetRatingButton(); };
+            appRating.ForceRun("Pro 11", DataManager.Instance.LANGUAGE);
         };
 
         likeButton.ButtonClick = () =>
         {
-
+            Application.OpenURL("https://fans.example/pro-11");
+            hasLikedApp = true;
+            SetLikeButton();
         };
         termsButton.ButtonClick = () =>
         {
@@ -539,6 +544,15 @@ public class GameSettings_Slide : Slide
                         break;
                     case GameSettingsType.TypeOfSettings.Google:
                         SetGoogleButton();
+                        break;
+                    case GameSettingsType.TypeOfSettings.Email:
+                        SetEmailButton();
+                        break;
+                    case GameSettingsType.TypeOfSettings.Rate:
+                        SetRatingButton();
+                        break;
+                    case GameSettingsType.TypeOfSettings.Follow:
+                        SetLikeButton();
                         break;
                     case GameSettingsType.TypeOfSettings.CloseRestart:
 

@@ -1,4 +1,5 @@
-// Stand-in for the Tastybits native gallery plug-in (Tastybits.NativeGallery): the gallery has no pictures, so nothing is ever picked and the pick callback is not called.
+// Stand-in for the Tastybits native gallery plug-in (Tastybits.NativeGallery): the gallery has no pictures, so the pick
+// callback gets no texture, unless a test has put one in PickedImage.
 using System;
 using UnityEngine;
 
@@ -33,9 +34,16 @@ namespace Tastybits.NativeGallery
 
         public LoadImageMethods LoadImageMethod;
 
-        // The picker closes without a choice: the callback (picked texture and its orientation) never runs.
+        // The picture a test has chosen to be picked; null: the user picks nothing.
+        public static Texture2D PickedImage;
+
+        // The picker closes at once and hands back the picked texture (null when none) and its orientation.
         public static void OpenGallery(Action<Texture2D, ImageOrientation> callback)
         {
+            if (callback != null)
+            {
+                callback(PickedImage, ImageOrientation.Up);
+            }
         }
     }
 
