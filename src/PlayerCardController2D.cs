@@ -85,6 +85,17 @@ public class PlayerCardController2D : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A tap on the card (its Button) opens the player's 3D card.
+    /// </summary>
+    public void OpenPlayerCard3D()
+    {
+        if (CardInfo != null)
+        {
+            PlayerCard.GeneratePlayerCard3D(CardInfo.id + string.Empty);
+        }
+    }
+
     public void SetPriceLabel(long price)
     {
         if (priceLabel != null)
