@@ -64,5 +64,52 @@ namespace Game.Tests
                 Assert.Equal(PageState.Page_Tactics, run.Page);
             }
         }
+
+        [Fact]
+        public void SuggestedSigningPicksAWeakStarterAsTheSearchComparison()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                OpenFromMenu(run, "buttonMenuTransfer", PageState.Page_Transfer);
+                run.Tap("buttonOpenAdvancedSearch");
+                run.WaitForPage(PageState.Page_TransferSelectSuggestedPlayer);
+                Assert.Contains("POST tactics/get-tactics", run.Server.Requests);
+                Assert.Contains("Quill", run.Screen);
+                Assert.Equal("Tomas Brink", Object.FindObjectOfType<TransferSelect_Slide>().currentSelectedPlayer.name.fullName);
+
+                run.Tap("Box_ML");
+                Assert.Equal("Theo Quill", Object.FindObjectOfType<TransferSelect_Slide>().currentSelectedPlayer.name.fullName);
+                run.Tap("selectButton");
+                run.WaitForPage(PageState.Page_Transfer);
+                Assert.Contains("Players/Transfer/selectedplayer", run.Screen);
+                Assert.Equal(44, (int)PlayerLoop.FindActive("MidfieldSkill").GetComponent<CircleSkill>().scoreValue);
+                run.Tap("buttonSearch");
+                Assert.Equal("44", run.Server.LastFields("transfer/get-transfer-list")["mid_skill"]);
+            }
+        }
+
+        [Fact]
+        public void YouthPullShowsThreeNewPlayersAndSellsOne()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                OpenFromMenu(run, "buttonMenuYouth", PageState.Page_Youth);
+                Assert.Contains("POST player/get-youth", run.Server.Requests);
+                Assert.NotNull(PlayerLoop.FindActive("buttonPullFree"));
+                run.Tap("buttonPullFree");
+                PlayerLoop.RunFrames(400);
+                Assert.Equal("0", run.Server.LastFields("player/pull-youth2")["youth_type"]);
+                Assert.Contains("Milo Hart", run.Screen);
+                Assert.Contains("Ravi Doon", run.Screen);
+                Assert.Contains("900,000", run.Screen);
+                Assert.Equal(5, Object.FindObjectOfType<Youth_Slide>().card3Rarity);
+
+                run.Tap("buttonSellCard1");
+                Assert.Equal("701", run.Server.LastFields("player/sell-player")["player_id"]);
+                Assert.Null(PlayerLoop.FindActive("buttonSellCard1"));
+                run.Tap("buttonContinue");
+                Assert.Equal(2, run.Server.Requests.Count(r => r == "POST player/get-youth"));
+            }
+        }
     }
 }
