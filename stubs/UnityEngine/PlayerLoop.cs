@@ -612,6 +612,21 @@ namespace UnityEngine
             ped.pointerPress = null;
             ExecuteEvents.ExecuteHierarchy(go, ped, ExecuteEvents.pointerExitHandler);
             ped.pointerEnter = null;
+            // As Unity does for a click on an enabled collider: OnMouseDown, then OnMouseUpAsButton.
+            Collider collider = go.GetComponent<Collider>();
+            if (collider != null && collider.enabled)
+            {
+                foreach (string message in new[] { "OnMouseDown", "OnMouseUpAsButton" })
+                {
+                    foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                    {
+                        if (mb.enabled && Lifecycle.Has(mb, message))
+                        {
+                            Guard(() => Lifecycle.Message(mb, message));
+                        }
+                    }
+                }
+            }
             return true;
         }
 

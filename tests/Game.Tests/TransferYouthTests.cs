@@ -1,4 +1,5 @@
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using DraroLin;
 using UnityEngine;
 using Xunit;
@@ -109,6 +110,44 @@ namespace Game.Tests
                 Assert.Null(PlayerLoop.FindActive("buttonSellCard1"));
                 run.Tap("buttonContinue");
                 Assert.Equal(2, run.Server.Requests.Count(r => r == "POST player/get-youth"));
+            }
+        }
+
+        [Fact]
+        public void BonusPacksShowCashAndTurnTheRewardedPlayerCard()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                JToken claimed = JToken.Parse("[{\"type\":\"cash\",\"amount\":250000},{\"type\":\"player\",\"player\":" +
+                    "{\"id\":901,\"name\":{\"first_name\":\"Lars\",\"last_name\":\"Quent\",\"full_name\":\"Lars Quent\"},\"rarity\":4,\"potential\":150,\"skill_sum\":{\"a\":40,\"m\":55,\"d\":30}}}]");
+                ConfigManager.Instance.modalConfig.PopBonusPacksClaimed(claimed, true);
+                PlayerLoop.RunFrames(400);
+                Assert.Contains("250,000 <sprite=4>", run.Screen);
+                Assert.Contains("Lars Quent", run.Screen);
+                run.Tap("proceedButton");
+                Assert.Equal(PageState.Page_Tactics, run.Page);
+            }
+        }
+
+        [Fact]
+        public void AchievementGiftOpensAChestAndRefreshesTheSessionOnOffers()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                run.Tap("buttonMenu");
+                run.Tap("buttonMenuVideo");
+                Assert.Equal(PageState.Page_Offers, run.Page);
+                JObject data = JObject.Parse("{\"data\":{\"rewards\":[{\"type\":\"credits\",\"amount\":25}]}}");
+                ConfigManager.Instance.modalConfig.PopAchievementGift(3, 1, data);
+                PlayerLoop.RunFrames(60);
+                OpenRewardChest[] chests = Object.FindObjectsOfType<OpenRewardChest>();
+                Assert.Equal(3, chests.Length);
+                Assert.True(PlayerLoop.Tap(chests[1].gameObject));
+                PlayerLoop.RunFrames(200);
+                Assert.Contains("+ 25", run.Screen);
+                run.Tap("continueBtn");
+                PlayerLoop.RunFrames(120);
+                Assert.Contains("POST user/session-info", run.Server.Requests);
             }
         }
     }
