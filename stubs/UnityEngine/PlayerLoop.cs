@@ -290,15 +290,20 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject root in roots.ToArray())
+            // Teardown callbacks (OnDisable/OnDestroy) may build new objects (e.g. a manager's
+            // Instance getter): those are destroyed too, in a few more passes.
+            for (int pass = 0; pass < 5 && roots.Count > 0; pass++)
             {
-                try
+                foreach (GameObject root in roots.ToArray())
                 {
-                    DestroyNow(root);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
+                    try
+                    {
+                        DestroyNow(root);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
                 }
             }
             roots.Clear();
