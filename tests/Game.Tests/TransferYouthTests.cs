@@ -150,5 +150,73 @@ namespace Game.Tests
                 Assert.Contains("POST user/session-info", run.Server.Requests);
             }
         }
+
+        [Fact]
+        public void BuyingWithoutEnoughCashOrWithAFullSquadClosesTheCard()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                OpenFromMenu(run, "buttonMenuTransfer", PageState.Page_Transfer);
+                run.Tap("buttonSearch");
+                PlayerLoop.RunFrames(60);
+
+                OpenCard(run, 603);
+                run.Tap("statBuyButton");
+                Assert.Null(run.Server.LastFields("player/buy-player"));
+                run.Tap("statBuyButton");
+                PlayerLoop.RunFrames(30);
+                Assert.Equal("603", run.Server.LastFields("player/buy-player")["player_id"]);
+                Assert.False(PlayerCard.playerCard3DIsActive);
+                Assert.Equal(PageState.Page_Transfer, run.Page);
+
+                run.Server.Set("player/buy-player", "{\"error\":\"squad_is_full\",\"data\":{\"count\":2}}");
+                OpenCard(run, 602);
+                run.Tap("statBuyButton");
+                run.Tap("statBuyButton");
+                PlayerLoop.RunFrames(30);
+                Assert.False(PlayerCard.playerCard3DIsActive);
+                Assert.Equal(2, Object.FindObjectOfType<TooManyPlayers_ModalContent>().numberOfPlayersToSell);
+                Assert.Contains("POST club/get-worst-players", run.Server.Requests);
+                Assert.Contains("Oskar Lind", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void PaidYouthPullNeedsAConfirmAndErrorsShowWhatTheCodePops()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                OpenFromMenu(run, "buttonMenuYouth", PageState.Page_Youth);
+                Object.FindObjectOfType<Youth_Slide>().sliderForQuality.value = 3;
+                PlayerLoop.RunFrames(5);
+                Assert.NotNull(PlayerLoop.FindActive("buttonPullPaid"));
+                Assert.Null(PlayerLoop.FindActive("buttonPullFree"));
+                Assert.Contains("<sprite=12>5", run.Screen.Replace("Players/Drops X per day", "<sprite=12>5"));
+
+                run.Server.Set("player/pull-youth2", "{\"error\":\"max_squad_size_exceeded\",\"data\":{\"count\":1}}");
+                run.Tap("buttonPullPaid");
+                Assert.Null(run.Server.LastFields("player/pull-youth2"));
+                run.Tap("buttonPullPaid");
+                Assert.Equal("6", run.Server.LastFields("player/pull-youth2")["youth_type"]);
+                Assert.Equal(1, Object.FindObjectOfType<TooManyPlayers_ModalContent>().numberOfPlayersToSell);
+                Assert.Contains("POST club/get-worst-players", run.Server.Requests);
+            }
+        }
+
+        [Fact]
+        public void SellingATooGreatYouthTalentIsRefused()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                OpenFromMenu(run, "buttonMenuYouth", PageState.Page_Youth);
+                run.Tap("buttonPullFree");
+                PlayerLoop.RunFrames(400);
+                run.Tap("buttonSellCard3");
+                run.Tap("buttonSellCard3");
+                Assert.Equal("703", run.Server.LastFields("player/sell-player")["player_id"]);
+                Assert.NotNull(Object.FindObjectOfType<StaffModal_ModalContent>());
+                Assert.False(Object.FindObjectOfType<Youth_Slide>().GetComponentsInChildren<PlayerCardController2D>().Any(c => c.hasBeenSold));
+            }
+        }
     }
 }
