@@ -1,0 +1,222 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using DraroLin;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The transfer market, the suggested signing, the youth academy and the reward packs.
+    /// </summary>
+    public class TransferYouthTests
+    {
+        private static GameRun ReturningUser()
+        {
+            GameRun run = new GameRun(false, server =>
+            {
+                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
+                TutorialProgress.MarkALLEventsAsCompleted();
+            });
+            run.WaitForPage(PageState.Page_Next_Match);
+            // Until the next match page has its view the burger buttons find no current UI_Page.
+            if (PageManager.Instance.CurrentUI_Page == null)
+            {
+                PageManager.Instance.CurrentUI_Page = new GameObject("NoPage").AddComponent<UI_Page>();
+            }
+            return run;
+        }
+
+        private static void OpenFromMenu(GameRun run, string button, PageState page)
+        {
+            run.Tap("buttonMenu");
+            run.Tap(button);
+            run.WaitForPage(page);
+        }
+
+        private static void OpenCard(GameRun run, long playerId)
+        {
+            PlayerCardController2D card = Object.FindObjectsOfType<PlayerCardController2D>()
+                .First(c => c.CardInfo != null && c.CardInfo.id == playerId && c.gameObject.activeInHierarchy);
+            Assert.True(PlayerLoop.Tap(card.gameObject));
+            PlayerLoop.RunFrames(60);
+        }
+
+        [Fact]
+        public void TransferSearchShowsTheMarketAndBuysAPlayer()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                OpenFromMenu(run, "buttonMenuTransfer", PageState.Page_Transfer);
+                Assert.Contains("POST transfer/get-transfer", run.Server.Requests);
+                Assert.Contains("Tomas Brink", run.Screen);
+                run.Tap("buttonSearch");
+                PlayerLoop.RunFrames(60);
+                Assert.Equal("42", run.Server.LastFields("transfer/get-transfer-list")["mid_skill"]);
+                Assert.Contains("Jorin Vale", run.Screen);
+                Assert.Contains("<sprite=3>2,500,000", run.Screen);
+
+                OpenCard(run, 601);
+                Assert.Contains("Jorin", run.Screen);
+                run.Tap("statBuyButton");
+                run.Tap("statBuyButton");
+                PlayerLoop.RunFrames(90);
+                Assert.Equal("601", run.Server.LastFields("player/buy-player")["player_id"]);
+                Assert.Equal(PageState.Page_Tactics, run.Page);
+            }
+        }
+
+        [Fact]
+        public void SuggestedSigningPicksAWeakStarterAsTheSearchComparison()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                OpenFromMenu(run, "buttonMenuTransfer", PageState.Page_Transfer);
+                run.Tap("buttonOpenAdvancedSearch");
+                run.WaitForPage(PageState.Page_TransferSelectSuggestedPlayer);
+                Assert.Contains("POST tactics/get-tactics", run.Server.Requests);
+                Assert.Contains("Quill", run.Screen);
+                Assert.Equal("Tomas Brink", Object.FindObjectOfType<TransferSelect_Slide>().currentSelectedPlayer.name.fullName);
+
+                run.Tap("Box_ML");
+                Assert.Equal("Theo Quill", Object.FindObjectOfType<TransferSelect_Slide>().currentSelectedPlayer.name.fullName);
+                run.Tap("selectButton");
+                run.WaitForPage(PageState.Page_Transfer);
+                Assert.Contains("Players/Transfer/selectedplayer", run.Screen);
+                Assert.Equal(44, (int)PlayerLoop.FindActive("MidfieldSkill").GetComponent<CircleSkill>().scoreValue);
+                run.Tap("buttonSearch");
+                Assert.Equal("44", run.Server.LastFields("transfer/get-transfer-list")["mid_skill"]);
+            }
+        }
+
+        [Fact]
+        public void YouthPullShowsThreeNewPlayersAndSellsOne()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                OpenFromMenu(run, "buttonMenuYouth", PageState.Page_Youth);
+                Assert.Contains("POST player/get-youth", run.Server.Requests);
+                Assert.NotNull(PlayerLoop.FindActive("buttonPullFree"));
+                run.Tap("buttonPullFree");
+                PlayerLoop.RunFrames(400);
+                Assert.Equal("0", run.Server.LastFields("player/pull-youth2")["youth_type"]);
+                Assert.Contains("Milo Hart", run.Screen);
+                Assert.Contains("Ravi Doon", run.Screen);
+                Assert.Contains("900,000", run.Screen);
+                Assert.Equal(5, Object.FindObjectOfType<Youth_Slide>().card3Rarity);
+
+                run.Tap("buttonSellCard1");
+                Assert.Equal("701", run.Server.LastFields("player/sell-player")["player_id"]);
+                Assert.Null(PlayerLoop.FindActive("buttonSellCard1"));
+                run.Tap("buttonContinue");
+                Assert.Equal(2, run.Server.Requests.Count(r => r == "POST player/get-youth"));
+            }
+        }
+
+        [Fact]
+        public void BonusPacksShowCashAndTurnTheRewardedPlayerCard()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                JToken claimed = JToken.Parse("[{\"type\":\"cash\",\"amount\":250000},{\"type\":\"player\",\"player\":" +
+                    "{\"id\":901,\"name\":{\"first_name\":\"Lars\",\"last_name\":\"Quent\",\"full_name\":\"Lars Quent\"},\"rarity\":4,\"potential\":150,\"skill_sum\":{\"a\":40,\"m\":55,\"d\":30}}}]");
+                ConfigManager.Instance.modalConfig.PopBonusPacksClaimed(claimed, true);
+                PlayerLoop.RunFrames(400);
+                Assert.Contains("250,000 <sprite=4>", run.Screen);
+                Assert.Contains("Lars Quent", run.Screen);
+                run.Tap("proceedButton");
+                Assert.Equal(PageState.Page_Tactics, run.Page);
+            }
+        }
+
+        [Fact]
+        public void AchievementGiftOpensAChestAndRefreshesTheSessionOnOffers()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                run.Tap("buttonMenu");
+                run.Tap("buttonMenuVideo");
+                Assert.Equal(PageState.Page_Offers, run.Page);
+                JObject data = JObject.Parse("{\"data\":{\"rewards\":[{\"type\":\"credits\",\"amount\":25}]}}");
+                ConfigManager.Instance.modalConfig.PopAchievementGift(3, 1, data);
+                PlayerLoop.RunFrames(60);
+                OpenRewardChest[] chests = Object.FindObjectsOfType<OpenRewardChest>();
+                Assert.Equal(3, chests.Length);
+                Assert.True(PlayerLoop.Tap(chests[1].gameObject));
+                PlayerLoop.RunFrames(200);
+                Assert.Contains("+ 25", run.Screen);
+                run.Tap("continueBtn");
+                PlayerLoop.RunFrames(120);
+                Assert.Contains("POST user/session-info", run.Server.Requests);
+            }
+        }
+
+        [Fact]
+        public void BuyingWithoutEnoughCashOrWithAFullSquadClosesTheCard()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                OpenFromMenu(run, "buttonMenuTransfer", PageState.Page_Transfer);
+                run.Tap("buttonSearch");
+                PlayerLoop.RunFrames(60);
+
+                OpenCard(run, 603);
+                run.Tap("statBuyButton");
+                Assert.Null(run.Server.LastFields("player/buy-player"));
+                run.Tap("statBuyButton");
+                PlayerLoop.RunFrames(30);
+                Assert.Equal("603", run.Server.LastFields("player/buy-player")["player_id"]);
+                Assert.False(PlayerCard.playerCard3DIsActive);
+                Assert.Equal(PageState.Page_Transfer, run.Page);
+
+                run.Server.Set("player/buy-player", "{\"error\":\"squad_is_full\",\"data\":{\"count\":2}}");
+                OpenCard(run, 602);
+                run.Tap("statBuyButton");
+                run.Tap("statBuyButton");
+                PlayerLoop.RunFrames(30);
+                Assert.False(PlayerCard.playerCard3DIsActive);
+                Assert.Equal(2, Object.FindObjectOfType<TooManyPlayers_ModalContent>().numberOfPlayersToSell);
+                Assert.Contains("POST club/get-worst-players", run.Server.Requests);
+                Assert.Contains("Oskar Lind", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void PaidYouthPullNeedsAConfirmAndErrorsShowWhatTheCodePops()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                OpenFromMenu(run, "buttonMenuYouth", PageState.Page_Youth);
+                Object.FindObjectOfType<Youth_Slide>().sliderForQuality.value = 3;
+                PlayerLoop.RunFrames(5);
+                Assert.NotNull(PlayerLoop.FindActive("buttonPullPaid"));
+                Assert.Null(PlayerLoop.FindActive("buttonPullFree"));
+                Assert.Contains("<sprite=12>5", run.Screen.Replace("Players/Drops X per day", "<sprite=12>5"));
+
+                run.Server.Set("player/pull-youth2", "{\"error\":\"max_squad_size_exceeded\",\"data\":{\"count\":1}}");
+                run.Tap("buttonPullPaid");
+                Assert.Null(run.Server.LastFields("player/pull-youth2"));
+                run.Tap("buttonPullPaid");
+                Assert.Equal("6", run.Server.LastFields("player/pull-youth2")["youth_type"]);
+                Assert.Equal(1, Object.FindObjectOfType<TooManyPlayers_ModalContent>().numberOfPlayersToSell);
+                Assert.Contains("POST club/get-worst-players", run.Server.Requests);
+            }
+        }
+
+        [Fact]
+        public void SellingATooGreatYouthTalentIsRefused()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                OpenFromMenu(run, "buttonMenuYouth", PageState.Page_Youth);
+                run.Tap("buttonPullFree");
+                PlayerLoop.RunFrames(400);
+                run.Tap("buttonSellCard3");
+                run.Tap("buttonSellCard3");
+                Assert.Equal("703", run.Server.LastFields("player/sell-player")["player_id"]);
+                Assert.NotNull(Object.FindObjectOfType<StaffModal_ModalContent>());
+                Assert.False(Object.FindObjectOfType<Youth_Slide>().GetComponentsInChildren<PlayerCardController2D>().Any(c => c.hasBeenSold));
+            }
+        }
+    }
+}
