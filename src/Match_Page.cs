@@ -225,6 +225,7 @@ public class Match_Page : TalbeTo
             tempObj.transform.localPosition = new Vector3(0, 0);
         }
         SkipErrorTextHolder.SetActive(false);
+        PageManager.Instance.MoveObjectToEffectLayer(tempObj);
 
         switch (skipError)
         {
@@ -248,7 +249,6 @@ public class Match_Page : TalbeTo
                 break;
         }
 
-        PageManager.Instance.MoveObjectToEffectLayer(tempObj);
         StartCoroutine(HideOnSkip());
     }
 

@@ -290,6 +290,9 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            // An OnDisable/OnDestroy that reaches a manager's Instance while the scene is torn
+            // down makes a new root; those are torn down too (a few rounds at most).
+            for (int round = 0; round < 5 && roots.Count > 0; round++)
             foreach (GameObject root in roots.ToArray())
             {
                 try
