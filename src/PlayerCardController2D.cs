@@ -1,12 +1,13 @@
 using Privelia;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// The flat player card: photo, name, rarity and the skill circles of one player, with an
 /// optional price tag and "new" mark. PlayerCard.GeneratePlayerCard2D places it.
 /// </summary>
-public class PlayerCardController2D : MonoBehaviour
+public class PlayerCardController2D : MonoBehaviour, IPointerClickHandler
 {
     public PhotoShootRequester playerPhoto;
     public TextMeshProUGUI playerNameLabel;
@@ -94,6 +95,17 @@ public class PlayerCardController2D : MonoBehaviour
         if (priceLabelText != null)
         {
             priceLabelText.text = "<sprite=3>" + UtilityFunctions.CashToString(price);
+        }
+    }
+
+    /// <summary>
+    /// A tap on the card opens the player's 3D card.
+    /// </summary>
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        if (CardInfo != null && !hasBeenSold)
+        {
+            PlayerCard.GeneratePlayerCard3D(CardInfo.id + string.Empty);
         }
     }
 
