@@ -97,5 +97,76 @@ namespace Game.Tests
                 Assert.Contains("Ivo Marsh", run.Screen);
             }
         }
+
+        [Fact]
+        public void FilterSwitchesTheSquadToTheSkillListSortedByValue()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenFromMenu(run, "buttonMenuSquad", PageState.Page_Squad);
+                run.Tap("buttonFilter");
+                run.Tap("toggleValue");
+                run.Tap("buttonFilter");
+                run.Tap("toggleDispBySkills");
+                Assert.Equal(Squad_Slide.DisplayOption.LIST, DataManager.Instance.SquadDisplayOption);
+                Assert.Equal(Binder.SortingOption.VALUE, DataManager.Instance.SquadSortingOption);
+                string screen = run.Screen;
+                output.WriteLine(screen);
+                // Outfield players by value, then the goalkeepers under their header.
+                Assert.True(screen.IndexOf("Emil Castor") < screen.IndexOf("Dario Fenn"));
+                Assert.True(screen.IndexOf("Dario Fenn") < screen.IndexOf("Goalkeepers"));
+                Assert.True(screen.IndexOf("Goalkeepers") < screen.IndexOf("Tomas Varga"));
+                run.Tap("buttonSpawnPlayerCard");
+                PlayerLoop.RunFrames(30);
+                Assert.Equal("2011", run.Server.LastFields("player/get-player")["player_id"]);
+            }
+        }
+
+        [Fact]
+        public void ForcedSaleWhenTheSquadIsFullSellsFromTheWeakestPlayers()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenFromMenu(run, "buttonMenuSquad", PageState.Page_Squad);
+                run.Server.Set("player/get-player", "{\"data\":{\"player\":{\"id\":3100,\"name\":{\"first_name\":\"Rico\",\"last_name\":\"Vale\",\"full_name\":\"Rico Vale\"},"
+                    + "\"skills\":[50,50,50,50,50,50,50,50,50,50],\"skill_sum\":{\"a\":60,\"m\":40,\"d\":20},\"age\":{\"years\":24},\"status\":{\"is_fit\":true},"
+                    + "\"club\":{\"id\":777,\"name\":\"Lakeside Rovers\"},\"transfer\":{\"price\":90000,\"expiry\":1765680000}}}}");
+                run.Server.Set("player/buy-player", "{\"error\":\"squad_is_full\",\"data\":{\"count\":1}}");
+                OpenCardOf(run, "Emil Castor");
+                Assert.Contains("<sprite=3>90K", run.Screen);
+                run.Tap("statBuyButton");
+                run.Tap("statBuyButton");
+                Assert.Equal("3100", run.Server.LastFields("player/buy-player")["player_id"]);
+                Assert.False(PlayerCard.playerCard3DIsActive);
+                Assert.Equal("3", run.Server.LastFields("club/get-worst-players")["amount"]);
+                output.WriteLine(run.Screen);
+                Assert.Contains("Milo Grange", run.Screen);
+                Assert.Contains("Players/TooLarge_squad/WemustsellXplayers", run.Screen);
+                run.Tap("player1SellButton");
+                Assert.Equal("2013", run.Server.LastFields("player/sell-player")["player_id"]);
+                Assert.Contains("Players/Stamps/Sold", run.Screen);
+            }
+        }
+
+        [Theory]
+        [InlineData("squad_too_small", "Staff/Staff_modals/squad_too_small")]
+        [InlineData("squad_gk_too_small", "Staff/Staff_modals/squad_too_smallGK")]
+        [InlineData("cant_sell_player", "Staff/Staff_modal/toogreattalent_tosell")]
+        public void ASaleTheServerRefusesClosesTheCardAndKeepsThePlayer(string error, string message)
+        {
+            using (GameRun run = Returning())
+            {
+                OpenFromMenu(run, "buttonMenuSquad", PageState.Page_Squad);
+                run.Server.Set("player/sell-player", "{\"error\":\"" + error + "\"}");
+                OpenCardOf(run, "Emil Castor");
+                run.Tap("buttonSlideRight");
+                run.Tap("detailsSellPlayerButton");
+                run.Tap("detailsSellPlayerButton");
+                Assert.Equal("2011", run.Server.LastFields("player/sell-player")["player_id"]);
+                Assert.False(PlayerCard.playerCard3DIsActive);
+                Assert.Contains(message, run.Screen);
+                Assert.Contains("Emil Castor", run.Screen);
+            }
+        }
     }
 }
