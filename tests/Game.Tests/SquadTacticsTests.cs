@@ -168,5 +168,28 @@ namespace Game.Tests
                 Assert.Contains("Emil Castor", run.Screen);
             }
         }
+
+        [Fact]
+        public void TacticsShowsTheLineUpAndAPlayerPutInFromTheListIsSaved()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenFromMenu(run, "buttonMenuTactics", PageState.Page_Tactics);
+                Assert.Contains("POST tactics/get-tactics", run.Server.Requests);
+                output.WriteLine(run.Screen);
+                // Strength: the starters' skill in their line (62 + 58+64+61+55 + 57+63+60+55 + 66+59).
+                Assert.Equal("660", Object.FindObjectOfType<Tactics_Slide>().strength.text);
+                Assert.Contains("N. Brandt", run.Screen);
+                TacticsPlayerRow row = Object.FindObjectsOfType<TacticsPlayerRow>().First(r => r.player != null && r.player.id == 2002);
+                Assert.True(PlayerLoop.Tap(row.gameObject));
+                PlayerLoop.RunFrames(10);
+                run.Tap("Box_GK");
+                var saved = run.Server.LastFields("tactics/set-lineup");
+                Assert.Equal("gk", saved["players[2002]"]);
+                Assert.False(saved.ContainsKey("players[2001]"));
+                Assert.Equal("sub1", saved["players[2013]"]);
+                Assert.Equal("646", Object.FindObjectOfType<Tactics_Slide>().strength.text);
+            }
+        }
     }
 }
