@@ -282,6 +282,7 @@ public class Tactics_Slide : Slide
         else {
             // With no tutorial pending, input is enabled straight away.
             lastTutModalPopped = true;
+            PageManager.UnblockSliding();
         }
     }
 

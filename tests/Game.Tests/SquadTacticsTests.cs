@@ -191,5 +191,40 @@ namespace Game.Tests
                 Assert.Equal("646", Object.FindObjectOfType<Tactics_Slide>().strength.text);
             }
         }
+
+        [Fact]
+        public void AdvancedTacticsSetStyleMentalityFocusAndCaptain()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenFromMenu(run, "buttonMenuTactics", PageState.Page_Tactics);
+                TopAppBar topBar = PageManager.Instance.GetTopBar();
+                Assert.True(PlayerLoop.Tap(topBar._listOfScrollMarkerRecs[1].gameObject));
+                PlayerLoop.RunFrames(30);
+                Assert.Equal(1, PageManager.Instance.CurrentSlideIndex);
+                Assert.Contains("Matches/AttackStyle/Wing", run.Screen);
+                Assert.Contains("K. Hallow", run.Screen);
+
+                run.Tap("button_StyleRight");
+                Assert.Equal("3", run.Server.LastFields("tactics/set-attacking-style")["attacking_style"]);
+
+                Object.FindObjectOfType<SliderEvents>().GetComponent<UnityEngine.UI.Slider>().value = 6;
+                PlayerLoop.RunFrames(5);
+                Assert.Equal("6", run.Server.LastFields("tactics/set-mentality")["mentality"]);
+
+                run.Tap("focusSideDropdown");
+                run.Tap("buttonFocusLeft");
+                Assert.Equal("2", run.Server.LastFields("tactics/set-focus-side")["focus_side"]);
+                Assert.Contains("Matches/FocusSide/Left", run.Screen);
+
+                run.Tap("captainDropdown");
+                Assert.Contains("Matches/Tactics/SelectCaptain", run.Screen);
+                TacticsPlayerSelectButton castor = Object.FindObjectsOfType<TacticsPlayerSelectButton>().First(b => b.id == 2011);
+                Assert.True(PlayerLoop.Tap(castor.gameObject));
+                PlayerLoop.RunFrames(30);
+                Assert.Equal("2011", run.Server.LastFields("tactics/set-captain")["player_id"]);
+                Assert.Contains("E. Castor", run.Screen);
+            }
+        }
     }
 }
