@@ -17,6 +17,10 @@ namespace Game.Tests
             {
                 PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
                 TutorialProgress.MarkALLEventsAsCompleted();
+                // This area's line-up and weakest players, kept beside the tests.
+                string data = System.IO.Path.Combine(Server.StubServer.FindDataDir(), "..", "..", "..", "tests", "Game.Tests", "Data");
+                server.Set("tactics/get-tactics", System.IO.File.ReadAllText(System.IO.Path.Combine(data, "get-tactics.json")));
+                server.Set("club/get-worst-players", System.IO.File.ReadAllText(System.IO.Path.Combine(data, "get-worst-players.json")));
             });
             run.WaitForPage(PageState.Page_Next_Match);
             // Until the next match page has its view the burger buttons find no current UI_Page.
@@ -39,7 +43,7 @@ namespace Game.Tests
             PlayerCardController2D card = Object.FindObjectsOfType<PlayerCardController2D>()
                 .First(c => c.CardInfo != null && c.CardInfo.id == playerId && c.gameObject.activeInHierarchy);
             Assert.True(PlayerLoop.Tap(card.gameObject));
-            PlayerLoop.RunFrames(60);
+            PlayerLoop.RunFrames(150);
         }
 
         [Fact]
