@@ -93,6 +93,7 @@ namespace UnityEngine
         static readonly HashSet<string> loading = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
         static readonly object Skip = new object();
+        static readonly HashSet<KeyValuePair<object, string>> explicitNulls = new HashSet<KeyValuePair<object, string>>();
 
         class Context
         {
@@ -415,6 +416,12 @@ namespace UnityEngine
                 if (setter == null)
                 {
                     Debug.LogWarning("Resources: " + target.GetType().Name + " has no member '" + p.Name + "' (" + ctx.path + ")");
+                    continue;
+                }
+                // "~" keeps an object reference null, as an unset field in Unity, with no placeholder.
+                if (p.Value.Type == JTokenType.String && (string)p.Value == "~" && typeof(Object).IsAssignableFrom(memberType))
+                {
+                    explicitNulls.Add(new KeyValuePair<object, string>(target, p.Name));
                     continue;
                 }
                 object value;
@@ -743,7 +750,8 @@ namespace UnityEngine
                     }
                     Fill(v, owner, level, depth + 1);
                 }
-                else if (typeof(Object).IsAssignableFrom(ft) && ReferenceEquals(v, null) && level < 2)
+                else if (typeof(Object).IsAssignableFrom(ft) && ReferenceEquals(v, null) && level < 2
+                         && !explicitNulls.Contains(new KeyValuePair<object, string>(target, f.Name)))
                 {
                     Object ph = MakePlaceholder(ft, f.Name, owner, level + 1);
                     if (ph != null)
