@@ -195,6 +195,7 @@ namespace EnhancedUI.EnhancedScroller
         // Recycles the current cells and builds the list again from the delegate.
         public void ReloadData(float scrollPositionFactor = 0f)
         {
+            S.reloadPending = false;
             _Resize(false);
             ScrollPosition = scrollPositionFactor * ScrollSize;
         }

@@ -290,15 +290,19 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject root in roots.ToArray())
+            // Objects made while others are torn down (an OnDisable reaching a singleton) go too.
+            for (int pass = 0; pass < 5 && roots.Count > 0; pass++)
             {
-                try
+                foreach (GameObject root in roots.ToArray())
                 {
-                    DestroyNow(root);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
+                    try
+                    {
+                        DestroyNow(root);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
                 }
             }
             roots.Clear();
@@ -612,6 +616,21 @@ namespace UnityEngine
             ped.pointerPress = null;
             ExecuteEvents.ExecuteHierarchy(go, ped, ExecuteEvents.pointerExitHandler);
             ped.pointerEnter = null;
+            // As Unity does for a click on an enabled collider: OnMouseDown, then OnMouseUpAsButton.
+            Collider collider = go.GetComponent<Collider>();
+            if (collider != null && collider.enabled)
+            {
+                foreach (string message in new[] { "OnMouseDown", "OnMouseUpAsButton" })
+                {
+                    foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                    {
+                        if (mb.enabled && Lifecycle.Has(mb, message))
+                        {
+                            Guard(() => Lifecycle.Message(mb, message));
+                        }
+                    }
+                }
+            }
             return true;
         }
 

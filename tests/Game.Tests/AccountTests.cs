@@ -176,7 +176,7 @@ namespace Game.Tests
         {
             using (GameRun run = new GameRun(false, server => PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "recovered")))
             {
-                Assert.True(PlayerLoop.RunUntil(() => DataManager.Instance.CLUBID == 5002, 300));
+                run.WaitForPage(PageState.Page_Next_Match);
                 PopAccountConfirm(ConfirmModal_ModalContent.confirmType.close);
                 Assert.Contains("Users/confirm_closeaccount", run.Screen);
                 run.Tap("confirmButton");
@@ -195,7 +195,7 @@ namespace Game.Tests
         {
             using (GameRun run = new GameRun(false, server => PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "recovered")))
             {
-                Assert.True(PlayerLoop.RunUntil(() => DataManager.Instance.CLUBID == 5002, 300));
+                run.WaitForPage(PageState.Page_Next_Match);
                 run.Server.Set("user/delete-user", "{\"error\":\"not now\"}");
                 PopAccountConfirm(ConfirmModal_ModalContent.confirmType.restart);
                 Assert.Contains("Users/confirm_restartaccount", run.Screen);
