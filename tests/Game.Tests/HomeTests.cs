@@ -248,7 +248,7 @@ namespace Game.Tests
         {
             Dictionary<string, PageState> menu = new Dictionary<string, PageState>
             {
-                { "buttonMenuSquad", PageState.Page_Squad }, { "buttonMenuTraining", PageState.Page_Training_Redirect },
+                { "buttonMenuSquad", PageState.Page_Squad }, { "buttonMenuTraining", PageState.Page_Training },
                 { "buttonMenuClub", PageState.Page_Club_Own_Hub }, { "buttonMenuYouth", PageState.Page_Youth },
                 { "buttonMenuTactics", PageState.Page_Tactics }, { "buttonMenuFans", PageState.Page_Fan_Menu },
                 { "buttonMenuTransfer", PageState.Page_Transfer }, { "buttonMenuTournament", PageState.Page_Tournaments },

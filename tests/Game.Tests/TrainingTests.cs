@@ -98,7 +98,7 @@ namespace Game.Tests
                 Assert.Contains("Players/Training/MiniGame/Dribble Challenge", run.Screen);
                 Assert.Equal("5<sprite=8>", DoubleDribbleUI.instance.skipButtonPrice.text);
                 run.Tap("buttonPlayMinigame");
-                Assert.Equal(DoubleDribbleUI.gameState.Playing, DoubleDribbleUI.instance.currentGameState);
+                Assert.True(PlayerLoop.RunUntil(() => DoubleDribbleUI.instance.currentGameState == DoubleDribbleUI.gameState.Playing, 120));
                 for (int i = 0; i < 400 && run.Server.LastFields("training/use-training-camp") == null; i++)
                 {
                     PlayerLoop.Tap("TapArea");
@@ -136,6 +136,7 @@ namespace Game.Tests
             {
                 OpenTraining(run, PageState.Page_Training);
                 run.Tap("buttonPlayMinigame");
+                Assert.True(PlayerLoop.RunUntil(() => PlayerLoop.FindActive("buttonSkipMinigame") != null, 120));
                 run.Tap("buttonSkipMinigame");
                 Assert.Equal("1", run.Server.LastFields("training/use-training-camp")["skip"]);
                 Assert.Equal("120", run.Server.LastFields("training/use-training-camp")["minigame"]);
