@@ -65,6 +65,11 @@ namespace Host
                 {
                     serverSelect = true;
                 }
+                else if (args[i] == "--token" && i + 1 < args.Length)
+                {
+                    // A stored login token, as a returning user's device has.
+                    PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, args[++i]);
+                }
             }
             Start(api, serverSelect);
             PlayerLoop.RunFrames(FRAMES_PER_COMMAND * 3);
