@@ -89,8 +89,38 @@ namespace Game.Tests
                 Assert.Contains("Clubs/FanSection/Northbridge Fan Section", run.Screen);
                 Assert.Contains("Clubs/Supporting", run.Screen);
                 Assert.Null(PlayerLoop.FindActive("changeFranchiseObj"));
+                run.Tap("changeFranchise");
+                Assert.NotNull(Shown<FranchiseFan_ModalContent>());
+                Modal.Instance.Hide();
+                PlayerLoop.RunFrames(30);
                 run.Tap("buttonCommunity");
                 Assert.Equal(PageState.Page_Fan_Community, run.Page);
+            }
+        }
+
+        [Fact]
+        public void WithoutAFanClubTheMenuAndTheFanLeagueOfferToChooseOne()
+        {
+            using (GameRun run = Returning())
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                DataManager.Instance.SetClubFranchiseID(0);
+                run.Tap("buttonMenu");
+                run.Tap("buttonMenuFans");
+                run.WaitForPage(PageState.Page_Fan_Menu);
+                Assert.NotNull(PlayerLoop.FindActive("changeFranchiseObj"));
+                Assert.Contains("Staff/Staff_modals/nofranchise_chosen_txt", run.Screen);
+                run.Tap("changeFranchiseBtn");
+                Assert.NotNull(Shown<FranchiseFan_ModalContent>());
+                Modal.Instance.Hide();
+                PlayerLoop.RunFrames(30);
+
+                run.Tap("buttonFanLeague");
+                run.WaitForPage(PageState.Page_Fan_League);
+                Assert.Null(run.Server.LastFields("tournament/get-fan-league-2"));
+                Assert.Contains("Staff/Staff_modals/nofranchise_chosen_txt", run.Screen);
+                run.Tap("relegatedBtn");
+                Assert.NotNull(Shown<FranchiseFan_ModalContent>());
             }
         }
 
@@ -161,7 +191,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FanSectionFirstVisitShowsTheSecretarysHintOnce()
+        public void FirstVisitsToTheFanSectionAndFanLeagueShowTheSecretarysHint()
         {
             using (GameRun run = Returning())
             {
@@ -175,6 +205,17 @@ namespace Game.Tests
                 Assert.NotNull(Shown<StaffModal_ModalContent>());
                 Assert.Contains("Staff/Staff_modals/fansection_new", run.Screen);
                 Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.FANSECTION_EVENT));
+                Modal.Instance.Hide();
+                PlayerLoop.RunFrames(30);
+
+                TutorialProgress.MarkEventAsUncompleted(TutorialEvent.FANLEAGUE_EVENT);
+                run.Tap("buttonMenu");
+                run.Tap("buttonMenuFans");
+                run.WaitForPage(PageState.Page_Fan_Menu);
+                run.Tap("buttonFanLeague");
+                run.WaitForPage(PageState.Page_Fan_League);
+                Assert.Contains("Staff/Staff_modals/fanleague_new", run.Screen);
+                Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.FANLEAGUE_EVENT));
             }
         }
 
@@ -249,6 +290,7 @@ namespace Game.Tests
                 Assert.Equal("2", run.Server.LastFields("club/get-club-fan-ranks2")["franchise_id"]);
                 Assert.Contains("Dev Okafor", run.Screen);
                 Assert.Contains("N/A", run.Screen);
+                Assert.Contains("Clubs/FanSection/active_managers: <50", run.Screen);
                 Assert.Null(PlayerLoop.FindActive("rankListObj"));
             }
         }
