@@ -192,6 +192,11 @@ namespace UnityEngine.Purchasing
             return products.FirstOrDefault(p => p.definition.id == id);
         }
 
+        internal void Add(Product product)
+        {
+            products.Add(product);
+        }
+
         public Product WithStoreSpecificID(string id)
         {
             return products.FirstOrDefault(p => p.definition.storeSpecificId == id);
@@ -414,8 +419,18 @@ namespace UnityEngine.Purchasing
             InitiatePurchase(productId, "");
         }
 
+        // The fetched products join the store's collection, as the store answers with their data.
         public void FetchAdditionalProducts(HashSet<ProductDefinition> additional, Action successCallback, Action<InitializationFailureReason> failCallback)
         {
+            foreach (ProductDefinition d in additional)
+            {
+                if (collection.WithID(d.id) == null)
+                {
+                    Product p = new Product(d);
+                    p.Refresh();
+                    collection.Add(p);
+                }
+            }
             successCallback();
         }
 
