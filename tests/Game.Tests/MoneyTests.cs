@@ -106,7 +106,7 @@ namespace Game.Tests
                 Assert.Equal("0", sign["skip"]);
                 Assert.Equal(0, PlayerPrefs.GetInt("NegotiationGamePlayed", 1));
                 Assert.Contains("Clubs/Finances/Expires in 14 days", run.Screen);
-                Assert.Contains((long)(672000 * (score / 100f)) / 1000 + ",", run.Screen);
+                Assert.Contains(UtilityFunctions.CashToString((long)(672000f * ((100 + (float)(score - 100)) / 100f))), run.Screen);
             }
         }
 
