@@ -126,8 +126,9 @@ public class InboxScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
 
         if (totalCount > messageIDList.Count)
         {
+            // The show-more row carries no controller: a cell given one recolours itself and the
+            // "next" button below the list, which only message rows hand it.
             InboxScrollerData showMore = new InboxScrollerData();
-            showMore.inboxScrollerController = this;
             showMore.isShowMoreButton = true;
             showMore.messageIndexNumber = listOfCellData.Count;
             listOfCellData.Add(showMore);
