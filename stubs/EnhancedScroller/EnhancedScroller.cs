@@ -38,6 +38,7 @@ namespace EnhancedUI.EnhancedScroller
             public ScrollRect scrollRect;
             public float scrollPosition;
             public float contentSize;
+            public bool reloadData;
             public readonly List<EnhancedScrollerCellView> activeCellViews = new List<EnhancedScrollerCellView>();
             public readonly List<EnhancedScrollerCellView> recycledCellViews = new List<EnhancedScrollerCellView>();
             public readonly Dictionary<EnhancedScrollerCellView, EnhancedScrollerCellView> prefabOfCellView = new Dictionary<EnhancedScrollerCellView, EnhancedScrollerCellView>();
@@ -64,7 +65,17 @@ namespace EnhancedUI.EnhancedScroller
         public IEnhancedScrollerDelegate Delegate
         {
             get { return S.scrollerDelegate; }
-            set { S.scrollerDelegate = value; }
+            set { S.scrollerDelegate = value; S.reloadData = true; }
+        }
+
+        // As the plug-in does: a list whose delegate was set is built on the next Update unless
+        // ReloadData ran first.
+        void Update()
+        {
+            if (S.reloadData)
+            {
+                ReloadData();
+            }
         }
 
         // The scroll rect on the scroller's object (added if the object has none, as the plug-in requires one).
@@ -193,6 +204,7 @@ namespace EnhancedUI.EnhancedScroller
         // Recycles the current cells and builds the list again from the delegate.
         public void ReloadData(float scrollPositionFactor = 0f)
         {
+            S.reloadData = false;
             _Resize(false);
             ScrollPosition = scrollPositionFactor * ScrollSize;
         }

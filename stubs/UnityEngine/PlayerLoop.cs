@@ -612,6 +612,16 @@ namespace UnityEngine
             ped.pointerPress = null;
             ExecuteEvents.ExecuteHierarchy(go, ped, ExecuteEvents.pointerExitHandler);
             ped.pointerEnter = null;
+            // The touch belongs to a frame (the event system's update): what it destroyed is gone
+            // at that frame's end, before the Start of what it created.
+            foreach (PendingDestroy pd in destroyQueue.ToArray())
+            {
+                if (pd.due <= time + 1e-6)
+                {
+                    destroyQueue.Remove(pd);
+                    DestroyNow(pd.target);
+                }
+            }
             return true;
         }
 
