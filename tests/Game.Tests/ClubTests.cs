@@ -52,5 +52,74 @@ namespace Game.Tests
                 Assert.Contains("4521", run.Screen);
             }
         }
+
+        [Fact]
+        public void AnotherManagersClubOffersFriendChallengeBlockReportAndMessage()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenOtherClub(run, 777);
+                Assert.Equal("777", run.Server.LastFields("club/get-club")["club_id"]);
+                Assert.Contains("Valemont Athletic", run.Screen);
+                Assert.Contains("<sprite=25> Users/FriendsCenter/Add friend", run.Screen);
+
+                run.Tap("buttonAddFriend");
+                Assert.Equal("2002", run.Server.LastFields("user/add-friend")["user_id"]);
+
+                run.Tap("buttonBlockPlayer");
+                run.Tap("confirmButton");
+                Assert.Equal("2002", run.Server.LastFields("user/block-user")["user_id"]);
+                Assert.Contains("<sprite=23>", run.Screen);
+                run.Tap("buttonBlockPlayer");
+                Assert.Equal("2002", run.Server.LastFields("user/unblock-user")["user_id"]);
+                Assert.Contains("<sprite=22>", run.Screen);
+
+                run.Tap("buttonReport");
+                PlayerLoop.FindActive("ReportInput").GetComponent<TMPro.TMP_InputField>().text = "rude club name";
+                run.Tap("reportButton");
+                Assert.Equal("rude club name", run.Server.LastFields("club/report-club")["message"]);
+                Assert.Equal("777", run.Server.LastFields("club/report-club")["club_id"]);
+                Assert.False(Modal.Instance.IsVisible);
+
+                run.Tap("buttonSendMessage");
+                run.WaitForPage(PageState.Page_InboxCompose);
+                Assert.Contains("Sam Keeper / Valemont Athletic", run.Screen);
+                PlayerLoop.FindActive("MessageInput").GetComponent<TMPro.TMP_InputField>().text = "Fancy a friendly?";
+                run.Tap("buttonSendMessage");
+                var sent = run.Server.LastFields("user/send-message");
+                Assert.Equal("2002", sent["user_id"]);
+                Assert.Equal("777", sent["club_id"]);
+                Assert.Equal("Fancy a friendly?", sent["content"]);
+                Assert.Contains("Users/Message sent", run.Screen);
+                PlayerLoop.RunFrames(60);
+                Assert.Equal(PageState.Page_Inbox, run.Page);
+
+                OpenOtherClub(run, 777);
+                run.Tap("buttonChallenge");
+                Assert.Equal("777", run.Server.LastFields("match/create-friendly")["club_id"]);
+                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
+            }
+        }
+
+        [Fact]
+        public void SearchFindsClubsByNameAndOpensTheOneTapped()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenClubHub(run);
+                run.Tap("btnOverview");
+                run.WaitForPage(PageState.Page_Club);
+                run.Tap("buttonSearch");
+                PlayerLoop.FindActive("SearchInput").GetComponent<UnityEngine.UI.InputField>().text = "Vale";
+                PlayerLoop.RunFrames(60);
+                Assert.Equal("Vale", run.Server.LastFields("club/search")["q"]);
+                Assert.Contains("Sam Keeper", run.Screen);
+                Assert.Contains("Robin Hale", run.Screen);
+                run.Tap("clubBtn");
+                run.WaitForPage(PageState.Page_Club);
+                Assert.Equal("777", run.Server.LastFields("club/get-club")["club_id"]);
+                Assert.Contains("Valemont Athletic", run.Screen);
+            }
+        }
     }
 }
