@@ -32,9 +32,28 @@ namespace Game.Tests
             run.WaitForPage(PageState.Page_Club_Own_Hub);
         }
 
-        static void OpenOtherClub(GameRun run, long clubId)
+        static void OpenOwnClub(GameRun run)
         {
-            PageManager.Instance.ShowPage(PageState.Page_Club, PageOptions.GetInstance("club_id", clubId));
+            OpenClubHub(run);
+            run.Tap("btnOverview");
+            run.WaitForPage(PageState.Page_Club);
+        }
+
+        static void Search(GameRun run, string name)
+        {
+            run.Tap("buttonSearch");
+            PlayerLoop.FindActive("SearchInput").GetComponent<UnityEngine.UI.InputField>().text = name;
+            PlayerLoop.RunFrames(60);
+        }
+
+        /// <summary>
+        /// Another manager's club (Valemont Athletic, 777), found through the search on the own club.
+        /// </summary>
+        static void OpenOtherClub(GameRun run)
+        {
+            OpenOwnClub(run);
+            Search(run, "Vale");
+            run.Tap("clubBtn");
             run.WaitForPage(PageState.Page_Club);
         }
 
@@ -58,7 +77,7 @@ namespace Game.Tests
         {
             using (GameRun run = Returning())
             {
-                OpenOtherClub(run, 777);
+                OpenOtherClub(run);
                 Assert.Equal("777", run.Server.LastFields("club/get-club")["club_id"]);
                 Assert.Contains("Valemont Athletic", run.Screen);
                 Assert.Contains("<sprite=25> Users/FriendsCenter/Add friend", run.Screen);
@@ -94,7 +113,7 @@ namespace Game.Tests
                 PlayerLoop.RunFrames(60);
                 Assert.Equal(PageState.Page_Inbox, run.Page);
 
-                OpenOtherClub(run, 777);
+                OpenOtherClub(run);
                 run.Tap("buttonChallenge");
                 Assert.Equal("777", run.Server.LastFields("match/create-friendly")["club_id"]);
                 Assert.Equal(PageState.Page_MatchRedirect, run.Page);
@@ -106,12 +125,8 @@ namespace Game.Tests
         {
             using (GameRun run = Returning())
             {
-                OpenClubHub(run);
-                run.Tap("btnOverview");
-                run.WaitForPage(PageState.Page_Club);
-                run.Tap("buttonSearch");
-                PlayerLoop.FindActive("SearchInput").GetComponent<UnityEngine.UI.InputField>().text = "Vale";
-                PlayerLoop.RunFrames(60);
+                OpenOwnClub(run);
+                Search(run, "Vale");
                 Assert.Equal("Vale", run.Server.LastFields("club/search")["q"]);
                 Assert.Contains("Sam Keeper", run.Screen);
                 Assert.Contains("Robin Hale", run.Screen);
