@@ -57,6 +57,16 @@ namespace Game.Tests
             run.WaitForPage(PageState.Page_Club);
         }
 
+        /// <summary>
+        /// A tap on the top bar's marker of that slide (as a swipe there would do).
+        /// </summary>
+        static void GoToSlide(GameRun run, int index)
+        {
+            Transform markers = PlayerLoop.FindActive("ScrollContainer").transform;
+            Assert.True(PlayerLoop.Tap(markers.GetChild(index).gameObject));
+            PlayerLoop.RunFrames(60);
+        }
+
         [Fact]
         public void HubOpensTheOwnClubOverview()
         {
@@ -134,6 +144,39 @@ namespace Game.Tests
                 run.WaitForPage(PageState.Page_Club);
                 Assert.Equal("777", run.Server.LastFields("club/get-club")["club_id"]);
                 Assert.Contains("Valemont Athletic", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void ClubPlayersListTheSquadWithStats()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenOtherClub(run);
+                GoToSlide(run, 2);
+                Assert.Equal("777", run.Server.LastFields("player/get-players")["club_id"]);
+                string screen = run.Screen;
+                Assert.Contains("Jack Penrose", screen);
+                Assert.Contains("Owen Marsh", screen);
+                Assert.Contains("7.5", screen);
+                PlayerLoop.RunFrames(10);
+                Assert.Equal(4, Object.FindObjectsOfType<PlayerCardController2D>().Length);
+            }
+        }
+
+        [Fact]
+        public void ClubFixturesListResultsAndOpenTheMatch()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenOtherClub(run);
+                GoToSlide(run, 3);
+                Assert.Equal("777", run.Server.LastFields("club/get-fixtures-2")["club_id"]);
+                Assert.Contains("2-1", run.Screen);
+                Assert.Contains("Tournaments/TourneyNames/Cup", run.Screen);
+                run.Tap("buttonPlay");
+                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
+                Assert.Equal(3102L, PageManager.Instance.GetPageOptions().GetLong("matchId"));
             }
         }
     }
