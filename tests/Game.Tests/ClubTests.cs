@@ -179,5 +179,52 @@ namespace Game.Tests
                 Assert.Equal(3102L, PageManager.Instance.GetPageOptions().GetLong("matchId"));
             }
         }
+
+        [Fact]
+        public void ClubHistoryShowsTrophiesAndLeadsToStatsRecordsTransfersAndAchievements()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenClubHub(run);
+                run.Tap("btnHistory");
+                run.WaitForPage(PageState.Page_Club);
+                // The own club is asked for as club 0, here and on the pages it leads to.
+                Assert.Equal("0", run.Server.LastFields("club/get-history2")["club_id"]);
+                string screen = run.Screen;
+                Assert.Contains("Clubs/Founded: 2025-03-02 (Users/Club ID: 501)", screen);
+                Assert.Contains("+34", screen);
+                Assert.Contains("6-0", screen);
+                Assert.Contains("Ben Castell", screen);
+
+                run.Tap("buttonStats");
+                run.WaitForPage(PageState.Page_Club_HistoryStats);
+                Assert.Equal("0", run.Server.LastFields("club/get-history-stats-2")["club_id"]);
+                Assert.Contains("58-30", run.Screen);
+                Assert.Contains("1/2", run.Screen);
+
+                run.Tap("buttonBack");
+                run.WaitForPage(PageState.Page_Club);
+                run.Tap("buttonRecords");
+                run.WaitForPage(PageState.Page_ClubRecords);
+                Assert.Equal("0", run.Server.LastFields("club/get-records")["club_id"]);
+                Assert.Contains("Jack Penrose", run.Screen);
+                Assert.Contains("6-0 v Valemont", run.Screen);
+
+                run.Tap("buttonBack");
+                run.WaitForPage(PageState.Page_Club);
+                run.Tap("buttonTransfers");
+                run.WaitForPage(PageState.Page_Club_Transfers);
+                var asked = run.Server.LastFields("club/get-history-transfers");
+                Assert.Equal("0", asked["club_id"]);
+                Assert.Equal("0", asked["offset"]);
+                Assert.Equal("21", asked["limit"]);
+                Assert.Contains("Carl Whitby", run.Screen);
+
+                run.Tap("buttonBack");
+                run.WaitForPage(PageState.Page_Club);
+                run.Tap("buttonAchievements");
+                run.WaitForPage(PageState.Page_Achievements);
+            }
+        }
     }
 }
