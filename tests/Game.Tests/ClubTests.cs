@@ -226,5 +226,68 @@ namespace Game.Tests
                 run.WaitForPage(PageState.Page_Achievements);
             }
         }
+
+        [Fact]
+        public void StaffShowsLevelsAndSpendsABoosterOnTheChosenStaff()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenClubHub(run);
+                run.Tap("btnStaff");
+                run.WaitForPage(PageState.Page_Club);
+                Assert.Equal("501", run.Server.LastFields("personnel/get-personnel2")["club_id"]);
+                Assert.Contains("1", PlayerLoop.FindActive("boosterCounter").GetComponent<TMPro.TextMeshProUGUI>().text);
+
+                run.Tap("buttonFinancial");
+                Assert.Contains("Staff/StaffBooster/Lower wages first", run.Screen);
+                run.Tap("buttonLevelUp");
+                Assert.Equal("3", run.Server.LastFields("club/add-booster")["personnel_type"]);
+                Assert.Equal(2, run.Server.Requests.Count(r => r == "POST personnel/get-personnel2"));
+            }
+        }
+
+        static string Personnel(int[] unlocked, int[] available, int level, int boosters)
+        {
+            string staff = string.Join(",", Enumerable.Range(1, 8).Select(t => "{\"personnel_type\":" + t + ",\"boost\":1,\"levels_diff\":[0,5,10,15,20,25,30,35]}"));
+            return "{\"data\":{\"id\":501,\"manager_level\":{\"current\":{\"xp\":300,\"level\":" + level + "},\"next\":{\"xp\":600,\"level\":" + (level + 1)
+                + "},\"xp\":420,\"percent\":40,\"available_boosters\":" + boosters + "},\"personnel\":[" + staff + "],\"reset_cost\":150,"
+                + "\"unlock\":{\"unlocked_personnel\":[" + string.Join(",", unlocked) + "],\"to_next_personnel\":0,\"available\":[" + string.Join(",", available) + "]}}}";
+        }
+
+        [Fact]
+        public void StaffHiresOneOfTheOfferedStaff()
+        {
+            using (GameRun run = Returning())
+            {
+                run.Server.Set("personnel/get-personnel2", Personnel(new[] { 1, 2, 3, 4, 5, 6 }, new[] { 7, 8 }, 3, 0));
+                OpenClubHub(run);
+                run.Tap("btnStaff");
+                run.WaitForPage(PageState.Page_Club);
+                Assert.Contains("Staff/Stafftitle/", run.Screen);
+                run.Tap("hireButton");
+                Assert.Contains(run.Server.LastFields("personnel/hire-personnel")["type"], new[] { "7", "8" });
+            }
+        }
+
+        [Fact]
+        public void StaffResetOfBoostersShowsTheButtonAgainWhenTheServerRefuses()
+        {
+            using (GameRun run = Returning())
+            {
+                run.Server.Set("personnel/get-personnel2", Personnel(Enumerable.Range(1, 8).ToArray(), new int[0], 10, 0));
+                run.Server.Set("club/reset-boosters", "{\"error\":\"not_enough_credits\"}");
+                OpenClubHub(run);
+                run.Tap("btnStaff");
+                run.WaitForPage(PageState.Page_Club);
+                Assert.Contains("<sprite=12>150", run.Screen);
+                run.Tap("resetStaffButton");
+                Assert.Contains("POST club/reset-boosters", run.Server.Requests);
+                Assert.NotNull(PlayerLoop.FindActive("resetStaffButton"));
+
+                run.Server.Set("club/reset-boosters", null);
+                run.Tap("resetStaffButton");
+                Assert.Equal(2, run.Server.Requests.Count(r => r == "POST personnel/get-personnel2"));
+            }
+        }
     }
 }
