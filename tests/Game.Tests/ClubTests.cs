@@ -289,5 +289,69 @@ namespace Game.Tests
                 Assert.Equal(2, run.Server.Requests.Count(r => r == "POST personnel/get-personnel2"));
             }
         }
+
+        [Fact]
+        public void StadiumUpgradesTheChosenFacilityAndRenamesTheStadium()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenClubHub(run);
+                run.Tap("btnStadium");
+                run.WaitForPage(PageState.Page_Club_Own_Stadium);
+                Assert.Contains("POST club/getStadium2", run.Server.Requests);
+                Assert.Contains("Harbour Park, Northbridge", run.Screen);
+                Assert.Contains("<color=green>+12%", run.Screen);
+                Assert.Contains("Clubs/Stadium/Seats", run.Screen);
+
+                run.Tap("facilityButton");
+                Assert.Contains("Clubs/Stadium/Seats_text", run.Screen);
+                run.Tap("btnUpgrade");
+                Assert.Equal("seats", run.Server.LastFields("club/upgrade-facility")["facility_name"]);
+                Assert.Null(PlayerLoop.FindActive("btnUpgrade"));
+
+                run.Tap("editStad");
+                PlayerLoop.FindActive("NameInput").GetComponent<TMPro.TMP_InputField>().text = "Harbour Arena";
+                run.Tap("buttonConfirm");
+                var sent = run.Server.LastFields("club/set-stadium-name");
+                Assert.Equal("Harbour Arena", sent["stadium"]);
+                Assert.Equal("Northbridge", sent["city"]);
+                Assert.Contains("Harbour Arena, Northbridge", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void StadiumUpgradeWithoutEnoughCashOffersCashAndKeepsTheButton()
+        {
+            using (GameRun run = Returning())
+            {
+                run.Server.Set("club/upgrade-facility", "{\"error\":\"not_enough_cash\"}");
+                OpenClubHub(run);
+                run.Tap("btnStadium");
+                run.WaitForPage(PageState.Page_Club_Own_Stadium);
+                run.Tap("facilityButton");
+                run.Tap("btnUpgrade");
+                Assert.Contains("POST club/upgrade-facility", run.Server.Requests);
+                Assert.NotNull(PlayerLoop.FindActive("btnUpgrade"));
+                Assert.Contains("Staff/Staff_modals/Not enough cash", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void ClubPageErrorsShowNoClubAndTooManyFriendlies()
+        {
+            using (GameRun run = Returning())
+            {
+                run.Server.Set("match/create-friendly", "{\"error\":\"too_many_friendlies\"}");
+                OpenOtherClub(run);
+                run.Tap("buttonChallenge");
+                Assert.Contains("Staff/Staff_modals/Too many friendlies played", run.Screen);
+                Assert.Equal(PageState.Page_Club, run.Page);
+
+                run.Server.Set("club/get-club@club_id=777", "{\"error\":\"club_does_not_exist\"}");
+                Modal_Staff.Instance.Hide();
+                OpenOtherClub(run);
+                Assert.Contains("Users/Sorry, no club was found", run.Screen);
+            }
+        }
     }
 }
