@@ -74,28 +74,12 @@ public class APICallManager : MonoBehaviour
 
     public void Post(WWWForm form, string path, Action<JObject> onSuccess, Action<string> onFail = null)
     {
-        StartCoroutine(SendForm(form, path, onSuccess, onFail));
-    }
-
-    private IEnumerator SendForm(WWWForm form, string path, Action<JObject> onSuccess, Action<string> onFail)
-    {
         string token = DataManager.Instance.ApiToken;
         if (!string.IsNullOrEmpty(token))
         {
             form.AddField("token", token);
         }
-        UnityWebRequest request = UnityWebRequest.Post(_apiUrl + "/" + path, form);
-        yield return request.SendWebRequest();
-        if (request.isNetworkError)
-        {
-            ConfigManager.Instance.modalConfig.PopLostConnection();
-            if (onFail != null)
-            {
-                onFail(request.error);
-            }
-            yield break;
-        }
-        Answer(request, path, onSuccess, onFail, true);
+        StartCoroutine(Receive(UnityWebRequest.Post(_apiUrl + "/" + path, form), path, onSuccess, onFail));
     }
 
     public void PostNoRepost(Dictionary<string, string> data, string path, Action<JObject> onSuccess = null, Action<string> onFail = null)
