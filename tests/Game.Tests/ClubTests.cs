@@ -16,11 +16,7 @@ namespace Game.Tests
         /// </summary>
         static GameRun Returning()
         {
-            GameRun run = new GameRun(false, server =>
-            {
-                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
-                TutorialProgress.MarkALLEventsAsCompleted();
-            });
+            GameRun run = GameRun.Returning(server => TutorialProgress.MarkALLEventsAsCompleted());
             run.WaitForPage(PageState.Page_Next_Match);
             return run;
         }

@@ -12,9 +12,8 @@ namespace Game.Tests
     {
         static GameRun Returning()
         {
-            GameRun run = new GameRun(false, server =>
+            GameRun run = GameRun.Returning(server =>
             {
-                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
                 TutorialProgress.MarkEventAsCompleted(TutorialEvent.FIRST_MATCH_DONE);
                 TutorialProgress.MarkEventAsCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_A);
             });

@@ -12,18 +12,6 @@ namespace Game.Tests
     /// </summary>
     public class FanTests
     {
-        static GameRun Returning(System.Action<Server.StubServer> setup = null)
-        {
-            return new GameRun(false, server =>
-            {
-                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
-                if (setup != null)
-                {
-                    setup(server);
-                }
-            });
-        }
-
         static void OpenFanMenu(GameRun run)
         {
             run.WaitForPage(PageState.Page_Next_Match);
@@ -83,7 +71,7 @@ namespace Game.Tests
         [Fact]
         public void FanMenuShowsTheSupportedFanClubAndLeadsToItsSections()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 OpenFanMenu(run);
                 Assert.Contains("Clubs/FanSection/Northbridge Fan Section", run.Screen);
@@ -101,7 +89,7 @@ namespace Game.Tests
         [Fact]
         public void WithoutAFanClubTheMenuAndTheFanLeagueOfferToChooseOne()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 DataManager.Instance.SetClubFranchiseID(0);
@@ -127,7 +115,7 @@ namespace Game.Tests
         [Fact]
         public void FanSectionShowsTheFanClubsStandingTopManagersAndQuestDuel()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 OpenFanSection(run);
                 Assert.Equal("1", run.Server.LastFields("club/get-club-fan-ranks2")["franchise_id"]);
@@ -154,7 +142,7 @@ namespace Game.Tests
         [Fact]
         public void FanSectionQuestRewardIsClaimed()
         {
-            using (GameRun run = Returning(server => server.Set("club/get-club-fan-ranks2", ClaimableQuest())))
+            using (GameRun run = GameRun.Returning(server => server.Set("club/get-club-fan-ranks2", ClaimableQuest())))
             {
                 OpenFanSection(run);
                 Assert.Contains("Matches/Postmatch/Victory", run.Screen);
@@ -169,14 +157,14 @@ namespace Game.Tests
         [Fact]
         public void FanSectionErrorsShowTheClubChangeOrLetTheClaimBeRetried()
         {
-            using (GameRun run = Returning(server => server.Set("club/get-club-fan-ranks2", "{\"error\":\"no_franchise\"}")))
+            using (GameRun run = GameRun.Returning(server => server.Set("club/get-club-fan-ranks2", "{\"error\":\"no_franchise\"}")))
             {
                 OpenFanSection(run);
                 Assert.Contains("Staff/Staff_modals/nofranchise_chosen_txt", run.Screen);
                 run.Tap("changeClubBtn");
                 Assert.NotNull(Shown<FranchiseFan_ModalContent>());
             }
-            using (GameRun run = Returning(server =>
+            using (GameRun run = GameRun.Returning(server =>
             {
                 server.Set("club/get-club-fan-ranks2", ClaimableQuest());
                 server.Set("tournament/claim-fan-league-reward", "{\"error\":\"already_claimed\"}");
@@ -193,7 +181,7 @@ namespace Game.Tests
         [Fact]
         public void FirstVisitsToTheFanSectionAndFanLeagueShowTheSecretarysHint()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 TutorialProgress.MarkEventAsUncompleted(TutorialEvent.FANSECTION_EVENT);
@@ -222,7 +210,7 @@ namespace Game.Tests
         [Fact]
         public void SkippingADailyQuestDeletesIt()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonMenu");
@@ -249,7 +237,7 @@ namespace Game.Tests
         [Fact]
         public void SkippingADailyQuestThatTheServerRefusesKeepsIt()
         {
-            using (GameRun run = Returning(server => server.Set("club/delete-quest", "{\"error\":\"quest_not_found\"}")))
+            using (GameRun run = GameRun.Returning(server => server.Set("club/delete-quest", "{\"error\":\"quest_not_found\"}")))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonMenu");
@@ -266,7 +254,7 @@ namespace Game.Tests
         [Fact]
         public void FanLeagueShowsTheStandingsAndPersonalScore()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 OpenFanLeague(run);
                 Assert.Equal("1", run.Server.LastFields("tournament/get-fan-league-2")["franchise_id"]);
@@ -298,7 +286,7 @@ namespace Game.Tests
         [Fact]
         public void FanLeaguePersonalAndSeasonRewardsAreClaimed()
         {
-            using (GameRun run = Returning(server => server.Set("tournament/get-fan-league-2", FanLeagueClaimable(true, true))))
+            using (GameRun run = GameRun.Returning(server => server.Set("tournament/get-fan-league-2", FanLeagueClaimable(true, true))))
             {
                 OpenFanLeague(run);
                 run.Tap("personalClaimButton");
@@ -316,13 +304,13 @@ namespace Game.Tests
         [Fact]
         public void FanLeagueErrorsShowTheRelegatedFanClubOrTheClaimAgain()
         {
-            using (GameRun run = Returning(server => server.Set("tournament/get-fan-league-2", "{\"error\":\"franchise_inactive\"}")))
+            using (GameRun run = GameRun.Returning(server => server.Set("tournament/get-fan-league-2", "{\"error\":\"franchise_inactive\"}")))
             {
                 OpenFanLeague(run);
                 Assert.Contains("Users/franchise_relegated_new", run.Screen);
                 Assert.Empty(Cells<FanLeagueCellView>());
             }
-            using (GameRun run = Returning(server =>
+            using (GameRun run = GameRun.Returning(server =>
             {
                 server.Set("tournament/get-fan-league-2", FanLeagueClaimable(true, false));
                 server.Set("tournament/claim-fan-league-reward", "{\"error\":\"no_franchise\"}");
@@ -337,7 +325,7 @@ namespace Game.Tests
         [Fact]
         public void ManagersOfTheFanClubAreRankedWithTheOwnClubLast()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 OpenFanSection(run);
                 run.Tap("buttonShowMore");
@@ -372,7 +360,7 @@ namespace Game.Tests
                 clubs.Add(c);
             }
             page["data"]["clubs"] = clubs;
-            using (GameRun run = Returning(server => server.Set("club/get-clubs-ranks", page.ToString())))
+            using (GameRun run = GameRun.Returning(server => server.Set("club/get-clubs-ranks", page.ToString())))
             {
                 OpenFanSection(run);
                 run.Tap("buttonShowMore");
@@ -388,7 +376,7 @@ namespace Game.Tests
         [Fact]
         public void FanClubsAreRankedWorldwideAndByCountry()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 OpenFanSection(run);
                 run.Tap("buttonWorldRank");
@@ -436,7 +424,7 @@ namespace Game.Tests
         [Fact]
         public void FanClubRanksWithoutAFanClubOfferTheChange()
         {
-            using (GameRun run = Returning(server => server.Set("club/get-fan-league-standings", "{\"error\":\"no_franchise\"}")))
+            using (GameRun run = GameRun.Returning(server => server.Set("club/get-fan-league-standings", "{\"error\":\"no_franchise\"}")))
             {
                 OpenFanSection(run);
                 run.Tap("buttonCountryRank");
@@ -452,7 +440,7 @@ namespace Game.Tests
         [Fact]
         public void NewManagersOfTheFanClubAreListed()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 OpenFanSection(run);
                 run.Tap("showMoreNewManagers");
@@ -475,7 +463,7 @@ namespace Game.Tests
         [Fact]
         public void ManagersAreRankedWorldwideAndByCountry()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 // As the world rank button of a club page does.
@@ -507,7 +495,7 @@ namespace Game.Tests
         [Fact]
         public void ManagerRankingErrorShowsTheErrorLabel()
         {
-            using (GameRun run = Returning(server => server.Set("club/get-clubs-ranks", "{\"error\":\"server_busy\"}")))
+            using (GameRun run = GameRun.Returning(server => server.Set("club/get-clubs-ranks", "{\"error\":\"server_busy\"}")))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 PageManager.Instance.ShowPage(PageState.Page_Club_Manager_Ranks, new PageOptions().Add("sort_type", "gb").Add("franchise_id", "1"));
@@ -523,7 +511,7 @@ namespace Game.Tests
         {
             List<string> logged = new List<string>();
             Application.LogCallback log = (text, stack, type) => logged.Add(text);
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 Application.logMessageReceived += log;
                 try
@@ -550,7 +538,7 @@ namespace Game.Tests
         [Fact]
         public void CommunityWithoutANationalGroupShowsOnlyTheInternationalOne()
         {
-            using (GameRun run = Returning(server => server.Set("user/get-community-links", "{\"data\":{\"news\":\"northbridgefootballnews\",\"int\":\"managersdebate\"}}")))
+            using (GameRun run = GameRun.Returning(server => server.Set("user/get-community-links", "{\"data\":{\"news\":\"northbridgefootballnews\",\"int\":\"managersdebate\"}}")))
             {
                 OpenFanMenu(run);
                 run.Tap("buttonCommunity");

@@ -27,6 +27,22 @@ namespace Game.Tests
             Host.Program.Start(Server.Domain, serverSelect);
         }
 
+        /// <summary>
+        /// A returning user: the login token of an earlier run is saved on the device; setup runs
+        /// before the start, with the server stand-in up.
+        /// </summary>
+        public static GameRun Returning(Action<StubServer> setup = null)
+        {
+            return new GameRun(false, server =>
+            {
+                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
+                if (setup != null)
+                {
+                    setup(server);
+                }
+            });
+        }
+
         public PageState Page
         {
             get { return PageManager.IsInstantiated ? PageManager.Instance.CurrentPageState : PageState.None; }

@@ -11,18 +11,6 @@ namespace Game.Tests
     /// </summary>
     public class HomeTests
     {
-        static GameRun Returning(System.Action<Server.StubServer> setup = null)
-        {
-            return new GameRun(false, server =>
-            {
-                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
-                if (setup != null)
-                {
-                    setup(server);
-                }
-            });
-        }
-
         static string NextMatchWithGift(string gift)
         {
             JObject data = JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(Server.StubServer.FindDataDir(), "match", "get-next-match.json")));
@@ -39,7 +27,7 @@ namespace Game.Tests
         [Fact]
         public void NextMatchShowsTheLeagueMatchAndKickOffOpensTheMatch()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 Assert.NotNull(run.Server.LastFields("match/get-next-match"));
@@ -56,7 +44,7 @@ namespace Game.Tests
         [Fact]
         public void NextMatchTabsJumpToTheRightCompetition()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonSelectionCup");
@@ -79,7 +67,7 @@ namespace Game.Tests
         public void SeasonDoneOffersTheLeagueAndAClubChangeAtTheServersPrice()
         {
             string done = "{\"data\":{\"match\":{\"match_status\":{\"match_tab\":\"l\",\"l\":\"season_done\",\"c\":\"dnq\",\"cl\":\"dnq\"}}}}";
-            using (GameRun run = Returning(server => server.Set("match/get-next-match", done)))
+            using (GameRun run = GameRun.Returning(server => server.Set("match/get-next-match", done)))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 Assert.Contains("Matches/NextMatch/Season Done", run.Screen);
@@ -94,7 +82,7 @@ namespace Game.Tests
         [Fact]
         public void NextMatchErrorShowsNoMatch()
         {
-            using (GameRun run = Returning(server => server.Set("match/get-next-match", "{\"error\":\"Season is being prepared\"}")))
+            using (GameRun run = GameRun.Returning(server => server.Set("match/get-next-match", "{\"error\":\"Season is being prepared\"}")))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 Assert.DoesNotContain("Eastmoor", run.Screen);
@@ -105,7 +93,7 @@ namespace Game.Tests
         [Fact]
         public void ManagerHubShowsQuestsManagerLevelAndFixtures()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonMenu");
@@ -129,7 +117,7 @@ namespace Game.Tests
         [Fact]
         public void FirstDayRewardIsClaimedWhenItsCountdownIsOver()
         {
-            using (GameRun run = Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_1\",\"countdown\":0}"))))
+            using (GameRun run = GameRun.Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_1\",\"countdown\":0}"))))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 Assert.NotNull(Shown<LoginReward_ModalContent>());
@@ -145,7 +133,7 @@ namespace Game.Tests
         public void SecondDayRewardClaimStartsTheNextCountdownAndAFailedClaimDoesNot()
         {
             string gift = NextMatchWithGift("{\"type\":\"DAY_2\",\"countdown\":0}");
-            using (GameRun run = Returning(server => server.Set("match/get-next-match", gift)))
+            using (GameRun run = GameRun.Returning(server => server.Set("match/get-next-match", gift)))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 Assert.Contains("Misc/Day X", run.Screen);
@@ -154,7 +142,7 @@ namespace Game.Tests
                 Assert.Null(Shown<LoginReward2t4_ModalContent>());
                 Assert.Contains("23:59:", run.Screen);
             }
-            using (GameRun run = Returning(server =>
+            using (GameRun run = GameRun.Returning(server =>
             {
                 server.Set("match/get-next-match", gift);
                 server.Set("tutorial/claim-gift2", "{\"error\":\"Gift already claimed\"}");
@@ -170,7 +158,7 @@ namespace Game.Tests
         [Fact]
         public void SeventhDayOfTheWeekRewardClaimsAndReportsTheTutorialStep()
         {
-            using (GameRun run = Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_11\",\"countdown\":0,\"days\":7}"))))
+            using (GameRun run = GameRun.Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_11\",\"countdown\":0,\"days\":7}"))))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 Assert.NotNull(Shown<LoginReward5t11_ModalContent>());
@@ -188,7 +176,7 @@ namespace Game.Tests
         [Fact]
         public void RetentionRewardIntroShowsOnceAndTheCountdownRunsOnThePage()
         {
-            using (GameRun run = Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_1\",\"countdown\":3600}"))))
+            using (GameRun run = GameRun.Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_1\",\"countdown\":3600}"))))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 Assert.Null(Shown<RetentionReward_ModalContent>());
@@ -209,7 +197,7 @@ namespace Game.Tests
         [Fact]
         public void BonusOfferLinksToItsPageAndTheHubAsksForAnEngagement()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonMenu");
@@ -228,7 +216,7 @@ namespace Game.Tests
         [Fact]
         public void LiveMatchesShowInTheMenuAndOpenTheMatch()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 PageManager.Instance.burgerMenu.LiveMatchNotif(true, JArray.Parse(
@@ -256,7 +244,7 @@ namespace Game.Tests
                 { "buttonMenuInbox", PageState.Page_Inbox }, { "buttonMenuFriends", PageState.Page_Friends_Center },
                 { "buttonMenuHub", PageState.Page_ManagerHub }, { "buttonMenuNextMatch", PageState.Page_Next_Match },
             };
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 Assert.Contains("<sprite=3>2,500,000", run.Screen);

@@ -12,14 +12,7 @@ namespace Game.Tests
     {
         static GameRun Returning(System.Action<Server.StubServer> before = null)
         {
-            GameRun run = new GameRun(false, server =>
-            {
-                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
-                if (before != null)
-                {
-                    before(server);
-                }
-            });
+            GameRun run = GameRun.Returning(before);
             Assert.True(PlayerLoop.RunUntil(() => run.Page == PageState.Page_Next_Match, 600), "no login: " + run.Page);
             PlayerLoop.RunFrames(5);
             return run;

@@ -12,18 +12,6 @@ namespace Game.Tests
     /// </summary>
     public class MoneyTests
     {
-        static GameRun Returning(System.Action<Server.StubServer> setup = null)
-        {
-            return new GameRun(false, server =>
-            {
-                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
-                if (setup != null)
-                {
-                    setup(server);
-                }
-            });
-        }
-
         static void OpenFinances(GameRun run, int slide)
         {
             run.WaitForPage(PageState.Page_Next_Match);
@@ -45,7 +33,7 @@ namespace Game.Tests
         [Fact]
         public void FinancesShowTheDayThenTheSeasonWithExpensesAndLeadToTheCashInjection()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 OpenFinances(run, -1);
                 Assert.NotNull(run.Server.LastFields("club/get-finances"));
@@ -78,7 +66,7 @@ namespace Game.Tests
         [Fact]
         public void SponsorDealIsNegotiatedInTheMinigameThenSigned()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 OpenFinances(run, 1);
                 Assert.Equal("501", run.Server.LastFields("club/get-sponsors")["club_id"]);
@@ -113,7 +101,7 @@ namespace Game.Tests
         [Fact]
         public void SkippedNegotiationWithoutCreditsSendsTheUserBackToTheClub()
         {
-            using (GameRun run = Returning(server =>
+            using (GameRun run = GameRun.Returning(server =>
             {
                 PlayerPrefs.SetInt("NegotiationGameSkipCost", 3);
                 server.Set("club/sign-sponsor", "{\"error\":\"not_enough_credits\"}");
@@ -141,14 +129,14 @@ namespace Game.Tests
         {
             string running = "{\"data\":{\"sponsors\":{\"sponsor_id\":1,\"sponsor_expiry\":200000," +
                              "\"sponsor_income\":{\"total_cash\":300000,\"cash_per_day\":42857,\"credits\":5}}}}";
-            using (GameRun run = Returning(server => server.Set("club/get-sponsors", running)))
+            using (GameRun run = GameRun.Returning(server => server.Set("club/get-sponsors", running)))
             {
                 OpenFinances(run, 1);
                 Assert.Contains("Clubs/Finances/Expires in 3 days", run.Screen);
                 Assert.Contains("300,000 + <sprite=5> 5", run.Screen);
                 Assert.False(Active("buttonSignContract"));
             }
-            using (GameRun run = Returning(server =>
+            using (GameRun run = GameRun.Returning(server =>
             {
                 PlayerPrefs.SetInt("NegotiationGamePlayed", 1);
                 PlayerPrefs.SetInt("NegotiationAnimted", 1);
@@ -172,7 +160,7 @@ namespace Game.Tests
         [Fact]
         public void WagesListThePlayersByDailyWageWithTotals()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 OpenFinances(run, 2);
                 Assert.Equal("501", run.Server.LastFields("club/get-wages")["club_id"]);
@@ -188,7 +176,7 @@ namespace Game.Tests
         [Fact]
         public void WageBarFillsWithSpendingAndClampsWhenOverspent()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 GameObject go = new GameObject("wageBar");
                 WageHandler bar = go.AddComponent<WageHandler>();
@@ -216,7 +204,7 @@ namespace Game.Tests
         [Fact]
         public void FreeCashInjectionIsClaimedThenTheBankCountsDown()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonCash");
@@ -240,7 +228,7 @@ namespace Game.Tests
         [Fact]
         public void PaidCashInjectionShowsItsOffersAndAClosedBank()
         {
-            using (GameRun run = Returning(server => server.Set("club/get-cash-buy",
+            using (GameRun run = GameRun.Returning(server => server.Set("club/get-cash-buy",
                 "{\"data\":{\"cash\":75000,\"cost\":10,\"resets_int\":0,\"offer\":{\"type\":\"cash_extra\",\"percent_extra\":20,\"expires_in\":600}}}")))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
@@ -268,7 +256,7 @@ namespace Game.Tests
         [Fact]
         public void ShopListsTheServersProductsAndOnlyAPaidPurchaseCompletes()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 try
                 {
@@ -307,7 +295,7 @@ namespace Game.Tests
         [Fact]
         public void ShopGiftMustBeClaimedFirstAndAFailedListLeavesTheShopEmpty()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 TutorialProgress.MarkEventAsUncompleted(TutorialEvent.SHOP_REWARD_EVENT);
@@ -321,7 +309,7 @@ namespace Game.Tests
                 Assert.Contains("Staff/Staff_modals/use_credits", run.Screen);
                 Assert.True(Active("closeBtn"));
             }
-            using (GameRun run = Returning(server => server.Set("payment/get-products", "shop closed")))
+            using (GameRun run = GameRun.Returning(server => server.Set("payment/get-products", "shop closed")))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonPro");
@@ -335,7 +323,7 @@ namespace Game.Tests
         [Fact]
         public void FreeOffersPageShowsVideosAndOfferwallUnavailableWithoutAds()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonMenu");

@@ -19,11 +19,7 @@ namespace Game.Tests
         /// </summary>
         static GameRun Returning()
         {
-            return new GameRun(false, server =>
-            {
-                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
-                TutorialProgress.MarkALLEventsAsCompleted();
-            });
+            return GameRun.Returning(server => TutorialProgress.MarkALLEventsAsCompleted());
         }
 
         static void OpenSettings(GameRun run)

@@ -21,11 +21,10 @@ namespace Game.Tests
         /// </summary>
         static GameRun Returning()
         {
-            return new GameRun(false, server =>
+            return GameRun.Returning(server =>
             {
                 FacebookStandIn.SetUser(null, null);
                 GooglePlayStandIn.SetUser(null, null, null);
-                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
                 TutorialProgress.MarkALLEventsAsCompleted();
             });
         }

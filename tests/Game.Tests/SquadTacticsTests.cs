@@ -21,11 +21,7 @@ namespace Game.Tests
 
         static GameRun Returning()
         {
-            return new GameRun(false, server =>
-            {
-                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
-                TutorialProgress.MarkALLEventsAsCompleted();
-            });
+            return GameRun.Returning(server => TutorialProgress.MarkALLEventsAsCompleted());
         }
 
         static void OpenFromMenu(GameRun run, string button, PageState page)

@@ -26,7 +26,7 @@ namespace Game.Tests
         [Fact]
         public void ReturningUserLandsOnTheFirstPageAfterLogin()
         {
-            using (GameRun run = new GameRun(false, server => PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning")))
+            using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 Assert.Equal("returning", run.Server.LastFields("user/login")["token"]);

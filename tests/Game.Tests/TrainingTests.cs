@@ -14,9 +14,8 @@ namespace Game.Tests
 
         static GameRun Returning(System.Action<Server.StubServer> setup = null)
         {
-            return new GameRun(false, server =>
+            return GameRun.Returning(server =>
             {
-                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
                 TutorialProgress.MarkALLEventsAsCompleted();
                 if (setup != null)
                 {

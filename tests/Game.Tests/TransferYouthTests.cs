@@ -13,9 +13,8 @@ namespace Game.Tests
     {
         private static GameRun ReturningUser()
         {
-            GameRun run = new GameRun(false, server =>
+            GameRun run = GameRun.Returning(server =>
             {
-                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "returning");
                 TutorialProgress.MarkALLEventsAsCompleted();
                 // This area's line-up and weakest players, kept beside the tests.
                 string data = System.IO.Path.Combine(Server.StubServer.FindDataDir(), "..", "..", "..", "tests", "Game.Tests", "Data");
@@ -23,11 +22,6 @@ namespace Game.Tests
                 server.Set("club/get-worst-players", System.IO.File.ReadAllText(System.IO.Path.Combine(data, "get-worst-players.json")));
             });
             run.WaitForPage(PageState.Page_Next_Match);
-            // Until the next match page has its view the burger buttons find no current UI_Page.
-            if (PageManager.Instance.CurrentUI_Page == null)
-            {
-                PageManager.Instance.CurrentUI_Page = new GameObject("NoPage").AddComponent<UI_Page>();
-            }
             return run;
         }
 
