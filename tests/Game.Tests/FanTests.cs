@@ -14,10 +14,7 @@ namespace Game.Tests
     {
         static void OpenFanMenu(GameRun run)
         {
-            run.WaitForPage(PageState.Page_Next_Match);
-            run.Tap("buttonMenu");
-            run.Tap("buttonMenuFans");
-            run.WaitForPage(PageState.Page_Fan_Menu);
+            run.OpenFromMenu("buttonMenuFans", PageState.Page_Fan_Menu);
         }
 
         static void OpenFanSection(GameRun run)
@@ -32,12 +29,6 @@ namespace Game.Tests
             OpenFanMenu(run);
             run.Tap("buttonFanLeague");
             run.WaitForPage(PageState.Page_Fan_League);
-        }
-
-        static T Shown<T>() where T : Component
-        {
-            T found = Object.FindObjectOfType<T>();
-            return found != null && found.gameObject.activeInHierarchy ? found : null;
         }
 
         static List<T> Cells<T>() where T : Component
@@ -78,7 +69,7 @@ namespace Game.Tests
                 Assert.Contains("Clubs/Supporting", run.Screen);
                 Assert.Null(PlayerLoop.FindActive("changeFranchiseObj"));
                 run.Tap("changeFranchise");
-                Assert.NotNull(Shown<FranchiseFan_ModalContent>());
+                Assert.NotNull(GameRun.Shown<FranchiseFan_ModalContent>());
                 Modal.Instance.Hide();
                 PlayerLoop.RunFrames(30);
                 run.Tap("buttonCommunity");
@@ -99,7 +90,7 @@ namespace Game.Tests
                 Assert.NotNull(PlayerLoop.FindActive("changeFranchiseObj"));
                 Assert.Contains("Staff/Staff_modals/nofranchise_chosen_txt", run.Screen);
                 run.Tap("changeFranchiseBtn");
-                Assert.NotNull(Shown<FranchiseFan_ModalContent>());
+                Assert.NotNull(GameRun.Shown<FranchiseFan_ModalContent>());
                 Modal.Instance.Hide();
                 PlayerLoop.RunFrames(30);
 
@@ -108,7 +99,7 @@ namespace Game.Tests
                 Assert.Null(run.Server.LastFields("tournament/get-fan-league-2"));
                 Assert.Contains("Staff/Staff_modals/nofranchise_chosen_txt", run.Screen);
                 run.Tap("relegatedBtn");
-                Assert.NotNull(Shown<FranchiseFan_ModalContent>());
+                Assert.NotNull(GameRun.Shown<FranchiseFan_ModalContent>());
             }
         }
 
@@ -149,7 +140,7 @@ namespace Game.Tests
                 Assert.Null(PlayerLoop.FindActive("questDuelHolder"));
                 run.Tap("buttonClaimReward");
                 Assert.Equal("fan", run.Server.LastFields("tournament/claim-fan-league-reward")["reward_type"]);
-                Assert.NotNull(Shown<AchievementGift_ModalContent>());
+                Assert.NotNull(GameRun.Shown<AchievementGift_ModalContent>());
                 Assert.Null(PlayerLoop.FindActive("buttonClaimReward"));
             }
         }
@@ -162,7 +153,7 @@ namespace Game.Tests
                 OpenFanSection(run);
                 Assert.Contains("Staff/Staff_modals/nofranchise_chosen_txt", run.Screen);
                 run.Tap("changeClubBtn");
-                Assert.NotNull(Shown<FranchiseFan_ModalContent>());
+                Assert.NotNull(GameRun.Shown<FranchiseFan_ModalContent>());
             }
             using (GameRun run = GameRun.Returning(server =>
             {
@@ -173,7 +164,7 @@ namespace Game.Tests
                 OpenFanSection(run);
                 run.Tap("buttonClaimReward");
                 Assert.NotNull(run.Server.LastFields("tournament/claim-fan-league-reward"));
-                Assert.Null(Shown<AchievementGift_ModalContent>());
+                Assert.Null(GameRun.Shown<AchievementGift_ModalContent>());
                 Assert.NotNull(PlayerLoop.FindActive("buttonClaimReward"));
             }
         }
@@ -190,7 +181,7 @@ namespace Game.Tests
                 run.WaitForPage(PageState.Page_Fan_Menu);
                 run.Tap("buttonFanSection");
                 run.WaitForPage(PageState.Page_FanSection);
-                Assert.NotNull(Shown<StaffModal_ModalContent>());
+                Assert.NotNull(GameRun.Shown<StaffModal_ModalContent>());
                 Assert.Contains("Staff/Staff_modals/fansection_new", run.Screen);
                 Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.FANSECTION_EVENT));
                 Modal.Instance.Hide();
@@ -218,7 +209,7 @@ namespace Game.Tests
                 run.WaitForPage(PageState.Page_ManagerHub);
                 Assert.Contains("Game/Quests/win_matches", run.Screen);
                 run.Tap("skipButton");
-                Assert.NotNull(Shown<CancelQuestModal_ModalContent>());
+                Assert.NotNull(GameRun.Shown<CancelQuestModal_ModalContent>());
                 Assert.Contains("Game/Quests/skipquest", run.Screen);
 
                 // Cancel keeps the quest.
@@ -291,13 +282,13 @@ namespace Game.Tests
                 OpenFanLeague(run);
                 run.Tap("personalClaimButton");
                 Assert.Equal("personal", run.Server.LastFields("tournament/claim-fan-league-reward")["reward_type"]);
-                Assert.NotNull(Shown<AchievementGift_ModalContent>());
+                Assert.NotNull(GameRun.Shown<AchievementGift_ModalContent>());
                 Modal.Instance.Hide();
                 PlayerLoop.RunFrames(30);
 
                 run.Tap("seasonClaimButton");
                 Assert.Equal("team", run.Server.LastFields("tournament/claim-fan-league-reward")["reward_type"]);
-                Assert.NotNull(Shown<AchievementGift_ModalContent>());
+                Assert.NotNull(GameRun.Shown<AchievementGift_ModalContent>());
             }
         }
 
@@ -395,7 +386,7 @@ namespace Game.Tests
 
                 // In its own country the fan club is added after the ranked ones.
                 run.Tap("sortButton");
-                Assert.NotNull(Shown<SortByCountry_ModalContent>());
+                Assert.NotNull(GameRun.Shown<SortByCountry_ModalContent>());
                 PlayerLoop.Tap(Cells<CountrySelecterButton>().First(b => b.countryCode == "gb").mainButton.gameObject);
                 PlayerLoop.RunFrames(30);
                 Assert.False(Modal.Instance.IsVisible);

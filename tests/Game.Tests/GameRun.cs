@@ -59,6 +59,26 @@ namespace Game.Tests
             PlayerLoop.RunFrames(30);
         }
 
+        /// <summary>
+        /// From the first page, the burger menu's button to a page, as a user opens it.
+        /// </summary>
+        public void OpenFromMenu(string button, PageState page)
+        {
+            WaitForPage(PageState.Page_Next_Match);
+            Tap("buttonMenu");
+            Tap(button);
+            WaitForPage(page);
+        }
+
+        /// <summary>
+        /// The component of that type on a shown object, or null.
+        /// </summary>
+        public static T Shown<T>() where T : Component
+        {
+            T found = UnityEngine.Object.FindObjectOfType<T>();
+            return found != null && found.gameObject.activeInHierarchy ? found : null;
+        }
+
         public void Tap(string name)
         {
             Assert.True(PlayerLoop.Tap(name), "no active object named " + name + "\n" + Screen);

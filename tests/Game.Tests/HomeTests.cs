@@ -18,12 +18,6 @@ namespace Game.Tests
             return data.ToString();
         }
 
-        static T Shown<T>() where T : Component
-        {
-            T found = Object.FindObjectOfType<T>();
-            return found != null && found.gameObject.activeInHierarchy ? found : null;
-        }
-
         [Fact]
         public void NextMatchShowsTheLeagueMatchAndKickOffOpensTheMatch()
         {
@@ -120,11 +114,11 @@ namespace Game.Tests
             using (GameRun run = GameRun.Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_1\",\"countdown\":0}"))))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
-                Assert.NotNull(Shown<LoginReward_ModalContent>());
+                Assert.NotNull(GameRun.Shown<LoginReward_ModalContent>());
                 Assert.Contains("Game/Campaigns/Login reward", run.Screen);
                 run.Tap("claimButton");
                 Assert.Equal("DAY_1", run.Server.LastFields("tutorial/claim-gift2")["gift_type"]);
-                Assert.Null(Shown<LoginReward_ModalContent>());
+                Assert.Null(GameRun.Shown<LoginReward_ModalContent>());
                 Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.RETENTION_DAY1_ISON));
             }
         }
@@ -139,7 +133,7 @@ namespace Game.Tests
                 Assert.Contains("Misc/Day X", run.Screen);
                 run.Tap("claimButton");
                 Assert.Equal("DAY_2", run.Server.LastFields("tutorial/claim-gift2")["gift_type"]);
-                Assert.Null(Shown<LoginReward2t4_ModalContent>());
+                Assert.Null(GameRun.Shown<LoginReward2t4_ModalContent>());
                 Assert.Contains("23:59:", run.Screen);
             }
             using (GameRun run = GameRun.Returning(server =>
@@ -150,7 +144,7 @@ namespace Game.Tests
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("claimButton");
-                Assert.Null(Shown<LoginReward2t4_ModalContent>());
+                Assert.Null(GameRun.Shown<LoginReward2t4_ModalContent>());
                 Assert.DoesNotContain("23:59:", run.Screen);
             }
         }
@@ -161,7 +155,7 @@ namespace Game.Tests
             using (GameRun run = GameRun.Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_11\",\"countdown\":0,\"days\":7}"))))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
-                Assert.NotNull(Shown<LoginReward5t11_ModalContent>());
+                Assert.NotNull(GameRun.Shown<LoginReward5t11_ModalContent>());
                 Assert.Contains("Game/Campaigns/Log in X days", run.Screen);
                 run.Tap("claimButton");
                 Assert.Equal("DAY_11", run.Server.LastFields("tutorial/claim-gift2")["gift_type"]);
@@ -169,7 +163,7 @@ namespace Game.Tests
                 Assert.Equal("tutorialStep2", delta["name"]);
                 Assert.Equal("1001", delta["user_id"]);
                 Assert.Equal("12", (string)JObject.Parse(delta["params"])["tutorialStep"]);
-                Assert.Null(Shown<LoginReward5t11_ModalContent>());
+                Assert.Null(GameRun.Shown<LoginReward5t11_ModalContent>());
             }
         }
 
@@ -179,16 +173,16 @@ namespace Game.Tests
             using (GameRun run = GameRun.Returning(server => server.Set("match/get-next-match", NextMatchWithGift("{\"type\":\"DAY_1\",\"countdown\":3600}"))))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
-                Assert.Null(Shown<RetentionReward_ModalContent>());
+                Assert.Null(GameRun.Shown<RetentionReward_ModalContent>());
                 TutorialProgress.MarkEventAsUncompleted(TutorialEvent.NEXTMATCH_REWARD_CHECK);
                 run.Tap("buttonMenu");
                 run.Tap("buttonMenuNextMatch");
                 run.WaitForPage(PageState.Page_Next_Match);
-                Assert.NotNull(Shown<RetentionReward_ModalContent>());
+                Assert.NotNull(GameRun.Shown<RetentionReward_ModalContent>());
                 Assert.Contains("Game/Login reward", run.Screen);
                 run.Tap("mainButton");
                 PlayerLoop.RunFrames(60);
-                Assert.Null(Shown<RetentionReward_ModalContent>());
+                Assert.Null(GameRun.Shown<RetentionReward_ModalContent>());
                 Assert.Contains("59:", run.Screen);
                 Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.NEXTMATCH_REWARD_CHECK));
             }

@@ -19,12 +19,6 @@ namespace Game.Tests
             run.WaitForPage(PageState.Page_Club_Finances);
         }
 
-        static T Shown<T>() where T : Component
-        {
-            T found = Object.FindObjectOfType<T>();
-            return found != null && found.gameObject.activeInHierarchy ? found : null;
-        }
-
         static bool Active(string name)
         {
             return PlayerLoop.FindActive(name) != null;
@@ -58,7 +52,7 @@ namespace Game.Tests
                 Assert.Contains("-61,000", run.Screen);
 
                 run.Tap("buttonMoneyInjection");
-                Assert.NotNull(Shown<CashInjection_ModalContent>());
+                Assert.NotNull(GameRun.Shown<CashInjection_ModalContent>());
                 Assert.NotNull(run.Server.LastFields("club/get-cash-buy"));
             }
         }
@@ -221,7 +215,7 @@ namespace Game.Tests
                 Assert.True(Active("moneyInjectionUsed"));
                 Assert.Contains("1:02:0", run.Screen);
                 run.Tap("buttonClose");
-                Assert.Null(Shown<CashInjection_ModalContent>());
+                Assert.Null(GameRun.Shown<CashInjection_ModalContent>());
             }
         }
 
@@ -283,7 +277,7 @@ namespace Game.Tests
                     run.Tap("Product fmu.starter.1");
                     Assert.True(DataManager.Instance.HasBoughtStarterPack);
                     run.Tap("closeBtn");
-                    Assert.Null(Shown<BuyPro_ModalContent>());
+                    Assert.Null(GameRun.Shown<BuyPro_ModalContent>());
                 }
                 finally
                 {
@@ -313,10 +307,10 @@ namespace Game.Tests
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonPro");
-                Assert.NotNull(Shown<BuyPro_ModalContent>());
+                Assert.NotNull(GameRun.Shown<BuyPro_ModalContent>());
                 Assert.DoesNotContain("$0.99", run.Screen);
                 run.Tap("closeBtn");
-                Assert.Null(Shown<BuyPro_ModalContent>());
+                Assert.Null(GameRun.Shown<BuyPro_ModalContent>());
             }
         }
 

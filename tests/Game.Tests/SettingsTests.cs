@@ -24,10 +24,7 @@ namespace Game.Tests
 
         static void OpenSettings(GameRun run)
         {
-            run.WaitForPage(PageState.Page_Next_Match);
-            run.Tap("buttonMenu");
-            run.Tap("buttonMenuSettings");
-            run.WaitForPage(PageState.Page_Settings);
+            run.OpenFromMenu("buttonMenuSettings", PageState.Page_Settings);
         }
 
         static void OpenGameSettings(GameRun run)

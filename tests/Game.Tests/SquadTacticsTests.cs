@@ -26,10 +26,7 @@ namespace Game.Tests
 
         static void OpenFromMenu(GameRun run, string button, PageState page)
         {
-            run.WaitForPage(PageState.Page_Next_Match);
-            run.Tap("buttonMenu");
-            run.Tap(button);
-            run.WaitForPage(page);
+            run.OpenFromMenu(button, page);
         }
 
         [Fact]

@@ -26,10 +26,7 @@ namespace Game.Tests
 
         static void OpenTraining(GameRun run, PageState expected)
         {
-            run.WaitForPage(PageState.Page_Next_Match);
-            run.Tap("buttonMenu");
-            run.Tap("buttonMenuTraining");
-            run.WaitForPage(expected);
+            run.OpenFromMenu("buttonMenuTraining", expected);
         }
 
         static void Proceed(GameRun run)

@@ -27,9 +27,7 @@ namespace Game.Tests
 
         private static void OpenFromMenu(GameRun run, string button, PageState page)
         {
-            run.Tap("buttonMenu");
-            run.Tap(button);
-            run.WaitForPage(page);
+            run.OpenFromMenu(button, page);
         }
 
         private static void OpenCard(GameRun run, long playerId)
