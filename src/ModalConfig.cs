@@ -418,4 +418,23 @@ public class ModalConfig : ScriptableObject
         Modal.Instance.SetContent(content.gameObject).Show();
         content.SetDataCountryCode(countries, current, callback);
     }
+
+    /// <summary>
+    /// The last entry of each list is the current formation or line-up. applied gets the content
+    /// once Apply has checked the choice and hidden the modal (its fields are still readable
+    /// until the end of the frame); closing it applies nothing.
+    /// </summary>
+    public void PopTacticsPreset(List<List<Privelia.MatchPlayer.FieldPositions>> formations, List<List<long>> lineUps, System.Action<TacticsPresetSelect_Modal> applied)
+    {
+        TacticsPresetSelect_Modal content = Instantiate(tacticsPresetSelect_Modal);
+        Modal.Instance.SetContent(content.gameObject).Show();
+        content.SetContent(formations, lineUps);
+        content.applyTacticsButton.ButtonClick += () =>
+        {
+            if (!Modal.Instance.IsVisible)
+            {
+                applied(content);
+            }
+        };
+    }
 }

@@ -410,7 +410,7 @@ public class TacticsField : MonoBehaviour
     /// Saves the whole line-up as it stands: one "players[id]" field per player on the pitch or
     /// bench holding the position ("dcl", "sub1"). Players not sent are off the field.
     /// </summary>
-    void SaveLineup()
+    public void SaveLineup()
     {
         Dictionary<string, string> lineup = new Dictionary<string, string>();
         foreach (FieldPositionBox box in fieldPositions)

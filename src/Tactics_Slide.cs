@@ -254,6 +254,12 @@ public class Tactics_Slide : Slide
             }
         });
 
+        //Presets: saved formations and line-ups, the current ones last
+        buttonRefreshPreset.ButtonClick = delegate
+        {
+            ConfigManager.Instance.modalConfig.PopTacticsPreset(TacticsPresets.Formations(ConfigManager.Instance.modalConfig.tacticsPresetSelect_Modal.formationsArray, currentFormation), TacticsPresets.LineUps(currentPLayerLineUp), ApplyPreset);
+        };
+
         //Tactic Slider
         tacticsSlider.SetUpSlider(false);
         tacticsSlider.StartSliderValue(tactics.mentality);
@@ -284,6 +290,20 @@ public class Tactics_Slide : Slide
             lastTutModalPopped = true;
             PageManager.UnblockSliding();
         }
+    }
+
+    /// <summary>
+    /// The formation and line-up applied in the preset modal go onto the field and to the server.
+    /// </summary>
+    void ApplyPreset(TacticsPresetSelect_Modal preset)
+    {
+        if (preset.formationHasChanged || preset.lineUpHasChanged)
+        {
+            TacticsPresets.Apply(_playersList, preset.savedFormation, preset.savedLineup, preset.useBestLineUp);
+            tacticsField.InitField(_playersList);
+            tacticsField.SaveLineup();
+        }
+        TutorialProgress.MarkEventAsCompleted(TutorialEvent.TACTICS_PRESET_SAVED);
     }
 
     /// <summary>

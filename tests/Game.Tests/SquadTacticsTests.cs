@@ -186,6 +186,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APresetSavesTheLineUpAndAppliesItInAnotherFormation()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenFromMenu(run, "buttonMenuTactics", PageState.Page_Tactics);
+                run.Tap("buttonRefreshPreset");
+                output.WriteLine(run.Screen);
+                Assert.True(Modal.Instance.IsVisible);
+                Assert.Contains("4-4-2", run.Screen);
+                Assert.Contains("4-3-3", run.Screen);
+                Assert.Contains("Matches/Preset/Save lineup", run.Screen);
+                run.Tap("saveLineUp1Button");
+                Assert.Equal("2001,2003,2004,2005,2006,2007,2008,2009,2010,2011,2012,2013,2014,2015,2016,2017,", PlayerPrefs.GetString("playerSavedLineup1"));
+                Assert.NotNull(PlayerLoop.FindActive("choseLineUp1Button"));
+                Assert.Null(PlayerLoop.FindActive("saveLineUp1Button"));
+                run.Tap("buttonFormation2");
+                run.Tap("choseLineUp1Button");
+                run.Tap("applyTacticsButton");
+                Assert.False(Modal.Instance.IsVisible);
+                Assert.Equal(1, PlayerPrefs.GetInt("lastUsedFormaion"));
+                // Entry i of the saved line-up plays at entry i of the 4-3-3, the bench stays.
+                var saved = run.Server.LastFields("tactics/set-lineup");
+                Assert.Equal("mcl", saved["players[2007]"]);
+                Assert.Equal("fcl", saved["players[2010]"]);
+                Assert.Equal("fcr", saved["players[2012]"]);
+                Assert.Equal("sub5", saved["players[2017]"]);
+                Assert.Equal(16, saved.Keys.Count(k => k.StartsWith("players[")));
+                Assert.Equal("649", Object.FindObjectOfType<Tactics_Slide>().strength.text);
+                Assert.NotNull(Object.FindObjectOfType<TacticsField>().FC.playerbox);
+            }
+        }
+
+        [Fact]
         public void AdvancedTacticsSetStyleMentalityFocusAndCaptain()
         {
             using (GameRun run = Returning())
