@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine services: Time (frame clock), Screen, Application, PlayerPrefs (in memory), Debug (console), Input (no input), Handheld, SystemInfo.
+// Stand-in for Unity's engine services: Time (frame clock), Screen, Application, PlayerPrefs (in memory), Debug (console), Input (no device; a pointer only while PlayerLoop.Drag holds it), Handheld, SystemInfo.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -397,10 +397,15 @@ namespace UnityEngine
         Mouse2 = 325
     }
 
-    // No physical input device: nothing is pressed or touched (taps go through PlayerLoop.Tap).
+    // No physical input device: nothing is pressed or touched (taps go through PlayerLoop.Tap),
+    // except the left button while PlayerLoop.Drag holds the pointer over an object.
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        internal static GameObject pointerOver;
+        internal static bool pointerHeld, pointerDown, pointerUp;
+        internal static Vector3 pointerPosition;
+
+        public static Vector3 mousePosition { get { return pointerPosition; } }
         public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
@@ -417,9 +422,9 @@ namespace UnityEngine
             throw new ArgumentException("Index out of bounds.");
         }
 
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButton(int button) { return button == 0 && pointerHeld; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && pointerDown; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && pointerUp; }
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKey(string name) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }

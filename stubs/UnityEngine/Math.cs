@@ -1,4 +1,4 @@
-// Stand-in for Unity's value types and maths (Vector2/3/4, Quaternion, Color/Color32, Mathf, Rect, Random, AnimationCurve, LayerMask, Ray, Physics).
+// Stand-in for Unity's value types and maths (Vector2/3/4, Quaternion, Color/Color32, Mathf, Rect, Random, AnimationCurve, LayerMask, Ray, Physics: a ray hits only the collider under a PlayerLoop.Drag pointer).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -1228,7 +1228,8 @@ namespace UnityEngine
         Collide
     }
 
-    // Nothing is drawn, so there is nothing to hit: every raycast misses.
+    // Nothing is drawn, so there is nothing to hit: every raycast misses, except that a ray with a
+    // hit out-parameter hits the enabled collider of the object a PlayerLoop.Drag pointer is over.
     public static class Physics
     {
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
@@ -1236,13 +1237,19 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = default(RaycastHit);
-            return false;
+            GameObject over = Input.pointerOver;
+            Collider collider = over != null && over.activeInHierarchy ? over.GetComponent<Collider>() : null;
+            if (collider == null || !collider.enabled)
+            {
+                return false;
+            }
+            hitInfo = new RaycastHit { collider = collider, point = over.transform.position };
+            return true;
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
-            hitInfo = default(RaycastHit);
-            return false;
+            return Raycast(ray, out hitInfo);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)

@@ -315,6 +315,8 @@ namespace UnityEngine
             pendingScene = false;
             pendingSceneOp = null;
             PlayerPrefs.DeleteAll();
+            Input.pointerOver = null;
+            Input.pointerHeld = Input.pointerDown = Input.pointerUp = false;
             time = 0;
             unscaledTime = 0;
             levelLoadTime = 0;
@@ -641,6 +643,33 @@ namespace UnityEngine
                     DestroyNow(pd.target);
                 }
             }
+            return true;
+        }
+
+        // A finger pressed on one object, held there holdSeconds, moved onto another and lifted,
+        // a frame at a time: Input reports the left button (down for one frame, held, then up for
+        // one frame) and Physics.Raycast hits the collider of the object under the pointer. The
+        // pointer sits mid-screen while held and moves 100 px right onto the target.
+        public static bool Drag(GameObject from, GameObject to, float holdSeconds = 0.5f)
+        {
+            if (from == null || !from.activeInHierarchy)
+            {
+                return false;
+            }
+            Input.pointerPosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+            Input.pointerOver = from;
+            Input.pointerHeld = Input.pointerDown = true;
+            RunFrames(1);
+            Input.pointerDown = false;
+            RunFrames(Math.Max(1, (int)Math.Ceiling(holdSeconds / FrameStep)));
+            Input.pointerOver = to;
+            Input.pointerPosition += new Vector3(100f, 0f, 0f);
+            RunFrames(1);
+            Input.pointerHeld = false;
+            Input.pointerUp = true;
+            RunFrames(1);
+            Input.pointerUp = false;
+            Input.pointerOver = null;
             return true;
         }
 

@@ -219,6 +219,87 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PresetRulesIncompleteLineUpDeletingSlotsAndBestAvailable()
+        {
+            using (GameRun run = GameRun.Returning(server =>
+            {
+                TutorialProgress.MarkALLEventsAsCompleted();
+                // A saved line-up one player short.
+                PlayerPrefs.SetString("playerSavedLineup1", "2001,2003,2004,2005,2006,2007,2008,2009,2010,2011,2012,2013,2014,2015,2016,");
+            }))
+            {
+                OpenFromMenu(run, "buttonMenuTactics", PageState.Page_Tactics);
+                run.Tap("buttonRefreshPreset");
+                run.Tap("closeButton");
+                Assert.False(Modal.Instance.IsVisible);
+
+                run.Tap("buttonRefreshPreset");
+                run.Tap("choseLineUp1Button");
+                run.Tap("applyTacticsButton");
+                Assert.Contains("Matches/Preset/errortxt_applyerror", run.Screen);
+                Assert.True(Modal.Instance.IsVisible);
+                Assert.Null(run.Server.LastFields("tactics/set-lineup"));
+                run.Tap("deleteLineUp1Button");
+                Assert.False(PlayerPrefs.HasKey("playerSavedLineup1"));
+                Assert.NotNull(PlayerLoop.FindActive("saveLineUp1Button"));
+                Assert.Null(PlayerLoop.FindActive("choseLineUp1Button"));
+
+                // An empty formation slot takes the current formation; from the fifth slot on a
+                // saved one can be deleted.
+                run.Tap("buttonFormation5");
+                Assert.Equal("GK,DL,DCL,DCR,DR,ML,MCL,MCR,MR,FCL,FCR,", PlayerPrefs.GetString("savedFormation5"));
+                Assert.DoesNotContain("Matches/Preset/errortxt_applyerror", run.Screen);
+                run.Tap("buttonDeleteFormation5");
+                Assert.False(PlayerPrefs.HasKey("savedFormation5"));
+
+                // Best available in the current formation: the strongest for each slot, the bench
+                // from who is left.
+                run.Tap("bestPlayersButton");
+                run.Tap("applyTacticsButton");
+                Assert.False(Modal.Instance.IsVisible);
+                var saved = run.Server.LastFields("tactics/set-lineup");
+                Assert.Equal("gk", saved["players[2001]"]);
+                Assert.Equal("dl", saved["players[2004]"]);
+                Assert.Equal("ml", saved["players[2008]"]);
+                Assert.Equal("sub1", saved["players[2002]"]);
+                Assert.False(saved.ContainsKey("players[2013]"));
+                Assert.Equal("660", Object.FindObjectOfType<Tactics_Slide>().strength.text);
+            }
+        }
+
+        [Fact]
+        public void DraggingPlayersFromTheListAndAcrossTheFieldSavesTheLineUp()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenFromMenu(run, "buttonMenuTactics", PageState.Page_Tactics);
+                TacticsPlayerRow brandt = Object.FindObjectsOfType<TacticsPlayerRow>().First(r => r.player != null && r.player.id == 2002);
+                // A long press on the list row picks the keeper up; dropped on the keeper's box.
+                Assert.True(PlayerLoop.Drag(brandt.gameObject, PlayerLoop.FindActive("Box_GK")));
+                PlayerLoop.RunFrames(10);
+                var saved = run.Server.LastFields("tactics/set-lineup");
+                Assert.Equal("gk", saved["players[2002]"]);
+                Assert.False(saved.ContainsKey("players[2001]"));
+                Assert.Equal("646", Object.FindObjectOfType<Tactics_Slide>().strength.text);
+
+                // Field to field: the two forwards swap boxes.
+                Assert.True(PlayerLoop.Drag(PlayerLoop.FindActive("Box_FCL"), PlayerLoop.FindActive("Box_FCR")));
+                PlayerLoop.RunFrames(10);
+                saved = run.Server.LastFields("tactics/set-lineup");
+                Assert.Equal("fcr", saved["players[2011]"]);
+                Assert.Equal("fcl", saved["players[2012]"]);
+
+                // A bench player dropped on the list leaves the field.
+                Assert.True(PlayerLoop.Drag(PlayerLoop.FindActive("Box_SUB5"), Object.FindObjectOfType<Tactics_Slide>().tacticsListOverlay.gameObject));
+                PlayerLoop.RunFrames(10);
+                saved = run.Server.LastFields("tactics/set-lineup");
+                Assert.False(saved.ContainsKey("players[2017]"));
+                Assert.Equal(15, saved.Keys.Count(k => k.StartsWith("players[")));
+                Assert.False(Object.FindObjectOfType<Tactics_Slide>().flyingMan.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
         public void AdvancedTacticsSetStyleMentalityFocusAndCaptain()
         {
             using (GameRun run = Returning())
