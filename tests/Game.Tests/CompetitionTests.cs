@@ -1,4 +1,6 @@
+using System.IO;
 using DraroLin;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -157,6 +159,49 @@ namespace Game.Tests
                 run.Tap("buttonChampions");
                 run.WaitForPage(PageState.Page_Tournaments_ChampionsLeagueHub);
                 Assert.Contains("Matches/NextMatch/WaitingForDraw", run.Screen);
+            }
+        }
+
+        static CLMatchCellView[] Column(KnockOutScroller board, int column)
+        {
+            return board.divisionScrollRects[column].content.GetComponentsInChildren<CLMatchCellView>();
+        }
+
+        [Fact]
+        public void InternationalCupKnockoutBracketShowsTheTiesAndScoresOfEachRound()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                // The stand-in's cup data holds the knockout rounds; in the knockout stage the hub opens the bracket.
+                JObject cup = JObject.Parse(File.ReadAllText(Path.Combine(Server.StubServer.FindDataDir(), "tournament", "get-international-cup.json")));
+                cup["data"]["status"] = "knock_out";
+                run.Server.Set("tournament/get-international-cup", cup.ToString());
+                run.Tap("buttonChampions");
+                run.WaitForPage(PageState.Page_Tournaments_CL_Knockout);
+                KnockOutScroller board = GameRun.Shown<KnockOutScroller>();
+                Assert.Equal(2, board.currentRoundClub);
+
+                Assert.Equal(8, Column(board, 0).Length);
+                Assert.Equal("Tournaments/Group B", Column(board, 0)[1].groupName.text);
+                CLMatchCellView tie = Column(board, 1)[0];
+                Assert.Equal(8, Column(board, 1).Length);
+                Assert.StartsWith("Aurora", tie.clubNames[0].text);
+                Assert.StartsWith("Northbridge", tie.clubNames[1].text);
+                Assert.Equal(new[] { "1", "1", "2" }, System.Array.ConvertAll(tie.resultsThreeClubA, t => t.text));
+                Assert.Equal(new[] { "2", "1", "3" }, System.Array.ConvertAll(tie.resultsThreeClubB, t => t.text));
+                CLMatchCellView quarter = Column(board, 2)[0];
+                Assert.StartsWith("Northbridge", quarter.clubNames[0].text);
+                Assert.Equal("3", quarter.resultsTwoClubA[0].text);
+                Assert.Equal("0", quarter.resultsTwoClubB[0].text);
+                Assert.Equal(2, Column(board, 3).Length);
+                CLMatchCellView final = Column(board, 4)[0];
+                Assert.Equal("X", final.resultsFinal[0].text);
+                Assert.False(final.clubNames[0].gameObject.activeSelf);
+                Assert.Contains("Valdoria", run.Screen);
+
+                Assert.True(PlayerLoop.Tap(tie.buttonCollidersMatch[0].gameObject));
+                run.WaitForPage(PageState.Page_Club);
+                Assert.Equal("700", PageManager.Instance.CurrentPageOptions.GetString("club_id"));
             }
         }
 
