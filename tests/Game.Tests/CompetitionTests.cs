@@ -205,6 +205,56 @@ namespace Game.Tests
             }
         }
 
+        static CupScheduleMatchCellView[] CupColumn(KnockOutScroller board, int column)
+        {
+            return board.divisionScrollRects[column].content.GetComponentsInChildren<CupScheduleMatchCellView>();
+        }
+
+        [Fact]
+        public void NationalCupBracketShowsEachRoundFromTheFirstToTheFinal()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                run.Tap("buttonCup");
+                run.WaitForPage(PageState.Page_Tournaments_Cup);
+                Assert.Contains("POST tournament/get-cup", run.Server.Requests);
+                KnockOutScroller board = GameRun.Shown<KnockOutScroller>();
+                Assert.Equal(2, board.currentRoundClub);
+                Assert.Equal(new[] { 16, 8, 4, 2, 1 }, System.Linq.Enumerable.Select(System.Linq.Enumerable.Range(0, 5), i => CupColumn(board, i).Length));
+
+                CupScheduleMatchCellView first = CupColumn(board, 0)[0];
+                Assert.Equal("Northbridge", first.clubNames[0].text);
+                Assert.Equal("Eastmoor", first.clubNames[1].text);
+                Assert.Equal("2", first.results[0].text);
+                Assert.Equal("1", first.results[1].text);
+                CupScheduleMatchCellView quarter = CupColumn(board, 2)[0];
+                Assert.Equal("Northbridge", quarter.clubNames[0].text);
+                Assert.Equal("Pellham", quarter.clubNames[1].text);
+                Assert.Equal("X", quarter.results[0].text);
+                CupScheduleMatchCellView final = CupColumn(board, 4)[0];
+                Assert.False(final.clubNames[0].gameObject.activeSelf);
+                Assert.False(final.nextRoundArrow.gameObject.activeSelf);
+                Assert.Contains("Coldharbour", run.Screen);
+
+                Assert.True(PlayerLoop.Tap(first.buttonColliders[1].gameObject));
+                run.WaitForPage(PageState.Page_Club);
+                Assert.Equal("601", PageManager.Instance.CurrentPageOptions.GetString("club_id"));
+            }
+        }
+
+        [Fact]
+        public void NationalCupBeforeTheDrawShowsTheNoticeInsteadOfTheBracket()
+        {
+            using (GameRun run = AtTournaments())
+            {
+                run.Server.Set("tournament/get-cup", "{\"data\":{}}");
+                run.Tap("buttonCup");
+                run.WaitForPage(PageState.Page_Tournaments_Cup);
+                Assert.NotNull(PlayerLoop.FindActive("errorLabel"));
+                Assert.Empty(Object.FindObjectsOfType<CupScheduleMatchCellView>());
+            }
+        }
+
         // The fan ladder is opened from the next-match page's fan-ladder button, as that page does.
         static GameRun AtLadder(string ladderMain = null)
         {
