@@ -255,6 +255,158 @@ namespace Game.Tests
             }
         }
 
+        static JObject Data(string path)
+        {
+            return JObject.Parse(File.ReadAllText(Path.Combine(Server.StubServer.FindDataDir(), path + ".json")));
+        }
+
+        // The world tour as the stand-in has it, with Brazil's remaining clubs played: a finished country.
+        static string FinishedBrazil()
+        {
+            JObject tour = Data("tournament/get-world-tour");
+            JToken brazil = tour["data"]["world_tour"][1];
+            string[] results = { "3-2", "1-0", "0-0" };
+            int[] points = { 3, 3, 1 };
+            for (int i = 0; i < 3; i++)
+            {
+                brazil["matches"][i + 2]["match_id"] = 7103 + i;
+                brazil["matches"][i + 2]["result"] = results[i];
+                brazil["matches"][i + 2]["points"] = points[i];
+            }
+            brazil["points"] = 11;
+            brazil["done"] = true;
+            return tour.ToString();
+        }
+
+        // The world tour is opened from the next-match page's challenges tab, as a user does.
+        static GameRun AtWorldTour(System.Action<Server.StubServer> setup = null)
+        {
+            GameRun run = GameRun.Returning(server =>
+            {
+                TutorialProgress.MarkEventAsCompleted(TutorialEvent.FIRST_MATCH_DONE);
+                TutorialProgress.MarkEventAsCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_A);
+                if (setup != null)
+                {
+                    setup(server);
+                }
+            });
+            run.WaitForPage(PageState.Page_Next_Match);
+            run.Tap("buttonSelectionFanLeague");
+            run.Tap("worldTourButton");
+            run.WaitForPage(PageState.Page_World_Tour);
+            return run;
+        }
+
+        [Fact]
+        public void WorldTourShowsTheCountriesAndTheNextClubsKickOffCreatesTheMatch()
+        {
+            using (GameRun run = AtWorldTour())
+            {
+                Assert.Contains("POST tournament/get-world-tour", run.Server.Requests);
+                WorldTour_Slide tour = GameRun.Shown<WorldTour_Slide>();
+                Assert.Equal(1, tour.currentCountry);
+                Assert.Equal(2, tour.currentClub);
+                // Italy is done with 8 points; Brazil is open with two of its five clubs played.
+                Assert.Equal("8", tour.flagArrayHolder.GetComponentInChildren<FlagBehavior>().pointsLabel.text);
+                Assert.Contains("Misc/Countries/br", run.Screen);
+                Assert.Equal("4", tour.pointsLabel.text);
+                Assert.Equal(new[] { "2-0", "1-1", "x-x", "x-x", "x-x" }, System.Array.ConvertAll(tour.nationClubs, c => c.scoreLabel.text));
+                Assert.Contains("Porto Real", run.Screen);
+                // Not every club is played yet, so there is no reward to claim.
+                Assert.Null(PlayerLoop.FindActive("claimPrizeButton"));
+
+                run.Tap("kickOffButton");
+                Assert.NotNull(run.Server.LastFields("tournament/create-world-tour-match"));
+                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
+                Assert.Equal(7103L, PageManager.Instance.CurrentPageOptions.GetLong("matchId"));
+                Assert.Equal("7103", PlayerPrefs.GetString("ShowPointsOnReturn"));
+                Assert.True(DataManager.Instance.PROCEED_TO_FIRST_WORLDTOUR_MATCH);
+            }
+        }
+
+        [Fact]
+        public void WorldTourAfterTheMatchCountsItsPointsAndOpensTheNextClub()
+        {
+            using (GameRun run = AtWorldTour(server =>
+            {
+                PlayerPrefs.SetString("ShowPointsOnReturn", "7103");
+                JObject tour = Data("tournament/get-world-tour");
+                JToken club = tour["data"]["world_tour"][1]["matches"][2];
+                club["match_id"] = 7103;
+                club["result"] = "3-2";
+                club["points"] = 3;
+                tour["data"]["world_tour"][1]["points"] = 7;
+                server.Set("tournament/get-world-tour", tour.ToString());
+            }))
+            {
+                WorldTour_Slide tour = GameRun.Shown<WorldTour_Slide>();
+                PlayerLoop.RunFrames(60);
+                Assert.Equal(3, tour.currentClub);
+                Assert.Equal("7", tour.pointsLabel.text);
+                Assert.Equal("3", tour.nationClubs[2].pointsScoredLabel.text);
+                Assert.True(tour.nationClubs[3].kickOffButton.gameObject.activeInHierarchy);
+                Assert.Equal("0", PlayerPrefs.GetString("ShowPointsOnReturn"));
+            }
+        }
+
+        [Fact]
+        public void WorldTourFinishedCountryRewardIsClaimedAndThePlaneTravelsOn()
+        {
+            using (GameRun run = AtWorldTour(server => server.Set("tournament/get-world-tour", FinishedBrazil())))
+            {
+                Assert.Equal("11", GameRun.Shown<WorldTour_Slide>().pointsLabel.text);
+                Assert.Contains("Misc/Buttons/Claim!", run.Screen);
+                run.Tap("claimPrizeButton");
+                Assert.NotNull(run.Server.LastFields("tournament/claim-world-tour-reward"));
+                Assert.NotNull(GameRun.Shown<AchievementGift_ModalContent>());
+                Assert.Null(PlayerLoop.FindActive("claimPrizeButton"));
+                Modal.Instance.Hide();
+                PlayerLoop.RunFrames(30);
+                Assert.NotNull(PlayerLoop.FindActive("travelCountDownHolder"));
+                Assert.Contains("Tournaments/Travelling", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void WorldTourClaimErrorGivesTheClaimButtonBack()
+        {
+            using (GameRun run = AtWorldTour(server =>
+            {
+                server.Set("tournament/get-world-tour", FinishedBrazil());
+                server.Set("tournament/claim-world-tour-reward", "{\"error\":\"not_claimable\"}");
+            }))
+            {
+                run.Tap("claimPrizeButton");
+                Assert.NotNull(run.Server.LastFields("tournament/claim-world-tour-reward"));
+                Assert.Null(GameRun.Shown<AchievementGift_ModalContent>());
+                Assert.NotNull(PlayerLoop.FindActive("claimPrizeButton"));
+                Assert.Null(PlayerLoop.FindActive("travelCountDownHolder"));
+            }
+        }
+
+        [Fact]
+        public void WorldTourNotStartedYetStartsOnTheStartButton()
+        {
+            string rewards = Data("tournament/get-world-tour")["data"]["rewards"].ToString();
+            using (GameRun run = AtWorldTour(server =>
+            {
+                server.Set("tournament/get-world-tour", "{\"data\":{\"countries\":[\"it\",\"br\",\"jp\",\"us\"],\"rewards\":" + rewards + "}}");
+                JObject fresh = Data("tournament/get-world-tour");
+                fresh["data"]["world_tour"][0] = fresh["data"]["world_tour"][2];
+                fresh["data"]["world_tour"][0]["active"] = true;
+                server.Set("tournament/get-world-tour@start=1", fresh.ToString());
+            }))
+            {
+                Assert.Null(PlayerLoop.FindActive("clubHolder"));
+                Assert.Equal(4, GameRun.Shown<WorldTour_Slide>().flagArrayHolder.GetComponentsInChildren<FlagBehavior>().Length);
+                run.Tap("startTourButton");
+                Assert.Equal("1", run.Server.LastFields("tournament/get-world-tour")["start"]);
+                Assert.Null(PlayerLoop.FindActive("startTourHolder"));
+                Assert.Contains("Kawaguchi", run.Screen);
+                Assert.NotNull(PlayerLoop.FindActive("kickOffButton"));
+            }
+        }
+
         // The fan ladder is opened from the next-match page's fan-ladder button, as that page does.
         static GameRun AtLadder(string ladderMain = null)
         {
