@@ -317,10 +317,12 @@ namespace Game.Tests
 
                 run.Tap("kickOffButton");
                 Assert.NotNull(run.Server.LastFields("tournament/create-world-tour-match"));
-                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
-                Assert.Equal(7103L, PageManager.Instance.CurrentPageOptions.GetLong("matchId"));
+                // The match redirect loads the created match and opens its pre-match page.
                 Assert.Equal("7103", PlayerPrefs.GetString("ShowPointsOnReturn"));
                 Assert.True(DataManager.Instance.PROCEED_TO_FIRST_WORLDTOUR_MATCH);
+                run.WaitForPage(PageState.Page_PreMatch);
+                Assert.Equal("7103", run.Server.LastFields("match/get-match-info")["match_id"]);
+                Assert.Contains("Porto Real", run.Screen);
             }
         }
 
