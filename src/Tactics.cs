@@ -207,7 +207,7 @@ public class Tactics : MonoBehaviour
             };
         }
 
-        tacticsSlider.SetUpSlider();
+        tacticsSlider.SetUpSlider(true);
         // The slider starts from the server mentality. mentalityValue stays 0 until the slider
         // reports a change, and 0 means unchanged in PostSubmitChanges.
         tacticsSlider.StartSliderValue(_matchData.mentality);

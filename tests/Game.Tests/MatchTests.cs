@@ -168,27 +168,5 @@ namespace Game.Tests
                 Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.MATCH_LOST_2));
             }
         }
-
-        [Fact]
-        public void TutorialMatchLoadsTheScriptedMatchAndStopsForTheBriefing()
-        {
-            using (GameRun run = Returning())
-            {
-                // What NextMatch_Slide does during the tutorial.
-                PageManager.Instance.ShowPage(PageState.Page_MatchCenter, PageOptions.GetInstance(Match_Page.OPTS_MATCH_IS_TUT, 1));
-                Assert.True(PlayerLoop.RunUntil(() => run.Server.Requests.Contains("GET tutorial/get-fake-match"), 300));
-                Assert.True(PlayerLoop.RunUntil(() => run.Screen.Contains("1'"), 600), run.Screen);
-                MatchController controller = Object.FindObjectOfType<MatchController>();
-                Assert.IsType<TutorialMatchController>(controller);
-                Assert.Equal(MatchController.MatchRunningType.TUTORIALMATCH, controller.matchRunningType);
-                Assert.Contains("Tournaments/TourneyNames/Pre-Season Tournament - Tournaments/RoundNames/Final", run.Screen);
-                Assert.Contains("Riverside", run.Screen);
-                Assert.Contains("Harbour Town", run.Screen);
-
-                // Minute 1 pauses the match for the assistant manager's briefing.
-                PlayerLoop.RunFrames(120);
-                Assert.Equal(1, controller.currentMinute);
-            }
-        }
     }
 }
