@@ -4,6 +4,7 @@
 //   tap NAME     a touch on the active object of that name
 //   screen       prints the current page and its active texts
 //   frames N     runs N more frames
+//   slide NAME V a drag of the active slider of that name to the value V
 //   quit
 using System;
 using UnityEngine;
@@ -96,9 +97,26 @@ namespace Host
                     int frames;
                     PlayerLoop.RunFrames(int.TryParse(line.Substring(7), out frames) ? frames : FRAMES_PER_COMMAND);
                 }
+                else if (line.StartsWith("slide "))
+                {
+                    string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    GameObject go = parts.Length == 3 ? PlayerLoop.FindActive(parts[1]) : null;
+                    UnityEngine.UI.Slider slider = go != null ? go.GetComponent<UnityEngine.UI.Slider>() : null;
+                    float value;
+                    if (slider != null && slider.interactable && float.TryParse(parts[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+                    {
+                        slider.value = value;
+                        Console.WriteLine("slid " + parts[1] + " to " + slider.value);
+                    }
+                    else
+                    {
+                        Console.WriteLine("no active slider named " + (parts.Length > 1 ? parts[1] : ""));
+                    }
+                    PlayerLoop.RunFrames(FRAMES_PER_COMMAND);
+                }
                 else if (line.Length > 0)
                 {
-                    Console.WriteLine("commands: tap NAME, screen, frames N, quit");
+                    Console.WriteLine("commands: tap NAME, slide NAME VALUE, screen, frames N, quit");
                 }
             }
         }
