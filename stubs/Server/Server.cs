@@ -1,4 +1,5 @@
-// Stand-in for the game's server: answers <domain>/api/v1/<path> from data/<path>.json (see DESIGN.md).
+// Stand-in for the game's server: answers <domain>/api/v1/<path> from data/<path>.json (see DESIGN.md),
+// and serves the live-match feed on ws://<host>/live, replaying data/live/<match_id>.json (LiveFeed.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +12,7 @@ using System.Web;
 
 namespace Server
 {
-    public class StubServer : IDisposable
+    public partial class StubServer : IDisposable
     {
         readonly string dataDir;
         readonly object sync = new object();
@@ -65,7 +66,8 @@ namespace Server
                 {
                     HttpListenerContext ctx;
                     try { ctx = await current.GetContextAsync(); } catch { if (!current.IsListening) break; continue; }
-                    _ = Task.Run(() => Handle(ctx));
+                    if (ctx.Request.IsWebSocketRequest && ctx.Request.Url.AbsolutePath == LiveFeed.PATH) _ = Task.Run(() => LiveFeed.Serve(this, ctx));
+                    else _ = Task.Run(() => Handle(ctx));
                 }
             });
         }
@@ -124,8 +126,14 @@ namespace Server
 
         static string Short(string v) => v == null ? "" : v.Length > 40 ? v.Substring(0, 40) + "..." : v;
 
+        // Records a request that did not come over HTTP (a live feed command).
+        internal void Record(string request, string path, Dictionary<string, string> fields)
+        {
+            lock (sync) { requests.Add(request); lastFields[path] = fields; }
+        }
+
         // Variants <path>@<field>=<value> (fields sorted by name, first match wins), then <path>; overrides before files.
-        string Lookup(string path, Dictionary<string, string> fields)
+        internal string Lookup(string path, Dictionary<string, string> fields)
         {
             var names = fields.OrderBy(kv => kv.Key, StringComparer.Ordinal)
                 .Where(kv => kv.Value != null && kv.Value.Length < 100 && kv.Value.IndexOfAny(new[] { '/', '\\' }) < 0

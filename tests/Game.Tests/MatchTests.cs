@@ -116,7 +116,8 @@ namespace Game.Tests
         [Fact]
         public void LiveMatchWaitsForTheFeedAndRefusesToSkipMeanwhile()
         {
-            using (GameRun run = Returning())
+            // The feed takes the subscription but has sent no minute yet.
+            using (GameRun run = Returning(server => server.Set("live/9", "[]")))
             {
                 OpenMatch(9);
                 run.WaitForPage(PageState.Page_MatchCenter);

@@ -1,0 +1,98 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using CymeTia;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A live match: match 9 is live, its minutes come over the websocket feed the server stand-in
+    /// replays from data/live/9.json (3-1 for the user's club, Riverside).
+    /// </summary>
+    public class MatchLiveTests
+    {
+        static GameRun OpenLiveMatch(Action<Server.StubServer> before = null)
+        {
+            // The stall check's wait grows by 5 s per check and is static: start each run from 8 s.
+            MatchController.reloadTime = 8;
+            GameRun run = GameRun.Returning(before);
+            run.WaitForPage(PageState.Page_Next_Match);
+            // What a fixture cell or the top bar's live match cell does.
+            PageManager.Instance.ShowPage(PageState.Page_MatchRedirect, PageOptions.GetInstance("matchId", 9L));
+            run.WaitForPage(PageState.Page_MatchCenter);
+            return run;
+        }
+
+        /// <summary>
+        /// Frames until cond holds, each after a short real-time pause, and none while the feed
+        /// owes an answer: frames run faster than real time here, and the page's stall check counts
+        /// frames while the socket answers in real time.
+        /// </summary>
+        static bool RunLive(Func<bool> cond, int maxFrames = 3000)
+        {
+            for (int i = 0; i < maxFrames && !cond(); i++)
+            {
+                LiveMatchConnection con = LiveMatchConnection.Instance;
+                Stopwatch waited = Stopwatch.StartNew();
+                while (con.WaitingForService && waited.ElapsedMilliseconds < 5000)
+                {
+                    Thread.Sleep(1);
+                }
+                Thread.Sleep(1);
+                PlayerLoop.RunFrames(1);
+            }
+            return cond();
+        }
+
+        static MatchController Controller()
+        {
+            return UnityEngine.Object.FindObjectOfType<MatchController>();
+        }
+
+        static string HoldAfterMinute(int minute)
+        {
+            string feed = System.IO.File.ReadAllText(System.IO.Path.Combine(Server.StubServer.FindDataDir(), "live", "9.json"));
+            string next = "{\"half\":\"" + (minute < 45 ? "half1" : "half2") + "\",\"min\":" + (minute + 1) + ",";
+            return feed.Replace(next, "{\"hold\":true}," + next);
+        }
+
+        [Fact]
+        public void LiveMatchPlaysFromTheFeedToFullTimeAndShowsTheResult()
+        {
+            using (GameRun run = OpenLiveMatch())
+            {
+                MatchController controller = Controller();
+                Assert.Equal(MatchController.MatchRunningType.LIVEMATCH, controller.matchRunningType);
+                Assert.True(RunLive(() => !string.IsNullOrEmpty(controller.loadWSSubscribeReceied), 600), LiveMatchConnection.Instance.LiveMatchGetConnectionState());
+                var subscribed = run.Server.LastFields("live/subscribe");
+                Assert.True(subscribed != null, string.Join("\n", run.Server.Requests) + controller.loadWSSubscribeReceied);
+                Assert.Equal("9", subscribed["match_id"]);
+                Assert.Equal("501", subscribed["club_id"]);
+                Assert.Equal(Config.LIVE_MATCH_APP_ID, subscribed["app"]);
+
+                Assert.True(RunLive(() => run.Screen.Contains("Irwin curls it in!")), run.Screen);
+                Assert.Contains("9'", run.Screen);
+                Assert.False(controller.tacticsLocked);
+
+                Assert.True(RunLive(() => Modal.Instance.IsVisible && run.Screen.Contains("Matches/Postmatch/Victory")), run.Screen);
+                PlayerLoop.RunFrames(120);
+                string screen = run.Screen;
+                Assert.Contains("+52,000", screen);
+                Assert.Contains("+25,000", screen);
+                Assert.Contains("+150", screen);
+                Assert.Equal(3, controller.matchStats[501].goals);
+                Assert.Equal(1, controller.matchStats[777].goals);
+                Assert.Contains("POST user/session-info", run.Server.Requests);
+
+                run.Tap("buttonClose");
+                screen = run.Screen;
+                Assert.Contains("Matches/Match Report", screen);
+                Assert.Contains("84'", screen);
+                Assert.Contains("Smit pulls one back!", screen);
+                Assert.Equal(LiveMatchConnection.STATE_CLOSED, LiveMatchConnection.Instance.State);
+            }
+        }
+    }
+}
