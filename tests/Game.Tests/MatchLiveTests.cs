@@ -94,5 +94,106 @@ namespace Game.Tests
                 Assert.Equal(LiveMatchConnection.STATE_CLOSED, LiveMatchConnection.Instance.State);
             }
         }
+        [Fact]
+        public void BoosterPlayedDuringTheLiveMatchReachesTheServerAsALiveOrder()
+        {
+            using (GameRun run = OpenLiveMatch(server => server.Set("live/9", HoldAfterMinute(20))))
+            {
+                MatchController controller = Controller();
+                Assert.True(RunLive(() => controller.currentMinute == 20 && !controller.tacticsLocked), "minute " + controller.currentMinute);
+                PlayerLoop.RunFrames(60);
+                BoosterCard attack = Array.Find(UnityEngine.Object.FindObjectsOfType<BoosterCard>(), c => c.cardType == BoosterCard.MatchBooster.ACARD);
+                Assert.NotNull(attack);
+                Assert.Contains("Players/Quality/Attack", run.Screen);
+
+                // Pick the card, then play it.
+                Assert.True(PlayerLoop.Tap(attack.boosterClick.gameObject));
+                PlayerLoop.RunFrames(10);
+                Assert.True(attack.boosterSelected);
+                Assert.True(PlayerLoop.Tap(attack.activateButton.gameObject));
+                PlayerLoop.RunFrames(10);
+
+                var order = run.Server.LastFields("match/run-live-orders");
+                Assert.NotNull(order);
+                Assert.Equal("9", order["match_id"]);
+                Assert.Equal("20", order["min"]);
+                Assert.Equal("boost_att", order["orders[0][command]"]);
+                Assert.True(controller.boostUsed);
+                Assert.True(controller.tacticsLocked);
+            }
+        }
+
+        [Fact]
+        public void BoosterRefusedByTheServerIsOfferedAgain()
+        {
+            using (GameRun run = OpenLiveMatch(server =>
+            {
+                server.Set("live/9", HoldAfterMinute(20));
+                server.Set("match/run-live-orders", "{\"data\":{\"success\":false}}");
+            }))
+            {
+                MatchController controller = Controller();
+                Assert.True(RunLive(() => controller.currentMinute == 20 && !controller.tacticsLocked), "minute " + controller.currentMinute);
+                PlayerLoop.RunFrames(60);
+                BoosterCard defence = Array.Find(UnityEngine.Object.FindObjectsOfType<BoosterCard>(), c => c.cardType == BoosterCard.MatchBooster.DCARD);
+                PlayerLoop.Tap(defence.boosterClick.gameObject);
+                PlayerLoop.RunFrames(10);
+                PlayerLoop.Tap(defence.activateButton.gameObject);
+                PlayerLoop.RunFrames(30);
+
+                Assert.Equal("boost_def", run.Server.LastFields("match/run-live-orders")["orders[0][command]"]);
+                Assert.False(controller.boostUsed);
+                Assert.Equal(3, Array.FindAll(UnityEngine.Object.FindObjectsOfType<BoosterCard>(), c => c.gameObject.activeInHierarchy && c.boosterClick.gameObject.activeSelf).Length);
+            }
+        }
+
+        [Fact]
+        public void SkipDuringTheLiveMatchGetsTheWholeMatchAtOnce()
+        {
+            using (GameRun run = OpenLiveMatch(server => server.Set("live/9", HoldAfterMinute(20))))
+            {
+                MatchController controller = Controller();
+                Assert.True(RunLive(() => controller.currentMinute == 20 && !controller.tacticsLocked), "minute " + controller.currentMinute);
+                Assert.False(controller._matchEnded);
+
+                run.Tap("skipButton");
+                Assert.Equal("9", run.Server.LastFields("live/skip")["match_id"]);
+                Assert.True(RunLive(() => Modal.Instance.IsVisible && run.Screen.Contains("Matches/Postmatch/Victory"), 600), run.Screen);
+                PlayerLoop.RunFrames(120);
+                Assert.Contains("+52,000", run.Screen);
+                Assert.Equal(3, controller.matchStats[501].goals);
+                Assert.Equal(1, controller.matchStats[777].goals);
+                run.Tap("buttonClose");
+                Assert.Contains("Jarvis restores the lead!", run.Screen);
+                Assert.Contains("84'", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void LiveFeedDownReloadsTheMatchAfterTheStallCheck()
+        {
+            string reload = null;
+            Application.LogCallback onLog = (text, trace, type) => { if (text.StartsWith("MATCH RELOAD")) reload = text; };
+            Application.logMessageReceived += onLog;
+            try
+            {
+                using (GameRun run = OpenLiveMatch(server => server.LiveFeedDown = true))
+                {
+                    Assert.True(RunLive(() => reload != null, 600), LiveMatchConnection.Instance.LiveMatchGetConnectionState());
+                    Assert.Contains("WebSocket state: Closed (live match service not reachable", reload);
+                    Assert.Contains("Match id: 9", reload);
+                    Assert.Null(run.Server.LastFields("live/subscribe"));
+
+                    // The page reloads through the redirect, which asks for the match again.
+                    Assert.True(RunLive(() => run.Server.Requests.FindAll(r => r == "POST match/get-match-info").Count == 2, 300));
+                    run.WaitForPage(PageState.Page_MatchCenter);
+                }
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+            }
+        }
     }
 }
+
