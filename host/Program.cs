@@ -6,6 +6,8 @@
 //   frames N     runs N more frames
 //   quit
 using System;
+using System.Diagnostics;
+using System.Threading;
 using UnityEngine;
 
 namespace Host
@@ -45,6 +47,25 @@ namespace Host
             BuildScene();
         }
 
+        /// <summary>
+        /// Runs n frames. Frames here run faster than real time while the live match feed answers
+        /// in real time, so before each frame this waits (up to 5 s) while the feed owes an answer
+        /// to its connect or subscription, as the frame loop waits for web requests.
+        /// </summary>
+        public static void RunFrames(int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                CymeTia.LiveMatchConnection feed = UnityEngine.Object.FindObjectOfType<CymeTia.LiveMatchConnection>();
+                Stopwatch waited = Stopwatch.StartNew();
+                while (feed != null && feed.WaitingForService && waited.ElapsedMilliseconds < 5000)
+                {
+                    Thread.Sleep(1);
+                }
+                PlayerLoop.RunFrames(1);
+            }
+        }
+
         public static string Screen()
         {
             string page = PageManager.IsInstantiated ? PageManager.Instance.CurrentPageState.ToString() : "None";
@@ -72,7 +93,7 @@ namespace Host
                 }
             }
             Start(api, serverSelect);
-            PlayerLoop.RunFrames(FRAMES_PER_COMMAND * 3);
+            RunFrames(FRAMES_PER_COMMAND * 3);
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -89,12 +110,12 @@ namespace Host
                 {
                     string name = line.Substring(4).Trim();
                     Console.WriteLine(PlayerLoop.Tap(name) ? "tapped " + name : "no active object named " + name);
-                    PlayerLoop.RunFrames(FRAMES_PER_COMMAND);
+                    RunFrames(FRAMES_PER_COMMAND);
                 }
                 else if (line.StartsWith("frames "))
                 {
                     int frames;
-                    PlayerLoop.RunFrames(int.TryParse(line.Substring(7), out frames) ? frames : FRAMES_PER_COMMAND);
+                    RunFrames(int.TryParse(line.Substring(7), out frames) ? frames : FRAMES_PER_COMMAND);
                 }
                 else if (line.Length > 0)
                 {

@@ -91,6 +91,8 @@ namespace Game.Tests
                 Assert.Contains("Matches/Match Report", screen);
                 Assert.Contains("84'", screen);
                 Assert.Contains("Smit pulls one back!", screen);
+                // Full time takes the booster cards off with the boosters and tactics panel.
+                Assert.DoesNotContain("Misc/Activate", screen);
                 Assert.Equal(LiveMatchConnection.STATE_CLOSED, LiveMatchConnection.Instance.State);
             }
         }
