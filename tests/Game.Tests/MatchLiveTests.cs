@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Diagnostics;
 using System.Threading;
 using CymeTia;
@@ -96,6 +97,7 @@ namespace Game.Tests
                 Assert.Equal(LiveMatchConnection.STATE_CLOSED, LiveMatchConnection.Instance.State);
             }
         }
+
         [Fact]
         public void BoosterPlayedDuringTheLiveMatchReachesTheServerAsALiveOrder()
         {
@@ -194,6 +196,95 @@ namespace Game.Tests
             finally
             {
                 Application.logMessageReceived -= onLog;
+            }
+        }
+
+        // A live match held at minute 20, its tactics opened by the match's tactics button.
+        static MatchController OpenLiveTactics(GameRun run)
+        {
+            MatchController controller = Controller();
+            Assert.True(RunLive(() => controller.currentMinute == 20 && !controller.tacticsLocked), "minute " + controller.currentMinute);
+            run.Tap("tacticsButton");
+            Assert.True(controller.tacticsModalOpen);
+            return controller;
+        }
+
+        [Fact]
+        public void LiveSubstitutionStyleAndMentalityAreSentAsOrders()
+        {
+            using (GameRun run = OpenLiveMatch(server => server.Set("live/9", HoldAfterMinute(20))))
+            {
+                MatchController controller = OpenLiveTactics(run);
+                Assert.Contains("Matches/AttackStyle/Wing", run.Screen);
+                Assert.Contains("5/5", run.Screen);
+
+                // Marsh comes off the bench for Lowe.
+                run.Tap("Box_SUB1");
+                run.Tap("Box_FCR");
+                LiveTactics_ModalContent tactics = GameRun.Shown<LiveTactics_ModalContent>();
+                Assert.Equal("Marsh", tactics.fcr.playerbox.player.name.lastName);
+                Assert.Equal(2, controller.tempSubs);
+                Assert.Contains("4/5", run.Screen);
+                Assert.Single(tactics.tactics.liveTacticList.listData);
+
+                // A more attacking mentality and long balls.
+                GameRun.Shown<LiveTactics_ModalContent>().tactics.tacticsSlider.GetComponent<UnityEngine.UI.Slider>().value = 5;
+                run.Tap("atackingStyle");
+                Assert.Contains("Matches/AttackStyle/LongBalls", run.Screen);
+                TacticsChangeRow longBalls = UnityEngine.Object.FindObjectsOfType<TacticsChangeRow>().First(r => r.gameObject.activeInHierarchy && r.value == 4);
+                Assert.True(PlayerLoop.Tap(longBalls.gameObject));
+                PlayerLoop.RunFrames(10);
+                Assert.False(tactics.tactics.tacticsChangePanel.gameObject.activeSelf);
+
+                run.Tap("submit");
+                var orders = run.Server.LastFields("match/run-live-orders");
+                Assert.NotNull(orders);
+                Assert.Equal("9", orders["match_id"]);
+                Assert.Equal(controller.currentMinute.ToString(), orders["min"]);
+                Assert.Equal("sub", orders["orders[0][command]"]);
+                Assert.Equal("5011", orders["orders[0][par1]"]);
+                Assert.Equal("5012", orders["orders[0][par2]"]);
+                Assert.Equal("att", orders["orders[1][command]"]);
+                Assert.Equal("4", orders["orders[1][par1]"]);
+                Assert.Equal("men", orders["orders[2][command]"]);
+                Assert.Equal("5", orders["orders[2][par1]"]);
+                Assert.False(Modal.Instance.IsVisible);
+                Assert.True(controller.tacticsLocked);
+                Assert.False(controller.tacticsModalOpen);
+            }
+        }
+
+        [Fact]
+        public void LiveTacticsRefuseSubsBeyondTheLimitAndCloseWithoutSending()
+        {
+            using (GameRun run = OpenLiveMatch(server => server.Set("live/9", HoldAfterMinute(20))))
+            {
+                // Two substitutions were already made in this match.
+                Controller().subs = 1;
+                MatchController controller = OpenLiveTactics(run);
+                LiveTactics_ModalContent tactics = GameRun.Shown<LiveTactics_ModalContent>();
+
+                run.Tap("Box_SUB1");
+                run.Tap("Box_FCR");
+                Assert.Equal("Marsh", tactics.fcr.playerbox.player.name.lastName);
+                Assert.Equal(0, controller.tempSubs);
+                Assert.True(controller.subsDisabled);
+
+                // No third substitute: the bench can no longer be picked.
+                run.Tap("Box_SUB2");
+                run.Tap("Box_FCL");
+                Assert.Equal("Kirby", tactics.tactics.tacticsField.FCL.playerbox.player.name.lastName);
+                Assert.Single(tactics.tactics.liveTacticList.listData);
+
+                // Closing drops the changes: nothing is sent and the budget is back.
+                run.Tap("buttonClose");
+                Assert.False(Modal.Instance.IsVisible);
+                Assert.False(controller.tacticsModalOpen);
+                Assert.Null(run.Server.LastFields("match/run-live-orders"));
+                Assert.Equal(1, controller.tempSubs);
+                Assert.Equal(5, controller.movesLeft);
+                Assert.False(controller.subsDisabled);
+                Assert.Equal("Lowe", controller.match.clubs.home.players.First(p => p.matchPositionEnum == Privelia.MatchPlayer.FieldPositions.FCR).name.lastName);
             }
         }
     }
