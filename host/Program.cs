@@ -51,7 +51,8 @@ namespace Host
         /// <summary>
         /// Runs n frames. Frames here run faster than real time while the live match feed answers
         /// in real time, so before each frame this waits (up to 5 s) while the feed owes an answer
-        /// to its connect or subscription, as the frame loop waits for web requests.
+        /// to its connect or subscription, as the frame loop waits for web requests, and while the
+        /// feed is subscribed each frame takes its real time.
         /// </summary>
         public static void RunFrames(int n)
         {
@@ -62,6 +63,10 @@ namespace Host
                 while (feed != null && feed.WaitingForService && waited.ElapsedMilliseconds < 5000)
                 {
                     Thread.Sleep(1);
+                }
+                if (feed != null && feed.State == CymeTia.LiveMatchConnection.STATE_SUBSCRIBED)
+                {
+                    Thread.Sleep((int)(PlayerLoop.FrameStep * 1000));
                 }
                 PlayerLoop.RunFrames(1);
             }

@@ -30,8 +30,8 @@ namespace Game.Tests
                 Assert.Contains("Rosa Lindqvist", run.Screen);
                 Assert.Contains("Matches/NextMatch/GoToMatch", run.Screen);
                 run.Tap("matchReadyButton");
-                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
-                Assert.Equal(90017L, PageManager.Instance.CurrentPageOptions.GetLong("matchId"));
+                Assert.Equal("5", run.Server.LastFields("match/get-match-info")["match_id"]);
+                run.WaitForPage(PageState.Page_PreMatch);
             }
         }
 
@@ -45,8 +45,8 @@ namespace Game.Tests
                 Assert.Contains("Valdora", run.Screen);
                 Assert.DoesNotContain("Eastmoor", run.Screen);
                 run.Tap("waitingPrepareTacticsButton");
-                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
-                Assert.Equal(90112L, PageManager.Instance.CurrentPageOptions.GetLong("matchId"));
+                Assert.Equal("9", run.Server.LastFields("match/get-match-info")["match_id"]);
+                run.WaitForPage(PageState.Page_MatchCenter);
 
                 run.Tap("buttonMenu");
                 run.Tap("buttonMenuNextMatch");
