@@ -304,6 +304,11 @@ public class Tactics_Slide : Slide
             tacticsField.SaveLineup();
         }
         TutorialProgress.MarkEventAsCompleted(TutorialEvent.TACTICS_PRESET_SAVED);
+        if (!TutorialProgress.IsEventCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_A))
+        {
+            TutorialProgress.MarkEventAsCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_A);
+            CompleteTutorialA();
+        }
     }
 
     /// <summary>

@@ -43,6 +43,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NewClubsTacticsTutorialGoesThroughThePresetsToTheTutorialMatch()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.WaitForPage(PageState.Page_Login_Select_Team);
+                run.Tap("en");
+                run.Tap("ClubCell(Clone)");
+                run.Tap("btnConfirm");
+                run.WaitForPage(PageState.Page_Landing_Page);
+                run.Tap("mainButton");
+                run.Tap("buttonMenu");
+                run.Tap("buttonMenuTactics");
+                run.WaitForPage(PageState.Page_Tactics);
+                Assert.Contains("Staff/Staff_modals/Let's prepare for our next match", run.Screen);
+                run.Tap("mainButton");
+
+                // The preset modal leads: the first formation, the best players, then apply.
+                run.Tap("buttonRefreshPreset");
+                Assert.False(GameRun.Shown<TacticsPresetSelect_Modal>().applyTacticsButton.IsInteractable);
+                run.Tap("buttonFormation1");
+                run.Tap("bestPlayersButton");
+                run.Tap("applyTacticsButton");
+                Assert.NotNull(run.Server.LastFields("tactics/set-lineup"));
+                Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_B));
+                Assert.True(PlayerLoop.RunUntil(() => run.Screen.Contains("Staff/Staff_modals/When you are ready let’s play a match"), 60));
+                run.Tap("mainButton");
+
+                run.Tap("buttonMenu");
+                run.Tap("buttonMenuNextMatch");
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.Contains("POST tutorial/get-fake-match", run.Server.Requests);
+            }
+        }
+
+        [Fact]
         public void TutorialMatchRunsThroughItsStepsToTheFirstVictory()
         {
             using (GameRun run = TutorialUser())
