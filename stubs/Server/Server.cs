@@ -94,7 +94,7 @@ namespace Server
                 foreach (string k in req.QueryString) if (k != null) fields[k] = req.QueryString[k];
                 ReadForm(req, fields);
                 if (req.Headers["token"] != null) fields["token"] = req.Headers["token"];
-                if (path != null) lock (sync) { requests.Add(req.HttpMethod + " " + path); lastFields[path] = fields; }
+                if (path != null) Record(req.HttpMethod + " " + path, path, fields);
 
                 byte[] body; string type = "application/json";
                 string json = path == null || path.Contains("..") ? null : Lookup(path, fields);
@@ -126,7 +126,7 @@ namespace Server
 
         static string Short(string v) => v == null ? "" : v.Length > 40 ? v.Substring(0, 40) + "..." : v;
 
-        // Records a request that did not come over HTTP (a live feed command).
+        // Records a request (an HTTP call or a live feed command) and its fields.
         internal void Record(string request, string path, Dictionary<string, string> fields)
         {
             lock (sync) { requests.Add(request); lastFields[path] = fields; }
