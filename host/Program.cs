@@ -1,11 +1,15 @@
 // The host: does the engine's part for the game. It builds what the first scene holds (the loader
 // with AppInitializer and its LoaderBar child), points Config.API_DOMAIN at the server stand-in,
 // runs frames, and between frames reads commands from standard input:
-//   tap NAME     a touch on the active object of that name
-//   screen       prints the current page and its active texts
-//   frames N     runs N more frames
-//   slide NAME V a drag of the active slider of that name to the value V
+//   tap NAME [N]  a touch on the (Nth, from 1, in the screen's order) active object of that name
+//   type NAME TEXT the user's typing of TEXT into the active input field of that name
+//   drag FROM [N] TO [M] a finger pressed on one active object, held, moved onto another and lifted
+//   screen        prints the current page and its active texts
+//   frames N      runs N more frames
+//   slide NAME V  a drag of the active slider of that name to the value V
 //   quit
+// Flags set the sign-in and ads stand-ins as the tests do: --facebook-user ID TOKEN,
+// --google-user ID NAME [TOKEN], --ad-video (the ads stand-in holds a rewarded video).
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -78,6 +82,25 @@ namespace Host
             return "page: " + page + Environment.NewLine + string.Join(Environment.NewLine, PlayerLoop.ScreenTexts());
         }
 
+        /// <summary>
+        /// The active object named at parts[at], the Nth of that name when a number follows it.
+        /// </summary>
+        static GameObject Named(string[] parts, ref int at)
+        {
+            if (at >= parts.Length)
+            {
+                return null;
+            }
+            string name = parts[at++];
+            int n;
+            if (at < parts.Length && int.TryParse(parts[at], out n))
+            {
+                at++;
+                return PlayerLoop.FindActive(name, n);
+            }
+            return PlayerLoop.FindActive(name);
+        }
+
         public static void Main(string[] args)
         {
             string api = "http://127.0.0.1:8085";
@@ -97,6 +120,20 @@ namespace Host
                     // A stored login token, as a returning user's device has.
                     PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, args[++i]);
                 }
+                else if (args[i] == "--facebook-user" && i + 2 < args.Length)
+                {
+                    Facebook.Unity.FacebookStandIn.SetUser(args[++i], args[++i]);
+                }
+                else if (args[i] == "--google-user" && i + 2 < args.Length)
+                {
+                    // The token kept with the Google account is optional.
+                    string id = args[++i], name = args[++i];
+                    GooglePlayGamesPlugin.GooglePlayStandIn.SetUser(id, name, i + 1 < args.Length && !args[i + 1].StartsWith("--") ? args[++i] : null);
+                }
+                else if (args[i] == "--ad-video")
+                {
+                    IronSourceStandIn.VideoAvailable = true;
+                }
             }
             Start(api, serverSelect);
             RunFrames(FRAMES_PER_COMMAND * 3);
@@ -114,8 +151,51 @@ namespace Host
                 }
                 else if (line.StartsWith("tap "))
                 {
+                    // A last word that is a number counts among objects of the same name.
                     string name = line.Substring(4).Trim();
-                    Console.WriteLine(PlayerLoop.Tap(name) ? "tapped " + name : "no active object named " + name);
+                    int n, space = name.LastIndexOf(' ');
+                    if (space < 0 || !int.TryParse(name.Substring(space + 1), out n))
+                    {
+                        n = 1;
+                    }
+                    else
+                    {
+                        name = name.Substring(0, space);
+                    }
+                    Console.WriteLine(PlayerLoop.Tap(name, n) ? "tapped " + name : "no active object named " + name);
+                    RunFrames(FRAMES_PER_COMMAND);
+                }
+                else if (line.StartsWith("type "))
+                {
+                    string[] parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+                    GameObject go = parts.Length > 1 ? PlayerLoop.FindActive(parts[1]) : null;
+                    TMPro.TMP_InputField tmpField = go != null ? go.GetComponent<TMPro.TMP_InputField>() : null;
+                    UnityEngine.UI.InputField field = go != null ? go.GetComponent<UnityEngine.UI.InputField>() : null;
+                    string text = parts.Length > 2 ? parts[2] : "";
+                    // Setting the text is what the keyboard does: the field's change listeners run.
+                    if (tmpField != null && tmpField.interactable)
+                    {
+                        tmpField.text = text;
+                        Console.WriteLine("typed into " + parts[1]);
+                    }
+                    else if (field != null && field.interactable)
+                    {
+                        field.text = text;
+                        Console.WriteLine("typed into " + parts[1]);
+                    }
+                    else
+                    {
+                        Console.WriteLine("no active input field named " + (parts.Length > 1 ? parts[1] : ""));
+                    }
+                    RunFrames(FRAMES_PER_COMMAND);
+                }
+                else if (line.StartsWith("drag "))
+                {
+                    string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    int at = 1;
+                    GameObject from = Named(parts, ref at);
+                    GameObject to = Named(parts, ref at);
+                    Console.WriteLine(to != null && PlayerLoop.Drag(from, to) ? "dragged onto " + to.name : "no active objects to drag between");
                     RunFrames(FRAMES_PER_COMMAND);
                 }
                 else if (line.StartsWith("frames "))
@@ -142,7 +222,7 @@ namespace Host
                 }
                 else if (line.Length > 0)
                 {
-                    Console.WriteLine("commands: tap NAME, slide NAME VALUE, screen, frames N, quit");
+                    Console.WriteLine("commands: tap NAME [N], type NAME TEXT, drag FROM [N] TO [M], slide NAME VALUE, screen, frames N, quit");
                 }
             }
         }

@@ -60,6 +60,8 @@ public class LoginManager : MonoBehaviour
         }
         JToken login = data["data"];
         DataManager.Instance.SetUser(User.UserFromToken(login["user"]));
+        // The rewarded videos start once the user is known (the ad SDK takes the user id).
+        OffersManager.Instance.Init(OffersManager.Providers.IronSource);
         // Tutorial steps are kept on the device; a user the server knows as past the tutorial
         // does not go through it again on a new install.
         if (DataManager.Instance.TutorialHasBeenCompleted)

@@ -1,6 +1,12 @@
-// Stand-in for the ironSource ads SDK (IronSource, IronSourceEvents): no ad is ever available, shows do nothing and the events never fire.
+// Stand-in for the ironSource ads SDK (IronSource, IronSourceEvents): no ad is available unless the host sets a rewarded video; a shown video is watched to its end at once (opened, rewarded, closed events); the offerwall is never available.
 using System;
 using System.Collections.Generic;
+
+// Host hook: whether the SDK holds a rewarded video to show.
+public static class IronSourceStandIn
+{
+    public static bool VideoAvailable;
+}
 
 public class IronSource
 {
@@ -25,7 +31,7 @@ public class IronSource
 
     public bool isRewardedVideoAvailable()
     {
-        return false;
+        return IronSourceStandIn.VideoAvailable;
     }
 
     public bool isRewardedVideoPlacementCapped(string placementName)
@@ -39,6 +45,10 @@ public class IronSource
 
     public void showRewardedVideo(string placementName)
     {
+        if (IronSourceStandIn.VideoAvailable)
+        {
+            IronSourceEvents.Watched(new IronSourcePlacement(placementName, "Virtual Item", 1));
+        }
     }
 
     public bool isOfferwallAvailable()
@@ -112,4 +122,20 @@ public static class IronSourceEvents
     public static event Action<bool> onOfferwallAvailableEvent;
     public static event Action onOfferwallClosedEvent;
     public static event Action<Dictionary<string, object>> onOfferwallAdCreditedEvent;
+
+    internal static void Watched(IronSourcePlacement placement)
+    {
+        if (onRewardedVideoAdOpenedEvent != null)
+        {
+            onRewardedVideoAdOpenedEvent();
+        }
+        if (onRewardedVideoAdRewardedEvent != null)
+        {
+            onRewardedVideoAdRewardedEvent(placement);
+        }
+        if (onRewardedVideoAdClosedEvent != null)
+        {
+            onRewardedVideoAdClosedEvent();
+        }
+    }
 }

@@ -366,9 +366,10 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject FindActive(string name)
+        // The nth (from 1) active object of that name, in the order the screen lists them.
+        public static GameObject FindActive(string name, int n = 1)
         {
-            return SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            return SceneObjects().Where(g => g.name == name && g.activeInHierarchy).Skip(n - 1).FirstOrDefault();
         }
 
         internal static void ComponentAdded(Component c)
@@ -564,9 +565,9 @@ namespace UnityEngine
 
         // ---- host / test input and screen ----
 
-        public static bool Tap(string name)
+        public static bool Tap(string name, int n = 1)
         {
-            return Tap(FindActive(name));
+            return Tap(FindActive(name, n));
         }
 
         public static bool Tap(GameObject go)
