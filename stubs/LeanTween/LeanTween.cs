@@ -392,9 +392,9 @@ public static class LeanTween
             {
                 continue;
             }
-            if (tween.hasTarget && tween.target == null)
+            if ((tween.hasTarget || tween.apply != null) && tween.target == null)
             {
-                // Its object was destroyed: the tween goes silently.
+                // Its object was destroyed (or never there): the tween goes silently.
                 tweens.Remove(tween);
                 continue;
             }
