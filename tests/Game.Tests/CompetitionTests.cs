@@ -32,9 +32,10 @@ namespace Game.Tests
             return run;
         }
 
+        // A tap on the top bar's marker of that slide.
         static void GoToSlide(GameRun run, int index)
         {
-            PageManager.Instance.CurrentUI_Page.GoToSlide(index, false);
+            Assert.True(PlayerLoop.Tap("SlideMarker(Clone)", index + 1));
             PlayerLoop.RunFrames(30);
         }
 
