@@ -97,6 +97,11 @@ namespace Host
                     // A stored login token, as a returning user's device has.
                     PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, args[++i]);
                 }
+                else if (args[i] == "--bonus-offer" && i + 1 < args.Length)
+                {
+                    // The engagement service's campaign at the manager hub: a timed offer of this type.
+                    DeltaDNA.DeltaDNAStandIn.SetCampaign("manager_hub", "{\"parameters\":{\"action\":\"bonus_offer\",\"offer\":{\"type\":\"" + args[++i] + "\",\"expires_in\":3600}}}");
+                }
             }
             Start(api, serverSelect);
             RunFrames(FRAMES_PER_COMMAND * 3);

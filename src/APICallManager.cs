@@ -9,12 +9,16 @@ using UnityEngine.Networking;
 /// Sends the game's calls to Config.API_URL + "/" + path as form posts carrying the user's token,
 /// and hands the answer's JSON to the caller. Post tries a lost call again before it gives up;
 /// PostNoRepost gives up at once; both then show the lost-connection modal. PostSilent never
-/// touches the UI.
+/// touches the UI. What an answer carries for the whole game is handed on where it lands (Share).
 /// </summary>
 public class APICallManager : MonoBehaviour
 {
     private const int REPOST_ATTEMPTS = 3;
     private const float REPOST_WAIT = 1f;
+
+    // The answers whose data.cash and data.credits are the club's cash and the user's credits
+    // (club/get-cash-buy's data.cash is the injection's amount, club/get-club's the shown club's).
+    private static readonly string[] BALANCE_PATHS = { "user/session-info", "club/buy-cash", "player/sell-player", "club/sign-sponsor", "user/claim-message", "user/claim-friend-gifts", ShopManager.PURCHASE_PATH };
 
     private static APICallManager _instance;
     private string _apiUrl;
@@ -243,6 +247,40 @@ public class APICallManager : MonoBehaviour
         if (onSuccess != null)
         {
             onSuccess(result);
+        }
+        Share(path, result["data"] as JObject);
+    }
+
+    /// <summary>
+    /// The balances of the BALANCE_PATHS answers go to DataManager, and the top bar counts to
+    /// them; the menu badges' flags ("alerts") go to Alerts and the live matches
+    /// ("live_matches") to the burger menu, as the login and session answers carry them.
+    /// </summary>
+    private void Share(string path, JObject data)
+    {
+        if (data == null)
+        {
+            return;
+        }
+        if (Array.IndexOf(BALANCE_PATHS, path) >= 0)
+        {
+            if (data["cash"] != null)
+            {
+                DataManager.Instance.SetCash(data["cash"].ToObject<long>());
+            }
+            if (data["credits"] != null)
+            {
+                DataManager.Instance.SetPro(data["credits"].ToObject<long>());
+            }
+            PageManager.Instance.GetTopBar().UpdateCurrencies();
+        }
+        if (data["alerts"] != null)
+        {
+            Alerts.UpdateAlerts(data["alerts"]);
+        }
+        if (data["live_matches"] != null)
+        {
+            PageManager.Instance.burgerMenu.LiveMatchNotif(data["live_matches"].HasValues, data["live_matches"] as JArray);
         }
     }
 }

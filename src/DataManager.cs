@@ -278,6 +278,11 @@ public class DataManager : MonoBehaviour
         get { return User != null ? User.credits : 0; }
     }
 
+    public void SetPro(long credits)
+    {
+        User.SetCredits(credits);
+    }
+
     public bool TutorialHasBeenCompleted
     {
         get { return User != null && User.hasCompletedTutorial; }
@@ -406,6 +411,11 @@ public class DataManager : MonoBehaviour
     public long CASH
     {
         get { return Club != null ? Club.cash : 0; }
+    }
+
+    public void SetCash(long cash)
+    {
+        EnsureClub().cash = cash;
     }
 
     /// <summary>

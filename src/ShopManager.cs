@@ -6,9 +6,10 @@ using UnityEngine.Purchasing;
 /// <summary>
 /// The in-app store over Unity IAP. It starts the store when created and adds the products the
 /// shop names (RefreshProducts, from the server's product list). Prices and currency come from the
-/// store's product data. A purchase runs one at a time; a completed one is announced through
-/// onPurchaseComplete with the product id, a failed one only ends the purchase. When the instance
-/// is first used, it is created on a persistent GameObject that survives scene loads.
+/// store's product data. A purchase runs one at a time; a completed one is booked on the server
+/// (PURCHASE_PATH) and announced through onPurchaseComplete with the product id, a failed one only
+/// ends the purchase. When the instance is first used, it is created on a persistent GameObject
+/// that survives scene loads.
 /// </summary>
 public class ShopManager : MonoBehaviour, IStoreListener
 {
@@ -16,6 +17,9 @@ public class ShopManager : MonoBehaviour, IStoreListener
     /// Called with the product id when a purchase has gone through.
     /// </summary>
     public Action<string> onPurchaseComplete = null;
+
+    // Its answer carries the user's credits (data.credits) and the club's cash (data.cash).
+    public const string PURCHASE_PATH = "payment/verify-purchase";
 
     private IStoreController _controller;
     private IExtensionProvider _extensions;
@@ -249,6 +253,12 @@ public class ShopManager : MonoBehaviour, IStoreListener
         string productId = purchaseEvent.purchasedProduct.definition.id;
         AlreRix.Log("SHOP PURCHASED", productId);
         _purchaseInProgress = null;
+        // The files name no endpoint that books a purchase: PURCHASE_PATH is chosen here.
+        Dictionary<string, string> data = new Dictionary<string, string>();
+        data["product_id"] = productId;
+        data["transaction_id"] = purchaseEvent.purchasedProduct.transactionID;
+        data["receipt"] = purchaseEvent.purchasedProduct.receipt;
+        APICallManager.Instance.Post(data, PURCHASE_PATH, null);
         if (onPurchaseComplete != null)
         {
             onPurchaseComplete(productId);

@@ -61,16 +61,13 @@ public static class Trophy_DeltaDNA
     }
 
     /// <summary>
-    /// Asks for the campaign of a decision point. The game has no engagement service to ask, so
-    /// no campaign comes back: onError hears of it when given, onCompleted is not called.
+    /// Asks the engagement service for the campaign of a decision point; onCompleted gets its
+    /// answer, onError a failed request.
     /// </summary>
     public static void RequestEngagement(Engagement engagement, Action<Engagement> onCompleted, Action<Exception> onError)
     {
         AlreRix.Log("DDNA ENGAGE request", engagement != null ? engagement.DecisionPoint : null);
-        if (onError != null)
-        {
-            onError(new Exception("No engagement service: no campaign for this decision point"));
-        }
+        DDNA.Instance.RequestEngagement(engagement, onCompleted, onError);
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ namespace Privelia
     using Newtonsoft.Json.Linq;
 
     /// <summary>
-    /// Player profile built from server JSON; setters are private so only UserFromToken and the two
+    /// Player profile built from server JSON; setters are private so only UserFromToken and the
     /// Set methods change state after parsing.
     /// </summary>
     public class User
@@ -77,6 +77,14 @@ namespace Privelia
         public void SetHasPurchasedStarterPack(bool val)
         {
             hasPurchasedStarterPack = val;
+        }
+
+        /// <summary>
+        /// Takes the credits a later server answer reports.
+        /// </summary>
+        public void SetCredits(long val)
+        {
+            credits = val;
         }
     }
 }

@@ -1,9 +1,44 @@
-// Stand-in for the deltaDNA analytics SDK (DeltaDNA: DDNA, Engagement, ImageMessage): events are recorded nowhere and every engagement comes back empty, so no image message is ever made.
+// Stand-in for the deltaDNA analytics SDK (DeltaDNA: DDNA, Engagement, ImageMessage): events are recorded nowhere; an engagement comes back empty (no campaign) unless the host or a test has set a campaign for its decision point, whose JSON it then carries.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace DeltaDNA
 {
+    // Host / test hook: the campaigns the engagement service answers, by decision point.
+    public static class DeltaDNAStandIn
+    {
+        internal static readonly Dictionary<string, string> Campaigns = new Dictionary<string, string>();
+
+        // Sets the engagement JSON a decision point answers (null = no campaign).
+        public static void SetCampaign(string decisionPoint, string json)
+        {
+            if (json == null)
+            {
+                Campaigns.Remove(decisionPoint);
+            }
+            else
+            {
+                Campaigns[decisionPoint] = json;
+            }
+        }
+
+        // The JSON as the SDK hands it on: objects as dictionaries, arrays as lists.
+        internal static object Plain(JToken token)
+        {
+            if (token is JObject)
+            {
+                return ((JObject)token).Properties().ToDictionary(p => p.Name, p => Plain(p.Value));
+            }
+            if (token is JArray)
+            {
+                return token.Select(Plain).ToList();
+            }
+            return ((JValue)token).Value;
+        }
+    }
+
     public class Engagement
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -40,7 +75,7 @@ namespace DeltaDNA
 
         public event Action OnDidReceiveResources;
 
-        // Null when the engagement carries no image (always, with the stand-in's empty engagements).
+        // Null when the engagement carries no image.
         public static ImageMessage Create(Engagement engagement)
         {
             if (engagement == null || engagement.JSON == null || !engagement.JSON.ContainsKey("image"))
@@ -88,12 +123,14 @@ namespace DeltaDNA
         {
         }
 
-        // Answers at once with an empty engagement (status 200, no content).
+        // Answers at once (status 200) with the campaign set for the decision point, or with no
+        // content when none is set.
         public void RequestEngagement(Engagement engagement, Action<Engagement> onCompleted, Action<Exception> onError = null)
         {
+            string campaign;
             engagement.StatusCode = 200;
-            engagement.Raw = "{}";
-            engagement.JSON = new Dictionary<string, object>();
+            engagement.Raw = DeltaDNAStandIn.Campaigns.TryGetValue(engagement.DecisionPoint, out campaign) ? campaign : "{}";
+            engagement.JSON = (Dictionary<string, object>)DeltaDNAStandIn.Plain(JObject.Parse(engagement.Raw));
             if (onCompleted != null)
             {
                 onCompleted(engagement);

@@ -189,38 +189,41 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BonusOfferLinksToItsPageAndTheHubAsksForAnEngagement()
+        public void TheHubsEngagementPopsTheTimedOfferThatLinksToItsPage()
         {
-            using (GameRun run = GameRun.Returning())
+            try
             {
-                run.WaitForPage(PageState.Page_Next_Match);
-                run.Tap("buttonMenu");
-                run.Tap("buttonMenuHub");
-                run.WaitForPage(PageState.Page_ManagerHub);
-                Assert.False(Modal.Instance.IsVisible);
-
-                ConfigManager.Instance.modalConfig.PopBonusOffer(JObject.Parse("{\"type\":\"youth_price\",\"expires_in\":3600}"));
-                PlayerLoop.RunFrames(30);
-                Assert.Contains("Push/offer_youthdiscount", run.Screen);
-                run.Tap("thanksButton");
-                Assert.Equal(PageState.Page_Youth, run.Page);
+                DeltaDNA.DeltaDNAStandIn.SetCampaign("manager_hub",
+                    "{\"parameters\":{\"action\":\"bonus_offer\",\"offer\":{\"type\":\"youth_price\",\"expires_in\":3600}}}");
+                using (GameRun run = GameRun.Returning())
+                {
+                    run.OpenFromMenu("buttonMenuHub", PageState.Page_ManagerHub);
+                    Assert.Contains("Push/offer_youthdiscount", run.Screen);
+                    run.Tap("thanksButton");
+                    Assert.Equal(PageState.Page_Youth, run.Page);
+                }
+            }
+            finally
+            {
+                DeltaDNA.DeltaDNAStandIn.SetCampaign("manager_hub", null);
             }
         }
 
         [Fact]
-        public void LiveMatchesShowInTheMenuAndOpenTheMatch()
+        public void TheServersBadgesAndLiveMatchShowInTheMenuAndTheMatchOpens()
         {
             using (GameRun run = GameRun.Returning())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
-                PageManager.Instance.burgerMenu.LiveMatchNotif(true, JArray.Parse(
-                    "[{\"match_id\":90245,\"shirts\":{\"home\":{},\"away\":{}},\"names\":{\"home\":{\"name_short\":\"Valdora\"},\"away\":{\"name_short\":\"Eastmoor\"}}}]"));
                 run.Tap("buttonMenu");
-                Assert.Contains("VAL", run.Screen);
-                Assert.Contains("EAS", run.Screen);
+                Assert.NotNull(PlayerLoop.FindActive("NotificationFrameInbox"));
+                Assert.NotNull(PlayerLoop.FindActive("NotificationFrameYouth"));
+                Assert.Null(PlayerLoop.FindActive("NotificationFrameTraining"));
+                Assert.Contains("NBR", run.Screen);
+                Assert.Contains("HAR", run.Screen);
                 run.Tap("goToMatchButton");
-                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
-                Assert.Equal(90245L, PageManager.Instance.CurrentPageOptions.GetLong("matchId"));
+                run.WaitForPage(PageState.Page_MatchCenter);
+                Assert.Equal("9", run.Server.LastFields("match/get-match-info")["match_id"]);
                 Assert.False(PageManager.Instance.burgerMenu.MenuIsOpen);
             }
         }

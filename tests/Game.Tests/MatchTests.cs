@@ -81,6 +81,8 @@ namespace Game.Tests
                 Assert.Equal(2, controller.matchStats[501].goals);
                 Assert.Equal(1, controller.matchStats[777].goals);
                 Assert.Contains("POST user/session-info", run.Server.Requests);
+                Assert.Contains("<sprite=3>5,000,000", screen);
+                Assert.Contains("<sprite=12>75", screen);
 
                 run.Tap("buttonClose");
                 Assert.False(Modal.Instance.IsVisible);

@@ -88,6 +88,7 @@ namespace Game.Tests
                 Assert.Equal("0", sign["skip"]);
                 Assert.Equal(0, PlayerPrefs.GetInt("NegotiationGamePlayed", 1));
                 Assert.Contains("Clubs/Finances/Expires in 14 days", run.Screen);
+                Assert.Contains("<sprite=12>40", run.Screen);
                 Assert.Contains(UtilityFunctions.CashToString((long)(672000f * ((100 + (float)(score - 100)) / 100f))), run.Screen);
             }
         }
@@ -212,6 +213,7 @@ namespace Game.Tests
                 Assert.True(DataManager.Instance.CASH_INJECT_TUT_EVENT);
                 Assert.False(Active("buttonFreeInjection"));
                 PlayerLoop.RunFrames(60);
+                Assert.Contains("<sprite=3>2,550,000", run.Screen);
                 Assert.True(Active("moneyInjectionUsed"));
                 Assert.Contains("1:02:0", run.Screen);
                 run.Tap("buttonClose");
@@ -273,6 +275,12 @@ namespace Game.Tests
                     BillingStandIn.OwnedProducts.Add("fmu.credits.100");
                     run.Tap("Product fmu.credits.100");
                     Assert.True(DataManager.Instance.FIRSTPURCHASE);
+                    var booked = run.Server.LastFields("payment/verify-purchase");
+                    Assert.Equal("fmu.credits.100", booked["product_id"]);
+                    Assert.StartsWith("standin-fmu.credits.100", booked["transaction_id"]);
+                    Assert.Contains(booked["transaction_id"], booked["receipt"]);
+                    PlayerLoop.RunFrames(60);
+                    Assert.Contains("<sprite=12>135", run.Screen);
 
                     run.Tap("Product fmu.starter.1");
                     Assert.True(DataManager.Instance.HasBoughtStarterPack);

@@ -81,6 +81,8 @@ namespace Game.Tests
                 run.Tap("button_center");
                 Assert.Equal("301", run.Server.LastFields("user/claim-message")["message_id"]);
                 Assert.Contains("Misc/Claimed", run.Screen);
+                PlayerLoop.RunFrames(60);
+                Assert.Contains("<sprite=12>85", run.Screen);
                 Assert.False(Interactable("button_center"));
 
                 run.Tap("buttonNextMessage");
@@ -181,6 +183,8 @@ namespace Game.Tests
                 run.Tap("claimButton");
                 Assert.Equal("fbtok-31", run.Server.LastFields("user/claim-friend-gifts")["facebook_token"]);
                 Assert.Null(PlayerLoop.FindActive("claimButton"));
+                PlayerLoop.RunFrames(60);
+                Assert.Contains("<sprite=12>65", run.Screen);
 
                 PlayerLoop.Tap(UnityEngine.Object.FindObjectsOfType<FriendBox>().First(b => b.nameLabel.text == "Mia Rowe").gameObject);
                 PlayerLoop.RunFrames(30);

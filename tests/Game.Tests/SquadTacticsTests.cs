@@ -85,6 +85,7 @@ namespace Game.Tests
                 run.Tap("detailsSellPlayerButton");
                 PlayerLoop.RunFrames(60);
                 Assert.Equal("2011", run.Server.LastFields("player/sell-player")["player_id"]);
+                Assert.Contains("<sprite=3>2,542,000", run.Screen);
                 Assert.False(PlayerCard.playerCard3DIsActive);
                 Assert.DoesNotContain("Emil Castor", run.Screen);
                 Assert.Contains("Ivo Marsh", run.Screen);
