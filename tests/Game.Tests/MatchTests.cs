@@ -43,7 +43,7 @@ namespace Game.Tests
                 Assert.Contains("Harbour Town", screen);
                 Assert.Contains("Alex Manager", screen);
                 Assert.Contains("Sam Keeper", screen);
-                Assert.Contains("Max Kirby", screen);
+                Assert.Contains("Adam Irwin", screen);
                 Assert.Contains("Matches/Kick-off", screen);
 
                 run.Tap("proceedToMatch");

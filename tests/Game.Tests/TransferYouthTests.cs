@@ -16,10 +16,6 @@ namespace Game.Tests
             GameRun run = GameRun.Returning(server =>
             {
                 TutorialProgress.MarkALLEventsAsCompleted();
-                // This area's line-up and weakest players, kept beside the tests.
-                string data = System.IO.Path.Combine(Server.StubServer.FindDataDir(), "..", "..", "..", "tests", "Game.Tests", "Data");
-                server.Set("tactics/get-tactics", System.IO.File.ReadAllText(System.IO.Path.Combine(data, "get-tactics.json")));
-                server.Set("club/get-worst-players", System.IO.File.ReadAllText(System.IO.Path.Combine(data, "get-worst-players.json")));
             });
             run.WaitForPage(PageState.Page_Next_Match);
             return run;
@@ -71,17 +67,19 @@ namespace Game.Tests
                 run.Tap("buttonOpenAdvancedSearch");
                 run.WaitForPage(PageState.Page_TransferSelectSuggestedPlayer);
                 Assert.Contains("POST tactics/get-tactics", run.Server.Requests);
-                Assert.Contains("Quill", run.Screen);
+                Assert.Contains("Dunmore", run.Screen);
                 Assert.Equal("Tomas Brink", Object.FindObjectOfType<TransferSelect_Slide>().currentSelectedPlayer.name.fullName);
 
                 run.Tap("Box_ML");
-                Assert.Equal("Theo Quill", Object.FindObjectOfType<TransferSelect_Slide>().currentSelectedPlayer.name.fullName);
+                Assert.Equal("Ali Dunmore", Object.FindObjectOfType<TransferSelect_Slide>().currentSelectedPlayer.name.fullName);
+                // The picked midfielder's card shows his attack, midfield and defence values.
+                Assert.Contains("Ali Dunmore\nPlayers/Rarity/Uncommon\n57\n40\n30", run.Screen);
                 run.Tap("selectButton");
                 run.WaitForPage(PageState.Page_Transfer);
                 Assert.Contains("Players/Transfer/selectedplayer", run.Screen);
-                Assert.Equal(44, (int)PlayerLoop.FindActive("MidfieldSkill").GetComponent<CircleSkill>().scoreValue);
+                Assert.Equal(57, (int)PlayerLoop.FindActive("MidfieldSkill").GetComponent<CircleSkill>().scoreValue);
                 run.Tap("buttonSearch");
-                Assert.Equal("44", run.Server.LastFields("transfer/get-transfer-list")["mid_skill"]);
+                Assert.Equal("57", run.Server.LastFields("transfer/get-transfer-list")["mid_skill"]);
             }
         }
 
@@ -173,7 +171,7 @@ namespace Game.Tests
                 Assert.False(PlayerCard.playerCard3DIsActive);
                 Assert.Equal(2, Object.FindObjectOfType<TooManyPlayers_ModalContent>().numberOfPlayersToSell);
                 Assert.Contains("POST club/get-worst-players", run.Server.Requests);
-                Assert.Contains("Oskar Lind", run.Screen);
+                Assert.Contains("Milo Grange", run.Screen);
             }
         }
 
