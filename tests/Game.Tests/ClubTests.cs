@@ -122,7 +122,8 @@ namespace Game.Tests
                 OpenOtherClub(run);
                 run.Tap("buttonChallenge");
                 Assert.Equal("777", run.Server.LastFields("match/create-friendly")["club_id"]);
-                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
+                run.WaitForPage(PageState.Page_MatchCenter);
+                Assert.Equal("9", run.Server.LastFields("match/get-match-info")["match_id"]);
             }
         }
 
@@ -171,8 +172,9 @@ namespace Game.Tests
                 Assert.Contains("2-1", run.Screen);
                 Assert.Contains("Tournaments/TourneyNames/Cup", run.Screen);
                 run.Tap("buttonPlay");
-                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
-                Assert.Equal(3102L, PageManager.Instance.GetPageOptions().GetLong("matchId"));
+                run.WaitForPage(PageState.Page_PreMatch);
+                Assert.Equal("3102", run.Server.LastFields("match/get-match-info")["match_id"]);
+                Assert.Contains("Valemont", run.Screen);
             }
         }
 

@@ -433,8 +433,8 @@ namespace Game.Tests
                 Assert.Contains("812", run.Screen);
                 run.Tap("challengeButton");
                 Assert.Equal("502", run.Server.LastFields("tournament/create-ladder-match")["opponent_id"]);
-                Assert.Equal(PageState.Page_MatchRedirect, run.Page);
-                Assert.Equal(8801L, PageManager.Instance.CurrentPageOptions.GetLong("matchId"));
+                run.WaitForPage(PageState.Page_PreMatch);
+                Assert.Equal("8801", run.Server.LastFields("match/get-match-info")["match_id"]);
             }
         }
 

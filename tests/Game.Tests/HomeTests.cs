@@ -102,7 +102,7 @@ namespace Game.Tests
                 Assert.Contains("1500 / 2000", screen);
                 Assert.Contains("Eastmoor Athletic", screen);
                 Assert.Contains("2-1", screen);
-                Assert.Contains("Harlow", screen);
+                Assert.Contains("Harbour Town", screen);
                 run.Tap("btnKickoff");
                 Assert.Equal(PageState.Page_Next_Match, run.Page);
             }
