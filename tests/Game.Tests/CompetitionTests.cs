@@ -90,14 +90,18 @@ namespace Game.Tests
                 run.Tap("changeLeagueBtn");
                 run.Tap("btnDivision");
                 GameObject[] divisions = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(PlayerLoop.SceneObjects(), o => o.name == "DivisionButton(Clone)" && o.activeInHierarchy));
-                Assert.Equal(2, divisions.Length);
-                Assert.True(PlayerLoop.Tap(divisions[1]));
+                Assert.Equal(3, divisions.Length);
+                Assert.True(PlayerLoop.Tap(divisions[2]));
                 PlayerLoop.RunFrames(30);
                 run.Tap("updateLeagueSelection");
                 PlayerLoop.RunFrames(60);
                 Assert.Equal("sl2", run.Server.LastFields("tournament/get-league-2")["division"]);
                 Assert.Contains("Montclair SC", run.Screen);
                 Assert.Contains("Tournaments/TourneyNames/Super League", run.Screen);
+                // The picker opens again on the second super league division's page.
+                run.Tap("changeLeagueBtn");
+                Assert.Contains("Tournaments/Select league", run.Screen);
+                Assert.Contains("SL2", run.Screen);
             }
         }
 
@@ -239,6 +243,7 @@ namespace Game.Tests
                 Assert.True(PlayerLoop.Tap(first.buttonColliders[1].gameObject));
                 run.WaitForPage(PageState.Page_Club);
                 Assert.Equal("601", PageManager.Instance.CurrentPageOptions.GetString("club_id"));
+                Assert.Contains("Eastmoor United", run.Screen);
             }
         }
 
