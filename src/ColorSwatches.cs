@@ -155,7 +155,7 @@ public static class ColorSwatches
     public static Color32 AttackingRed => new Color32(244, 27, 27, 255);
     public static Color32 MidfieldingYellow => new Color32(255, 173, 0, 255);
     /// <summary>
-    /// The only color that depends on the build: Privelia builds get a cyan, every other game a
+    /// The only color that depends on the build: cricket builds get a cyan, every other game a
     /// green, chosen each time the property is read from Config.GAME.
     /// </summary>
     public static Color32 DefendingBlue
@@ -164,7 +164,7 @@ public static class ColorSwatches
         {
             switch (Config.GAME)
             {
-                case Config.GAMES.PRIVELIA:
+                case Config.GAMES.CRICKET:
                     return new Color32(0, 203, 255, 255);
                 default:
                     return new Color32(9, 208, 9, 255);

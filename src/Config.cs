@@ -5,7 +5,8 @@ public class Config
     public enum GAMES
     {
         PRIVELIA,
-        WSM
+        WSM,
+        CRICKET
     };
 
     public const string GAME_NAME = "Pro 11";
