@@ -1,4 +1,5 @@
 using EnhancedUI.EnhancedScroller;
+using EnhancedUiScroller;
 using I2.Loc;
 using UnityEngine;
 

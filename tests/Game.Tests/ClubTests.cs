@@ -79,6 +79,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HubAchievementsListTheOwnedApartFromTheLocked()
+        {
+            using (GameRun run = Returning())
+            {
+                OpenClubHub(run);
+                run.Tap("btnAchievements");
+                run.WaitForPage(PageState.Page_Achievements);
+                Assert.Equal("0", run.Server.LastFields("club/get-achievements")["club_id"]);
+                Assert.Equal("Clubs/Achievements/fairplay Clubs/Achievements/tikitaka Clubs/Achievements/giantkiller", Headers("Owned"));
+                Assert.Equal("Clubs/Achievements/hattrickhero Clubs/Achievements/champion Clubs/Achievements/treble", Headers("Locked"));
+            }
+        }
+
+        static string Headers(string holder)
+        {
+            return string.Join(" ", PlayerLoop.FindActive(holder).GetComponentsInChildren<AchievementPrefabController>().Select(a => a.header.text));
+        }
+
+        [Fact]
         public void AnotherManagersClubOffersFriendChallengeBlockReportAndMessage()
         {
             using (GameRun run = Returning())
