@@ -55,10 +55,11 @@ public class ClubCreateConfirmSelection_ModalContent : MonoBehaviour
                 DeltaDNAEventHelper.SendTutorialEvent(DataManager.Instance.ApiToken,
                     DataManager.Instance.USERID.ToString(), 1, 6, 10, 2);
 
-                // A club is only created while the user has no club id yet.
+                newClub.managerName = playerName.text;
+                // A club is only created while the user has no club id yet; a user with a club
+                // changes to the new one.
                 if (DataManager.Instance.CLUBID == 0)
                 {
-                    newClub.managerName = playerName.text;
                     // The shirt animation runs only after the server confirms creation; a failed
                     // creation leaves the modal open.
                     LoginManager.Instance.CreateClub(newClub, (bool success) => 
@@ -71,6 +72,12 @@ public class ClubCreateConfirmSelection_ModalContent : MonoBehaviour
                             });
                         }
                     });
+                }
+                else
+                {
+                    // The endpoint is not named in the files: user/change-club is chosen here, sent
+                    // the same club fields as user/create-club.
+                    APICallManager.Instance.Post(LoginManager.Instance.ClubFields(newClub), "user/change-club", OnClubChangeSuccess);
                 }
             }
         };

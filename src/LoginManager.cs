@@ -103,6 +103,14 @@ public class LoginManager : MonoBehaviour
 
     public void CreateClub(Club club, Action<bool> callback)
     {
+        PostCreateClub(ClubFields(club), callback);
+    }
+
+    /// <summary>
+    /// A club built on the club-create page as the server takes it, for a new club or a change.
+    /// </summary>
+    public Dictionary<string, string> ClubFields(Club club)
+    {
         Dictionary<string, string> data = new Dictionary<string, string>();
         data["name"] = club.name;
         data["city"] = club.city;
@@ -112,7 +120,7 @@ public class LoginManager : MonoBehaviour
         {
             data["kit"] = JToken.FromObject(club.kit).ToString(Newtonsoft.Json.Formatting.None);
         }
-        PostCreateClub(data, callback);
+        return data;
     }
 
     private void PostCreateClub(Dictionary<string, string> data, Action<bool> callback)

@@ -61,6 +61,18 @@ public class TeamSelectConfirmSelection_ModalContent : MonoBehaviour
 
                 DeltaDNAEventHelper.SendTutorialEvent(DataManager.Instance.ApiToken, DataManager.Instance.USERID.ToString(), (int)TutorialStage.COMPLETE, (int)StageProgress.PROCEED, 40, (int)ClubGenerationType.MANUALLY_RECONNECTED);
 
+                // A user with a club changes to the chosen franchise's club instead of creating one.
+                if (DataManager.Instance.CLUBID != 0)
+                {
+                    // The endpoint is not named in the files: user/change-club is chosen here, sent
+                    // the franchise as user/create-club takes it, with the manager name.
+                    var change = new System.Collections.Generic.Dictionary<string, string>();
+                    change["franchise_id"] = currentFranchise.id.ToString();
+                    change["manager_name"] = playerName.text;
+                    APICallManager.Instance.Post(change, "user/change-club", OnClubChangeSuccess);
+                    return;
+                }
+
                 // The manager name is sent to the server only after the club is created, because
                 // setting it needs an existing club; on failure nothing else happens.
                 LoginManager.Instance.CreateClub(currentFranchise.id, delegate (bool success) 

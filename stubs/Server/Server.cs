@@ -1,5 +1,7 @@
 // Stand-in for the game's server: answers <domain>/api/v1/<path> from data/<path>.json (see DESIGN.md),
 // and serves the live-match feed on ws://<host>/live, replaying data/live/<match_id>.json (LiveFeed.cs).
+// A club change (user/change-club) puts the token on the club it answers until the token logs in again:
+// its later requests look for data/<path>@club=<id>.json first.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,6 +21,7 @@ namespace Server
         readonly Dictionary<string, string> overrides = new Dictionary<string, string>();
         readonly List<string> requests = new List<string>();
         readonly Dictionary<string, Dictionary<string, string>> lastFields = new Dictionary<string, Dictionary<string, string>>();
+        readonly Dictionary<string, string> changedClubs = new Dictionary<string, string>();
         HttpListener listener;
 
         public StubServer(string dataDir = null) { this.dataDir = dataDir ?? FindDataDir(); }
@@ -99,6 +102,7 @@ namespace Server
                 byte[] body; string type = "application/json";
                 string json = path == null || path.Contains("..") ? null : Lookup(path, fields);
                 string png = path == null || path.Contains("..") ? null : Path.Combine(dataDir, path + ".png");
+                if (json != null && fields.TryGetValue("token", out var token)) NoteClubChange(path, token, json);
                 if (json != null) { status = 200; body = Encoding.UTF8.GetBytes(json); }
                 else if (png != null && File.Exists(png)) { status = 200; type = "image/png"; body = File.ReadAllBytes(png); }
                 else
@@ -132,9 +136,21 @@ namespace Server
             lock (sync) { requests.Add(request); lastFields[path] = fields; }
         }
 
+        void NoteClubChange(string path, string token, string json)
+        {
+            lock (sync)
+            {
+                if (path == "user/login") changedClubs.Remove(token);
+                else if (path == "user/change-club" && Newtonsoft.Json.Linq.JObject.Parse(json).SelectToken("data.club.id") is Newtonsoft.Json.Linq.JToken id) changedClubs[token] = (string)id;
+            }
+        }
+
         // Variants <path>@<field>=<value> (fields sorted by name, first match wins), then <path>; overrides before files.
         internal string Lookup(string path, Dictionary<string, string> fields)
         {
+            string club = null;
+            lock (sync) if (fields.TryGetValue("token", out var token) && token != null) changedClubs.TryGetValue(token, out club);
+            if (club != null) fields = new Dictionary<string, string>(fields) { ["club"] = club };
             var names = fields.OrderBy(kv => kv.Key, StringComparer.Ordinal)
                 .Where(kv => kv.Value != null && kv.Value.Length < 100 && kv.Value.IndexOfAny(new[] { '/', '\\' }) < 0
                              && !kv.Value.Contains("..") && kv.Value.IndexOfAny(Path.GetInvalidFileNameChars()) < 0)
