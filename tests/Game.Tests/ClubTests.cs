@@ -161,7 +161,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ClubFixturesListResultsAndOpenTheMatch()
+        public void ClubFixturesListResultsFilterByTournamentAndOpenTheMatch()
         {
             using (GameRun run = Returning())
             {
@@ -170,6 +170,14 @@ namespace Game.Tests
                 Assert.Equal("777", run.Server.LastFields("club/get-fixtures-2")["club_id"]);
                 Assert.Contains("2-1", run.Screen);
                 Assert.Contains("Tournaments/TourneyNames/Cup", run.Screen);
+                run.Tap("buttonFilter");
+                run.Tap("Cup");
+                run.Tap("updateButton");
+                Assert.DoesNotContain("Tournaments/TourneyNames/Cup", run.Screen);
+                Assert.Contains("Tournaments/TourneyNames/League", run.Screen);
+                run.Tap("buttonFilter");
+                run.Tap("Cup");
+                run.Tap("updateButton");
                 run.Tap("buttonPlay");
                 Assert.Equal(PageState.Page_MatchRedirect, run.Page);
                 Assert.Equal(3102L, PageManager.Instance.GetPageOptions().GetLong("matchId"));
@@ -233,6 +241,7 @@ namespace Game.Tests
                 run.WaitForPage(PageState.Page_Club);
                 Assert.Equal("501", run.Server.LastFields("personnel/get-personnel2")["club_id"]);
                 Assert.Contains("1", PlayerLoop.FindActive("boosterCounter").GetComponent<TMPro.TextMeshProUGUI>().text);
+                Assert.Contains("Staff/staff_unlockcountdown01:59:5", run.Screen);
 
                 run.Tap("buttonFinancial");
                 Assert.Contains("Staff/StaffBooster/Lower wages first", run.Screen);
@@ -303,6 +312,7 @@ namespace Game.Tests
                 run.Tap("btnUpgrade");
                 Assert.Equal("seats", run.Server.LastFields("club/upgrade-facility")["facility_name"]);
                 Assert.Null(PlayerLoop.FindActive("btnUpgrade"));
+                Assert.Contains("59:5", run.Screen);
 
                 run.Tap("editStad");
                 PlayerLoop.FindActive("inputField").GetComponent<TMPro.TMP_InputField>().text = "Harbour Arena";
