@@ -86,6 +86,7 @@ namespace Game.Tests
                 OpenOtherClub(run);
                 Assert.Equal("777", run.Server.LastFields("club/get-club")["club_id"]);
                 Assert.Contains("Valemont Athletic", run.Screen);
+                Assert.DoesNotContain("100 / 400", run.Screen);
                 Assert.Contains("<sprite=25> Users/FriendsCenter/Add friend", run.Screen);
 
                 run.Tap("buttonAddFriend");
