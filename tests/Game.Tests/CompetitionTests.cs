@@ -152,6 +152,8 @@ namespace Game.Tests
                 run.Server.Set("tournament/get-international-cup", "{\"data\":{\"cup_drawn\":true,\"in_cup\":false,\"status\":\"group\"}}");
                 run.Tap("buttonChampions");
                 run.WaitForPage(PageState.Page_Tournaments_CL_NotQualified);
+                Assert.Contains("Matches/NextMatch/NotQualified_CL", run.Screen);
+                Assert.Contains("Misc/Buttons/Back", run.Screen);
                 run.Tap("backButton");
                 run.WaitForPage(PageState.Page_Tournaments);
 
@@ -462,6 +464,7 @@ namespace Game.Tests
                 run.Tap("claimCountryRewardBtn");
                 Assert.Equal("ladder_country", run.Server.LastFields("tournament/claim-ladder-reward")["type"]);
                 Assert.Contains("25 <sprite=5>", run.Screen);
+                Assert.DoesNotContain("40 <sprite=5>", run.Screen);
                 Assert.Null(PlayerLoop.FindActive("claimHolder"));
                 Assert.NotNull(PlayerLoop.FindActive("statsHolder"));
             }
