@@ -85,6 +85,8 @@ namespace Game.Tests
 
                 run.Tap("buttonNextMessage");
                 Assert.Contains("Fancy a friendly at Kestrel Park next week?", run.Screen);
+                // The staff title above the message goes with the staff picture.
+                Assert.Null(PlayerLoop.FindActive("textTitle"));
                 Assert.Equal("302", run.Server.LastFields("user/read-message")["message_id"]);
                 Assert.Equal("", run.Server.LastFields("user/read-message")["type"]);
                 Assert.Null(PlayerLoop.FindActive("button_center"));
