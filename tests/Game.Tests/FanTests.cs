@@ -100,6 +100,13 @@ namespace Game.Tests
                 Assert.Contains("Staff/Staff_modals/nofranchise_chosen_txt", run.Screen);
                 run.Tap("relegatedBtn");
                 Assert.NotNull(GameRun.Shown<FranchiseFan_ModalContent>());
+                Modal.Instance.Hide();
+                PlayerLoop.RunFrames(30);
+
+                run.Tap("changeClubBtn");
+                Assert.Contains("Users/confirm_franchise_change", run.Screen);
+                run.Tap("buttonConfirmFree");
+                run.WaitForPage(PageState.Page_ClubCreate);
             }
         }
 
