@@ -105,6 +105,7 @@ namespace Game.Tests
                 OpenOtherClub(run);
                 Assert.Equal("777", run.Server.LastFields("club/get-club")["club_id"]);
                 Assert.Contains("Valemont Athletic", run.Screen);
+                Assert.DoesNotContain("100 / 400", run.Screen);
                 Assert.Contains("<sprite=25> Users/FriendsCenter/Add friend", run.Screen);
 
                 run.Tap("buttonAddFriend");
@@ -181,7 +182,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ClubFixturesListResultsAndOpenTheMatch()
+        public void ClubFixturesListResultsFilterByTournamentAndOpenTheMatch()
         {
             using (GameRun run = Returning())
             {
@@ -190,6 +191,14 @@ namespace Game.Tests
                 Assert.Equal("777", run.Server.LastFields("club/get-fixtures-2")["club_id"]);
                 Assert.Contains("2-1", run.Screen);
                 Assert.Contains("Tournaments/TourneyNames/Cup", run.Screen);
+                run.Tap("buttonFilter");
+                run.Tap("Cup");
+                run.Tap("updateButton");
+                Assert.DoesNotContain("Tournaments/TourneyNames/Cup", run.Screen);
+                Assert.Contains("Tournaments/TourneyNames/League", run.Screen);
+                run.Tap("buttonFilter");
+                run.Tap("Cup");
+                run.Tap("updateButton");
                 run.Tap("buttonPlay");
                 run.WaitForPage(PageState.Page_PreMatch);
                 Assert.Equal("3102", run.Server.LastFields("match/get-match-info")["match_id"]);
@@ -254,6 +263,7 @@ namespace Game.Tests
                 run.WaitForPage(PageState.Page_Club);
                 Assert.Equal("501", run.Server.LastFields("personnel/get-personnel2")["club_id"]);
                 Assert.Contains("1", PlayerLoop.FindActive("boosterCounter").GetComponent<TMPro.TextMeshProUGUI>().text);
+                Assert.Contains("Staff/staff_unlockcountdown01:59:5", run.Screen);
 
                 run.Tap("buttonFinancial");
                 Assert.Contains("Staff/StaffBooster/Lower wages first", run.Screen);
@@ -324,6 +334,7 @@ namespace Game.Tests
                 run.Tap("btnUpgrade");
                 Assert.Equal("seats", run.Server.LastFields("club/upgrade-facility")["facility_name"]);
                 Assert.Null(PlayerLoop.FindActive("btnUpgrade"));
+                Assert.Contains("59:5", run.Screen);
 
                 run.Tap("editStad");
                 PlayerLoop.FindActive("inputField").GetComponent<TMPro.TMP_InputField>().text = "Harbour Arena";
