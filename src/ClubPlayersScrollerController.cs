@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine;
+using EnhancedUiScroller;
 using UnityEngine.UI;
 using Newtonsoft.Json.Linq;
 using I2.Loc;
