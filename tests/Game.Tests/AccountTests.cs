@@ -162,22 +162,31 @@ namespace Game.Tests
                 Assert.Equal(PageState.Page_Login_Select_Team, run.Page);
             }
         }
-        // What the settings page's close and restart account buttons do.
-        static void PopAccountConfirm(ConfirmModal_ModalContent.confirmType type)
+        // A user with the recovered club on a device past the tutorials, so the menu offers the settings.
+        static GameRun Recovered()
         {
-            ConfirmModal_ModalContent modal = Object.Instantiate(ConfigManager.Instance.modalConfig.confirmModal);
-            Modal.Instance.OnBeforeShow = () => { modal.SetData(type); };
-            Modal.Instance.SetContent(modal.gameObject).Show(false);
-            PlayerLoop.RunFrames(5);
+            return new GameRun(false, server =>
+            {
+                PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "recovered");
+                TutorialProgress.MarkALLEventsAsCompleted();
+            });
+        }
+
+        // The game settings slide, where the close and restart account buttons are.
+        static void OpenGameSettings(GameRun run)
+        {
+            run.OpenFromMenu("buttonMenuSettings", PageState.Page_Settings);
+            Assert.True(PlayerLoop.Tap(PageManager.Instance.GetTopBar()._listOfScrollMarkerRecs[1].gameObject));
+            PlayerLoop.RunFrames(60);
         }
 
         [Fact]
         public void ClosingTheAccountDeletesTheUserAndWipesTheDevice()
         {
-            using (GameRun run = new GameRun(false, server => PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "recovered")))
+            using (GameRun run = Recovered())
             {
-                run.WaitForPage(PageState.Page_Next_Match);
-                PopAccountConfirm(ConfirmModal_ModalContent.confirmType.close);
+                OpenGameSettings(run);
+                run.Tap("closeAccountButton");
                 Assert.Contains("Users/confirm_closeaccount", run.Screen);
                 run.Tap("confirmButton");
                 Assert.Null(run.Server.LastFields("user/delete-user"));
@@ -193,11 +202,11 @@ namespace Game.Tests
         [Fact]
         public void RestartingTheAccountAsksTheSameAndAnErrorKeepsEverything()
         {
-            using (GameRun run = new GameRun(false, server => PlayerPrefs.SetString(Connecting_Slide.PLAYERPREF_LOGIN_TOKEN, "recovered")))
+            using (GameRun run = Recovered())
             {
-                run.WaitForPage(PageState.Page_Next_Match);
+                OpenGameSettings(run);
                 run.Server.Set("user/delete-user", "{\"error\":\"not now\"}");
-                PopAccountConfirm(ConfirmModal_ModalContent.confirmType.restart);
+                run.Tap("restartAccountButton");
                 Assert.Contains("Users/confirm_restartaccount", run.Screen);
                 run.Tap("confirmButton");
                 run.Tap("confirmButton");
@@ -207,7 +216,7 @@ namespace Game.Tests
                 Assert.Equal(5002, DataManager.Instance.CLUBID);
 
                 run.Server.Set("user/delete-user", null);
-                PopAccountConfirm(ConfirmModal_ModalContent.confirmType.restart);
+                run.Tap("restartAccountButton");
                 run.Tap("confirmButton");
                 run.Tap("confirmButton");
                 Assert.Contains("Users/account_restarted", run.Screen);
