@@ -60,7 +60,9 @@ namespace Game.Tests
                 Assert.True(PlayerLoop.RunUntil(() => PlayerLoop.FindActive("errorMsg") != null || run.Screen.Contains("connect fail"), 900));
                 PlayerLoop.RunFrames(60);
                 Assert.Contains("connect fail", run.Screen);
-                Assert.NotNull(Object.FindObjectOfType<LostConnectionError_ModalContent>());
+                Assert.Contains("Game/Error/No Connection", run.Screen);
+                run.Tap("buttonClose");
+                Assert.DoesNotContain("Game/Error/No Connection", run.Screen);
                 run.Server.Start(new System.Uri(Config.API_DOMAIN).Port);
                 run.Tap("RetryBtn");
                 run.WaitForPage(PageState.Page_Login_Select_Team);
