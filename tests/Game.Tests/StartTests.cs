@@ -43,6 +43,7 @@ namespace Game.Tests
             using (GameRun run = new GameRun(true))
             {
                 run.WaitForPage(PageState.Page_ServerSelect);
+                Assert.Equal("Live\nDev\nTest\nLocal", run.Screen);
                 Assert.True(PlayerLoop.Tap("Local"));
                 PlayerLoop.RunFrames(1);
                 Assert.Equal("http://local.sample-studio.example", Config.API_DOMAIN);
@@ -63,6 +64,7 @@ namespace Game.Tests
                 Assert.Contains("Game/Error/No Connection", run.Screen);
                 run.Tap("buttonClose");
                 Assert.DoesNotContain("Game/Error/No Connection", run.Screen);
+                Assert.Contains("Misc/Buttons/Retry", run.Screen);
                 run.Server.Start(new System.Uri(Config.API_DOMAIN).Port);
                 run.Tap("RetryBtn");
                 run.WaitForPage(PageState.Page_Login_Select_Team);
