@@ -23,9 +23,16 @@ namespace Game.Tests
             return run;
         }
 
-        static GameRun AtTournaments()
+        /// <summary>
+        /// The hub, opened by a user who has not yet seen what the unseen events stand for.
+        /// </summary>
+        static GameRun AtTournaments(params TutorialEvent[] unseen)
         {
             GameRun run = Returning();
+            foreach (TutorialEvent e in unseen)
+            {
+                TutorialProgress.MarkEventAsUncompleted(e);
+            }
             run.Tap("buttonMenu");
             run.Tap("buttonMenuTournament");
             run.WaitForPage(PageState.Page_Tournaments);
@@ -41,9 +48,12 @@ namespace Game.Tests
         [Fact]
         public void HubLeadsToTheLeagueTableFixturesStatsTransfersAndRanks()
         {
-            using (GameRun run = AtTournaments())
+            using (GameRun run = AtTournaments(TutorialEvent.LEAGUE_EVENT, TutorialEvent.TOURNAMENTS_LEAGUE_NOTIFICATION))
             {
-                TutorialProgress.MarkEventAsUncompleted(TutorialEvent.LEAGUE_EVENT);
+                // The five boxes by name, the super league still coming soon, the league notice on.
+                Assert.Contains("Tournaments/TourneyNames/League\nTournaments/TourneyNames/Super League\nMisc/Coming soon\n"
+                    + "Tournaments/TourneyNames/Cup\nTournaments/TourneyNames/Champions League\nTournaments/Fixtures\n", run.Screen);
+                Assert.NotNull(PlayerLoop.FindActive("leagueNotification"));
                 run.Tap("buttonLeague");
                 run.WaitForPage(PageState.Page_Tournaments_League);
                 Assert.Equal("501", run.Server.LastFields("tournament/get-league-2")["club_id"]);
