@@ -46,11 +46,23 @@ namespace Game.Tests
                 OpenFromMenu(run, "buttonMenuTransfer", PageState.Page_Transfer);
                 Assert.Contains("POST transfer/get-transfer", run.Server.Requests);
                 Assert.Contains("Tomas Brink", run.Screen);
+                run.Tap("ToggleAttack");
+                run.Tap("buttonMinAge");
+                Assert.Contains("17\n18\n19", run.Screen);
+                run.Tap("Age21");
+                run.Tap("buttonMaxPrice");
+                run.Tap("Price2");
+                Assert.Contains("10,000,000", run.Screen);
                 run.Tap("buttonSearch");
                 PlayerLoop.RunFrames(60);
-                Assert.Equal("42", run.Server.LastFields("transfer/get-transfer-list")["mid_skill"]);
+                System.Collections.Generic.Dictionary<string, string> search = run.Server.LastFields("transfer/get-transfer-list");
+                Assert.Equal("30", search["att_skill"]);
+                Assert.False(search.ContainsKey("mid_skill"));
+                Assert.Equal("21", search["min_age"]);
+                Assert.Equal("10000000", search["max_price"]);
                 Assert.Contains("Jorin Vale", run.Screen);
                 Assert.Contains("<sprite=3>2,500,000", run.Screen);
+
 
                 OpenCard(run, 601);
                 Assert.Contains("Jorin", run.Screen);
