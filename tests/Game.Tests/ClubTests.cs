@@ -90,6 +90,8 @@ namespace Game.Tests
 
                 run.Tap("buttonAddFriend");
                 Assert.Equal("2002", run.Server.LastFields("user/add-friend")["user_id"]);
+                // The club is loaded again after the friend call.
+                Assert.Contains("POST club/get-club", run.Server.Requests.SkipWhile(r => r != "POST user/add-friend"));
 
                 run.Tap("buttonBlockPlayer");
                 run.Tap("confirmButton");
