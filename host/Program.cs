@@ -10,6 +10,8 @@
 //   quit
 // Flags set the sign-in and ads stand-ins as the tests do: --facebook-user ID TOKEN,
 // --google-user ID NAME [TOKEN], --ad-video (the ads stand-in holds a rewarded video).
+// --bonus-offer TYPE and --video-offer ID set the engagement stand-in's campaigns (a timed offer at the
+// manager hub, a rewarded video on the free offers page).
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -138,6 +140,11 @@ namespace Host
                 {
                     // The engagement service's campaign at the manager hub: a timed offer of this type.
                     DeltaDNA.DeltaDNAStandIn.SetCampaign("manager_hub", "{\"parameters\":{\"action\":\"bonus_offer\",\"offer\":{\"type\":\"" + args[++i] + "\",\"expires_in\":3600}}}");
+                }
+                else if (args[i] == "--video-offer" && i + 1 < args.Length)
+                {
+                    // The engagement service's campaign on the free offers page: a rewarded video under this transaction.
+                    DeltaDNA.DeltaDNAStandIn.SetCampaign("rewarded_videos", "{\"transactionID\":\"" + args[++i] + "\",\"parameters\":{\"action\":\"rewarded_video\"}}");
                 }
             }
             Start(api, serverSelect);

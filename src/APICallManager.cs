@@ -18,7 +18,7 @@ public class APICallManager : MonoBehaviour
 
     // The answers whose data.cash and data.credits are the club's cash and the user's credits
     // (club/get-cash-buy's data.cash is the injection's amount, club/get-club's the shown club's).
-    private static readonly string[] BALANCE_PATHS = { "user/session-info", "club/buy-cash", "player/sell-player", "club/sign-sponsor", "user/claim-message", "user/claim-friend-gifts", ShopManager.PURCHASE_PATH };
+    private static readonly string[] BALANCE_PATHS = { "user/session-info", "club/buy-cash", "player/sell-player", "club/sign-sponsor", "user/claim-message", "user/claim-friend-gifts", "get/engagement", ShopManager.PURCHASE_PATH };
 
     private static APICallManager _instance;
     private string _apiUrl;

@@ -344,5 +344,29 @@ namespace Game.Tests
                 Assert.Equal(PageState.Page_Offers, run.Page);
             }
         }
+
+        [Fact]
+        public void AnOfferedVideoWatchedToItsEndClaimsItsRewardOnTheServer()
+        {
+            try
+            {
+                DeltaDNA.DeltaDNAStandIn.SetCampaign("rewarded_videos", "{\"transactionID\":\"tx-9\",\"parameters\":{\"action\":\"rewarded_video\"}}");
+                IronSourceStandIn.VideoAvailable = true;
+                using (GameRun run = GameRun.Returning())
+                {
+                    run.OpenFromMenu("buttonMenuVideo", PageState.Page_Offers);
+                    run.Tap("videoButton");
+                    Assert.Equal("tx-9", run.Server.LastFields("get/engagement")["transaction_id"]);
+                    PlayerLoop.RunFrames(60);
+                    Assert.Contains("<sprite=12>40", run.Screen);
+                    Assert.False(Object.FindObjectOfType<Offers_Slide>().videoButton.IsInteractable);
+                }
+            }
+            finally
+            {
+                DeltaDNA.DeltaDNAStandIn.SetCampaign("rewarded_videos", null);
+                IronSourceStandIn.VideoAvailable = false;
+            }
+        }
     }
 }
