@@ -7,16 +7,23 @@ namespace Game.Tests
 {
     /// <summary>
     /// Money: finances, sponsor deals and the negotiation minigame, wages, the cash injection, the
-    /// shop and free credits. The finances page is opened as the club page's finance and sponsor
-    /// buttons open it (ShowPage with the slide to start on).
+    /// shop and free credits. The finances page is opened from the own club page's finance or
+    /// sponsor button; then the top bar's slide marker N (if not 0) shows its Nth slide.
     /// </summary>
     public class MoneyTests
     {
-        static void OpenFinances(GameRun run, int slide)
+        static void OpenFinances(GameRun run, int marker, string button = "financesButton")
         {
-            run.WaitForPage(PageState.Page_Next_Match);
-            PageManager.Instance.ShowPage(PageState.Page_Club_Finances, true, slide);
+            run.OpenFromMenu("buttonMenuClub", PageState.Page_Club_Own_Hub);
+            run.Tap("btnOverview");
+            run.WaitForPage(PageState.Page_Club);
+            run.Tap(button);
             run.WaitForPage(PageState.Page_Club_Finances);
+            if (marker > 0)
+            {
+                Assert.True(PlayerLoop.Tap("SlideMarker(Clone)", marker), run.Screen);
+                PlayerLoop.RunFrames(60);
+            }
         }
 
         static bool Active(string name)
@@ -29,7 +36,7 @@ namespace Game.Tests
         {
             using (GameRun run = GameRun.Returning())
             {
-                OpenFinances(run, -1);
+                OpenFinances(run, 0);
                 Assert.NotNull(run.Server.LastFields("club/get-finances"));
                 string screen = run.Screen;
                 Assert.Contains("Misc/Time/Today", screen);
@@ -62,7 +69,7 @@ namespace Game.Tests
         {
             using (GameRun run = GameRun.Returning())
             {
-                OpenFinances(run, 1);
+                OpenFinances(run, 2);
                 Assert.Equal("501", run.Server.LastFields("club/get-sponsors")["club_id"]);
                 Assert.Contains("<sprite=4><#423f36> 120,000", run.Screen);
                 run.Tap("button14days");
@@ -96,16 +103,13 @@ namespace Game.Tests
         [Fact]
         public void SkippedNegotiationWithoutCreditsSendsTheUserBackToTheClub()
         {
-            using (GameRun run = GameRun.Returning(server =>
+            using (GameRun run = GameRun.Returning(server => server.Set("club/sign-sponsor", "{\"error\":\"not_enough_credits\"}")))
             {
-                PlayerPrefs.SetInt("NegotiationGameSkipCost", 3);
-                server.Set("club/sign-sponsor", "{\"error\":\"not_enough_credits\"}");
-            }))
-            {
-                OpenFinances(run, 1);
+                OpenFinances(run, 2);
                 run.Tap("buttonSignContract");
                 run.WaitForPage(PageState.Page_Negotiation_Game);
-                Assert.Contains("3<sprite=8>", run.Screen);
+                // The skip cost of the club's answer.
+                Assert.Contains("5<sprite=8>", run.Screen);
                 run.Tap("buttonSkip");
                 run.WaitForPage(PageState.Page_Club_Finances);
                 PlayerLoop.RunFrames(150);
@@ -126,7 +130,7 @@ namespace Game.Tests
                              "\"sponsor_income\":{\"total_cash\":300000,\"cash_per_day\":42857,\"credits\":5}}}}";
             using (GameRun run = GameRun.Returning(server => server.Set("club/get-sponsors", running)))
             {
-                OpenFinances(run, 1);
+                OpenFinances(run, 2);
                 Assert.Contains("Clubs/Finances/Expires in 3 days", run.Screen);
                 Assert.Contains("300,000 + <sprite=5> 5", run.Screen);
                 Assert.False(Active("buttonSignContract"));
@@ -139,7 +143,7 @@ namespace Game.Tests
                 server.Set("club/sign-sponsor", "{\"error\":\"offer_expired\"}");
             }))
             {
-                OpenFinances(run, 1);
+                OpenFinances(run, 0, "renewSponsorButton");
                 Assert.Contains("110%", run.Screen);
                 Assert.Contains("132,000", run.Screen);
                 run.Tap("buttonSignContract");
@@ -157,7 +161,7 @@ namespace Game.Tests
         {
             using (GameRun run = GameRun.Returning())
             {
-                OpenFinances(run, 2);
+                OpenFinances(run, 3);
                 Assert.Equal("501", run.Server.LastFields("club/get-wages")["club_id"]);
                 string screen = run.Screen;
                 Assert.Contains("8,600", screen);
