@@ -31,6 +31,18 @@ namespace Game.Tests
             run.WaitForPage(PageState.Page_Fan_League);
         }
 
+        /// <summary>
+        /// The own club page's world or country rank button.
+        /// </summary>
+        static void OpenManagerRanks(GameRun run, string button)
+        {
+            run.OpenFromMenu("buttonMenuClub", PageState.Page_Club_Own_Hub);
+            run.Tap("btnOverview");
+            run.WaitForPage(PageState.Page_Club);
+            run.Tap(button);
+            run.WaitForPage(PageState.Page_Club_Manager_Ranks);
+        }
+
         static List<T> Cells<T>() where T : Component
         {
             return Object.FindObjectsOfType<T>().Where(c => c.gameObject.activeInHierarchy).ToList();
@@ -463,10 +475,7 @@ namespace Game.Tests
         {
             using (GameRun run = GameRun.Returning())
             {
-                run.WaitForPage(PageState.Page_Next_Match);
-                // As the world rank button of a club page does.
-                PageManager.Instance.ShowPage(PageState.Page_Club_Manager_Ranks, new PageOptions().Add("sort_type", string.Empty).Add("franchise_id", "0"));
-                run.WaitForPage(PageState.Page_Club_Manager_Ranks);
+                OpenManagerRanks(run, "buttonWorldRank");
                 Dictionary<string, string> sent = run.Server.LastFields("club/get-clubs-ranks");
                 Assert.Equal("0", sent["franchise_id"]);
                 Assert.Equal("", sent["country"]);
@@ -495,9 +504,7 @@ namespace Game.Tests
         {
             using (GameRun run = GameRun.Returning(server => server.Set("club/get-clubs-ranks", "{\"error\":\"server_busy\"}")))
             {
-                run.WaitForPage(PageState.Page_Next_Match);
-                PageManager.Instance.ShowPage(PageState.Page_Club_Manager_Ranks, new PageOptions().Add("sort_type", "gb").Add("franchise_id", "1"));
-                run.WaitForPage(PageState.Page_Club_Manager_Ranks);
+                OpenManagerRanks(run, "buttonCountryRank");
                 Assert.Equal("1", run.Server.LastFields("club/get-clubs-ranks")["franchise_id"]);
                 Assert.Contains("Misc/Error", run.Screen);
                 Assert.Empty(Cells<FanClubManagerRanksCellView>());
