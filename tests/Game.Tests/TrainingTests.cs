@@ -24,9 +24,34 @@ namespace Game.Tests
             });
         }
 
+        /// <summary>
+        /// Today's training done (the next one is tomorrow), with the server's answer at path replaced.
+        /// </summary>
+        static GameRun TrainedToday(string path = null, string answer = null)
+        {
+            return Returning(server =>
+            {
+                server.Set("training/get-next-training", NEXT_TRAINING_TOMORROW);
+                if (path != null)
+                {
+                    server.Set(path, answer);
+                }
+            });
+        }
+
         static void OpenTraining(GameRun run, PageState expected)
         {
             run.OpenFromMenu("buttonMenuTraining", expected);
+        }
+
+        /// <summary>
+        /// The training report's button to the camp or the personal training.
+        /// </summary>
+        static void OpenFromReport(GameRun run, string button, PageState page)
+        {
+            OpenTraining(run, PageState.Page_Training_Report);
+            run.Tap(button);
+            run.WaitForPage(page);
         }
 
         static void Proceed(GameRun run)
@@ -64,7 +89,7 @@ namespace Game.Tests
         [Fact]
         public void TheReportListsEachPlayersGainsAndCountsDownToTheNextTraining()
         {
-            using (GameRun run = Returning(server => server.Set("training/get-next-training", NEXT_TRAINING_TOMORROW)))
+            using (GameRun run = TrainedToday())
             {
                 OpenTraining(run, PageState.Page_Training_Report);
                 TrainingReport_Slide report = Object.FindObjectOfType<TrainingReport_Slide>();
@@ -145,11 +170,9 @@ namespace Game.Tests
         [Fact]
         public void ACampIsChosenFromTheReportAndItsClubValueGainIsShown()
         {
-            using (GameRun run = Returning(server => server.Set("training/get-next-training", NEXT_TRAINING_TOMORROW)))
+            using (GameRun run = TrainedToday())
             {
-                OpenTraining(run, PageState.Page_Training_Report);
-                run.Tap("buttonTrainingCamp");
-                run.WaitForPage(PageState.Page_Training_Camp);
+                OpenFromReport(run, "buttonTrainingCamp", PageState.Page_Training_Camp);
                 TrainingCamp_Slide camp = Object.FindObjectOfType<TrainingCamp_Slide>();
                 Assert.True(camp.buttonTrainLeftFree.gameObject.activeSelf);
                 Assert.False(camp.buttonTrainLeft.gameObject.activeSelf);
@@ -176,11 +199,9 @@ namespace Game.Tests
         public void ABonusPackCampAndADiscountOfferChangeTheCampPage()
         {
             string reward = "{\"data\":{\"training_values\":[[1,2,2],[3,2,3],[4,4,5]],\"bonus_pack\":{\"camp_id\":3,\"id\":77}}}";
-            using (GameRun run = Returning(server => server.Set("training/get-camp-cost", reward)))
+            using (GameRun run = TrainedToday("training/get-camp-cost", reward))
             {
-                run.WaitForPage(PageState.Page_Next_Match);
-                PageManager.Instance.ShowPage(PageState.Page_Training_Camp);
-                run.WaitForPage(PageState.Page_Training_Camp);
+                OpenFromReport(run, "buttonTrainingCamp", PageState.Page_Training_Camp);
                 TrainingCamp_Slide camp = Object.FindObjectOfType<TrainingCamp_Slide>();
                 Assert.False(camp.frameRegular.activeSelf);
                 Assert.Same(camp.trainingCampSprites[2], camp.rewardTrainingCampImage.sprite);
@@ -191,11 +212,9 @@ namespace Game.Tests
 
             string offer = "{\"data\":{\"training_values\":[[1,2,2],[3,2,3],[4,4,5]],\"cost\":{\"camp_open\":[false,true,true,false],\"camp_cost\":[0,0,150,300],\"next_season\":3600},"
                 + "\"offer\":{\"type\":\"training_camp_price\",\"expires_in\":600,\"price_off\":{\"2\":20}}}}";
-            using (GameRun run = Returning(server => server.Set("training/get-camp-cost", offer)))
+            using (GameRun run = TrainedToday("training/get-camp-cost", offer))
             {
-                run.WaitForPage(PageState.Page_Next_Match);
-                PageManager.Instance.ShowPage(PageState.Page_Training_Camp);
-                run.WaitForPage(PageState.Page_Training_Camp);
+                OpenFromReport(run, "buttonTrainingCamp", PageState.Page_Training_Camp);
                 TrainingCamp_Slide camp = Object.FindObjectOfType<TrainingCamp_Slide>();
                 Assert.Equal("-20%", camp.camp2TagText.text);
                 Assert.Equal("<sprite=12>120", camp.camp2NewPrice.text);
@@ -208,11 +227,9 @@ namespace Game.Tests
         [Fact]
         public void PersonalTrainingRaisesOnePlayersSkills()
         {
-            using (GameRun run = Returning(server => server.Set("training/get-next-training", NEXT_TRAINING_TOMORROW)))
+            using (GameRun run = TrainedToday())
             {
-                OpenTraining(run, PageState.Page_Training_Report);
-                run.Tap("buttonPersonalTraining");
-                run.WaitForPage(PageState.Page_Training_Personal);
+                OpenFromReport(run, "buttonPersonalTraining", PageState.Page_Training_Personal);
                 string screen = run.Screen;
                 // by potential, keepers last
                 Assert.True(screen.IndexOf("T. Hayes") < screen.IndexOf("B. Carter") && screen.IndexOf("B. Carter") < screen.IndexOf("L. Ortega")
@@ -236,11 +253,9 @@ namespace Game.Tests
         [Fact]
         public void PersonalTrainingWithoutEnoughCreditsOffersCredits()
         {
-            using (GameRun run = Returning(server => server.Set("training/extra-train-player", "{\"error\":\"not_enough_credits\"}")))
+            using (GameRun run = TrainedToday("training/extra-train-player", "{\"error\":\"not_enough_credits\"}"))
             {
-                run.WaitForPage(PageState.Page_Next_Match);
-                PageManager.Instance.ShowPage(PageState.Page_Training_Personal);
-                run.WaitForPage(PageState.Page_Training_Personal);
+                OpenFromReport(run, "buttonPersonalTraining", PageState.Page_Training_Personal);
                 PersonalTrainingCellView carter = Object.FindObjectsOfType<PersonalTrainingCellView>().First(c => c.playerNameText.text == "B. Carter");
                 Assert.True(PlayerLoop.Tap(carter.buttonUpgrade.gameObject));
                 PlayerLoop.RunFrames(60);
