@@ -235,11 +235,10 @@ namespace Game.Tests
         {
             using (GameRun run = Returning())
             {
-                run.WaitForPage(PageState.Page_Next_Match);
-                JToken changed = null;
-                // As the stadium page opens it.
-                ConfigManager.Instance.modalConfig.PopClubInfoModal(data => changed = data, ClubInfoEdit_ModalContent.CLUB_INFO_TYPE.STADIUM, "Harbour Lane", "Northbridge");
-                PlayerLoop.RunFrames(5);
+                run.OpenFromMenu("buttonMenuClub", PageState.Page_Club_Own_Hub);
+                run.Tap("btnStadium");
+                run.WaitForPage(PageState.Page_Club_Own_Stadium);
+                run.Tap("editStad");
                 Type("inputField", "L");
                 run.Tap("buttonConfirm");
                 Assert.Contains("minimum 2 characters", run.Screen);
@@ -251,7 +250,7 @@ namespace Game.Tests
                 var sent = run.Server.LastFields("club/set-stadium-name");
                 Assert.Equal("Lighthouse arena", sent["stadium"]);
                 Assert.Equal("Eastport", sent["city"]);
-                Assert.Equal("Lighthouse Arena", (string)changed["data"]["club"]["stadium"]);
+                Assert.Contains("Lighthouse Arena, Eastport", run.Screen);
                 Assert.False(Modal.Instance.IsVisible);
             }
         }
@@ -296,11 +295,8 @@ namespace Game.Tests
         {
             using (GameRun run = Returning())
             {
-                run.WaitForPage(PageState.Page_Next_Match);
-                Privelia.Franchise chosen = null;
-                // As the fan pages and the next match page open it.
-                ConfigManager.Instance.modalConfig.PopFranchiseFanModal(f => chosen = f);
-                PlayerLoop.RunFrames(30);
+                run.OpenFromMenu("buttonMenuFans", PageState.Page_Fan_Menu);
+                run.Tap("changeFranchise");
                 Assert.Contains("POST club/get-franchises", run.Server.Requests);
                 PlayerLoop.Tap(Object.FindObjectsOfType<CountrySelecterButton>().First(b => b.countryCode == "gb").mainButton.gameObject);
                 PlayerLoop.RunFrames(30);
@@ -309,7 +305,7 @@ namespace Game.Tests
                 PlayerLoop.RunFrames(30);
                 run.Tap("btnConfirmPro");
                 Assert.Equal("3", run.Server.LastFields("club/set-franchise")["franchise_id"]);
-                Assert.Equal(3, chosen.id);
+                Assert.Contains("Clubs/FanSection/Kestrel Fan Section", run.Screen);
                 Assert.Equal(3, DataManager.Instance.CLUBFRANCHISEID);
                 Assert.False(Modal.Instance.IsVisible);
             }
