@@ -122,11 +122,18 @@ namespace Game.Tests
         [Fact]
         public void BonusPacksShowCashAndTurnTheRewardedPlayerCard()
         {
-            using (GameRun run = ReturningUser())
+            // The first day's login reward hands out the packs.
+            using (GameRun run = GameRun.Returning(server =>
             {
-                JToken claimed = JToken.Parse("[{\"type\":\"cash\",\"amount\":250000},{\"type\":\"player\",\"player\":" +
-                    "{\"id\":901,\"name\":{\"first_name\":\"Lars\",\"last_name\":\"Quent\",\"full_name\":\"Lars Quent\"},\"rarity\":4,\"potential\":150,\"skill_sum\":{\"a\":40,\"m\":55,\"d\":30}}}]");
-                ConfigManager.Instance.modalConfig.PopBonusPacksClaimed(claimed, true);
+                JObject next = JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(Server.StubServer.FindDataDir(), "match", "get-next-match.json")));
+                next["data"]["gifts"] = JObject.Parse("{\"type\":\"DAY_1\",\"countdown\":0}");
+                server.Set("match/get-next-match", next.ToString());
+                server.Set("tutorial/claim-gift2", "{\"data\":{\"success\":true,\"claimed\":[{\"type\":\"cash\",\"amount\":250000},{\"type\":\"player\",\"player\":" +
+                    "{\"id\":901,\"name\":{\"first_name\":\"Lars\",\"last_name\":\"Quent\",\"full_name\":\"Lars Quent\"},\"rarity\":4,\"potential\":150,\"skill_sum\":{\"a\":40,\"m\":55,\"d\":30}}}]}}");
+            }))
+            {
+                run.WaitForPage(PageState.Page_Next_Match);
+                run.Tap("claimButton");
                 PlayerLoop.RunFrames(400);
                 Assert.Contains("250,000 <sprite=4>", run.Screen);
                 Assert.Contains("Lars Quent", run.Screen);
