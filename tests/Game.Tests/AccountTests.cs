@@ -139,19 +139,28 @@ namespace Game.Tests
             }
         }
 
+        static string Data(string path)
+        {
+            return System.IO.File.ReadAllText(System.IO.Path.Combine(Server.StubServer.FindDataDir(), path + ".json"));
+        }
+
         [Fact]
         public void TwoClubsOnOneLoginLetTheUserKeepOne()
         {
-            using (GameRun run = new GameRun())
+            // The manager hub offers to link Facebook, and that login holds another club.
+            using (GameRun run = GameRun.Returning(server =>
             {
-                run.WaitForPage(PageState.Page_Login_Select_Team);
-                DataManager.Instance.FacebookToken = "fb-token-9";
-                string club = "{\"name\":\"Harbour Town\",\"manager_name\":\"Alex Marr\",\"cash\":3100000,\"league_type\":\"ll\",\"league_division\":10}";
-                Newtonsoft.Json.Linq.JToken clubs = Newtonsoft.Json.Linq.JToken.Parse(
-                    "{\"old\":{\"user_id\":1002,\"credits\":45,\"user_created\":1760000000,\"club\":" + club + "},"
-                    + "\"new\":{\"user_id\":1001,\"credits\":20,\"user_created\":1765670400}}");
-                ConfigManager.Instance.modalConfig.PopSelectClub(clubs, "Facebook", true);
-                PlayerLoop.RunFrames(5);
+                TutorialProgress.MarkALLEventsAsCompleted();
+                Newtonsoft.Json.Linq.JObject hub = Newtonsoft.Json.Linq.JObject.Parse(Data("club/get-manager-hub"));
+                hub["data"]["show_connect"] = true;
+                server.Set("club/get-manager-hub", hub.ToString());
+                server.Set("user/connect-facebook", "{\"data\":{\"success\":false,\"double_clubs\":"
+                    + Newtonsoft.Json.Linq.JObject.Parse(Data("user/get-double-users-google"))["data"]["double_clubs"] + "}}");
+            }))
+            {
+                Facebook.Unity.FacebookStandIn.SetUser("fb-9", "fb-token-9");
+                run.OpenFromMenu("buttonMenuHub", PageState.Page_ManagerHub);
+                run.Tap("fbConnectBtn");
                 Assert.Contains("Harbour Town", run.Screen);
                 run.Tap("selectOldClub");
                 Assert.Equal("1002", run.Server.LastFields("user/select-from-double-users-facebook")["selected_user_id"]);
@@ -159,7 +168,7 @@ namespace Game.Tests
                 // The login comes back to the page the modal was popped on.
                 Assert.True(PlayerLoop.RunUntil(() => DataManager.Instance.CLUBID == 5002, 300));
                 Assert.Equal("recovered", run.Server.LastFields("user/login")["token"]);
-                Assert.Equal(PageState.Page_Login_Select_Team, run.Page);
+                Assert.Equal(PageState.Page_ManagerHub, run.Page);
             }
         }
         // A user with the recovered club on a device past the tutorials, so the menu offers the settings.
