@@ -427,7 +427,7 @@ namespace Game.Tests
             }
         }
 
-        // The fan ladder is opened from the next-match page's fan-ladder button, as that page does.
+        // The fan ladder is opened from the next-match page's challenges tab, as a user does.
         static GameRun AtLadder(string ladderMain = null)
         {
             GameRun run = Returning();
@@ -435,7 +435,8 @@ namespace Game.Tests
             {
                 run.Server.Set("tournament/get-ladder-main", ladderMain);
             }
-            PageManager.Instance.ShowPage(PageState.Page_Ladder_Match);
+            run.Tap("buttonSelectionFanLeague");
+            run.Tap("fanLadderButton");
             run.WaitForPage(PageState.Page_Ladder_Match);
             return run;
         }

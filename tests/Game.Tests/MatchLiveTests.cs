@@ -19,9 +19,10 @@ namespace Game.Tests
             // The stall check's wait grows by 5 s per check and is static: start each run from 8 s.
             MatchController.reloadTime = 8;
             GameRun run = GameRun.Returning(before);
+            // The burger menu's live match panel.
             run.WaitForPage(PageState.Page_Next_Match);
-            // What a fixture cell or the top bar's live match cell does.
-            PageManager.Instance.ShowPage(PageState.Page_MatchRedirect, PageOptions.GetInstance("matchId", 9L));
+            run.Tap("buttonMenu");
+            run.Tap("goToMatchButton");
             run.WaitForPage(PageState.Page_MatchCenter);
             return run;
         }

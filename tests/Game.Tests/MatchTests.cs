@@ -18,13 +18,6 @@ namespace Game.Tests
             return run;
         }
 
-        // What a fixture cell or the next-match "play" button does.
-        static void OpenMatch(long matchId)
-        {
-            PageManager.Instance.ShowPage(PageState.Page_MatchRedirect, PageOptions.GetInstance("matchId", matchId));
-            PlayerLoop.RunFrames(5);
-        }
-
         static bool ModalShows(GameRun run, string text)
         {
             return Modal.Instance.IsVisible && run.Screen.Contains(text);
@@ -35,7 +28,7 @@ namespace Game.Tests
         {
             using (GameRun run = Returning())
             {
-                OpenMatch(5);
+                run.Tap("matchReadyButton");
                 run.WaitForPage(PageState.Page_PreMatch);
                 Assert.Equal("5", run.Server.LastFields("match/get-match-info")["match_id"]);
                 string screen = run.Screen;
@@ -59,7 +52,7 @@ namespace Game.Tests
         {
             using (GameRun run = Returning())
             {
-                OpenMatch(5);
+                run.Tap("matchReadyButton");
                 run.WaitForPage(PageState.Page_PreMatch);
                 run.Tap("proceedToMatch");
                 run.WaitForPage(PageState.Page_MatchCenter);
@@ -94,7 +87,9 @@ namespace Game.Tests
         {
             using (GameRun run = Returning())
             {
-                OpenMatch(7);
+                // The played match in the manager hub's fixtures.
+                run.OpenFromMenu("buttonMenuHub", PageState.Page_ManagerHub);
+                run.Tap("buttonGoToMatch");
                 run.WaitForPage(PageState.Page_MatchCenter);
                 Assert.Contains("Matches/relive_text", run.Screen);
                 Assert.Contains("Tournaments/TourneyNames/League - Tournaments/Matchday 6", run.Screen);
@@ -121,7 +116,9 @@ namespace Game.Tests
             // The feed takes the subscription but has sent no minute yet.
             using (GameRun run = Returning(server => server.Set("live/9", "[]")))
             {
-                OpenMatch(9);
+                // The next-match page's cup tab: match 9.
+                run.Tap("buttonSelectionCup");
+                run.Tap("waitingPrepareTacticsButton");
                 run.WaitForPage(PageState.Page_MatchCenter);
                 MatchController controller = Object.FindObjectOfType<MatchController>();
                 Assert.Equal(MatchController.MatchRunningType.LIVEMATCH, controller.matchRunningType);
@@ -138,14 +135,16 @@ namespace Game.Tests
         {
             using (GameRun run = Returning(server => server.Set("match/get-match-info@match_id=5", "{\"error\":\"match_not_found\"}")))
             {
-                OpenMatch(5);
-                PlayerLoop.RunFrames(30);
+                run.Tap("matchReadyButton");
                 Assert.Equal(PageState.Page_MatchRedirect, run.Page);
+                Assert.Contains("Game/Error/Match could not be found", run.Screen);
+                run.Tap("buttonClose");
+                run.WaitForPage(PageState.Page_Next_Match);
 
                 // Another match of the club is live: the pre-match screen shows, kick-off is blocked.
                 string prematch = System.IO.File.ReadAllText(System.IO.Path.Combine(Server.StubServer.FindDataDir(), "match", "get-match-info@match_id=5.json"));
                 run.Server.Set("match/get-match-info@match_id=5", prematch.Insert(1, "\"error\":\"another_match_live\","));
-                OpenMatch(5);
+                run.Tap("matchReadyButton");
                 run.WaitForPage(PageState.Page_PreMatch);
                 Assert.Contains("Matches/awayteam_inlive", run.Screen);
                 Assert.Null(PlayerLoop.FindActive("proceedToMatch"));
@@ -160,7 +159,7 @@ namespace Game.Tests
                 TutorialProgress.MarkEventAsUncompleted(TutorialEvent.MATCH_LOST_2);
                 string played = System.IO.File.ReadAllText(System.IO.Path.Combine(Server.StubServer.FindDataDir(), "match", "play-match-live@match_id=5.json"));
                 run.Server.Set("match/play-match-live@match_id=5", played.Replace("\"score\":\"2-1\"", "\"score\":\"0-2\""));
-                OpenMatch(5);
+                run.Tap("matchReadyButton");
                 run.WaitForPage(PageState.Page_PreMatch);
                 run.Tap("proceedToMatch");
                 run.WaitForPage(PageState.Page_MatchCenter);
