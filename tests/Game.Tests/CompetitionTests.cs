@@ -91,7 +91,11 @@ namespace Game.Tests
         {
             using (GameRun run = AtTournaments())
             {
-                DataManager.Instance.SL_ENABLED = true;
+                // The league table's answer tells the game the super league is open.
+                run.Tap("buttonLeague");
+                run.WaitForPage(PageState.Page_Tournaments_League);
+                run.Tap("buttonBack");
+                run.WaitForPage(PageState.Page_Tournaments);
                 run.Tap("buttonSuperLeague");
                 run.WaitForPage(PageState.Page_Tournaments_SuperLeague);
                 Assert.Equal("pd1", run.Server.LastFields("tournament/get-league-2")["division"]);
@@ -121,7 +125,7 @@ namespace Game.Tests
         {
             using (GameRun run = AtTournaments())
             {
-                DataManager.Instance.SL_ENABLED = false;
+                // No league table has told the game yet that the super league is open.
                 run.Tap("buttonSuperLeague");
                 Assert.Equal(PageState.Page_Tournaments, run.Page);
                 Assert.Contains("Staff/Staff_modals/Super League", run.Screen);
@@ -380,7 +384,8 @@ namespace Game.Tests
                 Assert.NotNull(run.Server.LastFields("tournament/claim-world-tour-reward"));
                 Assert.NotNull(GameRun.Shown<AchievementGift_ModalContent>());
                 Assert.Null(PlayerLoop.FindActive("claimPrizeButton"));
-                Modal.Instance.Hide();
+                // The chest shrinks away before the modal closes.
+                run.Tap("continueBtn");
                 PlayerLoop.RunFrames(30);
                 Assert.NotNull(PlayerLoop.FindActive("travelCountDownHolder"));
                 Assert.Contains("Tournaments/Travelling", run.Screen);
