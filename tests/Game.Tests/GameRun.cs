@@ -85,8 +85,11 @@ namespace Game.Tests
             PlayerLoop.RunFrames(30);
         }
 
+        // No stand-in user stays signed in for the next run.
         public void Dispose()
         {
+            Facebook.Unity.FacebookStandIn.SetUser(null, null);
+            GooglePlayGamesPlugin.GooglePlayStandIn.SetUser(null, null, null);
             PlayerLoop.Reset();
             Server.Dispose();
         }

@@ -14,7 +14,7 @@ namespace Game.Tests
     /// The inbox, the friends center with its gifts, inviting Facebook friends, and linking the
     /// account to Facebook or Google Play (with the choice between two clubs on one login).
     /// </summary>
-    public class SocialTests : IDisposable
+    public class SocialTests
     {
         /// <summary>
         /// A returning user on a device that has played through the tutorials, signed in nowhere.
@@ -27,13 +27,6 @@ namespace Game.Tests
                 GooglePlayStandIn.SetUser(null, null, null);
                 TutorialProgress.MarkALLEventsAsCompleted();
             });
-        }
-
-        // No stand-in user is left signed in for the tests after these.
-        public void Dispose()
-        {
-            FacebookStandIn.SetUser(null, null);
-            GooglePlayStandIn.SetUser(null, null, null);
         }
 
         static void OpenFromMenu(GameRun run, string menuButton, PageState page)
