@@ -232,26 +232,26 @@ namespace Game.Tests
                 Assert.Equal(0, DataManager.Instance.CLUBID);
             }
         }
-        // What the change-club modal of the club settings, next match and fan pages leads to.
-        static void OpenClubCreate(GameRun run)
+        // A finished season's next match offers a club change; its modal leads to the club-create page.
+        static GameRun AtClubCreate(string changeClubAnswer = null)
         {
-            SettingsChangeClub_ModalContent modal = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Modals/SettingsChangeClub")).GetComponent<SettingsChangeClub_ModalContent>();
-            Modal.Instance.SetContent(modal.gameObject).Show();
-            modal.Set(0, 7);
-            modal.OnChangeClub = () => { PageManager.Instance.ShowPage(PageState.Page_ClubCreate, false); };
-            PlayerLoop.RunFrames(5);
-            Assert.Contains("Users/confirm_franchise_change", run.Screen);
-            run.Tap("buttonConfirmFree");
+            GameRun run = GameRun.Returning(server =>
+            {
+                server.Set("match/get-next-match", "{\"data\":{\"match\":{\"match_status\":{\"match_tab\":\"l\",\"l\":\"season_done\",\"c\":\"dnq\",\"cl\":\"dnq\"}}}}");
+                server.Set("user/change-club", changeClubAnswer);
+            });
+            run.WaitForPage(PageState.Page_Next_Match);
+            run.Tap("buttonRelegated");
+            run.Tap("buttonConfirmPro");
             run.WaitForPage(PageState.Page_ClubCreate);
+            return run;
         }
 
         [Fact]
-        public void ANewUserFoundsACustomClubStepByStep()
+        public void AManagerFoundsACustomClubStepByStepAndEndsOnIt()
         {
-            using (GameRun run = new GameRun())
+            using (GameRun run = AtClubCreate())
             {
-                run.WaitForPage(PageState.Page_Login_Select_Team);
-                OpenClubCreate(run);
                 Assert.Contains("Staff/intro_text1", run.Screen);
                 run.Tap("startButton");
                 Assert.Contains("Misc/Countries/en", run.Screen);
@@ -267,40 +267,40 @@ namespace Game.Tests
                 run.Tap("nextButton");
 
                 Assert.Contains("Millbrook Town<sprite name=\"en\">", run.Screen);
-                Assert.Contains("Sam Whitfield", run.Screen);
+                Assert.Contains("Alex Marlow", run.Screen);
                 run.Tap("btnConfirm");
-                var fields = run.Server.LastFields("user/create-club");
+                var fields = run.Server.LastFields("user/change-club");
                 Assert.Equal("Millbrook Town", fields["name"]);
                 Assert.Equal("Millbrook", fields["city"]);
                 Assert.Equal("en", fields["country"]);
-                Assert.Equal("Sam Whitfield", fields["manager_name"]);
+                Assert.Equal("Alex Marlow", fields["manager_name"]);
                 Assert.Contains("shirt_pattern", fields["kit"]);
                 run.WaitForPage(PageState.Page_Landing_Page);
-                Assert.Equal(5001, DataManager.Instance.CLUBID);
+                run.Tap("mainButton");
+                // The new club's season is under way.
+                run.Server.Set("match/get-next-match", null);
+                run.Tap("buttonMenu");
+                run.Tap("buttonMenuNextMatch");
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.Contains("<sprite name=\"en\"> Millbrook", run.Screen);
             }
         }
+
         [Fact]
-        public void ACustomClubIsOnlyCreatedWithoutAClubAndAFailureKeepsTheModal()
+        public void AClubChangeCreatesNoClubAndAFailureKeepsTheModal()
         {
-            using (GameRun run = new GameRun())
+            using (GameRun run = AtClubCreate("{\"error\":\"name taken\"}"))
             {
-                run.WaitForPage(PageState.Page_Login_Select_Team);
-                run.Server.Set("user/create-club", "{\"error\":\"name taken\"}");
-                OpenClubCreate(run);
                 run.Tap("startButton");
                 run.Tap("nextButton");
                 run.Tap("nextButton");
                 run.Tap("nextButton");
                 run.Tap("btnConfirm");
-                Assert.Equal("Kingsport United", run.Server.LastFields("user/create-club")["name"]);
+                Assert.Equal("Kingsport United", run.Server.LastFields("user/change-club")["name"]);
+                Assert.Null(run.Server.LastFields("user/create-club"));
                 PlayerLoop.RunFrames(150);
                 Assert.Equal(PageState.Page_ClubCreate, run.Page);
                 Assert.True(Modal.Instance.IsVisible);
-
-                DataManager.Instance.SetClub(Privelia.Club.ClubFromToken(Newtonsoft.Json.Linq.JToken.Parse("{\"id\":77}")));
-                int posts = run.Server.Requests.Count(r => r == "POST user/create-club");
-                run.Tap("btnConfirm");
-                Assert.Equal(posts, run.Server.Requests.Count(r => r == "POST user/create-club"));
             }
         }
 

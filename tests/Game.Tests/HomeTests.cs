@@ -70,23 +70,6 @@ namespace Game.Tests
                 Assert.Contains("<sprite=12>25", run.Screen);
                 run.Tap("buttonConfirmPro");
                 Assert.Equal(PageState.Page_ClubCreate, run.Page);
-
-                run.Tap("startButton");
-                run.Tap("nextButton");
-                run.Tap("randomClubNameButton");
-                run.Tap("nextButton");
-                run.Tap("nextButton");
-                Assert.Contains("Millbrook Town<sprite name=\"en\">", run.Screen);
-                run.Tap("btnConfirm");
-                Assert.Equal("Millbrook Town", run.Server.LastFields("user/change-club")["name"]);
-                run.WaitForPage(PageState.Page_Landing_Page);
-                run.Tap("mainButton");
-                // The new club's season is under way.
-                run.Server.Set("match/get-next-match", null);
-                run.Tap("buttonMenu");
-                run.Tap("buttonMenuNextMatch");
-                run.WaitForPage(PageState.Page_Next_Match);
-                Assert.Contains("<sprite name=\"en\"> Millbrook", run.Screen);
             }
         }
 
