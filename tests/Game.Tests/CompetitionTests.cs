@@ -459,6 +459,11 @@ namespace Game.Tests
                 Assert.Equal("502", run.Server.LastFields("tournament/create-ladder-match")["opponent_id"]);
                 run.WaitForPage(PageState.Page_PreMatch);
                 Assert.Equal("8801", run.Server.LastFields("match/get-match-info")["match_id"]);
+                run.Tap("proceedToMatch");
+                run.WaitForPage(PageState.Page_MatchCenter);
+                Assert.True(PlayerLoop.RunUntil(() => run.Screen.Contains("Kirby fires it home!"), 3000), run.Screen);
+                Assert.Contains("Eastfield", run.Screen);
+                Assert.Contains("1 - 0", run.Screen);
             }
         }
 
