@@ -49,6 +49,13 @@ namespace Game.Tests
                 run.Tap("buttonMaxPrice");
                 run.Tap("Price2");
                 Assert.Contains("10,000,000", run.Screen);
+                run.Tap("buttonRarity");
+                Assert.Contains("Players/Rarity/Rare\nPlayers/Rarity/SuperRare", run.Screen);
+                run.Tap("Rarity3");
+                run.Tap("buttonPlayerType");
+                Assert.Contains("Misc/Buttons/Confirm\nPlayers/Types/technical_defender\nPlayers/Types/powerful_defender", run.Screen);
+                run.Tap("Type1");
+                run.Tap("savePlayerType");
                 run.Tap("buttonSearch");
                 PlayerLoop.RunFrames(60);
                 System.Collections.Generic.Dictionary<string, string> search = run.Server.LastFields("transfer/get-transfer-list");
@@ -56,6 +63,8 @@ namespace Game.Tests
                 Assert.False(search.ContainsKey("mid_skill"));
                 Assert.Equal("21", search["min_age"]);
                 Assert.Equal("10000000", search["max_price"]);
+                Assert.Equal("3", search["min_rarity"]);
+                Assert.Equal("4", search["player_types"]);
                 Assert.Contains("Jorin Vale", run.Screen);
                 Assert.Contains("<sprite=3>2,500,000", run.Screen);
 
