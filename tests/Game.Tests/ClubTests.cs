@@ -43,7 +43,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Another manager's club (Valemont Athletic, 777), found through the search on the own club.
+        /// Another manager's club (Harbour Town FC, 777), found through the search on the own club.
         /// </summary>
         static void OpenOtherClub(GameRun run)
         {
@@ -104,7 +104,7 @@ namespace Game.Tests
             {
                 OpenOtherClub(run);
                 Assert.Equal("777", run.Server.LastFields("club/get-club")["club_id"]);
-                Assert.Contains("Valemont Athletic", run.Screen);
+                Assert.Contains("Harbour Town FC", run.Screen);
                 Assert.DoesNotContain("100 / 400", run.Screen);
                 Assert.Contains("<sprite=25> Users/FriendsCenter/Add friend", run.Screen);
 
@@ -130,7 +130,7 @@ namespace Game.Tests
 
                 run.Tap("buttonSendMessage");
                 run.WaitForPage(PageState.Page_InboxCompose);
-                Assert.Contains("Sam Keeper / Valemont Athletic", run.Screen);
+                Assert.Contains("Sam Keeper / Harbour Town FC", run.Screen);
                 PlayerLoop.FindActive("inputFieldMessage").GetComponent<TMPro.TMP_InputField>().text = "Fancy a friendly?";
                 run.Tap("buttonSendMessage");
                 var sent = run.Server.LastFields("user/send-message");
@@ -162,7 +162,7 @@ namespace Game.Tests
                 run.Tap("clubBtn");
                 run.WaitForPage(PageState.Page_Club);
                 Assert.Equal("777", run.Server.LastFields("club/get-club")["club_id"]);
-                Assert.Contains("Valemont Athletic", run.Screen);
+                Assert.Contains("Harbour Town FC", run.Screen);
             }
         }
 
@@ -204,7 +204,7 @@ namespace Game.Tests
                 run.Tap("buttonPlay");
                 run.WaitForPage(PageState.Page_PreMatch);
                 Assert.Equal("3102", run.Server.LastFields("match/get-match-info")["match_id"]);
-                Assert.Contains("Valemont", run.Screen);
+                Assert.Contains("Harbour Town", run.Screen);
             }
         }
 

@@ -257,10 +257,10 @@ namespace Game.Tests
                 Assert.False(final.nextRoundArrow.gameObject.activeSelf);
                 Assert.Contains("Coldharbour", run.Screen);
 
-                Assert.True(PlayerLoop.Tap(first.buttonColliders[1].gameObject));
+                Assert.True(PlayerLoop.Tap(quarter.buttonColliders[1].gameObject));
                 run.WaitForPage(PageState.Page_Club);
-                Assert.Equal("601", PageManager.Instance.CurrentPageOptions.GetString("club_id"));
-                Assert.Contains("Eastmoor United", run.Screen);
+                Assert.Equal("606", PageManager.Instance.CurrentPageOptions.GetString("club_id"));
+                Assert.Contains("Pellham City", run.Screen);
             }
         }
 

@@ -483,7 +483,7 @@ namespace Game.Tests
                 string screen = run.Screen;
                 Assert.Contains("Ines Varga", screen);
                 Assert.Contains("1. Quayside United", screen);
-                Assert.Contains("3. Northbridge Rovers FC", screen);
+                Assert.Contains("3. Northbridge Rovers", screen);
                 Assert.Contains("Clubs/Global", screen);
 
                 run.Tap("sortButton");

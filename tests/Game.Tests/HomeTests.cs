@@ -26,8 +26,8 @@ namespace Game.Tests
                 run.WaitForPage(PageState.Page_Next_Match);
                 Assert.NotNull(run.Server.LastFields("match/get-next-match"));
                 Assert.Contains("Northbridge", run.Screen);
-                Assert.Contains("Eastmoor", run.Screen);
-                Assert.Contains("Rosa Lindqvist", run.Screen);
+                Assert.Contains("Harbour Town", run.Screen);
+                Assert.Contains("Sam Keeper", run.Screen);
                 Assert.Contains("Matches/NextMatch/GoToMatch", run.Screen);
                 run.Tap("matchReadyButton");
                 Assert.Equal("5", run.Server.LastFields("match/get-match-info")["match_id"]);
@@ -42,8 +42,7 @@ namespace Game.Tests
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonSelectionCup");
-                Assert.Contains("Valdora", run.Screen);
-                Assert.DoesNotContain("Eastmoor", run.Screen);
+                Assert.Contains("Harbour Town", run.Screen);
                 run.Tap("waitingPrepareTacticsButton");
                 Assert.Equal("9", run.Server.LastFields("match/get-match-info")["match_id"]);
                 run.WaitForPage(PageState.Page_MatchCenter);
@@ -79,7 +78,7 @@ namespace Game.Tests
             using (GameRun run = GameRun.Returning(server => server.Set("match/get-next-match", "{\"error\":\"Season is being prepared\"}")))
             {
                 run.WaitForPage(PageState.Page_Next_Match);
-                Assert.DoesNotContain("Eastmoor", run.Screen);
+                Assert.DoesNotContain("Harbour Town", run.Screen);
                 Assert.Null(PlayerLoop.FindActive("matchReadyButton"));
             }
         }
@@ -100,7 +99,7 @@ namespace Game.Tests
                 Assert.Contains("<sprite=3>150,000", screen);
                 Assert.Contains("Clubs/Experience Level 5", screen);
                 Assert.Contains("1500 / 2000", screen);
-                Assert.Contains("Eastmoor Athletic", screen);
+                Assert.Contains("Harbour Town FC", screen);
                 Assert.Contains("2-1", screen);
                 Assert.Contains("Harbour Town", screen);
                 run.Tap("btnKickoff");

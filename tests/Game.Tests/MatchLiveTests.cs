@@ -10,7 +10,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// A live match: match 9 is live, its minutes come over the websocket feed the server stand-in
-    /// replays from data/live/9.json (3-1 for the user's club, Riverside).
+    /// replays from data/live/9.json (3-1 for the user's club, Northbridge).
     /// </summary>
     public class MatchLiveTests
     {

@@ -32,9 +32,9 @@ namespace Game.Tests
                 run.WaitForPage(PageState.Page_PreMatch);
                 Assert.Equal("5", run.Server.LastFields("match/get-match-info")["match_id"]);
                 string screen = run.Screen;
-                Assert.Contains("Riverside", screen);
+                Assert.Contains("Northbridge", screen);
                 Assert.Contains("Harbour Town", screen);
-                Assert.Contains("Alex Manager", screen);
+                Assert.Contains("Alex Marlow", screen);
                 Assert.Contains("Sam Keeper", screen);
                 Assert.Contains("Adam Irwin", screen);
                 Assert.Contains("Matches/Kick-off", screen);

@@ -141,7 +141,7 @@ namespace Game.Tests
                 Assert.True(PlayerLoop.RunUntil(() => Modal.Instance.IsVisible && run.Screen.Contains("Matches/Postmatch/Victory"), 20000), run.Screen);
                 PlayerLoop.RunFrames(30);
                 Assert.Contains("Staff/Postmatch/firstwin", run.Screen);
-                Assert.Contains("Kirby scores for Riverside!", run.Screen);
+                Assert.Contains("Kirby scores for Northbridge!", run.Screen);
                 Assert.True(TutorialProgress.IsEventCompleted(TutorialEvent.FIRST_MATCH_DONE));
                 Assert.True(PlayerLoop.RunUntil(() => run.Server.Requests.Contains("POST tutorial/start-tutorial-retention"), 60));
                 // The scripted orders are never sent.

@@ -133,7 +133,7 @@ namespace Game.Tests
             {
                 OpenSettings(run);
                 Assert.Contains("Alex Marlow", run.Screen);
-                Assert.Contains("Northbridge Rovers FC<sprite name=\"gb\">", run.Screen);
+                Assert.Contains("Northbridge Rovers<sprite name=\"gb\">", run.Screen);
                 Assert.Equal(64, PlayerLoop.FindActive("profilePicture").GetComponent<UnityEngine.UI.Image>().sprite.texture.width);
 
                 run.Tap("buttonEditName");

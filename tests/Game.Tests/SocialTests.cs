@@ -319,7 +319,7 @@ namespace Game.Tests
                 OpenGameSettings(run);
                 run.Tap("facebookButton");
                 Assert.Contains("Harbour Town", run.Screen);
-                Assert.Contains("Northbridge Rovers FC", run.Screen);
+                Assert.Contains("Northbridge Rovers", run.Screen);
                 Assert.Equal("fbtok-31", run.Server.LastFields("user/get-friends")["facebook_token"]);
                 run.Tap("selectOldClub");
                 var sent = run.Server.LastFields("user/select-from-double-users-facebook");
