@@ -48,7 +48,7 @@ namespace Game.Tests
         static void OpenOtherClub(GameRun run)
         {
             OpenOwnClub(run);
-            Search(run, "Vale");
+            Search(run, "Town");
             run.Tap("clubBtn");
             run.WaitForPage(PageState.Page_Club);
         }
@@ -155,14 +155,14 @@ namespace Game.Tests
             using (GameRun run = Returning())
             {
                 OpenOwnClub(run);
-                Search(run, "Vale");
-                Assert.Equal("Vale", run.Server.LastFields("club/search")["q"]);
+                Search(run, "Town");
+                Assert.Equal("Town", run.Server.LastFields("club/search")["q"]);
                 Assert.Contains("Sam Keeper", run.Screen);
-                Assert.Contains("Robin Hale", run.Screen);
-                run.Tap("clubBtn");
+                Assert.Contains("Ben Carter", run.Screen);
+                Assert.True(PlayerLoop.Tap("clubBtn", 2));
                 run.WaitForPage(PageState.Page_Club);
-                Assert.Equal("777", run.Server.LastFields("club/get-club")["club_id"]);
-                Assert.Contains("Harbour Town FC", run.Screen);
+                Assert.Equal("602", run.Server.LastFields("club/get-club")["club_id"]);
+                Assert.Contains("Harrowgate Town", run.Screen);
             }
         }
 
