@@ -180,25 +180,8 @@ namespace Host
                 else if (line.StartsWith("type "))
                 {
                     string[] parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-                    GameObject go = parts.Length > 1 ? PlayerLoop.FindActive(parts[1]) : null;
-                    TMPro.TMP_InputField tmpField = go != null ? go.GetComponent<TMPro.TMP_InputField>() : null;
-                    UnityEngine.UI.InputField field = go != null ? go.GetComponent<UnityEngine.UI.InputField>() : null;
-                    string text = parts.Length > 2 ? parts[2] : "";
-                    // Setting the text is what the keyboard does: the field's change listeners run.
-                    if (tmpField != null && tmpField.interactable)
-                    {
-                        tmpField.text = text;
-                        Console.WriteLine("typed into " + parts[1]);
-                    }
-                    else if (field != null && field.interactable)
-                    {
-                        field.text = text;
-                        Console.WriteLine("typed into " + parts[1]);
-                    }
-                    else
-                    {
-                        Console.WriteLine("no active input field named " + (parts.Length > 1 ? parts[1] : ""));
-                    }
+                    string name = parts.Length > 1 ? parts[1] : "";
+                    Console.WriteLine(PlayerLoop.Type(name, parts.Length > 2 ? parts[2] : "") ? "typed into " + name : "no active input field named " + name);
                     RunFrames(FRAMES_PER_COMMAND);
                 }
                 else if (line.StartsWith("drag "))

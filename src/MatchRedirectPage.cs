@@ -49,15 +49,15 @@ public class MatchRedirectPage : TalbeTo {
 				// The prematch page is used unless prep_status is present and true, then the match
 				// center opens with pre-match music.
 				if ( JsonUtilityFunctions.CheckIfJTokenExists( jObject["data"]["prep_status"] ) && jObject["data"]["prep_status"].ToObject<bool>()) {
-					PageManager.Instance.ShowPage( PageState.Page_MatchCenter, pageOptions );				
+					PageManager.Instance.ShowPage( PageState.Page_MatchCenter, pageOptions, false );				
 					SoundManager.Instance.soundConfig.preMatchMusic.Play();
 				} else {
-					PageManager.Instance.ShowPage( PageState.Page_PreMatch, pageOptions );
+					PageManager.Instance.ShowPage( PageState.Page_PreMatch, pageOptions, false );
 				}
 			}
 			else if ( JsonUtilityFunctions.CheckIfJTokenExists( jObject["data"]["match"] ) )
 			{
-				PageManager.Instance.ShowPage( PageState.Page_MatchCenter, pageOptions );
+				PageManager.Instance.ShowPage( PageState.Page_MatchCenter, pageOptions, false );
 				// Music plays only when is_live is present and false; a missing is_live starts no
 				// music.
 				if ( JsonUtilityFunctions.CheckIfJTokenExists( jObject["data"]["is_live"] ) && !jObject["data"]["is_live"].ToObject<bool>()) {
@@ -65,7 +65,7 @@ public class MatchRedirectPage : TalbeTo {
 				}
 			}else if ( JsonUtilityFunctions.CheckIfJTokenExists( jObject["data"]["home_team"] ) )
 			{
-				PageManager.Instance.ShowPage( PageState.Page_MatchCenter, pageOptions );				
+				PageManager.Instance.ShowPage( PageState.Page_MatchCenter, pageOptions, false );				
 				SoundManager.Instance.soundConfig.preMatchMusic.Play();
 			}
 			else if ( JsonUtilityFunctions.CheckIfJTokenExists( jObject["error"] ) )

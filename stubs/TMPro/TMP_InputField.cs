@@ -1,4 +1,4 @@
-// Stand-in for TMPro.TMP_InputField (TextMesh Pro): a text box whose text is set by code or a test (no keyboard); it shows the text in its text component and reports changes.
+// Stand-in for TMPro.TMP_InputField (TextMesh Pro): a text box whose text is set by code or a test (no keyboard); it shows the text in its text component and reports changes and the end of an edit.
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -18,6 +18,11 @@ namespace TMPro
         {
         }
 
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string>
+        {
+        }
+
         [SerializeField]
         protected string m_Text = "";
 
@@ -25,6 +30,7 @@ namespace TMPro
         public int characterLimit;
         public ContentType contentType;
         public OnChangeEvent onValueChanged = new OnChangeEvent();
+        public SubmitEvent onEndEdit = new SubmitEvent();
 
         [NonSerialized]
         bool focused;

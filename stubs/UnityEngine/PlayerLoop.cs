@@ -570,6 +570,29 @@ namespace UnityEngine
             return Tap(FindActive(name, n));
         }
 
+        // The user's typing of text into the active input field of that name: the text is set as the
+        // keyboard sets it (the change listeners run), then the edit ends (the end-of-edit listeners
+        // run). False when there is no such field or it takes no input.
+        public static bool Type(string name, string text, int n = 1)
+        {
+            GameObject go = FindActive(name, n);
+            TMPro.TMP_InputField tmpField = go != null ? go.GetComponent<TMPro.TMP_InputField>() : null;
+            UI.InputField field = go != null ? go.GetComponent<UI.InputField>() : null;
+            if (tmpField != null && tmpField.interactable)
+            {
+                tmpField.text = text;
+                tmpField.onEndEdit.Invoke(tmpField.text);
+                return true;
+            }
+            if (field != null && field.interactable)
+            {
+                field.text = text;
+                field.onEndEdit.Invoke(field.text);
+                return true;
+            }
+            return false;
+        }
+
         public static bool Tap(GameObject go)
         {
             if (go == null || !go.IsLive)

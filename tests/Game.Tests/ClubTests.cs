@@ -38,7 +38,7 @@ namespace Game.Tests
         static void Search(GameRun run, string name)
         {
             run.Tap("buttonSearch");
-            PlayerLoop.FindActive("SearchInput").GetComponent<UnityEngine.UI.InputField>().text = name;
+            Assert.True(PlayerLoop.Type("SearchInput", name));
             PlayerLoop.RunFrames(60);
         }
 
@@ -171,13 +171,16 @@ namespace Game.Tests
         {
             using (GameRun run = Returning())
             {
-                OpenOtherClub(run);
+                OpenOwnClub(run);
+                Search(run, "Vale");
+                run.Tap("clubBtn");
+                run.WaitForPage(PageState.Page_Club);
                 GoToSlide(run, 2);
-                Assert.Equal("777", run.Server.LastFields("player/get-players")["club_id"]);
+                Assert.Equal("778", run.Server.LastFields("player/get-players")["club_id"]);
                 string screen = run.Screen;
-                Assert.Contains("Jack Penrose", screen);
-                Assert.Contains("Owen Marsh", screen);
-                Assert.Contains("7.5", screen);
+                Assert.Contains("Danny Whitlow", screen);
+                Assert.Contains("Gareth Pell", screen);
+                Assert.Contains("7.2", screen);
                 PlayerLoop.RunFrames(10);
                 Assert.Equal(4, Object.FindObjectsOfType<PlayerCardController2D>().Length);
             }
@@ -205,6 +208,8 @@ namespace Game.Tests
                 run.WaitForPage(PageState.Page_PreMatch);
                 Assert.Equal("3102", run.Server.LastFields("match/get-match-info")["match_id"]);
                 Assert.Contains("Harbour Town", run.Screen);
+                run.Tap("buttonBack");
+                run.WaitForPage(PageState.Page_Club);
             }
         }
 

@@ -108,9 +108,19 @@ namespace Game.Tests
                 Assert.Equal(3, divisions.Length);
                 Assert.True(PlayerLoop.Tap(divisions[2]));
                 PlayerLoop.RunFrames(30);
+                // Its 40 groups are too many for buttons: the group is typed, and a typed group
+                // past the last is the last; an empty field selects nothing.
+                run.Tap("btnGroup");
+                Assert.Contains("Tournaments/selectgroup_maxnumber", run.Screen);
+                run.Tap("btnGroupSearch");
+                Assert.NotNull(PlayerLoop.FindActive("groupSearchInputField"));
+                Assert.True(PlayerLoop.Type("groupSearchInputField", "99"));
+                run.Tap("btnGroupSearch");
+                Assert.Null(PlayerLoop.FindActive("groupSearchInputField"));
                 run.Tap("updateLeagueSelection");
                 PlayerLoop.RunFrames(60);
                 Assert.Equal("sl2", run.Server.LastFields("tournament/get-league-2")["division"]);
+                Assert.Equal("40", run.Server.LastFields("tournament/get-league-2")["group"]);
                 Assert.Contains("Montclair SC", run.Screen);
                 Assert.Contains("Tournaments/TourneyNames/Super League", run.Screen);
                 // The picker opens again on the second super league division's page.

@@ -32,6 +32,10 @@ namespace Game.Tests
                 run.Tap("matchReadyButton");
                 Assert.Equal("5", run.Server.LastFields("match/get-match-info")["match_id"]);
                 run.WaitForPage(PageState.Page_PreMatch);
+                // Back leaves the match for the page that opened it.
+                run.Tap("buttonBack");
+                run.WaitForPage(PageState.Page_Next_Match);
+                Assert.Single(run.Server.Requests, "POST match/get-match-info");
             }
         }
 

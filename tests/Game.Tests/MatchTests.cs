@@ -107,6 +107,8 @@ namespace Game.Tests
                 Assert.False(Modal.Instance.IsVisible);
                 Assert.DoesNotContain("POST user/session-info", run.Server.Requests);
                 Assert.DoesNotContain("POST match/play-match-live", run.Server.Requests);
+                run.Tap("buttonBack");
+                run.WaitForPage(PageState.Page_ManagerHub);
             }
         }
 
