@@ -213,7 +213,7 @@ namespace Host
                     {
                         Console.WriteLine("no active slider named " + (parts.Length > 1 ? parts[1] : ""));
                     }
-                    PlayerLoop.RunFrames(FRAMES_PER_COMMAND);
+                    RunFrames(FRAMES_PER_COMMAND);
                 }
                 else if (line.Length > 0)
                 {
