@@ -16,7 +16,7 @@ namespace Game.Tests
         /// </summary>
         static GameRun Returning()
         {
-            GameRun run = GameRun.Returning(server => TutorialProgress.MarkALLEventsAsCompleted());
+            GameRun run = GameRun.PastTutorials();
             run.WaitForPage(PageState.Page_Next_Match);
             return run;
         }
@@ -122,7 +122,7 @@ namespace Game.Tests
                 Assert.Contains("<sprite=22>", run.Screen);
 
                 run.Tap("buttonReport");
-                PlayerLoop.FindActive("ReportInput").GetComponent<TMPro.TMP_InputField>().text = "rude club name";
+                Assert.True(PlayerLoop.Type("ReportInput", "rude club name"));
                 run.Tap("reportButton");
                 Assert.Equal("rude club name", run.Server.LastFields("club/report-club")["message"]);
                 Assert.Equal("777", run.Server.LastFields("club/report-club")["club_id"]);
@@ -131,7 +131,7 @@ namespace Game.Tests
                 run.Tap("buttonSendMessage");
                 run.WaitForPage(PageState.Page_InboxCompose);
                 Assert.Contains("Sam Keeper / Harbour Town FC", run.Screen);
-                PlayerLoop.FindActive("inputFieldMessage").GetComponent<TMPro.TMP_InputField>().text = "Fancy a friendly?";
+                Assert.True(PlayerLoop.Type("inputFieldMessage", "Fancy a friendly?"));
                 run.Tap("buttonSendMessage");
                 var sent = run.Server.LastFields("user/send-message");
                 Assert.Equal("2002", sent["user_id"]);
@@ -344,7 +344,7 @@ namespace Game.Tests
                 Assert.Contains("59:5", run.Screen);
 
                 run.Tap("editStad");
-                PlayerLoop.FindActive("inputField").GetComponent<TMPro.TMP_InputField>().text = "Harbour Arena";
+                Assert.True(PlayerLoop.Type("inputField", "Harbour Arena"));
                 run.Tap("buttonConfirm");
                 var sent = run.Server.LastFields("club/set-stadium-name");
                 Assert.Equal("Harbour Arena", sent["stadium"]);

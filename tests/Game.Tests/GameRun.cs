@@ -43,6 +43,21 @@ namespace Game.Tests
             });
         }
 
+        /// <summary>
+        /// A returning user on a device that has been through every tutorial.
+        /// </summary>
+        public static GameRun PastTutorials(Action<StubServer> setup = null)
+        {
+            return Returning(server =>
+            {
+                TutorialProgress.MarkALLEventsAsCompleted();
+                if (setup != null)
+                {
+                    setup(server);
+                }
+            });
+        }
+
         public PageState Page
         {
             get { return PageManager.IsInstantiated ? PageManager.Instance.CurrentPageState : PageState.None; }

@@ -14,14 +14,6 @@ namespace Game.Tests
     /// </summary>
     public class SettingsTests
     {
-        /// <summary>
-        /// A returning user on a device that has played through the tutorials.
-        /// </summary>
-        static GameRun Returning()
-        {
-            return GameRun.Returning(server => TutorialProgress.MarkALLEventsAsCompleted());
-        }
-
         static void OpenSettings(GameRun run)
         {
             run.OpenFromMenu("buttonMenuSettings", PageState.Page_Settings);
@@ -35,15 +27,10 @@ namespace Game.Tests
             PlayerLoop.RunFrames(60);
         }
 
-        static void Type(string field, string value)
-        {
-            PlayerLoop.FindActive(field).GetComponent<TMP_InputField>().text = value;
-        }
-
         [Fact]
         public void GameSettingsShowTheServersSettingsAndChangeTheLanguage()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 OpenGameSettings(run);
                 Assert.Contains("English", run.Screen);
@@ -64,7 +51,7 @@ namespace Game.Tests
         [Fact]
         public void SoundEmailPromoCodeTermsAndPrivacy()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 OpenGameSettings(run);
                 run.Tap("soundButton");
@@ -73,7 +60,7 @@ namespace Game.Tests
 
                 run.Tap("emailButton");
                 Assert.Equal("alex.manager@mail.example", PlayerLoop.FindActive("inputField").GetComponent<TMP_InputField>().text);
-                Type("inputField", "coach@mail.example");
+                Assert.True(PlayerLoop.Type("inputField", "coach@mail.example"));
                 run.Tap("buttonConfirm");
                 Assert.Equal("coach@mail.example", run.Server.LastFields("user/set-user-email")["email"]);
                 Assert.False(Modal.Instance.IsVisible);
@@ -95,7 +82,7 @@ namespace Game.Tests
         [Fact]
         public void PromoCodeErrorGivesTheButtonBackAndAnUnchangedEmailPostsNothing()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 run.Server.Set("user/get-promo-code", "{\"error\":\"no_code_left\"}");
                 OpenGameSettings(run);
@@ -113,7 +100,7 @@ namespace Game.Tests
         [Fact]
         public void RatingTheGameOpensTheStoreAndShowsTheThanks()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 OpenGameSettings(run);
                 run.Tap("rateButton");
@@ -129,7 +116,7 @@ namespace Game.Tests
         [Fact]
         public void ManagerProfileShowsTheManagerAndChangesNameAndNationality()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 OpenSettings(run);
                 Assert.Contains("Alex Marlow", run.Screen);
@@ -137,7 +124,7 @@ namespace Game.Tests
                 Assert.Equal(64, PlayerLoop.FindActive("profilePicture").GetComponent<UnityEngine.UI.Image>().sprite.texture.width);
 
                 run.Tap("buttonEditName");
-                Type("inputField", "Sam Keeling");
+                Assert.True(PlayerLoop.Type("inputField", "Sam Keeling"));
                 run.Tap("buttonConfirm");
                 Assert.Equal("Sam Keeling", run.Server.LastFields("user/set-manager-name")["manager_name"]);
                 Assert.Contains("Sam Keeling", run.Screen);
@@ -155,12 +142,12 @@ namespace Game.Tests
         [Fact]
         public void NameChangeErrorKeepsTheOldName()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 run.Server.Set("user/set-manager-name", "{\"error\":\"name_taken\"}");
                 OpenSettings(run);
                 run.Tap("buttonEditName");
-                Type("inputField", "Sam Keeling");
+                Assert.True(PlayerLoop.Type("inputField", "Sam Keeling"));
                 run.Tap("buttonConfirm");
                 Assert.Equal("Alex Marlow", DataManager.Instance.User.managerName);
                 Assert.DoesNotContain("Sam Keeling", run.Screen);
@@ -173,7 +160,7 @@ namespace Game.Tests
         {
             try
             {
-                using (GameRun run = Returning())
+                using (GameRun run = GameRun.PastTutorials())
                 {
                     OpenSettings(run);
                     // No storage permission: the secretary asks, and the refusal is shown.
@@ -206,12 +193,12 @@ namespace Game.Tests
         [Fact]
         public void ClubNameAndCountryAreChanged()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 OpenSettings(run);
                 run.Tap("clubNameEdit");
-                Type("inputField", "northbridge athletic");
-                Type("secondaryInputField", "Nbr Athletic");
+                Assert.True(PlayerLoop.Type("inputField", "northbridge athletic"));
+                Assert.True(PlayerLoop.Type("secondaryInputField", "Nbr Athletic"));
                 run.Tap("buttonConfirm");
                 var sent = run.Server.LastFields("club/set-name");
                 Assert.Equal("Northbridge athletic", sent["name"]);
@@ -233,19 +220,19 @@ namespace Game.Tests
         [Fact]
         public void StadiumAndCityNeedTwoLettersEach()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 run.OpenFromMenu("buttonMenuClub", PageState.Page_Club_Own_Hub);
                 run.Tap("btnStadium");
                 run.WaitForPage(PageState.Page_Club_Own_Stadium);
                 run.Tap("editStad");
-                Type("inputField", "L");
+                Assert.True(PlayerLoop.Type("inputField", "L"));
                 run.Tap("buttonConfirm");
                 Assert.Contains("minimum 2 characters", run.Screen);
                 Assert.Null(run.Server.LastFields("club/set-stadium-name"));
 
-                Type("inputField", "lighthouse arena");
-                Type("secondaryInputField", "eastport");
+                Assert.True(PlayerLoop.Type("inputField", "lighthouse arena"));
+                Assert.True(PlayerLoop.Type("secondaryInputField", "eastport"));
                 run.Tap("buttonConfirm");
                 var sent = run.Server.LastFields("club/set-stadium-name");
                 Assert.Equal("Lighthouse arena", sent["stadium"]);
@@ -258,7 +245,7 @@ namespace Game.Tests
         [Fact]
         public void HomeKitColourIsPickedAndSaved()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 OpenSettings(run);
                 run.Tap("editHomeKit");
@@ -277,7 +264,7 @@ namespace Game.Tests
         [Fact]
         public void AwayKitTooCloseToTheHomeKitShowsTheError()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 run.Server.Set("club/set-kit", "{\"error\":\"kits_too_similar\"}");
                 OpenSettings(run);
@@ -293,7 +280,7 @@ namespace Game.Tests
         [Fact]
         public void SupportedFanClubIsChanged()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 run.OpenFromMenu("buttonMenuFans", PageState.Page_Fan_Menu);
                 run.Tap("changeFranchise");
@@ -314,7 +301,7 @@ namespace Game.Tests
         [Fact]
         public void HelpOpensTheSupportChoicesAndQuitAsksFirst()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 run.WaitForPage(PageState.Page_Next_Match);
                 run.Tap("buttonMenu");

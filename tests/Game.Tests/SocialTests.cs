@@ -16,38 +16,12 @@ namespace Game.Tests
     /// </summary>
     public class SocialTests
     {
-        /// <summary>
-        /// A returning user on a device that has played through the tutorials, signed in nowhere.
-        /// </summary>
-        static GameRun Returning()
-        {
-            return GameRun.Returning(server =>
-            {
-                FacebookStandIn.SetUser(null, null);
-                GooglePlayStandIn.SetUser(null, null, null);
-                TutorialProgress.MarkALLEventsAsCompleted();
-            });
-        }
-
-        static void OpenFromMenu(GameRun run, string menuButton, PageState page)
-        {
-            run.WaitForPage(PageState.Page_Next_Match);
-            run.Tap("buttonMenu");
-            run.Tap(menuButton);
-            run.WaitForPage(page);
-        }
-
         static void OpenGameSettings(GameRun run)
         {
-            OpenFromMenu(run, "buttonMenuSettings", PageState.Page_Settings);
+            run.OpenFromMenu("buttonMenuSettings", PageState.Page_Settings);
             // The top bar's second slide marker.
             Assert.True(PlayerLoop.Tap(PageManager.Instance.GetTopBar()._listOfScrollMarkerRecs[1].gameObject));
             PlayerLoop.RunFrames(60);
-        }
-
-        static void Type(string field, string value)
-        {
-            PlayerLoop.FindActive(field).GetComponent<TMP_InputField>().text = value;
         }
 
         static bool Interactable(string name)
@@ -60,9 +34,9 @@ namespace Game.Tests
         [Fact]
         public void InboxOpensTheFirstUnreadMessageClaimsItsRewardAndRepliesToAManager()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuInbox", PageState.Page_Inbox);
+                run.OpenFromMenu("buttonMenuInbox", PageState.Page_Inbox);
                 Assert.Contains("Friendly match?", run.Screen);
                 Assert.Contains("Jonas Berg", run.Screen);
                 // The first unread message, from the staff, is open and marked read.
@@ -89,7 +63,7 @@ namespace Game.Tests
                 run.Tap("buttonReply");
                 run.WaitForPage(PageState.Page_InboxCompose);
                 Assert.Contains("Jonas Berg / Kestrel Vale", run.Screen);
-                Type("inputFieldMessage", "See you at Kestrel Park");
+                Assert.True(PlayerLoop.Type("inputFieldMessage", "See you at Kestrel Park"));
                 run.Tap("buttonSendMessage");
                 var sent = run.Server.LastFields("user/send-message");
                 Assert.Equal("1044", sent["user_id"]);
@@ -103,9 +77,9 @@ namespace Game.Tests
         [Fact]
         public void MarkAllAsReadSendsEveryMessageAndAnEmptyReplyIsNotSent()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuInbox", PageState.Page_Inbox);
+                run.OpenFromMenu("buttonMenuInbox", PageState.Page_Inbox);
                 run.Tap("buttonMarkAllRead");
                 // One as the inbox opens the first unread message, one for each of the three
                 // messages, and one as the reopened inbox opens it again.
@@ -129,11 +103,11 @@ namespace Game.Tests
         [Fact]
         public void MoreMessagesThanLoadedAreFetchedWithShowMoreAndAnErrorShowsNone()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 string page = "{\"data\":{\"total_count\":2,\"messages\":[{\"id\":401,\"time\":1765900000,\"subject\":\"First\",\"content\":\"One\",\"read\":true,\"from_name\":\"Ida Holm\"}]}}";
                 run.Server.Set("user/get-messages", page);
-                OpenFromMenu(run, "buttonMenuInbox", PageState.Page_Inbox);
+                run.OpenFromMenu("buttonMenuInbox", PageState.Page_Inbox);
                 Assert.Contains("Misc/Buttons/Show More", run.Screen);
                 run.Server.Set("user/get-messages", page.Replace("401", "402").Replace("First", "Second").Replace("1765900000", "1765800000"));
                 run.Tap("showMoreButton");
@@ -142,10 +116,10 @@ namespace Game.Tests
                 Assert.Equal(new[] { 401, 402 }, UnityEngine.Object.FindObjectOfType<InboxScrollerController>().messageIDList);
                 Assert.DoesNotContain("Misc/Buttons/Show More", run.Screen);
             }
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 run.Server.Set("user/get-messages", "{\"error\":\"inbox_unavailable\"}");
-                OpenFromMenu(run, "buttonMenuInbox", PageState.Page_Inbox);
+                run.OpenFromMenu("buttonMenuInbox", PageState.Page_Inbox);
                 Assert.DoesNotContain("Friendly match?", run.Screen);
                 Assert.False(PageManager.Instance.loadingOverlay.activeSelf);
             }
@@ -156,14 +130,14 @@ namespace Game.Tests
         [Fact]
         public void FriendsCenterListsTheFriendsAndClaimsAndSendsGifts()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 FacebookStandIn.SetUser("fb-31", "fbtok-31");
                 run.WaitForPage(PageState.Page_Next_Match);
                 // Signed in to Facebook as the settings' connect button does.
                 FacebookConnectionSystem.FacebookConnect();
                 run.WaitForPage(PageState.Page_Next_Match);
-                OpenFromMenu(run, "buttonMenuFriends", PageState.Page_Friends_Center);
+                run.OpenFromMenu("buttonMenuFriends", PageState.Page_Friends_Center);
 
                 Assert.Equal("fbtok-31", run.Server.LastFields("user/get-friends")["facebook_token"]);
                 Assert.Contains("Northbridge<sprite name=\"gb\">", run.Screen);
@@ -199,9 +173,9 @@ namespace Game.Tests
         [Fact]
         public void RemovingAFriendReloadsTheListAndGiftsNeedAFacebookLogin()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuFriends", PageState.Page_Friends_Center);
+                run.OpenFromMenu("buttonMenuFriends", PageState.Page_Friends_Center);
                 Assert.Equal("", run.Server.LastFields("user/get-friends")["facebook_token"]);
                 // Not signed in to Facebook: the gift request goes nowhere.
                 run.Tap("selectMaximum");
@@ -217,10 +191,10 @@ namespace Game.Tests
                 Assert.Contains("Northbridge<sprite name=\"gb\">", run.Screen);
                 Assert.DoesNotContain("Lowfield<sprite name=\"gb\">", run.Screen);
             }
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 run.Server.Set("user/get-friends", "{\"error\":\"friends_unavailable\"}");
-                OpenFromMenu(run, "buttonMenuFriends", PageState.Page_Friends_Center);
+                run.OpenFromMenu("buttonMenuFriends", PageState.Page_Friends_Center);
                 Assert.DoesNotContain("Kestrel Vale", run.Screen);
                 Assert.False(PageManager.Instance.loadingOverlay.activeSelf);
             }
@@ -231,13 +205,13 @@ namespace Game.Tests
         [Fact]
         public void InviteFriendsConnectsFacebookThenListsSearchesAndSelectsFriends()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 FacebookStandIn.SetUser("fb-31", "fbtok-31");
                 run.Server.Set("user/get-facebook-invitable-friends", "{\"data\":{\"fb_data\":{\"data\":["
                     + "{\"id\":\"fb-201\",\"name\":\"Lena Moss\",\"picture\":{\"data\":{\"url\":\"" + run.Server.Domain + "/api/v1/files/get-profile-image\"}}},"
                     + "{\"id\":\"fb-202\",\"name\":\"Omar Field\"},{\"id\":\"fb-203\",\"name\":\"Lena Park\"}]}}}");
-                OpenFromMenu(run, "buttonMenuFriends", PageState.Page_Friends_Center);
+                run.OpenFromMenu("buttonMenuFriends", PageState.Page_Friends_Center);
                 run.Tap("inviteFriendsBtn");
                 Assert.Contains("Users/Settings/Connect to never lose and play with friends", run.Screen);
 
@@ -252,7 +226,7 @@ namespace Game.Tests
                 FacebookPicture picture = UnityEngine.Object.FindObjectsOfType<FacebookPicture>().First(p => p.transform.parent.Find("name").GetComponent<TextMeshProUGUI>().text == "Lena Moss");
                 Assert.Equal(64, picture.image.sprite.texture.width);
 
-                Type("inputField", "lena");
+                Assert.True(PlayerLoop.Type("inputField", "lena"));
                 PlayerLoop.RunFrames(30);
                 Assert.DoesNotContain("Omar Field", run.Screen);
                 Assert.Contains("Lena Park", run.Screen);
@@ -272,7 +246,7 @@ namespace Game.Tests
         [Fact]
         public void SettingsLinkTheAccountToFacebook()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 FacebookStandIn.SetUser("fb-31", "fbtok-31");
                 OpenGameSettings(run);
@@ -290,7 +264,7 @@ namespace Game.Tests
         [Fact]
         public void AnAccountLinkedToAnotherFacebookUserIsRefused()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 // This account is already linked to a Facebook id.
                 JObject login = JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(StubServer.FindDataDir(), "user", "login@token=returning.json")));
@@ -311,7 +285,7 @@ namespace Game.Tests
         [Fact]
         public void AFacebookLoginWithTwoClubsLetsTheUserKeepTheOldOne()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 run.Server.Set("user/connect-facebook", "{\"data\":{\"success\":false,\"double_clubs\":"
                     + JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(StubServer.FindDataDir(), "user", "get-double-users-google.json")))["data"]["double_clubs"] + "}}");
@@ -334,7 +308,7 @@ namespace Game.Tests
         [Fact]
         public void SettingsLinkTheAccountToGooglePlay()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 GooglePlayStandIn.SetUser("g-7", "Alex G", null);
                 OpenGameSettings(run);
@@ -352,7 +326,7 @@ namespace Game.Tests
         [Fact]
         public void AGoogleAccountWithAnotherClubLetsTheUserChooseAndNoSignInShowsTheError()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 GooglePlayStandIn.SetUser("g-8", "Sam P", "recovered");
                 OpenGameSettings(run);
@@ -367,7 +341,7 @@ namespace Game.Tests
                 Assert.True(PlayerLoop.RunUntil(() => DataManager.Instance.CLUBID == 5002, 300));
                 Assert.Equal("recovered", run.Server.LastFields("user/login")["token"]);
             }
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 OpenGameSettings(run);
                 run.Tap("googleButton");

@@ -19,22 +19,13 @@ namespace Game.Tests
             this.output = output;
         }
 
-        static GameRun Returning()
-        {
-            return GameRun.Returning(server => TutorialProgress.MarkALLEventsAsCompleted());
-        }
-
-        static void OpenFromMenu(GameRun run, string button, PageState page)
-        {
-            run.OpenFromMenu(button, page);
-        }
 
         [Fact]
         public void SquadShowsThePlayersFromTheServer()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuSquad", PageState.Page_Squad);
+                run.OpenFromMenu("buttonMenuSquad", PageState.Page_Squad);
                 PlayerLoop.RunFrames(120);
                 output.WriteLine(run.Screen);
                 Assert.Equal("501", run.Server.LastFields("player/get-players")["club_id"]);
@@ -51,9 +42,9 @@ namespace Game.Tests
         [Fact]
         public void PlayerCardShowsThePlayerAndTurnsToStatsDetailsAndHistory()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuSquad", PageState.Page_Squad);
+                run.OpenFromMenu("buttonMenuSquad", PageState.Page_Squad);
                 OpenCardOf(run, "Emil Castor");
                 Assert.Equal("2011", run.Server.LastFields("player/get-player")["player_id"]);
                 // The card opens on its front and turns by itself to the attributes.
@@ -75,9 +66,9 @@ namespace Game.Tests
         [Fact]
         public void SellingFromTheCardPostsThePlayerAndTakesHimOutOfTheSquad()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuSquad", PageState.Page_Squad);
+                run.OpenFromMenu("buttonMenuSquad", PageState.Page_Squad);
                 OpenCardOf(run, "Emil Castor");
                 run.Tap("buttonSlideRight");
                 run.Tap("detailsSellPlayerButton");
@@ -95,9 +86,9 @@ namespace Game.Tests
         [Fact]
         public void FilterSwitchesTheSquadToTheSkillListSortedByValue()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuSquad", PageState.Page_Squad);
+                run.OpenFromMenu("buttonMenuSquad", PageState.Page_Squad);
                 run.Tap("buttonFilter");
                 run.Tap("toggleValue");
                 run.Tap("buttonFilter");
@@ -119,9 +110,9 @@ namespace Game.Tests
         [Fact]
         public void ForcedSaleWhenTheSquadIsFullSellsFromTheWeakestPlayers()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuSquad", PageState.Page_Squad);
+                run.OpenFromMenu("buttonMenuSquad", PageState.Page_Squad);
                 run.Server.Set("player/get-player", "{\"data\":{\"player\":{\"id\":3100,\"name\":{\"first_name\":\"Rico\",\"last_name\":\"Vale\",\"full_name\":\"Rico Vale\"},"
                     + "\"skills\":[50,50,50,50,50,50,50,50,50,50],\"skill_sum\":{\"a\":60,\"m\":40,\"d\":20},\"age\":{\"years\":24},\"status\":{\"is_fit\":true},"
                     + "\"club\":{\"id\":777,\"name\":\"Lakeside Rovers\"},\"transfer\":{\"price\":90000,\"expiry\":1765680000}}}}");
@@ -148,9 +139,9 @@ namespace Game.Tests
         [InlineData("cant_sell_player", "Staff/Staff_modal/toogreattalent_tosell")]
         public void ASaleTheServerRefusesClosesTheCardAndKeepsThePlayer(string error, string message)
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuSquad", PageState.Page_Squad);
+                run.OpenFromMenu("buttonMenuSquad", PageState.Page_Squad);
                 run.Server.Set("player/sell-player", "{\"error\":\"" + error + "\"}");
                 OpenCardOf(run, "Emil Castor");
                 run.Tap("buttonSlideRight");
@@ -166,9 +157,9 @@ namespace Game.Tests
         [Fact]
         public void TacticsShowsTheLineUpAndAPlayerPutInFromTheListIsSaved()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuTactics", PageState.Page_Tactics);
+                run.OpenFromMenu("buttonMenuTactics", PageState.Page_Tactics);
                 Assert.Contains("POST tactics/get-tactics", run.Server.Requests);
                 output.WriteLine(run.Screen);
                 // Strength: the starters' skill in their line (62 + 58+64+61+55 + 57+63+60+55 + 66+59).
@@ -189,9 +180,9 @@ namespace Game.Tests
         [Fact]
         public void APresetSavesTheLineUpAndAppliesItInAnotherFormation()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuTactics", PageState.Page_Tactics);
+                run.OpenFromMenu("buttonMenuTactics", PageState.Page_Tactics);
                 run.Tap("buttonRefreshPreset");
                 output.WriteLine(run.Screen);
                 Assert.True(Modal.Instance.IsVisible);
@@ -229,7 +220,7 @@ namespace Game.Tests
                 PlayerPrefs.SetString("playerSavedLineup1", "2001,2003,2004,2005,2006,2007,2008,2009,2010,2011,2012,2013,2014,2015,2016,");
             }))
             {
-                OpenFromMenu(run, "buttonMenuTactics", PageState.Page_Tactics);
+                run.OpenFromMenu("buttonMenuTactics", PageState.Page_Tactics);
                 run.Tap("buttonRefreshPreset");
                 run.Tap("closeButton");
                 Assert.False(Modal.Instance.IsVisible);
@@ -271,9 +262,9 @@ namespace Game.Tests
         [Fact]
         public void DraggingPlayersFromTheListAndAcrossTheFieldSavesTheLineUp()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuTactics", PageState.Page_Tactics);
+                run.OpenFromMenu("buttonMenuTactics", PageState.Page_Tactics);
                 TacticsPlayerRow brandt = Object.FindObjectsOfType<TacticsPlayerRow>().First(r => r.player != null && r.player.id == 2002);
                 // A long press on the list row picks the keeper up; dropped on the keeper's box.
                 Assert.True(PlayerLoop.Drag(brandt.gameObject, PlayerLoop.FindActive("Box_GK")));
@@ -303,9 +294,9 @@ namespace Game.Tests
         [Fact]
         public void AdvancedTacticsSetStyleMentalityFocusAndCaptain()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
-                OpenFromMenu(run, "buttonMenuTactics", PageState.Page_Tactics);
+                run.OpenFromMenu("buttonMenuTactics", PageState.Page_Tactics);
                 TopAppBar topBar = PageManager.Instance.GetTopBar();
                 Assert.True(PlayerLoop.Tap(topBar._listOfScrollMarkerRecs[1].gameObject));
                 PlayerLoop.RunFrames(30);

@@ -12,24 +12,12 @@ namespace Game.Tests
     {
         const string NEXT_TRAINING_TOMORROW = "{\"data\":{\"seconds\":3725}}";
 
-        static GameRun Returning(System.Action<Server.StubServer> setup = null)
-        {
-            return GameRun.Returning(server =>
-            {
-                TutorialProgress.MarkALLEventsAsCompleted();
-                if (setup != null)
-                {
-                    setup(server);
-                }
-            });
-        }
-
         /// <summary>
         /// Today's training done (the next one is tomorrow), with the server's answer at path replaced.
         /// </summary>
         static GameRun TrainedToday(string path = null, string answer = null)
         {
-            return Returning(server =>
+            return GameRun.PastTutorials(server =>
             {
                 server.Set("training/get-next-training", NEXT_TRAINING_TOMORROW);
                 if (path != null)
@@ -64,7 +52,7 @@ namespace Game.Tests
         [Fact]
         public void DailyTrainingShowsTheTopThreeAndLeadsToTheReport()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 OpenTraining(run, PageState.Page_Training);
                 Assert.Contains("Players/Training/Daily training", run.Screen);
@@ -113,7 +101,7 @@ namespace Game.Tests
         [Fact]
         public void TheDribbleMinigameSendsItsScoreAndShowsTheBonus()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 OpenTraining(run, PageState.Page_Training);
                 Assert.Contains("Players/Training/MiniGame/Dribble Challenge", run.Screen);
@@ -139,7 +127,7 @@ namespace Game.Tests
         [Fact]
         public void AnUntappedRunEarnsNoBonusAndSkippingNeedsCredits()
         {
-            using (GameRun run = Returning())
+            using (GameRun run = GameRun.PastTutorials())
             {
                 OpenTraining(run, PageState.Page_Training);
                 run.Tap("buttonPlayMinigame");
@@ -153,7 +141,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("+20%", run.Screen);
             }
 
-            using (GameRun run = Returning(server => server.Set("training/use-training-camp", "{\"error\":\"not_enough_credits\"}")))
+            using (GameRun run = GameRun.PastTutorials(server => server.Set("training/use-training-camp", "{\"error\":\"not_enough_credits\"}")))
             {
                 OpenTraining(run, PageState.Page_Training);
                 run.Tap("buttonPlayMinigame");
@@ -268,7 +256,7 @@ namespace Game.Tests
         [Fact]
         public void AFailedTrainingCheckOpensAnEmptyReport()
         {
-            using (GameRun run = Returning(server => server.Set("training/get-next-training", "{\"error\":\"maintenance\"}")))
+            using (GameRun run = GameRun.PastTutorials(server => server.Set("training/get-next-training", "{\"error\":\"maintenance\"}")))
             {
                 OpenTraining(run, PageState.Page_Training_Report);
                 Assert.Null(run.Server.LastFields("training/get-player-gains"));

@@ -13,17 +13,9 @@ namespace Game.Tests
     {
         private static GameRun ReturningUser()
         {
-            GameRun run = GameRun.Returning(server =>
-            {
-                TutorialProgress.MarkALLEventsAsCompleted();
-            });
+            GameRun run = GameRun.PastTutorials();
             run.WaitForPage(PageState.Page_Next_Match);
             return run;
-        }
-
-        private static void OpenFromMenu(GameRun run, string button, PageState page)
-        {
-            run.OpenFromMenu(button, page);
         }
 
         private static void OpenCard(GameRun run, long playerId)
@@ -39,7 +31,7 @@ namespace Game.Tests
         {
             using (GameRun run = ReturningUser())
             {
-                OpenFromMenu(run, "buttonMenuTransfer", PageState.Page_Transfer);
+                run.OpenFromMenu("buttonMenuTransfer", PageState.Page_Transfer);
                 Assert.Contains("POST transfer/get-transfer", run.Server.Requests);
                 Assert.Contains("Tomas Brink", run.Screen);
                 run.Tap("ToggleAttack");
@@ -84,7 +76,7 @@ namespace Game.Tests
         {
             using (GameRun run = ReturningUser())
             {
-                OpenFromMenu(run, "buttonMenuTransfer", PageState.Page_Transfer);
+                run.OpenFromMenu("buttonMenuTransfer", PageState.Page_Transfer);
                 run.Tap("buttonOpenAdvancedSearch");
                 run.WaitForPage(PageState.Page_TransferSelectSuggestedPlayer);
                 Assert.Contains("POST tactics/get-tactics", run.Server.Requests);
@@ -109,7 +101,7 @@ namespace Game.Tests
         {
             using (GameRun run = ReturningUser())
             {
-                OpenFromMenu(run, "buttonMenuYouth", PageState.Page_Youth);
+                run.OpenFromMenu("buttonMenuYouth", PageState.Page_Youth);
                 Assert.Contains("POST player/get-youth", run.Server.Requests);
                 Assert.NotNull(PlayerLoop.FindActive("buttonPullFree"));
                 run.Tap("buttonPullFree");
@@ -178,7 +170,7 @@ namespace Game.Tests
         {
             using (GameRun run = ReturningUser())
             {
-                OpenFromMenu(run, "buttonMenuTransfer", PageState.Page_Transfer);
+                run.OpenFromMenu("buttonMenuTransfer", PageState.Page_Transfer);
                 run.Tap("buttonSearch");
                 PlayerLoop.RunFrames(60);
 
@@ -208,7 +200,7 @@ namespace Game.Tests
         {
             using (GameRun run = ReturningUser())
             {
-                OpenFromMenu(run, "buttonMenuYouth", PageState.Page_Youth);
+                run.OpenFromMenu("buttonMenuYouth", PageState.Page_Youth);
                 Object.FindObjectOfType<Youth_Slide>().sliderForQuality.value = 3;
                 PlayerLoop.RunFrames(5);
                 Assert.NotNull(PlayerLoop.FindActive("buttonPullPaid"));
@@ -230,7 +222,7 @@ namespace Game.Tests
         {
             using (GameRun run = ReturningUser())
             {
-                OpenFromMenu(run, "buttonMenuYouth", PageState.Page_Youth);
+                run.OpenFromMenu("buttonMenuYouth", PageState.Page_Youth);
                 run.Tap("buttonPullFree");
                 PlayerLoop.RunFrames(400);
                 run.Tap("buttonSellCard3");
