@@ -106,10 +106,10 @@ public class Alerts
 				// The second half of this condition does not depend on the key. It shows the
 				// stadium badge once the transfer tutorial alert has been shown and completed,
 				// until STADIUM_AFTER_TRANSFER_TWO_DONE is done.
-				if ((item.Key == "stadium" && item.Value.ToObject<int>() == 1 && !currentAlerts.Contains(AlertType.Stadium)) || 
+				if (!currentAlerts.Contains(AlertType.Stadium) && ((item.Key == "stadium" && item.Value.ToObject<int>() == 1) || 
 				    (TutorialProgress.IsEventCompleted(TutorialEvent.TRANSFER_AFTER_TUT_DONE_SHOW_ALERT) && 
 				     TutorialProgress.IsEventCompleted(TutorialEvent.TRANSFER_AFTER_TUT_DONE_COMPLETED) && 
-				     !TutorialProgress.IsEventCompleted(TutorialEvent.STADIUM_AFTER_TRANSFER_TWO_DONE)))
+				     !TutorialProgress.IsEventCompleted(TutorialEvent.STADIUM_AFTER_TRANSFER_TWO_DONE))))
 				{
 					currentAlerts.Add(AlertType.Stadium);
 					currentAlertsInt.Add(5);
@@ -166,9 +166,9 @@ public class Alerts
 				}
 				// The tutorial half shows the transfer badge from when ShowTransferNotif marks its
 				// event until HideTransferNotif marks completion.
-				if ((item.Key == "transfer" && item.Value.ToObject<int>() == 1 && !currentAlerts.Contains(AlertType.Transfer)) || 
+				if (!currentAlerts.Contains(AlertType.Transfer) && ((item.Key == "transfer" && item.Value.ToObject<int>() == 1) || 
 				    (TutorialProgress.IsEventCompleted(TutorialEvent.TRANSFER_AFTER_TUT_DONE_SHOW_ALERT) && 
-				     !TutorialProgress.IsEventCompleted(TutorialEvent.TRANSFER_AFTER_TUT_DONE_COMPLETED)))
+				     !TutorialProgress.IsEventCompleted(TutorialEvent.TRANSFER_AFTER_TUT_DONE_COMPLETED))))
 				{
 					currentAlerts.Add(AlertType.Transfer);
 					currentAlertsInt.Add(13);
