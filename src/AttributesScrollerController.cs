@@ -122,6 +122,7 @@ public class AttributesScrollerController : MonoBehaviour, IEnhancedScrollerDele
                     // already point at a cell view.
                     Pro11Helper.ShakeIt(amountToReduce, listOfCellData[item].playerForPhoto.transfer.price,  listOfCellData[item].dataForPrices.priceTag.gameObject, 5);
                     listOfCellData[item].playerForPhoto.transfer.price -= amountToReduce;
+                    listOfCellData[item].price = listOfCellData[item].playerForPhoto.transfer.price <= 0 ? "0" : "<sprite=3>" + UtilityFunctions.CashToString(listOfCellData[item].playerForPhoto.transfer.price);
                     listOfCellData[item].playerForPhoto.hasBeenReduced = true;
                 }
                 Invoke("ReducePrices", UnityEngine.Random.Range(4.5f, 10.5f));
