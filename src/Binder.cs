@@ -95,6 +95,7 @@ public class Binder : MonoBehaviour, IDragHandler
         // list, since RemoveAt is given the found index directly.
         placementOfCardSoldInBinder = players.FindIndex(x => x.id == playerID);
         players.RemoveAt(placementOfCardSoldInBinder);
+        binderPlayers.RemoveAll(x => x.player.id == playerID);
         float oldNumOfPages = numberOfPages;
         // Pages are the player count divided by eight, rounded up: 17 players give 2 full pages
         // plus 1 for the remainder, so 3. An empty list gives 0 pages.
