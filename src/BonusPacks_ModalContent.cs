@@ -604,9 +604,9 @@ public class BonusPacks_ModalContent : MonoBehaviour
         boosterPackObj.GetComponent<BoosterPackController>().cardParticles.SetActive(false);
         boosterPackObj.GetComponent<BoosterPackController>().effectsObj.transform.localScale = Vector3.zero;
         ConfigManager.Instance.soundConfig.tacticsTabPlayerTabPlayerDeselected.Play();
-        // A lone player reward explodes straight away. Otherwise the completion callback of the
+        // Without a cash or credits reward the pack explodes straight away. Otherwise the completion callback of the
         // cash or credits count triggers the explosion.
-        if (numberOfRewards == 1)
+        if (!canvasGroups[0].gameObject.activeSelf && !canvasGroups[1].gameObject.activeSelf)
         {
             ExplodeCardPack();
         }
