@@ -448,7 +448,7 @@ public class BurgerMenu : MonoBehaviour, IDragHandler
             buttonMenuFriends.GetComponent<MainButton>().enabled = true;
 
             buttonMenuHelp.GetComponent<Button>().enabled = true;
-            buttonMenuHelp.GetComponent<MainButton>().enabled = false;
+            buttonMenuHelp.GetComponent<MainButton>().enabled = true;
             buttonMenuSettings.GetComponent<Button>().enabled = true;
             buttonMenuSettings.GetComponent<MainButton>().enabled = true;
             buttonMenuInbox.GetComponent<Button>().enabled = true;
