@@ -166,9 +166,9 @@ public class BuyPro_ShopProduct : MonoBehaviour {
 		// Price save %
 		decimal priceBefore    = ShopManager.Instance.GetLocalizedPrice(product.id);
 		if (!string.IsNullOrEmpty(product.specialPackBeforeId)) {
-			decimal priceAfter = ShopManager.Instance.GetLocalizedPrice(product.starterPackBeforeId);
+			decimal priceAfter = ShopManager.Instance.GetLocalizedPrice(product.specialPackBeforeId);
 			int saving = (priceAfter > 0) ? (int)Mathf.Floor(100 - (float)priceBefore/(float)priceAfter * 100) : 0;
-			starterPriceBeforeText.text = ShopManager.Instance.GetLocalizedPriceString(product.starterPackBeforeId);
+			starterPriceBeforeText.text = ShopManager.Instance.GetLocalizedPriceString(product.specialPackBeforeId);
 			starterSavingText.text = "-" + saving + "%";
 		} else {
 			if (product.savePercent > 0) {
