@@ -141,6 +141,7 @@ public class CLMatchCellView : EnhancedScrollerCellView
             //if it's empty then there's no club team, no club kit, and create empty matches
             if (data.isEmpty)
             {
+                ResetMatchCell();
                 if (data.isLastDivision)
                 {
                     foreach (GameObject result in matchFinalResults)
@@ -194,6 +195,10 @@ public class CLMatchCellView : EnhancedScrollerCellView
                 // rendered stays blank.
                 if (gameObject.activeInHierarchy)
                 {
+                    foreach (PhotoShootRequester shirt in matchShirtTextures)
+                    {
+                        shirt.rawImage.texture = null;
+                    }
                     StartCoroutine(coroutine);
                 }
                 else
@@ -381,6 +386,10 @@ public class CLMatchCellView : EnhancedScrollerCellView
 
             if (gameObject.activeInHierarchy)
             {
+                foreach (PhotoShootRequester shirt in groupShirtTextures)
+                {
+                    shirt.rawImage.texture = null;
+                }
                 StartCoroutine(coroutine);
             }
             else
@@ -464,6 +473,10 @@ public class CLMatchCellView : EnhancedScrollerCellView
             matchResults.text = symbolForUnplayedMatch;
         }
         foreach (TextMeshProUGUI matchResults in resultsTwoClubB)
+        {
+            matchResults.text = symbolForUnplayedMatch;
+        }
+        foreach (TextMeshProUGUI matchResults in resultsFinal)
         {
             matchResults.text = symbolForUnplayedMatch;
         }
