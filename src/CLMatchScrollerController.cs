@@ -104,18 +104,18 @@ public class CLMatchScrollerController : MonoBehaviour, IEnhancedScrollerDelegat
                             //Away team wins
                             newCellData.winningTeam = 2;
                         }
-                        //If still tied, use away goal rule
-                        else if (match1.home_score + match2.away_score * 3 > match1.away_score * 3 + match2.home_score)
+                        //If still tied, use aggregate goals, then the away goal rule
+                        else if (match1.home_score + match2.away_score > match1.away_score + match2.home_score)
                         {
                             //Home team wins
                             newCellData.winningTeam = 1;
                         }
-                        else if (match1.home_score + match2.away_score * 3 < match1.away_score * 3 + match2.home_score)
+                        else if (match1.home_score + match2.away_score < match1.away_score + match2.home_score)
                         {
                             //Away team wins
                             newCellData.winningTeam = 2;
                         }
-                        else if (match1.away_score * 3 + match2.home_score > match1.home_score + match2.away_score * 3)
+                        else if (match2.away_score > match1.away_score)
                         {
                             //Home team wins
                             newCellData.winningTeam = 1;
