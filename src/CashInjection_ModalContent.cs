@@ -139,8 +139,8 @@ public class CashInjection_ModalContent : MonoBehaviour
                 amountOfMoney.text = UtilityFunctions.CashToString(cashAmount) +
                     "<sprite=4>";
 
-                MoneyInjectionButtonHandler();
                 UpdateText();
+                MoneyInjectionButtonHandler();
 
                 // Offers are applied only while the injection is still available; a used-up state
                 // shows no offer.
@@ -174,8 +174,8 @@ public class CashInjection_ModalContent : MonoBehaviour
                 pricingData = data;
                 cashAmount = pricingData["data"]["cash"].ToObject<long>();
 
-                MoneyInjectionButtonHandler();
                 UpdateText();
+                MoneyInjectionButtonHandler();
 
                 if (!moneyInjectionUsed.activeSelf && JsonUtilityFunctions.CheckIfJTokenExists(pricingData["data"]["offer"]))
                 {
@@ -317,13 +317,18 @@ public class CashInjection_ModalContent : MonoBehaviour
             {
                 DisplayDayLabel();
             }
+            else
+            {
+                countdownTimerLabel.gameObject.SetActive(true);
+                banksAreClosed.gameObject.SetActive(false);
+            }
 		}
 		else
 		{
-			// At zero the countdown stops and the buttons are worked out again from the stored
-			// pricing, which is not fetched again here.
+			// At zero the countdown stops and the pricing is fetched again, so the buttons are
+			// worked out from the new state.
 			CancelInvoke("CashInjectionUsedUp");
-			MoneyInjectionButtonHandler();
+			UpdateData();
 		}
 	}
 
@@ -360,6 +365,7 @@ public class CashInjection_ModalContent : MonoBehaviour
     /// </summary>
     private void UpdateCallOnOfferEnd(float zeroTime)
     {
+        isRunning = false;
         UpdateData();
     }
 
@@ -386,8 +392,7 @@ public class CashInjection_ModalContent : MonoBehaviour
 
         ResizeRedLine();
 
-        // The offer countdown starts only once per component lifetime; later offers do not restart
-        // it.
+        // The offer countdown starts only once per offer; it can start again after the offer ends.
         if (!isRunning)
         {
             isRunning = true;
