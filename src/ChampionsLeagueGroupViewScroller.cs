@@ -106,11 +106,15 @@ public class ChampionsLeagueGroupViewScroller : MonoBehaviour
         {
             groupHolders[i].SetActive(true);
             clubsInGroup[i] = Club.ClubFromToken(data["clubs"][i]);
-            // Without standings, clubStandingIDs keeps the ids from the last group shown, and the
-            // name match below relies on them.
+            // Without standings, the clubs' own order gives the ids, since the name match below
+            // relies on them.
             if (data["standings"].HasValues)
             {
                 clubStandingIDs[i] = data["standings"][i]["club_id"].ToObject<long>();
+            }
+            else
+            {
+                clubStandingIDs[i] = clubsInGroup[i].id;
             }
         }
 
@@ -174,9 +178,8 @@ public class ChampionsLeagueGroupViewScroller : MonoBehaviour
         {
             fixtureListHolder.SetActive(true);
             scrollRect.enabled = true;
-            // Loops over every fixture slot, not over the matches count, so the server must send
-            // at least that many matches.
-            for(int i = 0; i < fixturesClubNameHome.Length; i++)
+            // Loops over the fixture slots, but never past the number of matches sent.
+            for(int i = 0; i < Mathf.Min(fixturesClubNameHome.Length, data["matches"].ToObject<JArray>().Count); i++)
             {
                 clubFixtures[i] = Fixture.FixtureFromToken(data["matches"][i]);
                 fixturesClubNameHome[i].text = clubFixtures[i].homeTeam_Info.name_medium + InlineFlags.getFlag(clubFixtures[i].homeTeam_Info.country);
