@@ -130,7 +130,7 @@ public class ClubInfoEdit_ModalContent : MonoBehaviour
                 errorText.color = ConfigManager.Instance.colorConfig.redPositionColor;
             }
         }
-        else if(inputField.text.Trim() != string.Empty) 
+        else if(!secondaryInputField.gameObject.activeSelf && inputField.text.Trim() != string.Empty) 
         {
             if (inputField.text.Length > 1)
             {
@@ -179,16 +179,16 @@ public class ClubInfoEdit_ModalContent : MonoBehaviour
             
     }
     /// <summary>
-    /// The loading overlay is only hidden on success; on an error response the modal closes with
-    /// the overlay still shown.
+    /// The loading overlay is hidden and the modal closes on any response; the change callback
+    /// runs only on success.
     /// </summary>
     private void OnDataSuccess(JObject data) 
     {
         if (!JsonUtilityFunctions.CheckIfJTokenExists(data["error"]))
         {
             _OnChange(data);
-            PageManager.HideLoadingOverlay();
         }
+        PageManager.HideLoadingOverlay();
         Modal.Instance.Hide();
     }
     /// <summary>
