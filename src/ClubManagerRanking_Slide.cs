@@ -116,7 +116,7 @@ public class ClubManagerRanking_Slide : Slide
     {
         // Shows the change-franchise prompt only when a franchise was requested and the response
         // carries a franchise key whose value is null.
-        if(franchiseID > 0 && JsonUtilityFunctions.CheckIfJTokenExists(data["franchise"]) && data["franchise"] == null)
+        if(franchiseID > 0 && JsonUtilityFunctions.CheckIfJTokenExists(data["data"]) && data["data"]["franchise"] != null && data["data"]["franchise"].Type == JTokenType.Null)
         {
             changeFranchiseObj.SetActive(true);
             changeFranchiseBtn.ButtonClick = () =>
@@ -140,6 +140,7 @@ public class ClubManagerRanking_Slide : Slide
         // season change is reported.
         if (!JsonUtilityFunctions.CheckIfJTokenExists(data["error"]) && JsonUtilityFunctions.CheckIfJTokenExists(data["data"]) && data["data"].HasValues && !JsonUtilityFunctions.CheckIfJTokenExists(data["data"]["season_update"]))
         {
+            errorLabel.SetActive(false);
             fanClubManagerRanksScrollerController.FillData(data, isFirstLoad, entriesToLoad, currentSelectedCountrySuffix);
 
             magicScrollButton.Set();
