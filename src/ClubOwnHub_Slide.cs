@@ -63,8 +63,11 @@ public class ClubOwnHub_Slide : Slide
 
 	private void NotificationHandler()
     {
-		// Badges are only switched on here, never off, so a badge stays visible until the object
-		// is reset elsewhere.
+		// Badges are cleared first and then switched on for each alert that is still current.
+		notifOverview.SetActive(false);
+		notifStaff.SetActive(false);
+		notifStadium.SetActive(false);
+		notifAchievements.SetActive(false);
 		if (Alerts.currentAlerts.Contains(Alerts.AlertType.Sponsor))
 		{
 			notifOverview.SetActive(true);
