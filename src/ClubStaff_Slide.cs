@@ -245,6 +245,14 @@ public class ClubStaff_Slide : Slide
 		firstTimeSet = true;
 		unlockTimerSet = false;
 		hireMode = false;
+		buttonClubPresident.IsInteractable = true;
+		buttonAssistant.IsInteractable = true;
+		buttonFinancial.IsInteractable = true;
+		buttonPhysio.IsInteractable = true;
+		buttonSecretary.IsInteractable = true;
+		buttonStadium.IsInteractable = true;
+		buttonSporting.IsInteractable = true;
+		buttonYouth.IsInteractable = true;
 		resetStaffPriceExists = false;
 		staffCountDown.Reset();
 		DisableVisuals();
