@@ -73,6 +73,7 @@ public class ConfimationPanelTweens : TalbeTo {
         // The 0.01s fade is effectively instant. The panel is deactivated only once it completes.
         LeanTween.alphaCanvas(gameObject.GetComponent<CanvasGroup> (), 0.0f, 0.01f).setEase (LeanTweenType.easeOutQuad).onComplete = () =>
         {
+            gameObject.GetComponent<CanvasGroup> ().alpha = 1.0f;
 
             gameObject.SetActive(false);
         }; 
