@@ -215,12 +215,14 @@ public class Countdown : MonoBehaviour
     {
         if (paused)
         {
-            dateTimePause = DateTime.Now;
+            dateTimePause = _running ? DateTime.Now : default(DateTime);
         }
         else
         {
+            if (!_running || dateTimePause == default(DateTime)) return;
             var diffToPause = DateTime.Now - dateTimePause;
             _timeGoneBy += (float)(diffToPause.TotalMilliseconds / 1000);
+            dateTimePause = default(DateTime);
         }
     }
 }
