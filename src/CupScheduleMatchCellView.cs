@@ -51,6 +51,10 @@ public class CupScheduleMatchCellView : EnhancedUI.EnhancedScroller.EnhancedScro
             // shirt right away instead, so shirts not yet rendered stay empty.
             if (this.gameObject.activeInHierarchy)
             {
+                for (int i = 0; i < shirts.Length; i++)
+                {
+                    shirts[i].rawImage.texture = null;
+                }
                 StartCoroutine(coroutine);
             }
             else
