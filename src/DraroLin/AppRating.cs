@@ -294,7 +294,14 @@ namespace DraroLin
 			// Falls back to the running app's identifier when no bundle is set.
 			string bundle = !string.IsNullOrEmpty(androidBundle) ? androidBundle : Application.identifier;
 
-			if(androidStore == AndroidStore.AMAZON)
+			if(Application.platform == RuntimePlatform.IPhonePlayer)
+			{
+				if(!string.IsNullOrEmpty(iOSAppID))
+				{
+					Application.OpenURL("itms-apps://itunes.apple.com/app/id" + iOSAppID);
+				}
+			}
+			else if(androidStore == AndroidStore.AMAZON)
 			{
 				if(!string.IsNullOrEmpty(bundle))
 				{
