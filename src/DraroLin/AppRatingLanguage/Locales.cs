@@ -79,7 +79,8 @@ namespace DraroLin.AppRatingLanguage
 			// it. Codes are compared verbatim, so "jp-JP", "gr-GR", "se-SE" and "zh-HA" match only
 			// callers passing those exact strings.
 			locales.Add(new Locale("ar-QA", "قيِّم %@", "ذا أعجبك برنامج %@، هل تمانع من أخذ دقيقة لتقييمه؟ شكرا لدعمك!", "لا، شكرا", "ذكرني لاحقا", "قيم البرنامج الآن"));
-			locales.Add(new Locale("es-CL", "Ressenya %@", "Si t'agrada %@, podries escriure una ressenya? No et prendrà més d'un minut. Gràcies pel teu suport!", "No, gràcies", "Recorda-m'ho més tard", "Escriure una ressenya ara"));
+			locales.Add(new Locale("ca-ES", "Ressenya %@", "Si t'agrada %@, podries escriure una ressenya? No et prendrà més d'un minut. Gràcies pel teu suport!", "No, gràcies", "Recorda-m'ho més tard", "Escriure una ressenya ara"));
+			locales.Add(new Locale("es-CL", "Reseña %@", "Si te gusta %@, ¿podrías escribirnos una reseña? No te tomará más de un minuto. ¡Gracias por tu apoyo!", "No, gracias", "Recordarme más tarde", "Escribir reseña ahora"));
 			locales.Add(new Locale("cs-CZ", "Ohodnotit %@", "Pokud se vám líbí %@, našli byste si chvilku na ohodnocení aplikace? Nebude to trvat víc než minutu. Děkujeme za vaši podporu!", "Ne, děkuji", "Připomenout později", "Ohodnotit nyní"));
 			locales.Add(new Locale("da-DK", "Vurdér %@", "Hvis du kan lide at bruge %@, vil du så ikke bruge et øjeblik på at give en vurdering? Det tager ikke mere end et minut. Mange tak for hjælpen!", "Nej tak", "Påmind mig senere", "Vurdér nu"));
 			locales.Add(new Locale("de-DE", "Bewerte %@", "Wenn dir %@ gefällt, würdest Du es bitte bewerten? Dies wird nicht länger als eine Minute dauern. Danke für die Unterstützung!", "Nein, danke", "Später erinnern", "Jetzt bewerten"));
