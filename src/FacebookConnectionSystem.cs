@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// Links the signed-in Facebook account to the current club. Connecting gets a token, may ask the
 /// server who owns it, then links it. onFacebookDone is not raised on a mismatch, when a club
-/// choice is shown, or when a request fails.
+/// choice is shown, or when the owner check request fails.
 /// </summary>
 public class FacebookConnectionSystem
 {
@@ -66,7 +66,7 @@ public class FacebookConnectionSystem
 
     private static void TeamAvailableToConnect(string token)
     {
-        // The token is stored before the server replies, so it stays stored even if the request
+        // The token is stored before the server replies, and is cleared again if the request
         // fails.
         DataManager.Instance.FacebookToken = token;
         var data = new Dictionary<string, string>();
@@ -231,11 +231,15 @@ public class FacebookConnectionSystem
 
 
     /// <summary>
-    /// Failures are ignored, and onFacebookDone is not raised for them.
+    /// A failed link clears the stored token and raises onFacebookDone.
     /// </summary>
     private static void OnFail(string fail)
     {
-
+        DataManager.Instance.FacebookToken = string.Empty;
+        if (onFacebookDone != null)
+        {
+            onFacebookDone();
+        }
     }
 
 
