@@ -137,6 +137,17 @@ public class FanClubManagerRank_Slide : Slide
                 }
             }
         }
+        else
+        {
+            string errorString = data["error"].ToObject<string>();
+            if (errorString.Equals("no_franchise"))
+            {
+                changeFranchiseObj.SetActive(true);
+                changeFranchiseBtn.ButtonClick = delegate { ConfigManager.Instance.modalConfig.PopFranchiseFanModal(OnFranchiseChange); };
+                string noFranchiseString = I2.Loc.ScriptLocalization.Get("Staff/Staff_modals/nofranchise_chosen_txt");
+                changeFranchiseText.text = noFranchiseString.Replace("[franchise_medium]", DataManager.Instance.FRANCHISENAMEMED);
+            }
+        }
 
         // The loading overlay is hidden on every path, errors included.
         HideLoadingOverlay();
