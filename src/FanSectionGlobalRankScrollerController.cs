@@ -39,9 +39,11 @@ public class FanSectionGlobalRankScrollerController : MonoBehaviour, IEnhancedSc
         }
         else
         {
-            // On a follow-up page the last cell is removed so new rows follow the previous page's
-            // rows. The show-more cell is only ever appended last.
+            // On a follow-up page the last cell and any appended own-entry row are removed so new
+            // rows follow the previous page's rows. The show-more cell is only ever appended last.
             listData.RemoveAt(listData.Count - 1);
+            if (!playerFranchiseIsOnList && listData.Count > 0 && listData[listData.Count - 1].franchiseID == DataManager.Instance.CLUBFRANCHISEID)
+                listData.RemoveAt(listData.Count - 1);
         }
 
         // The slide requests resultsPerLoad + 1 rows but at most resultsPerLoad become cells. The
