@@ -459,6 +459,10 @@ public class Finances_Slide : Slide
     /// content may no longer fit the view.
     /// </summary>
     public void ExpandExpense() {
+        if (LeanTween.isTweening(totalObject) || LeanTween.isTweening(frameBackground))
+        {
+            return;
+        }
         if (expenseExpanded == false)
         {
             financeScroller.enabled = true;
