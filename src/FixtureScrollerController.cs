@@ -57,8 +57,8 @@ public class FixtureScrollerController : MonoBehaviour, IEnhancedScrollerDelegat
                 if (fixture.show_score)
                 {
                     // Keeps the index of the last fixture with a shown score. It is an index into
-                    // the unfiltered fixture list, not into the cell list.
-                    this.indexOfOldestUnplayedMatch = i;
+                    // the cell list, not into the unfiltered fixture list.
+                    this.indexOfOldestUnplayedMatch = this.listOfCellData.Count;
                     fixtureCellData.team1Score = string.Concat(fixture.home_score);
                     fixtureCellData.team2Score = string.Concat(fixture.away_score);
                 }
