@@ -99,7 +99,7 @@ public class Friends_Gifts_Slide : Slide
             {
                 Dictionary<string, string> dic = new Dictionary<string, string>();
                 dic["facebook_token"] = DataManager.Instance.FacebookToken;
-                dic["request"] = DataManager.Instance.FacebookToken;
+                dic["request"] = token;
                 for (int i = 0; i < ids.Count; i++)
                 {
                     // The ids are posted as indexed form keys, so two selected friends give
