@@ -94,7 +94,7 @@ public class Friends_Slide : Slide
                 ownClub = Club.ClubFromToken( data["data"]["own_club"] );
             }
 
-            List<Club> friendData = null;
+            List<Club> friendData = new List<Club>();
 
             if (JsonUtilityFunctions.CheckIfJTokenExists(data["data"]["friends"]))
             {
@@ -130,8 +130,7 @@ public class Friends_Slide : Slide
         numberOfFriends = total;
         // Sets the own club of the manager:
         this.ownClub = club;
-        // data can be null when the response has no "friends" entry, and data.Count below is then
-        // read on null.
+        // data is an empty list when the response has no "friends" entry.
         this.friendData = data;
         // If there is an update to friend list. The friend was removed:
         if (!friendRemoved)
