@@ -62,6 +62,7 @@ public class Inbox_Slide : TalbeTo
 			} else {
 				indexer = 10;
 			}
+			showMoreIndexer = indexer - 10;
 			LoadData (indexer+"", "0");
 		} else {
 			LoadData ("10", "0");
@@ -151,10 +152,11 @@ public class Inbox_Slide : TalbeTo
 					// loadedMessageCount is the size of this page only, not a running total.
 					totalCount = data ["data"] ["total_count"].ToObject<int> ();
 					loadedMessageCount = data ["data"] ["messages"].ToObject<Newtonsoft.Json.Linq.JArray> ().Count;
-					// Branch order matters: a remembered selection wins, then the first load, then
+					// Branch order matters: a remembered selection wins on the first load, then the first load, then
 					// an empty list, then a show-more append; any other response fills nothing.
-					if (DataManager.Instance.InboxMessageSelectionID != 0) {
+					if (DataManager.Instance.InboxMessageSelectionID != 0 && firstLoad) {
 						inboxScroller.FillData (data, false, DataManager.Instance.InboxMessageSelectionID,totalCount);
+						firstLoad=false;
 					} else if(firstLoad){
 						inboxScroller.FillData (data, false,-1,totalCount);
 						firstLoad=false;
