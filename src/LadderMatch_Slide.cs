@@ -252,7 +252,7 @@ public class LadderMatch_Slide : Slide
     {
         // A season rollover is checked before the error field and replaces the whole screen.
         // Nothing else is set up, and Load has to be called again later.
-        if (JsonUtilityFunctions.CheckIfJTokenExists(data["data"]["season_update"]) && data["data"]["season_update"].ToObject<bool>())
+        if (JsonUtilityFunctions.CheckIfJTokenExists(data["data"]) && JsonUtilityFunctions.CheckIfJTokenExists(data["data"]["season_update"]) && data["data"]["season_update"].ToObject<bool>())
         {
             seasonUpdateHolder.SetActive(true);
             return;
@@ -426,7 +426,24 @@ public class LadderMatch_Slide : Slide
         if (numberOfRewards <= 0)
         {
             SetStats();
-            SetChallengeClubInfo(numberOfChallenges);
+            if (JsonUtilityFunctions.CheckIfJTokenExists(savedData["live_match"]) && savedData["live_match"].HasValues)
+            {
+                liveMatchData = savedData["live_match"].ToObject<JObject>();
+                liveMatchClub = Club.ClubFromToken(liveMatchData["club"].ToObject<JToken>());
+                liveMatchActive = true;
+                ShowLiveMatchInfo(liveMatchClub);
+            }
+            else if (JsonUtilityFunctions.CheckIfJTokenExists(savedData["ladder_max_reached"]))
+            {
+                challengeHolder.SetActive(false);
+                challengeBlockHolder.SetActive(true);
+                challengeBlockLabel.text = ScriptLocalization.Get("Tournaments/ladder_dailymax") + string.Empty;
+                challengeBlockLabel.text = challengeBlockLabel.text.Replace("[amount]", savedData["ladder_max_reached"].ToObject<string>() + string.Empty);
+            }
+            else
+            {
+                SetChallengeClubInfo(numberOfChallenges);
+            }
         }
     }
 
