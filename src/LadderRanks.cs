@@ -44,6 +44,8 @@ public class LadderRanks_Slide : Slide
     private int                                         ownCountryRank;
     private int                                         ownClubRank;
     private int                                         ownLeagueRank;
+    private string                                      shownSortType;
+    private int                                         shownRank = -1;
     
     [Header("Scroller - List")]
     public LadderRanksScrollerController                ladderScroller;
@@ -146,8 +148,8 @@ public class LadderRanks_Slide : Slide
                 leagueRankValue.text = "-";
             }
             
-            // Own ladder and ladder data are kept from earlier responses when a response leaves
-            // them out.
+            // Own ladder data is kept from earlier responses when a response leaves it out; ladder
+            // data is kept only while paging.
             if (JsonUtilityFunctions.CheckIfJTokenExists (data ["data"]["own_ladder"]) && data ["data"]["own_ladder"].HasValues && data ["data"]["own_ladder"] != null)
             {
                 ownLadderData = data ["data"]["own_ladder"].ToObject<JArray>();
@@ -158,6 +160,13 @@ public class LadderRanks_Slide : Slide
             {
                 ladderData = data ["data"]["ladder"].ToObject<JArray>();  
             }
+            else if (offset == 0)
+            {
+                ladderData = new JArray();
+            }
+
+            shownSortType = sortType;
+            shownRank = ownCurrentRank;
             
             // The first show-more press clears the list, as the first page still held the short
             // own-club layout.
@@ -185,6 +194,11 @@ public class LadderRanks_Slide : Slide
                     updateLabel.transform.localPosition.y, 0f);   
             }   
         }
+        else
+        {
+            OnDataFail(data["error"] + string.Empty);
+            return;
+        }
 
         // The loading flag is cleared even on an error response so the sort buttons work again.
         pageIsLoading = false;
@@ -193,6 +207,13 @@ public class LadderRanks_Slide : Slide
 
     void OnDataFail(string error) 
     {
+        Debug.LogWarning(error);
+        if (shownSortType != null && sortType != shownSortType)
+        {
+            sortType = shownSortType;
+            ownCurrentRank = shownRank;
+            ButtonColorHandler (shownSortType == "country" ? countryRank : shownSortType == "franchise_id" ? clubRank : shownSortType == "division" ? leagueRank : worldRank);
+        }
         HideLoadingOverlay();
         pageIsLoading = false;
     }
