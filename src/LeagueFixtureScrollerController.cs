@@ -93,8 +93,8 @@ public class LeagueFixtureScrollerController : MonoBehaviour, IEnhancedScrollerD
 				headerData.isHeader = true;
                 headerData.matchDayIntNumber = matchDayInt;
                 listOfCellData.Add(headerData);
-                // Records the fixture index where the current matchday starts.
-                indexOfOldestDay = i;
+                // Records the list index of the header where the current matchday starts.
+                indexOfOldestDay = listOfCellData.Count - 1;
             }
 
             data_to_add.showScore = fixtureList[i].show_score;
