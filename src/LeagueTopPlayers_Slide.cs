@@ -89,6 +89,8 @@ public class LeagueTopPlayers_Slide : Slide {
 				leagueTopPlayersScrollerController.FillData (data, dataTypeToLoad);
 				this.magicScroller.Set ();
 			}
+		} else if (this.loadOffset >= ENTRIES_TO_LOAD) {
+			this.loadOffset -= ENTRIES_TO_LOAD;
 		}
 
 		HideLoadingOverlay ();
