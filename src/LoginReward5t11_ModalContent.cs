@@ -270,7 +270,7 @@ public class LoginReward5t11_ModalContent : MonoBehaviour
             }else{
             
             // Only the next-match slide or the manager hub has a widget to fly to; on other pages
-            // the modal stays open, and only the timer is hidden.
+            // the modal hides at once.
             if(nextMatchSlide != null || PageManager.Instance.CurrentPageState == PageState.Page_ManagerHub){
 
             LeanTween.scale(glowObj, Vector3.zero, 0.15f).setOnComplete(() => {
@@ -310,6 +310,9 @@ public class LoginReward5t11_ModalContent : MonoBehaviour
             });
 
             HideAllButCard();
+            } else {
+                Modal.Instance.Hide();
+                return;
             }
 
              LeanTween.delayedCall(0.15f, () =>{
