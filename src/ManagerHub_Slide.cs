@@ -171,6 +171,7 @@ public class ManagerHub_Slide : Slide
 			if(DataManager.Instance.FacebookIsLoggedIn)
 			{
 				showFacebookElement = false;
+				facebookObj.SetActive(false);
 				renderManagerInfo();
 			}
 			else
@@ -897,6 +898,7 @@ public class ManagerHub_Slide : Slide
 		rewardTimerObj.SetActive(true);
 		timeLeftRewardLabel.gameObject.SetActive(true);
 		timeLeftRewardLabel.color = ColorSwatches.TextOrange;
+		CancelInvoke("RewardTimer");
 		InvokeRepeating("RewardTimer", 0, 1);
 	}
 	public void StartRewardCounterIsCard(long timeLeftForReward)
@@ -907,6 +909,7 @@ public class ManagerHub_Slide : Slide
 		rewardTimerObj.SetActive(true);
 		timeLeftRewardLabel.gameObject.SetActive(true);
 		timeLeftRewardLabel.color = ColorSwatches.TextOrange;
+		CancelInvoke("RewardTimer");
 		InvokeRepeating("RewardTimer", 0, 1);
 	}
 
