@@ -366,7 +366,8 @@ public class MatchController : MonoBehaviour
                     }
 
                     // Only messages carrying "half" update minuteRec and minTotal. Any other
-                    // message leaves minuteRec at 0 for the play branch below.
+                    // message leaves minuteRec at 0 and is not applied as play data below
+                    // unless it ends the match.
                     if (JsonUtilityFunctions.CheckIfJTokenExists(jToken["half"]))
                     {
                         //track this so we can hide the reload modal when JS sends socket event
@@ -410,10 +411,10 @@ public class MatchController : MonoBehaviour
                             currentMinute = min;
                             lastMinute = min;
 
-                            // Replays every minute of the new report through the stats pass.
+                            // Runs the stats pass over the minutes of the new report not yet recorded.
                             // UpdateMatchStats does not reset counters or per-player event lists,
-                            // so minutes already seen are counted again.
-                            UpdateMatchStats(true);
+                            // so only minutes after the last recorded one are counted.
+                            UpdateMatchStats(false);
 
                             EndMainActions(GetMatchLastMin());
 
@@ -445,7 +446,11 @@ public class MatchController : MonoBehaviour
                         // ContainsKey looks the minute up against minTotal. A minute already in
                         // the report only gets its new data appended, without moving the clock or
                         // re-running SetMatchStateForMin.
-                        if (!match.report.ContainsKey(minuteRec, minTotal)) //make sure we don't add the same report data twice
+                        if (!JsonUtilityFunctions.CheckIfJTokenExists(jToken["half"]) && !JsonUtilityFunctions.CheckIfJTokenExists(jToken["match_end"]))
+                        {
+                            //status only message, no play data for a minute
+                        }
+                        else if (!match.report.ContainsKey(minuteRec, minTotal)) //make sure we don't add the same report data twice
                         {
                             // Closes the previous minute if its actions never reached
                             // EndMainActions. This happens when the next minute arrives while the
