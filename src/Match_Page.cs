@@ -407,6 +407,7 @@ public class Match_Page : TalbeTo
 
     void OnDestroy()
     {
+        PageManager.Instance.OnSwipeStarted -= CheckOnSwipe;
         if (tempObj != null)
         {
             PageManager.Instance.RemoveObjectFromEffectLayer(tempObj);
