@@ -102,8 +102,8 @@ public class Match_Report_Slide : Slide
 		// Subscribed on every OnData call, so repeated calls add repeated OnMatchEnd handlers.
 		_matchController.OnEndMatch += OnMatchEnd;
 		// Relive and tutorial matches have their events known up front, so rendering starts
-		// immediately.
-		if (_matchController.matchRunningType == MatchController.MatchRunningType.RELIVE || _matchController.matchRunningType == MatchController.MatchRunningType.TUTORIALMATCH)
+		// immediately; at a forced end ActivateReportElements renders the rest instead.
+		if ((_matchController.matchRunningType == MatchController.MatchRunningType.RELIVE || _matchController.matchRunningType == MatchController.MatchRunningType.TUTORIALMATCH) && !_matchController.forceMatchEnd)
 		{
 			StartCoroutine(RenderEventsUpToMin(0, _matchController.currentMinute - 1));
 			_rendered = true;
@@ -238,6 +238,7 @@ public class Match_Report_Slide : Slide
 			{
                 yield return StartCoroutine(RenderEventRow(_matchController.matchEvents[i], i));
 			}
+			lastMinRendered = i;
 			yield return null;
 		}
 	}
