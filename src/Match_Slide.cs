@@ -887,6 +887,7 @@ public class Match_Slide : Slide
 
                     // Clearing boostUsed lets OnSetUpBoosterCards offer the cards again.
                     _matchController.boostUsed = false;
+                    _matchController.tacticsLocked = false;
                 }
             }
         }
