@@ -611,6 +611,7 @@ public class NextMatch_Slide : Slide
 		dataForRewards = data;
 		// Every countdown set later subtracts the time since this moment.
 		timeOfData = Time.realtimeSinceStartup;
+		currentID = 0L;
 		if (!JsonUtilityFunctions.CheckIfJTokenExists(data["error"]) && JsonUtilityFunctions.CheckIfJTokenExists(data["data"]["match"]))
 		{
 			matchStatusData = data["data"]["match"]["match_status"].ToObject<JObject>();
@@ -711,6 +712,10 @@ public class NextMatch_Slide : Slide
 				leagueMatchAvailable = JsonUtilityFunctions.CheckIfJTokenExists(jToken["l"]);
 				cupMatchAvailable = JsonUtilityFunctions.CheckIfJTokenExists(jToken["c"]);
 				championsLeagueMatchAvailable = JsonUtilityFunctions.CheckIfJTokenExists(jToken["cl"]);
+				seasonUpdateLeague = false;
+				seasonUpdateCup = false;
+				seasonUpdateCL = false;
+				seasonUpdateOn = false;
 				if (leagueMatchAvailable)
 				{
 					if (JsonUtilityFunctions.CheckIfJTokenExists(jToken["l"]["season_update"]) && jToken["l"]["season_update"].ToObject<bool>())
@@ -2437,13 +2442,14 @@ public class NextMatch_Slide : Slide
 	}
 
 	/// <summary>
-	/// The repeat starts at once with no delay, so the label fills on the first frame. Each start
-	/// call adds another repeat unless the earlier one was cancelled.
+	/// The repeat starts at once with no delay, so the label fills on the first frame. An earlier
+	/// repeat is cancelled first, so only one ticks.
 	/// </summary>
 	private void StartRewardCounter()
 	{
 		rewardTimerObj.SetActive(true);
 		timeLeftRewardLabel.color = ColorSwatches.TextOrange;
+		CancelInvoke("RewardTimer");
 		InvokeRepeating("RewardTimer", 0f, 1f);
 	}
 
@@ -2460,6 +2466,7 @@ public class NextMatch_Slide : Slide
 		rewardSeperatorObj.SetActive(true);
 		timeLeftRewardLabel.gameObject.SetActive(true);
 		timeLeftRewardLabel.color = ColorSwatches.TextOrange;
+		CancelInvoke("RewardTimer");
 		InvokeRepeating("RewardTimer", 0f, 1f);
 	}
 
@@ -2472,6 +2479,7 @@ public class NextMatch_Slide : Slide
 		rewardSeperatorObj.SetActive(true);
 		timeLeftRewardLabel.gameObject.SetActive(true);
 		timeLeftRewardLabel.color = ColorSwatches.TextOrange;
+		CancelInvoke("RewardTimer");
 		InvokeRepeating("RewardTimer", 0f, 1f);
 	}
 
