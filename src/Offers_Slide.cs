@@ -45,6 +45,7 @@ public class Offers_Slide : Slide {
 				OffersManager.Instance.VideoOfferable = false;
 			};
 			videoButton.ButtonColor = MainButton.ButtonColors.Green;
+			videoButton.IsInteractable = true;
 		} else {
 			videoButton.ButtonColor = MainButton.ButtonColors.Grey;
 			videoButton.IsInteractable = false;
@@ -57,6 +58,7 @@ public class Offers_Slide : Slide {
 		if (OffersManager.Instance.IsOfferwallAvailable ()) {
 			tasksButton.ButtonClick = () => { Trophy_IronSource.Instance.ShowOfferwall(); };
 			tasksButton.ButtonColor = MainButton.ButtonColors.Green;
+			tasksButton.IsInteractable = true;
 		} else {
 			tasksButton.ButtonColor = MainButton.ButtonColors.Grey;
 			tasksButton.IsInteractable = false;
