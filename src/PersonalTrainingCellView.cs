@@ -397,6 +397,8 @@ public class PersonalTrainingCellView : EnhancedScrollerCellView
         newCellData.name = personalPlayer.name.shortName;
         newCellData.playerID = personalPlayer.id;
         newCellData.trainingPrice = personalPlayer.trainingCost;
+        newCellData.hasPriceDiscount = discountActivated;
+        newCellData.discountedAmount = (int)discountAmount;
 
         isAGoalKeeper = personalPlayer.isGoalkeeper;
 
