@@ -17,14 +17,18 @@ public class PlayerChangeRow : EnhancedScrollerCellView{
     public Image icon;
 
     /// <summary>
-    /// Views are recycled, so a missing player leaves the previous row's name in place.
+    /// Views are recycled, so a missing player clears the previous row's name.
     /// </summary>
     public void SetRow(LiveTacticsList.LiveOrder data) {
         if (data.player1 != null) {
             leftText.text = data.player1.name.lastName;
+        } else {
+            leftText.text = string.Empty;
         }
         if (data.player2 != null) {
             rightText.text = data.player2.name.lastName;
+        } else {
+            rightText.text = string.Empty;
         }
 
         AddIcon(data);
