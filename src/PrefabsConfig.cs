@@ -33,6 +33,7 @@ public class PrefabsConfig : ScriptableObject
         // The prefab is instantiated without a parent and reparented afterwards.
         TutorialHandController spawnedTutorialHandController = Instantiate(tutorialHand);
         spawnedTutorialHandController.transform.SetParent(spawnedTutorialHand.transform);
+        spawnedTutorialHandController.transform.localPosition = Vector3.zero;
         // Reparenting keeps the world scale, which can leave an odd local scale; forcing 1,1,1
         // makes the hand match its parent.
         spawnedTutorialHandController.transform.localScale = new Vector3(1f, 1f, 1f);
