@@ -375,7 +375,7 @@ namespace Privelia
 			}
 			if (JsonUtilityFunctions.CheckIfJTokenExists(fixtureData["away_team_id"]))
 			{
-				fixture.away_team_id = fixtureData["away_team_id"].ToObject<int>();
+				fixture.away_team_id = fixtureData["away_team_id"].ToObject<long>();
 			}
 			if (JsonUtilityFunctions.CheckIfJTokenExists(fixtureData["home_score"]))
 			{
