@@ -701,7 +701,7 @@ namespace Privelia
                 {
                     player.type_simplified = PlayerTypeSimplified.goalkeeper;
                 }
-                else if (player.type_int <= PlayerType.committed_defender)
+                else if (player.type_int <= PlayerType.committed_fullback)
                 {
                     player.type_simplified = PlayerTypeSimplified.defender;
                 }
