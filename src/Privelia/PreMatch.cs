@@ -114,7 +114,7 @@ public class PreMatch {
 			if (JsonUtilityFunctions.CheckIfJTokenExists( token[ "text_key" ] )) {
 				string textKey = "Staff/Prematch/" + token[ "text_key" ];
 				message = I2.Loc.ScriptLocalization.Get (textKey);
-				if (!string.IsNullOrEmpty( message ) && JsonUtilityFunctions.CheckIfJTokenExists( token[ "replace" ] ) && token.Type != JTokenType.Array) {
+				if (!string.IsNullOrEmpty( message ) && JsonUtilityFunctions.CheckIfJTokenExists( token[ "replace" ] ) && token[ "replace" ].Type != JTokenType.Array) {
 					JObject replaceToken = token[ "replace" ].ToObject<JObject>();
 					// Each key is replaced literally wherever it occurs in the translation, so a
 					// key that is a substring of another key can clash with it.
