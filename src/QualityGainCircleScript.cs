@@ -45,8 +45,10 @@ int playAmount;
 	}
 	
 	public void ResetSkillGainEffects(){
-		// Only stops Invoke calls; running LeanTween tweens are not cancelled here.
+		// Stops Invoke calls and cancels running LeanTween tweens on the circle and flare.
 		CancelInvoke ();
+		LeanTween.cancel (gameObject);
+		LeanTween.cancel (flareEffect);
 		gameObject.GetComponent<CanvasGroup>().alpha=0;
 		flareEffect.transform.eulerAngles=Vector3.zero;
 		hasBeenActivated = false;	
