@@ -89,11 +89,11 @@ public class SettingsEmail_ModalContent : MonoBehaviour
     }
 
     /// <summary>
-    /// Holding Enter can call SubmitData on several frames in a row.
+    /// Pressing Enter calls SubmitData once per key press.
     /// </summary>
     private void Update()
     {
-        if (Input.GetKey(KeyCode.KeypadEnter) || Input.GetKey(KeyCode.Return))
+        if (Input.GetKeyDown(KeyCode.KeypadEnter) || Input.GetKeyDown(KeyCode.Return))
         {
             SubmitData();
         }
