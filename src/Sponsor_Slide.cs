@@ -309,6 +309,8 @@ public class Sponsor_Slide : Slide
             PageManager.HideLoadingOverlay();
             PageManager.Instance.SetBlockSliding(false);
             PageManager.Instance.GetTopBar().SetTopBarBlocking(false);
+            timerHasBeenSet = false;
+            EntryAnimations();
         }
     }
     private IEnumerator GoToFirstSlide(float waitTime)
@@ -376,8 +378,8 @@ public class Sponsor_Slide : Slide
         }
         // The credits list is filled only for deals that send a credits field, so the index is
         // used only when the list is non-empty. It assumes credits, when present, line up
-        // one-to-one with the tiers. A zero entry leaves the previous contractAmountCredits in
-        // place.
+        // one-to-one with the tiers. A zero entry leaves contractAmountCredits at 0.
+        contractAmountCredits = 0;
         if(sponsorListAmountCredits.Count > 0)
         {
             if (sponsorListAmountCredits[tierChosen] > 0)
@@ -445,6 +447,8 @@ public class Sponsor_Slide : Slide
     private void EntryAnimations()
     {
         sponsorLogo.GetComponent<Image>().sprite = sponsorImages[sponsorId];
+        contractDetails.SetActive(true);
+        contractDetails.GetComponent<CanvasGroup>().alpha = 1;
         paperContract.transform.localPosition = new Vector3(50f, -500f, 0f);
         paperContract.GetComponent<CanvasGroup>().alpha = 0;
         stamp.GetComponent<CanvasGroup>().alpha = 0;
