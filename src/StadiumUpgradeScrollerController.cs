@@ -146,9 +146,8 @@ public class StadiumUpgradeScrollerController : MonoBehaviour, IEnhancedScroller
             {
                 if(item.cellStatus == "building")
                 {
-					// Jump index assumes all ten known facilities are present, so the sort order
-					// maps directly to the row.
-					int jumpPos = (int)Enum.Parse(typeof(StadiumSortingOrder), item.type)-1;
+					// Jump index is the row of this facility in the sorted list.
+					int jumpPos = listData.IndexOf(item);
 
 					myReportScroller.JumpToDataIndex(jumpPos, 0f, 0f, true, EnhancedScroller.TweenType.immediate, 0f, () =>
 					{
