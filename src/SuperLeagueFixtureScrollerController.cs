@@ -58,10 +58,10 @@ public class SuperLeagueFixtureScrollerController : MonoBehaviour, IEnhancedScro
 				matchDayInt ++;
 				headerItem.isHeader = true;
 				headerItem.matchDayIntNumber = matchDayInt;
+				// Stores the position in the cell list of the header where the current matchday
+				// starts.
+				indexOfOldestDay = this._data.Count;
 				this._data.Add(headerItem);
-				// Stores the fixture index where the current matchday starts, not the position in
-				// the cell list, which also contains headers.
-				indexOfOldestDay = j;
 			}
 			
 			//KIT IS HERE
