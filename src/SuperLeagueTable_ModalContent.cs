@@ -286,11 +286,11 @@ public class SuperLeagueTable_ModalContent : MonoBehaviour
     {
         amountGroup = divInfo[selection - 1]["groups"].ToObject<int>();
         selectedDivision = selection;
-        // If the current group does not exist in the new division, group and selection fall back
-        // to 1. Because selection is reset too, the first division button is the one highlighted.
+        // If the current group does not exist in the new division, the group falls back
+        // to 1. The chosen division button stays the one highlighted.
         if (groupNum > amountGroup)
         {
-            selection = 1;
+            selection = selectedDivision;
             groupNum = 1;
             selectedGroup = 1;
 
