@@ -597,8 +597,9 @@ public class Tactics : MonoBehaviour
             return;
         // Bench players cannot be picked once subs are used up or when they were already subbed
         // out.
-        if ((pickedObject.GetComponent<FieldPositionBox>().playerbox.player.IsSub(false) && _controller.subsDisabled) || (pickedObject.GetComponent<FieldPositionBox>().playerbox.player.IsSub(false) &&
-            pickedObject.GetComponent<FieldPositionBox>().playerbox.player.subbedOut))
+        if (pickedObject.GetComponent<FieldPositionBox>() != null && pickedObject.GetComponent<FieldPositionBox>().playerbox != null &&
+            ((pickedObject.GetComponent<FieldPositionBox>().playerbox.player.IsSub(false) && _controller.subsDisabled) || (pickedObject.GetComponent<FieldPositionBox>().playerbox.player.IsSub(false) &&
+            pickedObject.GetComponent<FieldPositionBox>().playerbox.player.subbedOut)))
             return;
 
         SoundManager.Instance.soundConfig.tacticsTabPlayerSelected.Play();
