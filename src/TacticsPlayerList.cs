@@ -33,6 +33,7 @@ public class TacticsPlayerList : MonoBehaviour, IEnhancedScrollerDelegate
 	private bool panelAnimating;
 	private int goalyCount;
 	private bool runOnce = true;
+	private HashSet<TacticsPlayerRow> clickWiredRows = new HashSet<TacticsPlayerRow>();
 
 	/// <summary>
 	/// The first call with a scroller attached sets up the delegate and layout spacing once. Later
@@ -150,7 +151,7 @@ public class TacticsPlayerList : MonoBehaviour, IEnhancedScrollerDelegate
                 {
 					if (player.id == DataManager.Instance.SAVEDPLAYER.id)
                     {
-						if (listData.Find(x => x.player.id == player.id) == null)
+						if (listData.Find(x => x.player != null && x.player.id == player.id) == null)
 						{
 							data.player = player;
 							listData.Insert(0, data);
@@ -267,11 +268,13 @@ public class TacticsPlayerList : MonoBehaviour, IEnhancedScrollerDelegate
 
 
 	/// <summary>
-	/// Each call adds a new listener. Clicks do nothing while the list is expanded or when the row
+	/// A listener is added once per row. Clicks do nothing while the list is expanded or when the row
 	/// is a splitter.
 	/// </summary>
 	private void AddButtonClick(TacticsPlayerRow row)
 	{
+		if (!clickWiredRows.Add(row))
+			return;
 		row.GetComponent<Button>().onClick.AddListener(delegate
 		{
 			#region MyRegion
