@@ -46,6 +46,8 @@ public class TacticsPresetFormation : MonoBehaviour
 
     public GameObject tutorialArrow;
 
+    private bool savingFromClick;
+
     /// <summary>
     /// Handlers are assigned rather than added, so re-enabling the slot replaces them instead of
     /// stacking duplicate clicks.
@@ -91,7 +93,7 @@ public class TacticsPresetFormation : MonoBehaviour
         #region // * TUTORIAL CHECK * //
         // Until the preset tutorial is done every slot is greyed and locked, except slot 0, which
         // is unlocked and pointed at by the arrow.
-        if (!TutorialProgress.IsEventCompleted(TutorialEvent.TACTICS_PRESET_SAVED))
+        if (!savingFromClick && !TutorialProgress.IsEventCompleted(TutorialEvent.TACTICS_PRESET_SAVED))
         {
             formationBackground.color = Color.gray;
             formationButton.IsInteractable = false;
@@ -350,7 +352,9 @@ public class TacticsPresetFormation : MonoBehaviour
                 tacticsPresetSelectScript.ToggleFormationError(false);
                 // Calling SetFormation again rebuilds savedFormation, so it must run before the
                 // PlayerPrefs write on the next line.
+                savingFromClick = true;
                 SetFormation(tacticsPresetSelectScript, tacticsPresetSelectScript.currentTacticsFormation, true, true);
+                savingFromClick = false;
                 PlayerPrefs.SetString(savedFormationName, savedFormation);
             }
             else
