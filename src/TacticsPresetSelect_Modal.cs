@@ -159,9 +159,8 @@ public class TacticsPresetSelect_Modal : MonoBehaviour
             savedFormation = currentTacticsFormation;
         }
 
-        // With tacticsChosenLineUp reset to -1 on open, this reduces to whether any line-up was
-        // picked in this session.
-        if (currentLineUpChosen != tacticsChosenLineUp || tacticsChosenLineUp != -1)
+        // This checks whether a line-up is currently picked in this session.
+        if (currentLineUpChosen != -1)
         {
             lineUpHasChanged = true;
             tacticsChosenLineUp = currentLineUpChosen;
@@ -181,6 +180,8 @@ public class TacticsPresetSelect_Modal : MonoBehaviour
         }
         else
         {
+            tacticsChosenLineUp = -1;
+            useBestLineUp = false;
             savedLineup = currentLineUp;
         }
 
