@@ -60,7 +60,7 @@ public class TeamForm : MonoBehaviour {
 			// Alpha rises linearly from 0.25 for the oldest shown result to 1.0 for the latest.
 			// For example, with "WWDLW" and limit 3, start is 2 and div is 2, giving 0.25, 0.625
 			// and 1.0.
-			SetElemSprite (p, form [i], (((float)(i - start) / div) * 0.75f) + 0.25f);
+			SetElemSprite (p, form [i], div > 0f ? (((float)(i - start) / div) * 0.75f) + 0.25f : 1f);
 		}
 	}
 
