@@ -41,6 +41,7 @@ public class TrainingReportScrollerController : MonoBehaviour, IEnhancedScroller
 
             td.statGains = new int[10];
             td.skillSumGains = new int[4];
+            gkGains = defGains = midGains = attGains = 0;
 
 
             // The gains object may be absent, and then every player keeps zeroed gain arrays and
