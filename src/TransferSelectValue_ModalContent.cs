@@ -233,10 +233,10 @@ public class TransferSelectValue_ModalContent : MonoBehaviour {
             // variable.
             var index = i;
 
-            // A saved type is tested against i+3, even for goalkeepers, and any type not in the
+            // A saved type is tested against i for goalkeepers and i+3 for outfield, and any type in the
             // saved list is toggled once. For the saved state to show correctly, the radios must
             // start in their opposite state.
-            if (currentTypeSelected == SelectionType.PLAYER_TYPE && hasSavedPlayerTypes && !rememberedPlayerTypeInts.Contains(i+3)) {
+            if (currentTypeSelected == SelectionType.PLAYER_TYPE && hasSavedPlayerTypes && rememberedPlayerTypeInts.Contains(isItGK ? i : i+3)) {
                 if (isItGK) {
                     buttonsPlayerTypeGK [i].GetComponent<TransferRadioButton> ().ToggleRadio ();
                 }
