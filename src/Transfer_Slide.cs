@@ -380,7 +380,12 @@ public class Transfer_Slide : Slide
 
 		minAgeValue = 0;
 		maxAgeValue = 0;
+		ageValueMinSet = false;
+		ageValueMaxSet = false;
+		priceValueSet = false;
+		priceValue = long.MaxValue;
 		minRarity = 0;
+		minRaritySet = false;
 		// Index 6 is the "Any" price entry in the price modal.
 		lastPriceValueIndex = 6;
 		// Both saved states are cleared so that the reload picks the weakest link from the server
