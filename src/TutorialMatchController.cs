@@ -122,7 +122,7 @@ public class TutorialMatchController : MatchController
             Debug.Log("prog: " + currentProgress);
 
         // Go to first break
-        if (currentProgress > 2 && currentProgress < 14)
+        if (currentProgress > 2 && currentProgress <= 14)
         {
             if (Config.DEBUG)
                 Debug.Log("prog UPDATE TO MIN: " + currentProgress);
@@ -140,7 +140,7 @@ public class TutorialMatchController : MatchController
             EndMainActions(currentMinute);
             Play();
         }
-        else if (currentProgress > 14 && currentProgress < 76)
+        else if (currentProgress > 14 && currentProgress <= 76)
         {
             //go to second break
             if (Config.DEBUG)
