@@ -355,6 +355,7 @@ public class UI_Page : MonoBehaviour {
             }
         }
         _numberOfSlides = slideCount;
+        GetSlideScripts();
 
         // The flag is true only while slides are re-placed and the current slide is re-shown.
         PageManager.Instance.PageSlidesUpdated = true;
