@@ -514,7 +514,11 @@ public class WorldTour_Slide : Slide
 							} else {
 								HideLoadingOverlay ();
 							}
+						} else {
+							HideLoadingOverlay ();
 						}
+					} else {
+						HideLoadingOverlay ();
 					}
 				});
 			//There is a match
