@@ -57,7 +57,7 @@ public class WorldTourData {
                     WorldTourFranchise currentWorldTourWorldTourFranchise = new WorldTourFranchise();
 
                     if (JsonUtilityFunctions.CheckIfJTokenExists(worldTourMatches[i]["franchise_id"])) {
-                        currentWorldTourWorldTourFranchise.franchiseId = worldTourMatches[i]["franchise_id"].ToObject<int>();
+                        currentWorldTourWorldTourFranchise.franchiseId = worldTourMatches[i]["franchise_id"].ToObject<long>();
                     }
     
                     if (JsonUtilityFunctions.CheckIfJTokenExists(worldTourMatches[i]["franchise"])) {
