@@ -95,12 +95,11 @@ public class SettingsChangeName_ModalContent : MonoBehaviour
     }
 
     /// <summary>
-    /// Input.GetKey stays true while Enter is held, so SubmitData can run on several frames before
-    /// the modal closes.
+    /// Pressing Enter calls SubmitData once per key press.
     /// </summary>
     private void Update()
     {
-        if (Input.GetKey(KeyCode.KeypadEnter) || Input.GetKey(KeyCode.Return))
+        if (Input.GetKeyDown(KeyCode.KeypadEnter) || Input.GetKeyDown(KeyCode.Return))
         {
             SubmitData();
         }
