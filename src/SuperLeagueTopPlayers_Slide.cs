@@ -105,7 +105,8 @@ public class SuperLeagueTopPlayers_Slide : Slide {
 
 	void OnDataSuccess(Newtonsoft.Json.Linq.JObject data)
 	{
-		// On an error or missing data the list is left as it was and only the loader is hidden.
+		// On an error or missing data the list is left as it was; an error also steps the offset
+		// back to the page that failed.
 		if (JsonUtilityFunctions.CheckIfJTokenExists(data["error"]) == false)
         {
 			if (JsonUtilityFunctions.CheckIfJTokenExists(data["data"]) == true)
@@ -113,6 +114,10 @@ public class SuperLeagueTopPlayers_Slide : Slide {
 				superleagueTopPlayersScrollerController.FillData(data, dataTypeToLoad);
 				magicScroller.Set();
 			}
+		}
+		else if (loadOffset >= ENTRIES_TO_LOAD)
+		{
+			loadOffset -= ENTRIES_TO_LOAD;
 		}
 		HideLoadingOverlay();
 	}
