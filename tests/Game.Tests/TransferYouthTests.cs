@@ -48,6 +48,9 @@ namespace Game.Tests
                 Assert.Contains("Misc/Buttons/Confirm\nPlayers/Types/technical_defender\nPlayers/Types/powerful_defender", run.Screen);
                 run.Tap("Type1");
                 run.Tap("savePlayerType");
+                // Reopened, the saved type is the one ticked, so saving again keeps it alone.
+                run.Tap("buttonPlayerType");
+                run.Tap("savePlayerType");
                 run.Tap("buttonSearch");
                 PlayerLoop.RunFrames(60);
                 System.Collections.Generic.Dictionary<string, string> search = run.Server.LastFields("transfer/get-transfer-list");
@@ -68,6 +71,26 @@ namespace Game.Tests
                 PlayerLoop.RunFrames(90);
                 Assert.Equal("601", run.Server.LastFields("player/buy-player")["player_id"]);
                 Assert.Equal(PageState.Page_Tactics, run.Page);
+            }
+        }
+
+        [Fact]
+        public void ClearedFiltersAreLeftOutOfTheNextSearch()
+        {
+            using (GameRun run = ReturningUser())
+            {
+                run.OpenFromMenu("buttonMenuTransfer", PageState.Page_Transfer);
+                run.Tap("buttonMaxAge");
+                run.Tap("Age25");
+                run.Tap("buttonMaxPrice");
+                run.Tap("Price2");
+                run.Tap("buttonSearchAdvanced");
+                PlayerLoop.RunFrames(60);
+                run.Tap("buttonSearch");
+                PlayerLoop.RunFrames(60);
+                System.Collections.Generic.Dictionary<string, string> search = run.Server.LastFields("transfer/get-transfer-list");
+                Assert.False(search.ContainsKey("max_age"));
+                Assert.False(search.ContainsKey("max_price"));
             }
         }
 
