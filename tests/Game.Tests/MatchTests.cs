@@ -103,6 +103,8 @@ namespace Game.Tests
                 Assert.Contains("Lam", screen);
                 Assert.Contains("58'", screen);
                 Assert.Contains("Lam levels it!", screen);
+                // Each event of the minutes played before the end shows once in the report.
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, "Kirby fires it home!"));
                 // A replay has no post-match data: no result modal, no session refresh.
                 Assert.False(Modal.Instance.IsVisible);
                 Assert.DoesNotContain("POST user/session-info", run.Server.Requests);

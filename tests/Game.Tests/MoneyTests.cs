@@ -74,6 +74,10 @@ namespace Game.Tests
                 Assert.Contains("<sprite=4><#423f36> 120,000", run.Screen);
                 run.Tap("button14days");
                 Assert.Contains("672,000 + <sprite=5> 5", run.Screen);
+                // The three-day deal has no credits: none are carried over from the other deal.
+                run.Tap("button3days");
+                Assert.DoesNotContain("<sprite=5>", run.Screen);
+                run.Tap("button14days");
 
                 run.Tap("buttonSignContract");
                 run.WaitForPage(PageState.Page_Negotiation_Game);
