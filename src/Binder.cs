@@ -118,7 +118,7 @@ public class Binder : MonoBehaviour, IDragHandler
         RespawnCards();
     }
 
-    public bool IsCurrentlyAnimating {
+    public bool IsAllowedToChangePage {
         get {
             return allowedToChangePage;
         }

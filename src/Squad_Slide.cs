@@ -192,8 +192,9 @@ public class Squad_Slide : Slide
 
 	void OpenFilter()
 	{
-        // The filter opens while the binder is animating or when the list view is active.
-        if (binder.IsCurrentlyAnimating || !binderView.activeSelf)
+        // The filter opens while the binder allows page changes (no 3D card is shown) or when the
+        // list view is active.
+        if (binder.IsAllowedToChangePage || !binderView.activeSelf)
         {
             theButton.sprite = ConfigManager.Instance.colorConfig.buttonCornerRed;
             theIcon.sprite = toolsCrossed;
