@@ -866,10 +866,10 @@ namespace UnityEngine
 
         public static implicit operator Color32(Color c)
         {
-            return new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
+            return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
         }
 
-        static byte B(float f)
+        static byte ToByte(float f)
         {
             return (byte)Math.Round(Mathf.Clamp01(f) * 255f);
         }
