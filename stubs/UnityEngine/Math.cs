@@ -377,12 +377,12 @@ namespace UnityEngine
                     ey = Math.Atan2(2.0 * (w * y + x * z), 1.0 - 2.0 * (x * x + y * y));
                     ez = Math.Atan2(2.0 * (w * z + x * y), 1.0 - 2.0 * (x * x + z * z));
                 }
-                return new Vector3(Norm(ex), Norm(ey), Norm(ez));
+                return new Vector3(ToDegrees360(ex), ToDegrees360(ey), ToDegrees360(ez));
             }
             set { this = Euler(value); }
         }
 
-        static float Norm(double rad)
+        static float ToDegrees360(double rad)
         {
             double d = rad * 180.0 / Math.PI;
             d %= 360.0;
