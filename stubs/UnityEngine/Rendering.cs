@@ -684,7 +684,7 @@ namespace UnityEngine
         [SerializeField] AnimationClip m_Clip;
         [SerializeField] bool m_PlayAutomatically = true;
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        string playing;
+        string playingName;
         double startTime;
 
         public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
@@ -707,7 +707,7 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return playing != null && Time.timeAsDouble - startTime < this[playing].length; }
+            get { return playingName != null && Time.timeAsDouble - startTime < this[playingName].length; }
         }
 
         public bool Play() { return Play(m_Clip != null ? m_Clip.name : "", PlayMode.StopSameLayer); }
@@ -715,7 +715,7 @@ namespace UnityEngine
 
         public bool Play(string animation, PlayMode mode)
         {
-            playing = animation ?? "";
+            playingName = animation ?? "";
             startTime = Time.timeAsDouble;
             return true;
         }
@@ -723,12 +723,12 @@ namespace UnityEngine
         public bool Play(PlayMode mode) { return Play(); }
         public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }
         public AnimationState PlayQueued(string animation) { Play(animation); return this[animation]; }
-        public void Stop() { playing = null; }
-        public void Stop(string name) { if (playing == name) playing = null; }
+        public void Stop() { playingName = null; }
+        public void Stop(string name) { if (playingName == name) playingName = null; }
         public void Rewind() { startTime = Time.timeAsDouble; }
         public void Rewind(string name) { Rewind(); }
         public void Sample() { }
-        public bool IsPlaying(string name) { return playing == name && isPlaying; }
+        public bool IsPlaying(string name) { return playingName == name && isPlaying; }
         public void AddClip(AnimationClip c, string newName) { this[newName].clip = c; }
         public AnimationClip GetClip(string name) { return this[name].clip; }
         public int GetClipCount() { return states.Count; }
