@@ -217,8 +217,7 @@ namespace UnityEngine
         internal static void Start(MonoBehaviour mb)
         {
             mb.started = true;
-            object r = Call(mb, "Start");
-            IEnumerator e = r as IEnumerator;
+            IEnumerator e = Call(mb, "Start") as IEnumerator;
             if (e != null && !mb.destroyed && mb.go.IsLive)
             {
                 mb.StartCoroutine(e);
