@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// First-commit code that everything else rests on: the server domain and the debug log.
+    /// The code that everything else rests on: the server domain and the debug log.
     /// </summary>
     public class ConfigTests
     {
