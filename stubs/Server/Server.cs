@@ -1,4 +1,4 @@
-// Stand-in for the game's server: answers <domain>/api/v1/<path> from data/<path>.json (see DESIGN.md),
+// Stand-in for the game's server: answers <domain>/api/v1/<path> from data/<path>.json (see README.md),
 // and serves the live-match feed on ws://<host>/live, replaying data/live/<match_id>.json (LiveFeed.cs).
 // A club change (user/change-club) puts the token on the club it answers until the token logs in again:
 // its later requests look for data/<path>@club=<id>.json first.
