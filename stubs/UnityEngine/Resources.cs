@@ -86,7 +86,7 @@ namespace UnityEngine
         }
     }
 
-    // Builds assets from the Resources JSON format (see the shared contract).
+    // Builds assets from the Resources JSON format.
     internal static class AssetLoader
     {
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
