@@ -72,14 +72,14 @@ majestic = 25,
         // owned, time or group data.
         foreach (KeyValuePair<string, JToken> achievementPair in achievement){
             if(achievementPair.Key.Equals("owned")){
-                owned = (bool)achievementPair.Value.ToObject<bool>();
+                owned = achievementPair.Value.ToObject<bool>();
             }
             if(achievementPair.Key.Equals("time_earned")){
-                timeEarned = (long)achievementPair.Value.ToObject<long>();
+                timeEarned = achievementPair.Value.ToObject<long>();
             }
 
             if(achievementPair.Key.Equals("group")){
-                group = (int)achievementPair.Value.ToObject<int>();
+                group = achievementPair.Value.ToObject<int>();
             }
         }
 
