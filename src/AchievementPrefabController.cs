@@ -86,8 +86,7 @@ majestic = 25,
         header.text = LocalizeHelper.AchievementsTitle(key);
         description.text = LocalizeHelper.AchievementsDescription(key);
 
-        Vector2 size2 = new Vector2(size, size);
-        icon.GetComponent<RectTransform>().sizeDelta = size2;
+        icon.GetComponent<RectTransform>().sizeDelta = new Vector2(size, size);
 
         // Owned cards reset only the icon colour; grey text set while unowned stays grey if the
         // cell is reused.
