@@ -69,45 +69,43 @@ public class AdvancedCellView : EnhancedScrollerCellView
 			playerAgeText.text = "" + data.playerData.age.ageInYears;
 
 			strength.text = "" + data.strength;
-			// Formatting to text and parsing back yields the same int; ParseAColor picks the
-			// background colour from the skill value.
-			strengthBackground.color = AttributeColor.ParseAColor(int.Parse(""+data.strength));
+			strengthBackground.color = AttributeColor.ParseAColor(data.strength);
 
 
 			stamina.text = "" + data.stamina;
-			staminaBackground.color = AttributeColor.ParseAColor(int.Parse(""+data.stamina));
+			staminaBackground.color = AttributeColor.ParseAColor(data.stamina);
 
 
 			pacing.text = "" + data.pacing;
-			pacingBackground.color = AttributeColor.ParseAColor(int.Parse(""+data.pacing));
+			pacingBackground.color = AttributeColor.ParseAColor(data.pacing);
 
 
 			tackling.text = "" + data.tackling;
-			tacklingBackground.color = AttributeColor.ParseAColor(int.Parse(""+data.tackling));
+			tacklingBackground.color = AttributeColor.ParseAColor(data.tackling);
 
 
 			positioning.text = "" + data.positioning;
-			positioningBackground.color = AttributeColor.ParseAColor(int.Parse(""+data.positioning));
+			positioningBackground.color = AttributeColor.ParseAColor(data.positioning);
 
 
 			passing.text = "" + data.passing;
-			passingBackground.color = AttributeColor.ParseAColor(int.Parse(""+data.passing));
+			passingBackground.color = AttributeColor.ParseAColor(data.passing);
 
 
 			crossing.text = "" + data.crossing;
-			crossingBackground.color = AttributeColor.ParseAColor(int.Parse(""+data.crossing));
+			crossingBackground.color = AttributeColor.ParseAColor(data.crossing);
 
 
 			technique.text = "" + data.technique;
-			techniqueBackground.color = AttributeColor.ParseAColor(int.Parse(""+data.technique));
+			techniqueBackground.color = AttributeColor.ParseAColor(data.technique);
 
 
 			heading.text = "" + data.heading;
-			headingBackground.color = AttributeColor.ParseAColor(int.Parse(""+data.heading));
+			headingBackground.color = AttributeColor.ParseAColor(data.heading);
 
 
 			finishing.text = "" + data.finishing;
-			finishingBackground.color = AttributeColor.ParseAColor(int.Parse(""+data.finishing));
+			finishingBackground.color = AttributeColor.ParseAColor(data.finishing);
 
 			if (data.isRetiring) {
 				retiringObj.SetActive (true);
