@@ -214,9 +214,9 @@ public class Alerts
 	/// </summary>
 	public static void SquadTutorialAlertHandler()
 	{
-		int num = 1;
-		int num2 = 72;
-		if (Mathf.Abs(Pro11Helper.TimeDifferenceDates(DataManager.Instance.CREATED_DATE)) / 3600f > (float)num && Mathf.Abs(Pro11Helper.TimeDifferenceDates(DataManager.Instance.CREATED_DATE)) / 3600f < (float)num2 && DataManager.Instance.CREATED_DATE != 0)
+		int minHoursSinceCreation = 1;
+		int maxHoursSinceCreation = 72;
+		if (Mathf.Abs(Pro11Helper.TimeDifferenceDates(DataManager.Instance.CREATED_DATE)) / 3600f > (float)minHoursSinceCreation && Mathf.Abs(Pro11Helper.TimeDifferenceDates(DataManager.Instance.CREATED_DATE)) / 3600f < (float)maxHoursSinceCreation && DataManager.Instance.CREATED_DATE != 0)
 		{
 			// The badge is shown while no sell-player event is done. It is also shown once the
 			// sell-player notice is done but neither personal-training event is. In every other
