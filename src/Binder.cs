@@ -454,10 +454,9 @@ public class Binder : MonoBehaviour, IDragHandler
                     // middle: with a 1080 wide canvas, x 0.75 gives 810 - 540 = 270.
                     Vector2 worldObject_ScreenPosition = new Vector2(((viewportPosition.x * canvasRT.sizeDelta.x) - (canvasRT.sizeDelta.x * 0.5f)), ((viewportPosition.y * canvasRT.sizeDelta.y) - (canvasRT.sizeDelta.y * 0.5f)));
                     generatedPlayerCards[i].transform.localPosition = worldObject_ScreenPosition;
-                    int generatedPlayerCardIndex = i;
                     // Drags on a card are forwarded to the binder, so swiping over a card still
                     // turns the page.
-                    generatedPlayerCards[generatedPlayerCardIndex].gameObject.AddComponent<OnDragEventComponent>().OnOnDrag = (PointerEventData data) => { OnDrag(data); };
+                    generatedPlayerCards[i].gameObject.AddComponent<OnDragEventComponent>().OnOnDrag = (PointerEventData data) => { OnDrag(data); };
                 } else {
                     generatedPlayerCards[i].gameObject.SetActive(true);
                     generatedPlayerCards[i].RefreshPlayerCard(players[playerIndex]);
