@@ -578,29 +578,29 @@ public class BonusPacks_ModalContent : MonoBehaviour
         // This is the vertical camera offset for the booster pack, based on the reward count. For
         // example, 3 rewards start the camera at y = -5.5, and ExplodeCardPack then tweens it to
         // 0. Counts outside 1 to 4 use 0.
-        float val = 0;
+        float cameraOffsetY = 0;
         switch (numberOfRewards)
         {
             case 1 :
-                val = 0f;
+                cameraOffsetY = 0f;
                 break;
             case 2:
-                val = -3f;
+                cameraOffsetY = -3f;
                 break;
             case 3:
-                val = -5.5f;
+                cameraOffsetY = -5.5f;
                 break;
             case 4:
-                val = -7f;
+                cameraOffsetY = -7f;
                 break;
             default:
-                val = 0f;
+                cameraOffsetY = 0f;
                 break;
         }
         boosterPackObj = Instantiate(boosterPackPrefab, this.gameObject.transform, false);
         boosterPackObj.GetComponentInChildren<Camera>().depth = 15; // This is responsible for drawing the player card ontop of the main UI carema.
         boosterPackObj.GetComponentInChildren<Camera>().fieldOfView = 60f;
-        boosterPackObj.GetComponentInChildren<Camera>().transform.localPosition = new Vector3(-10,val,0);
+        boosterPackObj.GetComponentInChildren<Camera>().transform.localPosition = new Vector3(-10,cameraOffsetY,0);
         boosterPackObj.GetComponent<BoosterPackController>().cardParticles.SetActive(false);
         boosterPackObj.GetComponent<BoosterPackController>().effectsObj.transform.localScale = Vector3.zero;
         ConfigManager.Instance.soundConfig.tacticsTabPlayerTabPlayerDeselected.Play();
