@@ -318,7 +318,7 @@ public class BurgerMenu : MonoBehaviour, IDragHandler
         // keeps its previous label.
         if (DataManager.Instance.CLUBNAMEMED != null)
         {
-            string clubName = (string)ScriptLocalization.Get("Clubs/My [franchise]");
+            string clubName = ScriptLocalization.Get("Clubs/My [franchise]");
             clubName = clubName.Replace("[franchise_name_medium]", DataManager.Instance.CLUBNAMEMED);
             buttonMenuClub.SetLabel(clubName);
         }
@@ -332,7 +332,7 @@ public class BurgerMenu : MonoBehaviour, IDragHandler
         photoForShirt.SetTexture(DataManager.Instance.CLUBKIT);
         if (DataManager.Instance.CLUBNAMEMED != null)
         {
-            string clubName = (string)ScriptLocalization.Get("Clubs/My [franchise]");
+            string clubName = ScriptLocalization.Get("Clubs/My [franchise]");
             clubName = clubName.Replace("[franchise_name_medium]", DataManager.Instance.CLUBNAMEMED);
             buttonMenuClub.SetLabel(clubName);
         }
