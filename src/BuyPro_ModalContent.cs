@@ -375,10 +375,10 @@ public class BuyPro_ModalContent : MonoBehaviour {
 		ShopManager.Instance.BuyConsumable(prod.id + "");
 	}
 
-	private void OnBuyComplete(string someString)
+	private void OnBuyComplete(string productId)
 	{
 		if(Config.DEBUG)
-			AlreRix.Log("ON BUY COMPLETE", someString);
+			AlreRix.Log("ON BUY COMPLETE", productId);
 
 
 		if (!DataManager.Instance.FIRSTPURCHASE) {
