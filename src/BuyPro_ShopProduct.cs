@@ -88,12 +88,12 @@ public class BuyPro_ShopProduct : MonoBehaviour {
 			else
 				starterPlayerText.text 				= I2.Loc.ScriptLocalization.Get("Game/Shop/Star Player");
 		
-		decimal priceBefore    = ShopManager.Instance.GetLocalizedPrice(product.id);
-		decimal priceAfter     = ShopManager.Instance.GetLocalizedPrice(product.starterPackBeforeId);
+		decimal price    = ShopManager.Instance.GetLocalizedPrice(product.id);
+		decimal referencePrice     = ShopManager.Instance.GetLocalizedPrice(product.starterPackBeforeId);
 		// Gives the whole-percent discount of this product against the reference id. It returns 0
 		// when the reference price is zero or unknown. Example: 4.99 against 9.99 gives 100 -
 		// 49.95 = 50.05, floored to 50, shown as "-50%".
-		int saving = (priceAfter > 0) ? (int)Mathf.Floor(100-(float)priceBefore/(float)priceAfter * 100) : 0;
+		int saving = (referencePrice > 0) ? (int)Mathf.Floor(100-(float)price/(float)referencePrice * 100) : 0;
 		starterPriceBeforeText.text					= ShopManager.Instance.GetLocalizedPriceString(product.starterPackBeforeId);
 		starterSavingText.text						= "-" + saving + "%";
 	}
@@ -164,17 +164,17 @@ public class BuyPro_ShopProduct : MonoBehaviour {
 		}
 		
 		// Price save %
-		decimal priceBefore    = ShopManager.Instance.GetLocalizedPrice(product.id);
+		decimal price    = ShopManager.Instance.GetLocalizedPrice(product.id);
 		if (!string.IsNullOrEmpty(product.specialPackBeforeId)) {
-			decimal priceAfter = ShopManager.Instance.GetLocalizedPrice(product.specialPackBeforeId);
-			int saving = (priceAfter > 0) ? (int)Mathf.Floor(100 - (float)priceBefore/(float)priceAfter * 100) : 0;
+			decimal referencePrice = ShopManager.Instance.GetLocalizedPrice(product.specialPackBeforeId);
+			int saving = (referencePrice > 0) ? (int)Mathf.Floor(100 - (float)price/(float)referencePrice * 100) : 0;
 			starterPriceBeforeText.text = ShopManager.Instance.GetLocalizedPriceString(product.specialPackBeforeId);
 			starterSavingText.text = "-" + saving + "%";
 		} else {
 			if (product.savePercent > 0) {
 				starterSavingText.text = "-" + product.savePercent + "%";
 				if (product.savePercent < 100)
-					starterPriceBeforeText.text = "" + (int)((float)priceBefore / (100 - product.savePercent) * 100);
+					starterPriceBeforeText.text = "" + (int)((float)price / (100 - product.savePercent) * 100);
 				else
 					starterPriceBeforeText.text = string.Empty;
 			} else {
