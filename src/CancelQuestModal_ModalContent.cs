@@ -21,11 +21,9 @@ public class CancelQuestModal_ModalContent : MonoBehaviour
     public void Show(GameObject obj)
     {
         dailyQuest = obj;
-        string buttonLabel = I2.Loc.ScriptLocalization.Get("Misc/Buttons/Confirm");
-        confirmButton.SetLabel(buttonLabel);
+        confirmButton.SetLabel(I2.Loc.ScriptLocalization.Get("Misc/Buttons/Confirm"));
 
-        string buttonLabel1 = I2.Loc.ScriptLocalization.Get("Misc/Buttons/Cancel");
-        cancelButton.SetLabel(buttonLabel1);
+        cancelButton.SetLabel(I2.Loc.ScriptLocalization.Get("Misc/Buttons/Cancel"));
 
         mainLabel.text = I2.Loc.ScriptLocalization.Get("Game/Quests/skipquest");
     }
