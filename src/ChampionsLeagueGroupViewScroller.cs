@@ -100,9 +100,9 @@ public class ChampionsLeagueGroupViewScroller : MonoBehaviour
             groupHolders[i].SetActive(false);
         }
 
-        int jObjectCount = data["clubs"].ToObject<JArray>().Count;
+        int clubCount = data["clubs"].ToObject<JArray>().Count;
 
-        for (int i = 0; i < jObjectCount; i++)
+        for (int i = 0; i < clubCount; i++)
         {
             groupHolders[i].SetActive(true);
             clubsInGroup[i] = Club.ClubFromToken(data["clubs"][i]);
@@ -120,7 +120,7 @@ public class ChampionsLeagueGroupViewScroller : MonoBehaviour
 
         // Rows follow standings order, so each standing is matched to its club by id to get the
         // name and shirt.
-        for (int i = 0; i < jObjectCount; i++)
+        for (int i = 0; i < clubCount; i++)
         {
             for (int j = 0; j < clubsInGroup.Length; j++)
             {
@@ -283,7 +283,7 @@ public class ChampionsLeagueGroupViewScroller : MonoBehaviour
 
             // Shirt textures are only set when matches exist, so a group without fixtures shows no
             // shirts.
-            for (int i = 0; i < jObjectCount; i++)
+            for (int i = 0; i < clubCount; i++)
             {
                 for (int j = 0; j < clubsInGroup.Length; j++)
                 {
