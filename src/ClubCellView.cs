@@ -9,7 +9,7 @@ public class ClubCellView : EnhancedScrollerCellView
     public TextMeshProUGUI clubNameText;
     public PhotoShootRequester photoForShirt;
     public Image background;
-    string clubID;
+    string clubName;
 
     TeamSelectScrollerController teamSelectScrollerController;
     Franchise clubInfo;
@@ -25,8 +25,8 @@ public class ClubCellView : EnhancedScrollerCellView
         buttonSelectClub.ButtonClick = () => { SelectClub(); };
         background.sprite = ConfigManager.Instance.colorConfig.buttonGreen;
         clubInfo = data.clubInfo;
-        clubID = data.clubName;
-        clubNameText.text = clubID;
+        clubName = data.clubName;
+        clubNameText.text = clubName;
         teamSelectScrollerController = teamSelectScrollerControllerSent;
         // The shirt photo comes from the club's kit, not from the name shown.
         photoForShirt.SetTexture(clubInfo.kit, true);
