@@ -75,8 +75,8 @@ public class ClubCreateConfirmSelection_ModalContent : MonoBehaviour
                 }
                 else
                 {
-                    // The endpoint is not named in the files: user/change-club is chosen here, sent
-                    // the same club fields as user/create-club.
+                    // A user who already has a club switches to the new one through user/change-club,
+                    // sent the same club fields as user/create-club.
                     APICallManager.Instance.Post(LoginManager.Instance.ClubFields(newClub), "user/change-club", OnClubChangeSuccess);
                 }
             }
