@@ -86,8 +86,8 @@ public class ClubHistory_Slide : Slide
     {
         base.OnEnable();
         // Everything starts invisible so that stale values from the last club never flash before
-        // the new data arrives. clubHistoryCanvas is reset here, but it is not faded back in by
-        // the code shown.
+        // the new data arrives. clubHistoryCanvas is reset here, but nothing in this slide fades it
+        // back in.
         clubHistoryCanvas.alpha = 0f;
 
         foreach (var fade in fadeParents)
