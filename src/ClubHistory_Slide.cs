@@ -405,7 +405,7 @@ public class ClubHistory_Slide : Slide
     private void SetupOwnHistoryLayout()
     {
         // The own-club layout fits without scrolling, so the scroll rect is turned off. Nothing
-        // shown turns it back on when another club is viewed later.
+        // in this slide turns it back on when another club is viewed later.
         GetComponent<Pro11ScrollRect>().enabled = false;
 
         achObj.SetActive(false);
