@@ -313,8 +313,8 @@ public class ClubSettings_Slide : Slide
             }
             else
             {
-                // A missing country price disables country editing. Nothing shown resets this
-                // flag, so it stays set for the life of this instance.
+                // A missing country price disables country editing. Nothing in this slide resets
+                // this flag, so it stays set for the life of this instance.
                 _countrySetNotAllowed = true;
             }
 
