@@ -507,11 +507,11 @@ public class ClubMain_Slide : Slide
 					// A friend_info token means the two users are already friends.
 					// _isFacebookFriend is only refreshed here, so otherwise it keeps its previous
 					// value.
-					JToken temp2 = data["data"]["friend_info"];
-					if(JsonUtilityFunctions.CheckIfJTokenExists(temp2))
+					JToken friendInfo = data["data"]["friend_info"];
+					if(JsonUtilityFunctions.CheckIfJTokenExists(friendInfo))
 					{
 						isAlreadyFriends = true;
-						_isFacebookFriend = temp2["is_facebook_friend"].ToObject<int>();
+						_isFacebookFriend = friendInfo["is_facebook_friend"].ToObject<int>();
 					}
 					else
 					{
