@@ -267,8 +267,8 @@ public class ClubMain_Slide : Slide
 		// plays only after an add, not after a removal.
 		if(!isAlreadyFriends)
 		{
-			int amount = 1; float spread = 1.0f;
-			ParticleSpawner.StaticSpawner( buttonAddFriend.transform, PageManager.Instance.burgerMenu.exclamationMark.transform, ParticleSpawner.ParticleType.Friend, amount, spread, ParticleSpawner.EffectType.Flash, true);
+			int amount = 1; float timeToMoveToTarget = 1.0f;
+			ParticleSpawner.StaticSpawner( buttonAddFriend.transform, PageManager.Instance.burgerMenu.exclamationMark.transform, ParticleSpawner.ParticleType.Friend, amount, timeToMoveToTarget, ParticleSpawner.EffectType.Flash, true);
 		}
 		// Reloads the club so the friend button label and colour come from the server's new state.
 		LoadData();
