@@ -76,16 +76,16 @@ public class ClubManagerRanking_Slide : Slide
 
         // The scroller reports a negative id for its load-more cell and a club id for real rows;
         // int.Parse throws if the id is not numeric.
-        fanClubManagerRanksScrollerController.OnCellClick = (string userId) =>
+        fanClubManagerRanksScrollerController.OnCellClick = (string clubId) =>
         {
-            int convID = int.Parse(userId);
+            int convID = int.Parse(clubId);
             if(convID < 0)
             {
                 LoadNextPage();
             }
             else
             {
-                CellPressed(userId);
+                CellPressed(clubId);
             }
         };
 

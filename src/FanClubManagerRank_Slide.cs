@@ -47,12 +47,12 @@ public class FanClubManagerRank_Slide : Slide
     {
         // "-1" from the show-more cell loads the next page. Any other value is a club id and opens
         // that club's page.
-        fanClubManagerRanksScrollerController.OnCellClick = (userId) =>
+        fanClubManagerRanksScrollerController.OnCellClick = (clubId) =>
         {
-            if (int.Parse(userId) < 0)
+            if (int.Parse(clubId) < 0)
                 LoadNextPage();
             else
-                CellPressed(userId);
+                CellPressed(clubId);
         };
 
         LoadData();
