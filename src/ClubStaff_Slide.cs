@@ -84,7 +84,7 @@ public class ClubStaff_Slide : Slide
 
 	private bool hireMode;
 
-	private int staffToHireType;
+	private int hireSlotIndex;
 
 	public Image hiredStaffImage;
 
@@ -957,7 +957,7 @@ public class ClubStaff_Slide : Slide
 	{
 		hiredStaffImage.sprite = hireLeftAndRight[leftOrRight].staffImage.sprite;
 		hiredStaffImage.transform.position = hireLeftAndRight[leftOrRight].staffImage.transform.position;
-		staffToHireType = leftOrRight;
+		hireSlotIndex = leftOrRight;
 		if (hireLeftAndRight[0].gameObject.activeSelf)
 		{
 			hireLeftAndRight[0].hireButton.gameObject.SetActive(value: false);
@@ -986,7 +986,7 @@ public class ClubStaff_Slide : Slide
 				TutorialProgress.MarkEventAsCompleted(TutorialEvent.FIRST_STAFF_HIRE);
 			}
 			List<int> list = DataManager.Instance.AVAILABLEPERSONNEL;
-			list.Add(hireLeftAndRight[staffToHireType].typeOfStaff);
+			list.Add(hireLeftAndRight[hireSlotIndex].typeOfStaff);
 			DataManager.Instance.SetAvailablePersonnel(list);
 			personnelCount = DataManager.Instance.AVAILABLEPERSONNEL.Count;
 			LeanTween.delayedCall(0f, delegate
@@ -1010,19 +1010,19 @@ public class ClubStaff_Slide : Slide
 			};
 			LeanTween.delayedCall(0.6f, delegate
 			{
-				staffGameObjects[hireLeftAndRight[staffToHireType].internalNumber].transform.SetSiblingIndex(staffObjHolder.transform.childCount - 3);
+				staffGameObjects[hireLeftAndRight[hireSlotIndex].internalNumber].transform.SetSiblingIndex(staffObjHolder.transform.childCount - 3);
 				LeanTween.alphaCanvas(hireLeftAndRight[0].gameObject.GetComponent<CanvasGroup>(), 0f, 0.25f).setEase(LeanTweenType.easeOutCubic);
 				LeanTween.alphaCanvas(hireLeftAndRight[1].gameObject.GetComponent<CanvasGroup>(), 0f, 0.25f).setEase(LeanTweenType.easeOutCubic);
-				hiredStaffImage.transform.position = hireLeftAndRight[staffToHireType].transform.position;
+				hiredStaffImage.transform.position = hireLeftAndRight[hireSlotIndex].transform.position;
 				LeanTween.alphaCanvas(hiredStaffImage.GetComponent<CanvasGroup>(), 1f, 0.25f).setEase(LeanTweenType.easeOutCubic);
 				LeanTween.scale(hiredStaffImage.gameObject, Vector3.one * 0.15f, 0.8f).setEase(LeanTweenType.easeOutCubic);
-				staffGameObjects[hireLeftAndRight[staffToHireType].internalNumber].transform.localScale = Vector3.zero;
-				staffGameObjects[hireLeftAndRight[staffToHireType].internalNumber].SetActive(value: true);
+				staffGameObjects[hireLeftAndRight[hireSlotIndex].internalNumber].transform.localScale = Vector3.zero;
+				staffGameObjects[hireLeftAndRight[hireSlotIndex].internalNumber].SetActive(value: true);
 				LeanTween.move(hiredStaffImage.gameObject, tempHirePosObj.transform.position, 0.8f).setEase(LeanTweenType.easeOutCubic).onComplete = delegate
 				{
 					tempHirePosObj.SetActive(value: false);
 					hiredStaffImage.gameObject.SetActive(value: false);
-					LeanTween.scale(staffGameObjects[hireLeftAndRight[staffToHireType].internalNumber], Vector3.one, 0.6f).setEase(LeanTweenType.easeOutBounce).onComplete = delegate
+					LeanTween.scale(staffGameObjects[hireLeftAndRight[hireSlotIndex].internalNumber], Vector3.one, 0.6f).setEase(LeanTweenType.easeOutBounce).onComplete = delegate
 					{
 						hireMode = false;
 						testUnlockBool = false;
