@@ -286,10 +286,10 @@ public class ClubStaff_Slide : Slide
 		resetToFreshVisuals = resetToFresh;
 		PageManager.ShowLoadingOverlay();
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		long @long = PageManager.Instance.GetPageOptions().GetLong("club_id");
-		if (@long != 0L)
+		long clubId = PageManager.Instance.GetPageOptions().GetLong("club_id");
+		if (clubId != 0L)
 		{
-			dictionary["club_id"] = @long + string.Empty;
+			dictionary["club_id"] = clubId + string.Empty;
 		}
 		else
 		{
