@@ -309,8 +309,7 @@ public class ClubStaff_Slide : Slide
 		{
 			pData.Clear();
 			personnelData = Club.ClubFromToken(data["data"]);
-			JToken jToken = data["data"]["personnel"];
-			JToken[] array = jToken.ToObject<JToken[]>();
+			JToken[] personnelTokens = data["data"]["personnel"].ToObject<JToken[]>();
 			if (JsonUtilityFunctions.CheckIfJTokenExists(data["data"]["reset_cost"]))
 			{
 				resetStaffPriceExists = true;
@@ -321,7 +320,7 @@ public class ClubStaff_Slide : Slide
 				resetStaffPriceExists = false;
 				resetStaffPrice = 1900;
 			}
-			foreach (JObject personnelToken in array)
+			foreach (JObject personnelToken in personnelTokens)
 			{
 				PersonnelDataClass personnelDataClass = new PersonnelDataClass();
 				PersonnelObject personnelObject = PersonnelObject.CreateFromJObject(personnelToken);
