@@ -359,23 +359,23 @@ public class ClubStaff_Slide : Slide
 			}
 			if (JsonUtilityFunctions.CheckIfJTokenExists(data["data"]["unlock"]))
 			{
-				JToken jToken2 = data["data"]["unlock"];
-				if (JsonUtilityFunctions.CheckIfJTokenExists(jToken2["unlocked_personnel"]))
+				JToken unlockData = data["data"]["unlock"];
+				if (JsonUtilityFunctions.CheckIfJTokenExists(unlockData["unlocked_personnel"]))
 				{
-					List<int> list = jToken2["unlocked_personnel"].ToObject<List<int>>();
+					List<int> list = unlockData["unlocked_personnel"].ToObject<List<int>>();
 					DataManager.Instance.SetAvailablePersonnel(list);
 					personnelCount = DataManager.Instance.AVAILABLEPERSONNEL.Count;
 				}
 				if (DataManager.Instance.AVAILABLEPERSONNEL.Count < 8)
 				{
-					if (JsonUtilityFunctions.CheckIfJTokenExists(jToken2["to_next_personnel"]))
+					if (JsonUtilityFunctions.CheckIfJTokenExists(unlockData["to_next_personnel"]))
 					{
 						unlockTimerSet = true;
-						unlockTimeLeft = jToken2["to_next_personnel"].ToObject<long>();
+						unlockTimeLeft = unlockData["to_next_personnel"].ToObject<long>();
 					}
-					if (unlockTimerSet && unlockTimeLeft <= 0 && JsonUtilityFunctions.CheckIfJTokenExists(jToken2["available"]) && jToken2["available"].HasValues)
+					if (unlockTimerSet && unlockTimeLeft <= 0 && JsonUtilityFunctions.CheckIfJTokenExists(unlockData["available"]) && unlockData["available"].HasValues)
 					{
-						int[] possibleHires = jToken2["available"].ToObject<int[]>();
+						int[] possibleHires = unlockData["available"].ToObject<int[]>();
 						HireModeOn(possibleHires);
 					}
 				}
