@@ -441,12 +441,12 @@ public class ClubStaff_Slide : Slide
 			resetStaffButton.gameObject.SetActive(value: false);
 		}
 		infoPanelDefault.SetActive(value: true);
-		float num = personnelData.manager_level.next.xp - personnelData.manager_level.xp;
+		float xpLeft = personnelData.manager_level.next.xp - personnelData.manager_level.xp;
 		levelUpReady.SetActive(value: false);
 		boosterCounterObject.SetActive(value: false);
 		levelUpNOTReady.SetActive(value: true);
 		remainingXpString = ScriptLocalization.Get("Staff/StaffBooster/XP Left For Next Boost");
-		remainingXpString = remainingXpString.Replace("[xp]", num + " <sprite=13>");
+		remainingXpString = remainingXpString.Replace("[xp]", xpLeft + " <sprite=13>");
 		remainingXpLabel.text = remainingXpString;
 		currentXPLabel.text = personnelData.manager_level.xp - personnelData.manager_level.current.xp + " / " + (personnelData.manager_level.next.xp - personnelData.manager_level.current.xp) + string.Empty;
 		managerLevel.text = ScriptLocalization.Get("Clubs/Experience Level") + ": " + personnelData.manager_level.current.level + string.Empty;
