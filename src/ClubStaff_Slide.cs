@@ -660,69 +660,69 @@ public class ClubStaff_Slide : Slide
 	private void UpdatePerkDescriptionLabels()
 	{
 		string text = string.Empty;
-		string text2 = string.Empty;
-		string text3 = string.Empty;
+		string laterPerkTemplate = string.Empty;
+		string amountPlaceholder = string.Empty;
 		if (staffMembers[currentStaffID].type == 1)
 		{
 			text = ScriptLocalization.Get("Staff/StaffBooster/Improved sponsor first");
-			text2 = ScriptLocalization.Get("Staff/StaffBooster/Improved sponsor 2-7");
-			text3 = "[amount]";
+			laterPerkTemplate = ScriptLocalization.Get("Staff/StaffBooster/Improved sponsor 2-7");
+			amountPlaceholder = "[amount]";
 		}
 		else if (staffMembers[currentStaffID].type == 2)
 		{
 			text = ScriptLocalization.Get("Staff/StaffBooster/Lower transfer prices first");
-			text2 = ScriptLocalization.Get("Staff/StaffBooster/Lower transfer prices 2-7");
-			text3 = "[amount]";
+			laterPerkTemplate = ScriptLocalization.Get("Staff/StaffBooster/Lower transfer prices 2-7");
+			amountPlaceholder = "[amount]";
 		}
 		else if (staffMembers[currentStaffID].type == 3)
 		{
 			text = ScriptLocalization.Get("Staff/StaffBooster/Lower wages first");
-			text2 = ScriptLocalization.Get("Staff/StaffBooster/Lower wages 2-7");
-			text3 = "[amount]";
+			laterPerkTemplate = ScriptLocalization.Get("Staff/StaffBooster/Lower wages 2-7");
+			amountPlaceholder = "[amount]";
 		}
 		else if (staffMembers[currentStaffID].type == 4)
 		{
 			text = ScriptLocalization.Get("Staff/StaffBooster/Improved team training first");
-			text2 = ScriptLocalization.Get("Staff/StaffBooster/Improved team training 2-7");
-			text3 = "[amount]";
+			laterPerkTemplate = ScriptLocalization.Get("Staff/StaffBooster/Improved team training 2-7");
+			amountPlaceholder = "[amount]";
 		}
 		else if (staffMembers[currentStaffID].type == 5)
 		{
 			text = ScriptLocalization.Get("Staff/StaffBooster/Chance of shorter injuries first");
-			text2 = ScriptLocalization.Get("Staff/StaffBooster/Chance of shorter injuries 2-7");
-			text3 = "[amount]";
+			laterPerkTemplate = ScriptLocalization.Get("Staff/StaffBooster/Chance of shorter injuries 2-7");
+			amountPlaceholder = "[amount]";
 		}
 		else if (staffMembers[currentStaffID].type == 6)
 		{
 			text = ScriptLocalization.Get("Staff/StaffBooster/Increased home match revenue first");
-			text2 = ScriptLocalization.Get("Staff/StaffBooster/Increased home match revenue 2-7");
-			text3 = "[amount]";
+			laterPerkTemplate = ScriptLocalization.Get("Staff/StaffBooster/Increased home match revenue 2-7");
+			amountPlaceholder = "[amount]";
 		}
 		else if (staffMembers[currentStaffID].type == 7)
 		{
 			text = ScriptLocalization.Get("Staff/StaffBooster/Higher youth potentials first");
-			text2 = ScriptLocalization.Get("Staff/StaffBooster/Higher youth potentials 2-7");
-			text3 = "[amount]";
+			laterPerkTemplate = ScriptLocalization.Get("Staff/StaffBooster/Higher youth potentials 2-7");
+			amountPlaceholder = "[amount]";
 		}
 		else if (staffMembers[currentStaffID].type == 8)
 		{
 			text = ScriptLocalization.Get("Staff/StaffBooster/credits added first");
-			text2 = ScriptLocalization.Get("Staff/StaffBooster/Additional credits added 2-7");
-			text3 = "[credits]";
-			text = text.Replace(text3, text3 + " <sprite=5>");
-			text2 = text2.Replace(text3, text3 + " <sprite=5>");
+			laterPerkTemplate = ScriptLocalization.Get("Staff/StaffBooster/Additional credits added 2-7");
+			amountPlaceholder = "[credits]";
+			text = text.Replace(amountPlaceholder, amountPlaceholder + " <sprite=5>");
+			laterPerkTemplate = laterPerkTemplate.Replace(amountPlaceholder, amountPlaceholder + " <sprite=5>");
 		}
 		for (int i = 1; i < perkDescriptionLabels.Length + 1; i++)
 		{
 			if (i == 1)
 			{
-				text = text.Replace(text3, pData[staffMembers[currentStaffID].type - 1].perkLevels[i - 1] + string.Empty);
+				text = text.Replace(amountPlaceholder, pData[staffMembers[currentStaffID].type - 1].perkLevels[i - 1] + string.Empty);
 				perkDescriptionLabels[i - 1].text = text;
 			}
 			else
 			{
-				text = text2;
-				text = text.Replace(text3, pData[staffMembers[currentStaffID].type - 1].perkLevels[i - 1] + string.Empty);
+				text = laterPerkTemplate;
+				text = text.Replace(amountPlaceholder, pData[staffMembers[currentStaffID].type - 1].perkLevels[i - 1] + string.Empty);
 				perkDescriptionLabels[i - 1].text = text;
 			}
 		}
