@@ -749,9 +749,9 @@ public class ClubStaff_Slide : Slide
 		{
 			buttonLevelUp.gameObject.SetActive(value: false);
 		}
-		int num = staffMembers[currentStaffID].level + 2;
+		int nextLevel = staffMembers[currentStaffID].level + 2;
 		buttonLevelUp.labelText.text = ScriptLocalization.Get("Staff/StaffBooster/Unlock level [level]") + " ";
-		buttonLevelUp.labelText.text = buttonLevelUp.labelText.text.Replace("[level]", num + string.Empty);
+		buttonLevelUp.labelText.text = buttonLevelUp.labelText.text.Replace("[level]", nextLevel + string.Empty);
 	}
 
 	private void UpdatePerkIcons()
