@@ -756,20 +756,17 @@ public class ClubStaff_Slide : Slide
 
 	private void UpdatePerkIcons()
 	{
-		GameObject[] array = perkIconsUnlocked;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject icon in perkIconsUnlocked)
 		{
-			gameObject.SetActive(value: false);
+			icon.SetActive(value: false);
 		}
-		GameObject[] array2 = perkIconsLocked;
-		foreach (GameObject gameObject2 in array2)
+		foreach (GameObject icon in perkIconsLocked)
 		{
-			gameObject2.SetActive(value: false);
+			icon.SetActive(value: false);
 		}
-		GameObject[] array3 = upgradeIcon;
-		foreach (GameObject gameObject3 in array3)
+		foreach (GameObject icon in upgradeIcon)
 		{
-			gameObject3.SetActive(value: false);
+			icon.SetActive(value: false);
 		}
 		for (int j = 0; j < perkIconsLocked.Length; j++)
 		{
@@ -798,8 +795,7 @@ public class ClubStaff_Slide : Slide
 
 	private void AnimateInfoWindow()
 	{
-		CanvasGroup[] array = perkIconCanvases;
-		foreach (CanvasGroup canvasGroup in array)
+		foreach (CanvasGroup canvasGroup in perkIconCanvases)
 		{
 			canvasGroup.alpha = 0f;
 		}
