@@ -813,11 +813,11 @@ public class ClubStaff_Slide : Slide
 		if (!increaseLevelPressed)
 		{
 			increaseLevelPressed = true;
-			Dictionary<string, string> params2 = new Dictionary<string, string>
+			Dictionary<string, string> parameters = new Dictionary<string, string>
 			{
 				["personnel_type"] = staffType + string.Empty
 			};
-			APICallManager.Instance.Post(params2, "club/add-booster", UpgradeSuccess, OnUpgradeFail);
+			APICallManager.Instance.Post(parameters, "club/add-booster", UpgradeSuccess, OnUpgradeFail);
 		}
 	}
 
@@ -964,11 +964,11 @@ public class ClubStaff_Slide : Slide
 		tempHirePosObj.SetActive(value: true);
 		staffListLayoutGroup.enabled = false;
 		staffListLayoutGroup.enabled = true;
-		Dictionary<string, string> params2 = new Dictionary<string, string>
+		Dictionary<string, string> parameters = new Dictionary<string, string>
 		{
 			["type"] = typeToHire + string.Empty
 		};
-		APICallManager.Instance.Post(params2, "personnel/hire-personnel", HireSuccess);
+		APICallManager.Instance.Post(parameters, "personnel/hire-personnel", HireSuccess);
 	}
 
 	private void HireSuccess(JObject data)
