@@ -879,21 +879,21 @@ public class ClubStaff_Slide : Slide
 		buttonYouth.IsInteractable = false;
 		for (int i = 0; i < possibleHires.Length; i++)
 		{
-			int num = possibleHires[i] - 1;
-			hireLeftAndRight[i].internalNumber = num;
-			if (num == 7)
+			int staffIndex = possibleHires[i] - 1;
+			hireLeftAndRight[i].internalNumber = staffIndex;
+			if (staffIndex == 7)
 			{
-				num = 6;
+				staffIndex = 6;
 			}
-			else if (num == 6)
+			else if (staffIndex == 6)
 			{
-				num = 7;
+				staffIndex = 7;
 			}
 			hireLeftAndRight[i].gameObject.SetActive(value: true);
 			hireLeftAndRight[i].hireButton.gameObject.SetActive(value: true);
-			hireLeftAndRight[i].title.text = staffMembers[num].title;
-			hireLeftAndRight[i].staffImage.sprite = staffPics[staffMembers[num].id];
-			hireLeftAndRight[i].typeOfStaff = staffMembers[num].type;
+			hireLeftAndRight[i].title.text = staffMembers[staffIndex].title;
+			hireLeftAndRight[i].staffImage.sprite = staffPics[staffMembers[staffIndex].id];
+			hireLeftAndRight[i].typeOfStaff = staffMembers[staffIndex].type;
 			hireLeftAndRight[i].boost.text = BoostDescription(hireLeftAndRight[i].typeOfStaff);
 			hireLeftAndRight[i].gameObject.GetComponent<CanvasGroup>().alpha = 1f;
 		}
