@@ -111,9 +111,9 @@ public class ClubStats_CellView : EnhancedScrollerCellView {
         pointsText.text = data.points + string.Empty;
         placementText.text = data.placement + string.Empty;
 
-        // seasonCount holds the first entry's season, so a row counts as current when its season
+        // latestSeason holds the first entry's season, so a row counts as current when its season
         // equals that of the first listed entry.
-        if (data.season == data.seasonCount) {
+        if (data.season == data.latestSeason) {
             isCurrentSeason = true;
         } else {
             isCurrentSeason = false;
@@ -324,7 +324,7 @@ public class ClubStats_ScrollerContoller : MonoBehaviour, IEnhancedScrollerDeleg
                     data_cell.clRank = stats["cl"].ToObject<int>();
                     // Every row stores the first entry's season as the reference for which row is
                     // the current season.
-                    data_cell.seasonCount = all_stats[0]["season"].ToObject<int>();
+                    data_cell.latestSeason = all_stats[0]["season"].ToObject<int>();
                     if (JsonUtilityFunctions.CheckIfJTokenExists(stats["cup_round"])) {
                         data_cell.cupRound = stats["cup_round"].ToObject<string>();
                     }

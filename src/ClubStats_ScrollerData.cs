@@ -23,5 +23,5 @@ public class ClubStats_ScrollerData  {
     /// <summary>
     /// Season of the first entry in the response, used to spot the current season.
     /// </summary>
-    public int seasonCount;
+    public int latestSeason;
 }
