@@ -71,26 +71,22 @@ public class ClubPlayersCellView : EnhancedScrollerCellView
         int[] skills;
         if (!data.isAKeeper)
         {
-            int defenceSkill = data.defenceSkill;
-            int midSkill = data.midSkill;
-            int attackSkill = data.attackSkill;
             skills = new int[]
             {
-                attackSkill,
-                midSkill,
-                defenceSkill,
+                data.attackSkill,
+                data.midSkill,
+                data.defenceSkill,
                 0
             };
         }
         else
         {
-            int keeperSkill = data.keeperSkill;
             skills = new int[]
             {
                 0,
                 0,
                 0,
-                keeperSkill
+                data.keeperSkill
             };
         }
         SkillCircleSetup.SetSkillCirclesFixed(skills, this.defenseCircle, this.midCircle, this.attackCircle, this.keeperCircle, SkillCircleConfig.SkillCircleType.PLAYER, true, 0f);
