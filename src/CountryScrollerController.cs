@@ -92,8 +92,7 @@ public class TeamSelectScrollerController : MonoBehaviour, IEnhancedScrollerDele
         // A country with no clubs leaves the club list as it was.
         if (clubsByCountry.ContainsKey(CountryId))
         {
-            List<Franchise> placeToSend = clubsByCountry[CountryId];
-            ClubScrollerFiller.FillScrollerClub(placeToSend, ConfigManager.Instance.flagConfig.GetFlagSprite(CountryId));
+            ClubScrollerFiller.FillScrollerClub(clubsByCountry[CountryId], ConfigManager.Instance.flagConfig.GetFlagSprite(CountryId));
         }
     }
 
