@@ -72,8 +72,7 @@ public class Countup : MonoBehaviour
 
         if (_timeText != null)
         {
-            var sec = _timeGoneBy;
-            _timeText.text = SecondsToTimeString(sec);
+            _timeText.text = SecondsToTimeString(_timeGoneBy);
         }
     }
 
