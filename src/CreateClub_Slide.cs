@@ -302,12 +302,12 @@ public class CreateClub_Slide : Slide
                 // The reveal runs only on the first visit; later visits set the text at once.
                 if (!stepS[0])
                 {
-                    SetupTextLabel(I2.Loc.ScriptLocalization.Get("Staff/intro_text1").Replace("[gametitle]", "Pro 11"), OnTextLableFinish);
+                    SetupTextLabel(I2.Loc.ScriptLocalization.Get("Staff/intro_text1").Replace("[gametitle]", Config.GAME_NAME), OnTextLableFinish);
 
                 }
                 else
                 {
-                    bubbleText.text = I2.Loc.ScriptLocalization.Get("Staff/intro_text1").Replace("[gametitle]", "Pro 11");
+                    bubbleText.text = I2.Loc.ScriptLocalization.Get("Staff/intro_text1").Replace("[gametitle]", Config.GAME_NAME);
                 }
                 // Step 0 is left by the start button, so Next and Back are hidden here.
                 nextObject.gameObject.SetActive(false);
