@@ -15,7 +15,7 @@ public class ExitApp_ModalContent : MonoBehaviour {
     {
         // Fills the [game] placeholder in the text set in the inspector. After the first call the
         // placeholder is gone, so later calls change nothing.
-        textLabel.text = textLabel.text.Replace("[game]", "Pro 11");
+        textLabel.text = textLabel.text.Replace("[game]", Config.GAME_NAME);
 
         exitBtn.ButtonClick = delegate
         {
