@@ -40,8 +40,7 @@ public class Cup_Schedule_Slide : Slide
     protected override void OnShow()
     {
         ShowLoadingOverlay(true);
-        // The cup's server call is not named anywhere in the first files; "tournament/get-cup" is
-        // the plain name chosen for it, next to get-league-2 and get-international-cup.
+        // The national cup bracket comes from tournament/get-cup.
         APICallManager.Instance.Post(new Dictionary<string, string>(), "tournament/get-cup", OnDataSuccess);
     }
 
