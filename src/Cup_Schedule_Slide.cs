@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Cup bracket slide. It loads the national cup, fills one KnockOutScroller column per round
-/// (each column a CupScheduleScrollerController) and keeps one rendered kit preview per franchise,
+/// (each column a CupScheduleScrollerController) and keeps one rendered kit preview per club,
 /// which the bracket's match cells (CupScheduleMatchCellView) copy onto their shirts.
 /// </summary>
 public class Cup_Schedule_Slide : Slide
@@ -25,7 +25,7 @@ public class Cup_Schedule_Slide : Slide
     public PhotoShootRequester[] renderFarm;
 
     /// <summary>
-    /// Rendered shirt per franchise id. Its texture can still be empty while the render runs, so
+    /// Rendered shirt per club id. Its texture can still be empty while the render runs, so
     /// the cells keep checking it.
     /// </summary>
     public Dictionary<long, RawImage> renderedShirts = new Dictionary<long, RawImage>();
@@ -88,18 +88,18 @@ public class Cup_Schedule_Slide : Slide
     }
 
     /// <summary>
-    /// Renders a franchise's kit once; a repeated id keeps its first preview. When every render
+    /// Renders a club's kit once; a repeated id keeps its first preview. When every render
     /// slot is taken, the club is left without a cached shirt.
     /// </summary>
-    public void RenderShirt(long franchiseID, ClubKit clubKit)
+    public void RenderShirt(long clubId, ClubKit clubKit)
     {
-        if (renderedShirts.ContainsKey(franchiseID) || renderFarm == null || renderShirtIndexer >= renderFarm.Length)
+        if (renderedShirts.ContainsKey(clubId) || renderFarm == null || renderShirtIndexer >= renderFarm.Length)
         {
             return;
         }
 
         renderFarm[renderShirtIndexer].SetTexture(clubKit, true);
-        renderedShirts.Add(franchiseID, renderFarm[renderShirtIndexer].rawImage);
+        renderedShirts.Add(clubId, renderFarm[renderShirtIndexer].rawImage);
         renderShirtIndexer++;
     }
 }
