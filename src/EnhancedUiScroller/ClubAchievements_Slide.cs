@@ -25,7 +25,6 @@ namespace EnhancedUiScroller
             ShowLoadingOverlay();
             Dictionary<string, string> data = new Dictionary<string, string>();
             data["club_id"] = PageManager.Instance.GetPageOptions().GetLong("club_id", 0) + string.Empty;
-            // The endpoint is not named in the files: club/get-achievements is chosen here.
             APICallManager.Instance.Post(data, "club/get-achievements", OnDataSuccess);
         }
 
