@@ -91,7 +91,7 @@ public class BonusPack
                 // and not yet done. Show checks SAVEDPLAYER against this later.
                 if (TutorialProgress.IsEventCompleted(TutorialEvent.RETENTION_DAY1_ISON) && !TutorialProgress.IsEventCompleted(TutorialEvent.RETENTION_DAY1_ISDONE)) 
                 {
-                    DataManager.Instance.SetSavedPlayerId(obj.player);
+                    DataManager.Instance.SetSavedPlayer(obj.player);
                 }
                 obj.type = Type.PLAYER;
             }

@@ -712,7 +712,7 @@ public class DataManager : MonoBehaviour
         get { return _savedPlayer; }
     }
 
-    public void SetSavedPlayerId(Player player)
+    public void SetSavedPlayer(Player player)
     {
         _savedPlayer = player;
     }
