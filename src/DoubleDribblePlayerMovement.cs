@@ -11,14 +11,14 @@ public class DoubleDribblePlayerMovement : MonoBehaviour
     public bool Lerping;
     public Vector3 CurrentPos;
     /// <summary>
-    /// This is the x offset for the next lane switch, not a y value. Its sign flips after each
+    /// The x offset for the next lane switch. Its sign flips after each
     /// switch, so -3.02 moves from x 1.51 to x -1.51, and the next switch moves back.
     /// </summary>
-    float LaneYPos = -3.02f;
+    float laneSwitchOffsetX = -3.02f;
     float howLongItTakesToSwitchLane = 0.2f;
 
     /// <summary>
-    /// Sign for the lean during a switch. It flips together with LaneYPos so the lean always faces
+    /// Sign for the lean during a switch. It flips together with laneSwitchOffsetX so the lean always faces
     /// the direction of travel.
     /// </summary>
     float rotationDirection = 1;
@@ -63,7 +63,7 @@ public class DoubleDribblePlayerMovement : MonoBehaviour
         // Restores lane 0 at x 1.51. The offset and lean sign are reset to match, or the next
         // switch would go the wrong way.
         transform.position = new Vector3(1.51f, 0, 8.31f);
-        LaneYPos = -3.02f;
+        laneSwitchOffsetX = -3.02f;
         rotationDirection = 1;
         currentlane = 0;
     }
@@ -153,7 +153,7 @@ public class DoubleDribblePlayerMovement : MonoBehaviour
             CurrentPos = transform.position;
             // Moves x by the signed offset. Calling this again mid-switch adds the offset to the
             // current spot, not to the lane spot.
-            LeanTween.moveLocal(this.gameObject, new Vector3(CurrentPos.x + LaneYPos, 0, 8), howLongItTakesToSwitchLane).setEase(LeanTweenType.easeOutQuad).onComplete = () =>
+            LeanTween.moveLocal(this.gameObject, new Vector3(CurrentPos.x + laneSwitchOffsetX, 0, 8), howLongItTakesToSwitchLane).setEase(LeanTweenType.easeOutQuad).onComplete = () =>
             {
                 LerpDone();
             };
@@ -194,7 +194,7 @@ public class DoubleDribblePlayerMovement : MonoBehaviour
         {
             Lerping = false;
             rotationDirection *= -1;
-            LaneYPos *= -1;
+            laneSwitchOffsetX *= -1;
             thisPlayerModel.PlayerAnimPose("MG_run_loop");
         }
     }
