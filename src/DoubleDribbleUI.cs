@@ -88,7 +88,7 @@ public class DoubleDribbleUI : Slide, IPointerDownHandler
     float enemySpawnDelay;
     public float gameTimerModifier = 1f;
 
-    public const float DRAG_THRESHOLD_PERCENT = 1.25f;
+    public const float BASE_SPAWN_DELAY = 1.25f;
     public string[] praiseArray;
     private int tabCount;
     public int tabCountPerPoint;
@@ -256,9 +256,9 @@ public class DoubleDribbleUI : Slide, IPointerDownHandler
         // added.
         for (int i = 1; i < totalEnemiesToSpawn; i++)
         {
-            float temp = DRAG_THRESHOLD_PERCENT + UnityEngine.Random.Range(-0.6f, 0.4f);
-            SpawnTimers.Add(temp);
-            timeGameWillLast += temp;
+            float spawnDelay = BASE_SPAWN_DELAY + UnityEngine.Random.Range(-0.6f, 0.4f);
+            SpawnTimers.Add(spawnDelay);
+            timeGameWillLast += spawnDelay;
         }
         // The zero pads SpawnTimers to totalEnemiesToSpawn entries, because Update reads
         // SpawnTimers[enemySpawnCounter] for every spawn, including the last one. Dropping it
