@@ -404,7 +404,7 @@ public class DoubleDribbleUI : Slide, IPointerDownHandler
     {
         ParticleSystem.EmitParams emitParams = new ParticleSystem.EmitParams();
         Color color = Color.Lerp(startColor, endColor, intensity);
-        color.a = (float)multiplier;
+        color.a = multiplier;
         emitParams.startColor = color;
         return emitParams;
     }
@@ -916,7 +916,7 @@ public class DoubleDribbleUI : Slide, IPointerDownHandler
             }
             else
             {
-                overlay.GetComponent<StatOverlayScript>().StartOverlay((float)gameScoreCalc);
+                overlay.GetComponent<StatOverlayScript>().StartOverlay(gameScoreCalc);
             }
         }
 
