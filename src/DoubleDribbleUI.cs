@@ -736,34 +736,34 @@ public class DoubleDribbleUI : Slide, IPointerDownHandler
         string textForPromotion;
         string textForBonus;
 
-        int intToConvert = (int)gameScoreCalc;
-        if (intToConvert > 120)
+        int clampedScore = (int)gameScoreCalc;
+        if (clampedScore > 120)
         {
-            intToConvert = 120;
+            clampedScore = 120;
         }
-        else if (intToConvert < 100)
+        else if (clampedScore < 100)
         {
-            intToConvert = 100;
+            clampedScore = 100;
         }
-        gameScoreCalc = intToConvert;
+        gameScoreCalc = clampedScore;
 
-        if (intToConvert <= 100)
+        if (clampedScore <= 100)
         {
             textForPromotion = I2.Loc.ScriptLocalization.Get("Players/Training/MiniGame/More Practice Needed");
         }
-        else if (intToConvert <= 107)
+        else if (clampedScore <= 107)
         {
             textForPromotion = I2.Loc.ScriptLocalization.Get("Players/Training/MiniGame/Decent Skills");
         }
-        else if (intToConvert <= 113)
+        else if (clampedScore <= 113)
         {
             textForPromotion = I2.Loc.ScriptLocalization.Get("Players/Training/MiniGame/Nice Run");
         }
-        else if (intToConvert <= 117)
+        else if (clampedScore <= 117)
         {
             textForPromotion = I2.Loc.ScriptLocalization.Get("Players/Training/MiniGame/Great Flair");
         }
-        else if (intToConvert <= 119)
+        else if (clampedScore <= 119)
         {
             textForPromotion = I2.Loc.ScriptLocalization.Get("Players/Training/MiniGame/Amazing Skills");
         }
@@ -772,7 +772,7 @@ public class DoubleDribbleUI : Slide, IPointerDownHandler
             textForPromotion = I2.Loc.ScriptLocalization.Get("Players/Training/MiniGame/World Class");
         }
 
-        if (intToConvert <= 100)
+        if (clampedScore <= 100)
         {
             textForBonus = I2.Loc.ScriptLocalization.Get("Matches/MotivationalSpeech/No Boost"); // "+0%";
         }
@@ -780,8 +780,7 @@ public class DoubleDribbleUI : Slide, IPointerDownHandler
         {
             // The bonus percent is the clamped score minus 100, so 115 shows "+15%". The same 100
             // to 120 value is sent to the server as "minigame".
-            intToConvert = intToConvert - 100;
-            textForBonus = "+" + intToConvert + "%";
+            textForBonus = "+" + (clampedScore - 100) + "%";
         }
 
         SpawnTextBox(endTextBoxHolder, textForPromotion, 1.25f, textForBonus, true);
