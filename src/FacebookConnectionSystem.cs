@@ -192,20 +192,20 @@ public class FacebookConnectionSystem
     {
         if (JsonUtilityFunctions.CheckIfJTokenExists(data["data"]) && JsonUtilityFunctions.CheckIfJTokenExists(data["data"]["double_clubs"]))
         {
-            var jObject = data["data"]["double_clubs"];
-            var newo = jObject["new"];
-            var old = jObject["old"];
-            if (JsonUtilityFunctions.CheckIfJTokenExists(newo) && JsonUtilityFunctions.CheckIfJTokenExists(old))
+            var doubleClubs = data["data"]["double_clubs"];
+            var newClub = doubleClubs["new"];
+            var oldClub = doubleClubs["old"];
+            if (JsonUtilityFunctions.CheckIfJTokenExists(newClub) && JsonUtilityFunctions.CheckIfJTokenExists(oldClub))
             {
                 // The popup is labelled "Facebook" when signed in there, otherwise with the Google
                 // Play user name.
                 if (DataManager.Instance.FacebookIsLoggedIn)
                 {
-                    ConfigManager.Instance.modalConfig.PopSelectClub(jObject, "Facebook", DataManager.Instance.FacebookIsLoggedIn);
+                    ConfigManager.Instance.modalConfig.PopSelectClub(doubleClubs, "Facebook", DataManager.Instance.FacebookIsLoggedIn);
                 }
                 else
                 {
-                    ConfigManager.Instance.modalConfig.PopSelectClub(jObject, DraroLin.GooglePlayGames.Instance.GetUserName(), DataManager.Instance.FacebookIsLoggedIn);
+                    ConfigManager.Instance.modalConfig.PopSelectClub(doubleClubs, DraroLin.GooglePlayGames.Instance.GetUserName(), DataManager.Instance.FacebookIsLoggedIn);
                 }
                 // The loading overlay is hidden on every path.
                 PageManager.HideLoadingOverlay();
