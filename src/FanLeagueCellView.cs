@@ -62,10 +62,10 @@ public class FanLeagueCellView : EnhancedUI.EnhancedScroller.EnhancedScrollerCel
         photoRequester.SetTexture(data.kitForTshirt, true);
     }
 
-    private void SetBGColor(int position, long userId, int goalCutOff)
+    private void SetBGColor(int position, long franchiseId, int goalCutOff)
     {
         // The comparison uses the franchise id, while the cup cells compare against CLUBID.
-        if (userId == DataManager.Instance.CLUBFRANCHISEID)
+        if (franchiseId == DataManager.Instance.CLUBFRANCHISEID)
         {
             clubNameLabel.color = ColorSwatches.GetTextColor(TextColorPresets.YELLOW);
         }
