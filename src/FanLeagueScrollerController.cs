@@ -23,11 +23,11 @@ public class FanLeagueScrollerController : MonoBehaviour, IEnhancedScrollerDeleg
         {
             // The data, data and standings keys must all be present. Indexing into a missing level
             // throws.
-            JToken clubInfo = data["data"]["data"]["standings"];
+            JToken standings = data["data"]["data"]["standings"];
 
-            if (Config.DEBUG) Debug.Log("clubInfo: " + clubInfo);
+            if (Config.DEBUG) Debug.Log("clubInfo: " + standings);
 
-            JToken[] arr = clubInfo.ToObject<JToken[]>();
+            JToken[] arr = standings.ToObject<JToken[]>();
 
             foreach (var element in arr)
             {
