@@ -43,30 +43,30 @@ public class FanSectionNewManagerScroller : MonoBehaviour, IEnhancedScrollerDele
     public void FillData(JObject data)
     {
         // Expects data.data.new_clubs to be an array. An empty array leaves the list empty.
-        var data2 = data["data"]["new_clubs"].ToObject<JArray>();
+        var newClubs = data["data"]["new_clubs"].ToObject<JArray>();
         listData.Clear();
         // Rows are rebuilt from scratch on every fill, and the scroll position goes back to the
         // first row.
         fanClubManagerRanksScroller.JumpToDataIndex(0);
         playerClubIsOnList = false;
-        for (var i = 0; i < data2.Count; i++)
+        for (var i = 0; i < newClubs.Count; i++)
         {
-            var tempData = new FanSectionNewManagerScrollerData();
-            Privelia.Club club = Privelia.Club.ClubFromToken(data2[i]);
-            tempData.signUpDateLong = club.created;
-            tempData.managerName = club.managerName;
+            var rowData = new FanSectionNewManagerScrollerData();
+            Privelia.Club club = Privelia.Club.ClubFromToken(newClubs[i]);
+            rowData.signUpDateLong = club.created;
+            rowData.managerName = club.managerName;
             // The inline flag here is the club's country. The separate flag image uses the
             // manager's country.
-            tempData.clubName = club.nameMed + InlineFlags.getFlag(club.country);
+            rowData.clubName = club.nameMed + InlineFlags.getFlag(club.country);
 
             // The rank comes from the response order and is 1-based. For example, the third entry
             // reads "3.  Name", with two spaces.
-            tempData.managerPosAndName = (i + 1) + ".  " + club.managerName;
-            tempData.clubId = club.id;
-            tempData.userId = club.userId;
-            tempData.countryId = club.managerCountry;
-            tempData.isOwnClub = club.isOwnClub;
-            listData.Add (tempData);
+            rowData.managerPosAndName = (i + 1) + ".  " + club.managerName;
+            rowData.clubId = club.id;
+            rowData.userId = club.userId;
+            rowData.countryId = club.managerCountry;
+            rowData.isOwnClub = club.isOwnClub;
+            listData.Add (rowData);
         }
         fanClubManagerRanksScroller.Delegate = this;
     }
