@@ -158,13 +158,13 @@ public class FanClubManagerRank_Slide : Slide
         PageManager.Instance.ReloadPage();
     }
 
-    public void SetColors(Privelia.ClubKit kitForFeels)
+    public void SetColors(Privelia.ClubKit kit)
     {
         // two_colors_1 colours the main scarf. two_colors_2 colours the secondary scarf and the
         // club name text.
-        scarfMainColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kitForFeels.two_colors_1);
-        scarfSecondaryColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kitForFeels.two_colors_2);
-        clubNameText.color = UtilityFunctions.HexToColor(kitForFeels.two_colors_2);
+        scarfMainColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kit.two_colors_1);
+        scarfSecondaryColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kit.two_colors_2);
+        clubNameText.color = UtilityFunctions.HexToColor(kit.two_colors_2);
     }
 
     private void LoadNextPage()

@@ -45,9 +45,9 @@ public class FanMenu_Slide : Slide
 	protected override void OnEnable ()
 	{
 		base.OnEnable ();
-        ClubKit kitForFeels = ClubKit.ReturnDefault();
-        if (DataManager.Instance.FRANCHISEKIT != null) kitForFeels = DataManager.Instance.FRANCHISEKIT;         
-        SetColors(kitForFeels);
+        ClubKit franchiseKit = ClubKit.ReturnDefault();
+        if (DataManager.Instance.FRANCHISEKIT != null) franchiseKit = DataManager.Instance.FRANCHISEKIT;         
+        SetColors(franchiseKit);
         frameCanvas.alpha = 0f;
         // Starts 150 units left and transparent; OnShow fades the frame in and slides it to x = 0.
         frameHolder.transform.localPosition = new Vector3 (-150, 0, 0);
@@ -67,12 +67,12 @@ public class FanMenu_Slide : Slide
 	/// <summary>
 	/// The scarf text uses the secondary colour, the same as the secondary stripe.
 	/// </summary>
-	public void SetColors(ClubKit kitForFeels)
+	public void SetColors(ClubKit kit)
 	{
 		scarfTextColor.text = DataManager.Instance.FRANCHISENAMEMED;
-		scarfMainColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kitForFeels.two_colors_1);
-		scarfSecondaryColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kitForFeels.two_colors_2);
-		scarfTextColor.color = UtilityFunctions.HexToColor(kitForFeels.two_colors_2);
+		scarfMainColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kit.two_colors_1);
+		scarfSecondaryColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kit.two_colors_2);
+		scarfTextColor.color = UtilityFunctions.HexToColor(kit.two_colors_2);
 	}
 
 	protected override void OnDisable ()

@@ -92,11 +92,11 @@ public class FanSectionNewManagers_Slide : Slide
     /// <summary>
     /// Kit colours are hex strings. The club name uses the secondary colour to match the scarf.
     /// </summary>
-    public void SetColors(Privelia.ClubKit kitForFeels)
+    public void SetColors(Privelia.ClubKit kit)
     {
-        scarfMainColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kitForFeels.two_colors_1);
-        scarfSecondaryColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kitForFeels.two_colors_2);
-        clubNameText.color = UtilityFunctions.HexToColor(kitForFeels.two_colors_2);
+        scarfMainColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kit.two_colors_1);
+        scarfSecondaryColor.GetComponent<Image>().color = UtilityFunctions.HexToColor(kit.two_colors_2);
+        clubNameText.color = UtilityFunctions.HexToColor(kit.two_colors_2);
     }
 
     void CellPressed(string clubId)

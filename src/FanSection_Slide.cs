@@ -757,10 +757,10 @@ public class FanSection_Slide : Slide {
         questAwayProgress.sizeDelta = new Vector2(awayBarSize, questAwayProgress.sizeDelta.y);
     }
 
-    void SetScarfColors(ClubKit kitForFeel)
+    void SetScarfColors(ClubKit kit)
     {
-        Color primaryColorParsed = UtilityFunctions.HexToColor(kitForFeel.two_colors_1);
-        Color secondaryColorParsed = UtilityFunctions.HexToColor(kitForFeel.two_colors_2);
+        Color primaryColorParsed = UtilityFunctions.HexToColor(kit.two_colors_1);
+        Color secondaryColorParsed = UtilityFunctions.HexToColor(kit.two_colors_2);
 
         scarfMainColor.GetComponent<Image>().color = primaryColorParsed;
         scarfSecondaryColor.GetComponent<Image>().color = secondaryColorParsed;
