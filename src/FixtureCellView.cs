@@ -39,9 +39,9 @@ public class FixtureCellView : EnhancedScrollerCellView
 
     public MainButton buttonPlay;
 
-    private long club1IDint;
+    private long club1ID;
 
-    private long club2IDint;
+    private long club2ID;
 
     private long matchId;
 
@@ -74,8 +74,8 @@ public class FixtureCellView : EnhancedScrollerCellView
         this.team2NameText.text = data.team2Name;
         this.team1ManagerNameText.text = data.team1ManagerName;
         this.team2ManagerNameText.text = data.team2ManagerName;
-        this.club1IDint = data.club1ID;
-        this.club2IDint = data.club2ID;
+        this.club1ID = data.club1ID;
+        this.club2ID = data.club2ID;
         this.liveIsBlocked = data.matchIsLiveBlocked;
         this.matchId = data.matchId;
         // Cleared first because a playable fixture never writes a score, and the recycled cell may
@@ -85,7 +85,7 @@ public class FixtureCellView : EnhancedScrollerCellView
         this.teamBackgroundB.sprite = ConfigManager.Instance.colorConfig.buttonGreen;
         // The user's own club is shown in yellow; the else branch resets the colour that recycling
         // could carry over.
-        if (this.club1IDint == DataManager.Instance.CLUBID)
+        if (this.club1ID == DataManager.Instance.CLUBID)
         {
             this.team1NameText.color = ColorSwatches.GetTextColor(TextColorPresets.YELLOW);
             this.team1ManagerNameText.color = ColorSwatches.GetTextColor(TextColorPresets.YELLOW);
@@ -97,7 +97,7 @@ public class FixtureCellView : EnhancedScrollerCellView
             this.team1ManagerNameText.color = ColorSwatches.GetTextColor(TextColorPresets.DEFAULT_WHITE);
             this.managerIcon1.color = ColorSwatches.GetTextColor(TextColorPresets.DEFAULT_WHITE);
         }
-        if (this.club2IDint == DataManager.Instance.CLUBID)
+        if (this.club2ID == DataManager.Instance.CLUBID)
         {
             this.team2NameText.color = ColorSwatches.GetTextColor(TextColorPresets.YELLOW);
             this.team2ManagerNameText.color = ColorSwatches.GetTextColor(TextColorPresets.YELLOW);
