@@ -15,7 +15,7 @@ public class FixtureScrollerController : MonoBehaviour, IEnhancedScrollerDelegat
 
     private List<FixtureCellData> listOfCellData = new List<FixtureCellData>();
 
-    private int indexOfOldestUnplayedMatch;
+    private int indexOfLastPlayedMatch;
 
     private bool isInFilter;
 
@@ -32,7 +32,7 @@ public class FixtureScrollerController : MonoBehaviour, IEnhancedScrollerDelegat
         List<JToken> tokens = data.ToObject<List<JToken>>();
         List<Fixture> list = Fixture.FixturesFromToken(tokens);
         // Stays 0 when no shown fixture has a score, so the scroll then remains at the top.
-        this.indexOfOldestUnplayedMatch = 0;
+        this.indexOfLastPlayedMatch = 0;
         for (int i = 0; i < list.Count; i++)
         {
             // Reset per fixture; a fixture whose match type matches no code is left out of the
@@ -58,7 +58,7 @@ public class FixtureScrollerController : MonoBehaviour, IEnhancedScrollerDelegat
                 {
                     // Keeps the index of the last fixture with a shown score. It is an index into
                     // the cell list, not into the unfiltered fixture list.
-                    this.indexOfOldestUnplayedMatch = this.listOfCellData.Count;
+                    this.indexOfLastPlayedMatch = this.listOfCellData.Count;
                     fixtureCellData.team1Score = string.Concat(fixture.home_score);
                     fixtureCellData.team2Score = string.Concat(fixture.away_score);
                 }
@@ -86,7 +86,7 @@ public class FixtureScrollerController : MonoBehaviour, IEnhancedScrollerDelegat
         // The delegate is set after the list is filled so the scroller counts the new cells when
         // it reloads.
         this.fixtureScroller.Delegate = this;
-        IEnumerator routine = this.ScrollToPosition(this.indexOfOldestUnplayedMatch);
+        IEnumerator routine = this.ScrollToPosition(this.indexOfLastPlayedMatch);
         base.StartCoroutine(routine);
     }
 
