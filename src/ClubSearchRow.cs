@@ -83,7 +83,7 @@ public class ClubSearchRow : EnhancedScrollerCellView
 		if(data != null)
 		{
 			float horizontalPosValue = 0f;
-			float necessaryValue = -127f;
+			float flagOffsetX = -127f;
 			managerName.text = data.managerName;
 			// Flag x is the name width clamped to its box, plus offsets. Example: name 200 wide in
 			// a 300 box gives 200 - 65 - 127 = 8; an overflowing name gives 300 - 127 = 173.
@@ -97,7 +97,7 @@ public class ClubSearchRow : EnhancedScrollerCellView
 			}
 
 			nationality.sprite = ConfigManager.Instance.flagConfig.GetFlagSprite(data.nationality);
-			nationality.gameObject.transform.localPosition = new Vector3(horizontalPosValue + necessaryValue, 0f, 0f);
+			nationality.gameObject.transform.localPosition = new Vector3(horizontalPosValue + flagOffsetX, 0f, 0f);
 
 			worldRank.text = data.rank.ToString();
 			teamName.text = data.teamName;
