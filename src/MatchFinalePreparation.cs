@@ -59,15 +59,14 @@ public class MatchFinalePreparation : MonoBehaviour
     {
         if (timeToStartFromSetup > 0 && startCountDown)
         {
-            // These names are swapped: "minutes" holds whole hours and "hours" holds minutes. For
-            // 3725 seconds that gives 1, 2 and 5, shown as "1:02:05".
-            long minutes = (long)(timeToStartFromSetup / 3600);
-            long hours = (long)((timeToStartFromSetup % 3600) / 60);
+            // For 3725 seconds that gives 1, 2 and 5, shown as "1:02:05".
+            long hours = (long)(timeToStartFromSetup / 3600);
+            long minutes = (long)((timeToStartFromSetup % 3600) / 60);
             long seconds = (long)(timeToStartFromSetup % 60);
 
-            if (minutes > 0)
+            if (hours > 0)
             {
-                stringHours = minutes.ToString() + ":";
+                stringHours = hours.ToString() + ":";
             }
             else
             {
@@ -76,13 +75,13 @@ public class MatchFinalePreparation : MonoBehaviour
 
             // Minutes are zero-padded only when an hour part is shown; 125 seconds shows as
             // "2:05".
-            if (minutes > 0 && hours < 10)
+            if (hours > 0 && minutes < 10)
             {
-                stringMinutes = "0" + hours.ToString() + ":";
+                stringMinutes = "0" + minutes.ToString() + ":";
             }
             else
             {
-                stringMinutes = hours.ToString() + ":";
+                stringMinutes = minutes.ToString() + ":";
             }
 
             if (seconds < 10)
