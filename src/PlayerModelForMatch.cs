@@ -16,10 +16,7 @@ public class PlayerModelForMatch : MonoBehaviour
     public Light directionalTwo;
 
     List<GameObject> spawnedHomePlayers = new List<GameObject>();
-    /// <summary>
-    /// Holds the away side's spawned models, despite the name.
-    /// </summary>
-    List<GameObject> awayHomePlayers = new List<GameObject>();
+    List<GameObject> spawnedAwayPlayers = new List<GameObject>();
 
     List<Player> spawnedHomePlayersInfo = new List<Player>();
     List<Player> spawnedAwayPlayersInfo = new List<Player>();
@@ -85,18 +82,18 @@ public class PlayerModelForMatch : MonoBehaviour
                 {
                     spawnedAwayPlayersInfo.Add(awayTeamPlayers[i]);
 
-                    if (awayHomePlayers.Count < 3)
+                    if (spawnedAwayPlayers.Count < 3)
                     {
                         GameObject newPlayer = Instantiate(ConfigManager.Instance.prefabConfig.playerModel, awayTeamHolders[i].transform.position, awayTeamHolders[i].transform.localRotation, awayTeamHolders[i].transform);
                         newPlayer.transform.localPosition = Vector3.zero;
                         newPlayer.GetComponent<PlayerModel>().SetPlayerFullyStatic(awayTeamPlayers[i], PlayerModel.ViewModes.FULL);
                         newPlayer.GetComponent<PlayerModel>().AwayTeamMatchPose(i);
                         newPlayer.transform.ChangeLayersRecursively(15);
-                        awayHomePlayers.Add(newPlayer);
+                        spawnedAwayPlayers.Add(newPlayer);
                     }
-                    else if (awayHomePlayers[i] != null)
+                    else if (spawnedAwayPlayers[i] != null)
                     {
-                        GameObject player = awayHomePlayers[i];
+                        GameObject player = spawnedAwayPlayers[i];
                         player.GetComponent<PlayerModel>().RevertUnknown();
                         player.GetComponent<PlayerModel>().SetPlayerFullyStatic(awayTeamPlayers[i], PlayerModel.ViewModes.FULL);
                         player.GetComponent<PlayerModel>().AwayTeamMatchPose(i);
@@ -140,7 +137,7 @@ public class PlayerModelForMatch : MonoBehaviour
             // shows a body shape.
             for (int i = 0; i < awayTeamHolders.Length; i++)
             {
-                if (awayHomePlayers.Count < 3)
+                if (spawnedAwayPlayers.Count < 3)
                 {
                     GameObject newPlayer = Instantiate(ConfigManager.Instance.prefabConfig.playerModel, awayTeamHolders[i].transform.position, awayTeamHolders[i].transform.localRotation, awayTeamHolders[i].transform);
                     newPlayer.transform.localPosition = Vector3.zero;
@@ -156,14 +153,14 @@ public class PlayerModelForMatch : MonoBehaviour
 
                     newPlayer.GetComponent<PlayerModel>().AwayTeamMatchPose(i);
                     newPlayer.transform.ChangeLayersRecursively(15);
-                    awayHomePlayers.Add(newPlayer);
+                    spawnedAwayPlayers.Add(newPlayer);
                     // SetAsUnknown comes after the appearance is set, so the silhouette takes the
                     // shape of the model shown.
                     newPlayer.GetComponent<PlayerModel>().SetAsUnknown();
                 }
                 else
                 {
-                    GameObject player = awayHomePlayers[i];
+                    GameObject player = spawnedAwayPlayers[i];
 
                     if (spawnedHomePlayersInfo != null && spawnedHomePlayersInfo.Count > i)
                     {
