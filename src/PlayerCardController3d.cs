@@ -556,7 +556,7 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
         // preferredWidth are measured. They are hidden again at the end.
         ToggleCardSides(true);
 
-        long injury = playerData.status.red;
+        long redCards = playerData.status.red;
         timeUntilInjuryEnd = playerData.status.injury;
         
         // Four copies of the name block exist, one per side. Index 0 is the front, where only the
@@ -605,7 +605,7 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
         {
             // An injury timer takes priority over a red-card count when both are set. Only one
             // icon is positioned after the surname.
-            if (injury > 0 || timeUntilInjuryEnd > 0)
+            if (redCards > 0 || timeUntilInjuryEnd > 0)
             {
                 guiTimeOutCounterLabels[i].gameObject.SetActive(true);
 
@@ -631,11 +631,11 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
                         guiTimeOutSpriteInjuries[i].transform.localPosition.x + guiTimeOutSpriteInjuries[i].sizeDelta.x + guiTimeOutCounterOffset, 
                         guiTimeOutCounterLabels[i].transform.localPosition.y);
                 }
-                else if (injury > 0)
+                else if (redCards > 0)
                 {
                     guiTimeOutSpriteRedCards[i].gameObject.SetActive(true);
 
-                    guiTimeOutCounterLabels[i].text = injury + "";
+                    guiTimeOutCounterLabels[i].text = redCards + "";
                     guiTimeOutSpriteRedCards[i].transform.localPosition = new Vector3(
                         guiPlayerSurnameLabels[i].transform.localPosition.x + nameLengthX + guiTimeOutIconOffset,
                         guiTimeOutSpriteRedCards[i].transform.localPosition.y);
