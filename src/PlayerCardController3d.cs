@@ -1168,7 +1168,7 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
         {
             xpBarCurrentSprite.GetComponent<Image>().color = ConfigManager.Instance.colorConfig.use_SliderBarColoring;
         }
-        long xpMaxValue = playerData.potentialCurrent;
+        long xpCurrentValue = playerData.potentialCurrent;
         long xpLeftValue = playerData.potentialLeft;
         long playerWage = playerData.wage;
         long playerValue = playerData.sellPrice;
@@ -1180,10 +1180,10 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
 
         // For example, 300 current and 200 left shows "300/500", and the bar fills 60% of the full
         // width.
-        detailsCurrentXpLabel.text = xpMaxValue + "/" + (xpMaxValue + xpLeftValue) + "";
+        detailsCurrentXpLabel.text = xpCurrentValue + "/" + (xpCurrentValue + xpLeftValue) + "";
 
         // XP bar sizing here
-        float xpBarPercentage = (float)xpMaxValue / (float)(xpMaxValue + xpLeftValue);
+        float xpBarPercentage = (float)xpCurrentValue / (float)(xpCurrentValue + xpLeftValue);
         xpBarCurrentSprite.sizeDelta = new Vector2(xpBarMaxSprite.sizeDelta.x * xpBarPercentage, xpBarMaxSprite.sizeDelta.y);
 
         detailsWageLabel.text = I2.Loc.ScriptLocalization.Get("Clubs/Finances/Wage per day") + ": <sprite=4>" + UtilityFunctions.CashToString(playerWage);
