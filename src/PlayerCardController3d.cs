@@ -840,8 +840,8 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
 
         // Seconds since 1970 in local time are compared with the account creation value. Role
         // labels appear only within 604800 s of creation.
-        DateTime epochToday = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Local);
-        var totalSeconds = (int)(DateTime.Now - epochToday).TotalSeconds;
+        DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Local);
+        var totalSeconds = (int)(DateTime.Now - epoch).TotalSeconds;
 
         if (totalSeconds - DataManager.Instance.CREATED_DATE <= 604800) // 24 Hours * 7 days * 3600 seconds
         {
