@@ -1818,10 +1818,10 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
         }
         else if (data["error"].ToObject<string>() == "cant_sell_player")
         {
-            string playerName = I2.Loc.ScriptLocalization.Get("Staff/Staff_modal/toogreattalent_tosell");
-            playerName = playerName.Replace("[player]", thisCardsPlayerObject.name.firstName + " " + thisCardsPlayerObject.name.lastName);
+            string message = I2.Loc.ScriptLocalization.Get("Staff/Staff_modal/toogreattalent_tosell");
+            message = message.Replace("[player]", thisCardsPlayerObject.name.firstName + " " + thisCardsPlayerObject.name.lastName);
 
-            ConfigManager.Instance.modalConfig.PopStaffModal(PersonnelTypes.SPORTING_DIRECTOR, playerName,
+            ConfigManager.Instance.modalConfig.PopStaffModal(PersonnelTypes.SPORTING_DIRECTOR, message,
                 I2.Loc.ScriptLocalization.Get("Misc/Buttons/Okay"), PageState.Page_Empty);
 
             PlayerCard.ClosePlayerCard3D();
