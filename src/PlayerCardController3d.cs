@@ -1651,13 +1651,13 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
     /// Shows each gain on the circle that holds its group. Circle 1 takes the top group (attack
     /// wins ties), circle 2 the middle, circle 3 the lowest, and circle 4 the goalkeeper gain.
     /// </summary>
-    public void AnimateSkillCircleGains(int skill1 = 0, int skill2 = 0, int skill3 = 0, int skill4 = 0)
+    public void AnimateSkillCircleGains(int attackGain = 0, int midfieldGain = 0, int defenseGain = 0, int goalkeeperGain = 0)
     {
         if (trainingPlayer.skillSum.attack >= trainingPlayer.skillSum.midfield && trainingPlayer.skillSum.attack >= trainingPlayer.skillSum.defense)
         {
-            if (skill1 != 0)
+            if (attackGain != 0)
             {
-                skillCircleGain1.text = "+" + skill1 + "";
+                skillCircleGain1.text = "+" + attackGain + "";
                 skillCircleGain1GameObject.SetActive(true);
                 skillCircleGain1GameObject.GetComponent<QualityGainCircleScript>().StartParticle();
                 skillCircleGain1Image.color = ConfigManager.Instance.skillCircleConfig.attackColor;
@@ -1665,9 +1665,9 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
         }
         else if (trainingPlayer.skillSum.midfield > trainingPlayer.skillSum.attack && trainingPlayer.skillSum.midfield >= trainingPlayer.skillSum.defense)
         {
-            if (skill2 != 0)
+            if (midfieldGain != 0)
             {
-                skillCircleGain1.text = "+" + skill2 + "";
+                skillCircleGain1.text = "+" + midfieldGain + "";
                 skillCircleGain1GameObject.SetActive(true);
                 skillCircleGain1GameObject.GetComponent<QualityGainCircleScript>().StartParticle();
                 skillCircleGain1Image.color = ConfigManager.Instance.skillCircleConfig.midfieldColor;
@@ -1675,9 +1675,9 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
         }
         else if (trainingPlayer.skillSum.defense > trainingPlayer.skillSum.midfield && trainingPlayer.skillSum.defense >= trainingPlayer.skillSum.attack)
         {
-            if (skill3 != 0)
+            if (defenseGain != 0)
             {
-                skillCircleGain1.text = "+" + skill3 + "";
+                skillCircleGain1.text = "+" + defenseGain + "";
                 skillCircleGain1GameObject.SetActive(true);
                 skillCircleGain1GameObject.GetComponent<QualityGainCircleScript>().StartParticle();
                 skillCircleGain1Image.color = ConfigManager.Instance.skillCircleConfig.defenceColor;
@@ -1690,9 +1690,9 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
             (trainingPlayer.skillSum.attack >= trainingPlayer.skillSum.midfield && trainingPlayer.skillSum.attack < trainingPlayer.skillSum.defense)
         )
         {
-            if (skill1 != 0)
+            if (attackGain != 0)
             {
-                skillCircleGain2.text = "+" + skill1 + "";
+                skillCircleGain2.text = "+" + attackGain + "";
                 skillCircleGain2GameObject.SetActive(true);
                 skillCircleGain2GameObject.GetComponent<QualityGainCircleScript>().StartParticle();
                 skillCircleGain2Image.color = ConfigManager.Instance.skillCircleConfig.attackColor;
@@ -1704,9 +1704,9 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
             (trainingPlayer.skillSum.midfield > trainingPlayer.skillSum.attack && trainingPlayer.skillSum.midfield < trainingPlayer.skillSum.defense)
         )
         {
-            if (skill2 != 0)
+            if (midfieldGain != 0)
             {
-                skillCircleGain2.text = "+" + skill2 + "";
+                skillCircleGain2.text = "+" + midfieldGain + "";
                 skillCircleGain2GameObject.SetActive(true);
                 skillCircleGain2GameObject.GetComponent<QualityGainCircleScript>().StartParticle();
                 skillCircleGain2Image.color = ConfigManager.Instance.skillCircleConfig.midfieldColor;
@@ -1718,9 +1718,9 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
             (trainingPlayer.skillSum.defense < trainingPlayer.skillSum.attack && trainingPlayer.skillSum.defense > trainingPlayer.skillSum.midfield)
         )
         {
-            if (skill3 != 0)
+            if (defenseGain != 0)
             {
-                skillCircleGain2.text = "+" + skill3 + "";
+                skillCircleGain2.text = "+" + defenseGain + "";
                 skillCircleGain2GameObject.SetActive(true);
                 skillCircleGain2GameObject.GetComponent<QualityGainCircleScript>().StartParticle();
                 skillCircleGain2Image.color = ConfigManager.Instance.skillCircleConfig.defenceColor;
@@ -1729,9 +1729,9 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
 
         if (trainingPlayer.skillSum.attack < trainingPlayer.skillSum.midfield && trainingPlayer.skillSum.attack < trainingPlayer.skillSum.defense)
         {
-            if (skill1 != 0)
+            if (attackGain != 0)
             {
-                skillCircleGain3.text = "+" + skill1 + "";
+                skillCircleGain3.text = "+" + attackGain + "";
                 skillCircleGain3GameObject.SetActive(true);
                 skillCircleGain3GameObject.GetComponent<QualityGainCircleScript>().StartParticle();
                 skillCircleGain3Image.color = ConfigManager.Instance.skillCircleConfig.attackColor;
@@ -1739,9 +1739,9 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
         }
         else if (trainingPlayer.skillSum.midfield < trainingPlayer.skillSum.attack && trainingPlayer.skillSum.midfield < trainingPlayer.skillSum.defense)
         {
-            if (skill2 != 0)
+            if (midfieldGain != 0)
             {
-                skillCircleGain3.text = "+" + skill2 + "";
+                skillCircleGain3.text = "+" + midfieldGain + "";
                 skillCircleGain3GameObject.SetActive(true);
                 skillCircleGain3GameObject.GetComponent<QualityGainCircleScript>().StartParticle();
                 skillCircleGain3Image.color = ConfigManager.Instance.skillCircleConfig.midfieldColor;
@@ -1749,18 +1749,18 @@ public class PlayerCardController3D : MonoBehaviour, IDragHandler, IEndDragHandl
         }
         else if (trainingPlayer.skillSum.defense < trainingPlayer.skillSum.attack && trainingPlayer.skillSum.defense < trainingPlayer.skillSum.midfield)
         {
-            if (skill3 != 0)
+            if (defenseGain != 0)
             {
-                skillCircleGain3.text = "+" + skill3 + "";
+                skillCircleGain3.text = "+" + defenseGain + "";
                 skillCircleGain3GameObject.SetActive(true);
                 skillCircleGain3GameObject.GetComponent<QualityGainCircleScript>().StartParticle();
                 skillCircleGain3Image.color = ConfigManager.Instance.skillCircleConfig.defenceColor;
             }
         }
 
-        if (skill4 != 0)
+        if (goalkeeperGain != 0)
         {
-            skillCircleGain4.text = "+" + skill4 + "";
+            skillCircleGain4.text = "+" + goalkeeperGain + "";
             skillCircleGain4GameObject.SetActive(true);
             skillCircleGain4GameObject.GetComponent<QualityGainCircleScript>().StartParticle();
             skillCircleGain4Image.color = ConfigManager.Instance.skillCircleConfig.goalkeeperColor;
