@@ -332,12 +332,12 @@ public class PostMatch_ModalContent : MonoBehaviour
             bool success = data["data"]["success"].ToObject<bool>();
             if(success)
             {
-                string cash = ScriptLocalization.Get("Staff/Staff_modals/Heres amount to buy a new player.");
+                string message = ScriptLocalization.Get("Staff/Staff_modals/Heres amount to buy a new player.");
                 // The amount is written here as fixed text, not taken from the response.
-                cash = cash.Replace("[amount]", "10M<sprite=4>");
+                message = message.Replace("[amount]", "10M<sprite=4>");
                 LeanTween.delayedCall(1f, () =>
                 {
-                    ConfigManager.Instance.modalConfig.PopStaffModal(PersonnelTypes.PRESIDENT, cash, ScriptLocalization.Get("Misc/Buttons/Thanks"), PageState.Page_Empty);
+                    ConfigManager.Instance.modalConfig.PopStaffModal(PersonnelTypes.PRESIDENT, message, ScriptLocalization.Get("Misc/Buttons/Thanks"), PageState.Page_Empty);
                 });
                 TutorialProgress.MarkEventAsCompleted(TutorialEvent.MATCH_LOST_2);
                 foreach (Transform child in playerModel.GetComponentsInChildren<Transform>(true))
