@@ -2341,7 +2341,7 @@ public class NextMatch_Slide : Slide
 	/// for the home match, preparing the final, final prepared. When the time runs out the whole
 	/// screen reloads from the server to get the next state.
 	/// </summary>
-	private void TrainingTimer()
+	private void MatchCountdownTick()
 	{
 		timeLeftBeforeMatch -= Time.deltaTime;
 		if (timeLeftBeforeMatch > 0.0)
@@ -2382,7 +2382,7 @@ public class NextMatch_Slide : Slide
 	}
 
 	/// <summary>
-	/// The match countdown is driven only from here. A positive value ticks through TrainingTimer.
+	/// The match countdown is driven only from here. A positive value ticks through MatchCountdownTick.
 	/// Exactly -1 is used as a "no time known" marker that shows a fixed kick-off-soon text. Any
 	/// other value of zero or below does nothing.
 	/// </summary>
@@ -2390,7 +2390,7 @@ public class NextMatch_Slide : Slide
 	{
 		if (timeLeftBeforeMatch > 0.0)
 		{
-			TrainingTimer();
+			MatchCountdownTick();
 		}
 		else if (timeLeftBeforeMatch == -1.0)
 		{
