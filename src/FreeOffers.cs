@@ -26,7 +26,7 @@ public class FreeOffers : TalbeTo
 	}
 	void OnEnable()
 	{
-        SaveOriginalPosition();
+        ApplyStoredPosition();
         HideGUI();
 
 		// Resets the stored position to zero after it was applied, so every enable starts from the
@@ -39,7 +39,7 @@ public class FreeOffers : TalbeTo
 	#endregion
 
 	#region Sliding Menu
-	private void SaveOriginalPosition()
+	private void ApplyStoredPosition()
     {
         objectHolder.localPosition = objectHolderPosition;
     }
