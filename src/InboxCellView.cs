@@ -935,7 +935,7 @@ public class InboxCellView : EnhancedScrollerCellView
 
     }
 
-    private void RemoveFirstUnreadFromList()
+    private void RemoveFromUnreadList()
     {
         GetComponentInParent<InboxScrollerController>().unreadList.Remove(this.messageIndexNumber);
     }
