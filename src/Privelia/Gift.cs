@@ -43,10 +43,10 @@ namespace Privelia
 		{
 		}
 
-		public static Gift GiftFromToken(JToken clubdata)
+		public static Gift GiftFromToken(JToken giftData)
 		{
 			Gift gift = new Gift();
-			Gift.GiftFromToken(clubdata, gift);
+			Gift.GiftFromToken(giftData, gift);
 			return gift;
 		}
 
