@@ -224,27 +224,27 @@ namespace Privelia
                     if (JsonUtilityFunctions.CheckIfJTokenExists(matchSettingsToken["relive_timeouts"]))
                     {
                         JToken reliveTokens = matchSettingsToken["relive_timeouts"];
-                        ReliveTimeouts reliveTimeTokens = new ReliveTimeouts();
+                        ReliveTimeouts reliveTimes = new ReliveTimeouts();
                         // The relive timeouts come keyed as the strings "1", "2", "3" and "base".
                         // They map to x1, x2, x3 and baseValue, with base read as an int and the
                         // others as floats.
                         if (JsonUtilityFunctions.CheckIfJTokenExists(reliveTokens["1"]))
                         {
-                            reliveTimeTokens.x1 = reliveTokens["1"].ToObject<float>();
+                            reliveTimes.x1 = reliveTokens["1"].ToObject<float>();
                         }
                         if (JsonUtilityFunctions.CheckIfJTokenExists(reliveTokens["2"]))
                         {
-                            reliveTimeTokens.x2 = reliveTokens["2"].ToObject<float>();
+                            reliveTimes.x2 = reliveTokens["2"].ToObject<float>();
                         }
                         if (JsonUtilityFunctions.CheckIfJTokenExists(reliveTokens["3"]))
                         {
-                            reliveTimeTokens.x3 = reliveTokens["3"].ToObject<float>();
+                            reliveTimes.x3 = reliveTokens["3"].ToObject<float>();
                         }
                         if (JsonUtilityFunctions.CheckIfJTokenExists(reliveTokens["base"]))
                         {
-                            reliveTimeTokens.baseValue = reliveTokens["base"].ToObject<int>();
+                            reliveTimes.baseValue = reliveTokens["base"].ToObject<int>();
                         }
-                        mSettings.reliveTimes = reliveTimeTokens;
+                        mSettings.reliveTimes = reliveTimes;
                     }
                     settings = mSettings;
                 }
