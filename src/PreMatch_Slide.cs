@@ -351,9 +351,8 @@ public class PreMatch_Slide : Slide, IDragHandler, IEndDragHandler
         if (!fieldSpawned)
         {
             fieldSpawned = true;
-            // The bench is offered only when the player's club is at home. The same value is
-            // passed to both pitches.
-            bool haveBench = preMatchData.clubs.home.id == DataManager.Instance.CLUBID;
+            // Whether the player's club is at home; the same value is passed to both pitches.
+            bool amHomeTeam = preMatchData.clubs.home.id == DataManager.Instance.CLUBID;
 
             var homeField = Instantiate(fieldPrefab);
             homeField.transform.SetParent(homeFieldHolder);
@@ -370,7 +369,7 @@ public class PreMatch_Slide : Slide, IDragHandler, IEndDragHandler
             hFieldReference = homeField;
 
             homeField.CalculateStrenght(preMatchData.clubs.homeLineup);
-            homeField.SetButtonClicks(IsMyTeamPlaying(preMatchData), true, haveBench, preMatchData.clubs.home.id);
+            homeField.SetButtonClicks(IsMyTeamPlaying(preMatchData), true, amHomeTeam, preMatchData.clubs.home.id);
 
             homeField.SetFieldStance(preMatchData.clubs.homeMent);
 
@@ -394,7 +393,7 @@ public class PreMatch_Slide : Slide, IDragHandler, IEndDragHandler
 
 
             awayField.CalculateStrenght(preMatchData.clubs.awayLineup);
-            awayField.SetButtonClicks(IsMyTeamPlaying(preMatchData), false, haveBench, preMatchData.clubs.away.id);
+            awayField.SetButtonClicks(IsMyTeamPlaying(preMatchData), false, amHomeTeam, preMatchData.clubs.away.id);
             awayField.SetFieldStance(preMatchData.clubs.awayMent);
             awayField.AwayMoveObjectsOut();
 
