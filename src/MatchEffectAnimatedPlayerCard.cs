@@ -114,12 +114,12 @@ public class MatchEffectAnimatedPlayerCard : MonoBehaviour
 
 	private void SetPlayerAnimation(Privelia.Player player, PlayerAnimation playerAnimation)
 	{
-		GameObject gameObject = Object.Instantiate(ConfigManager.Instance.prefabConfig.playerModel, playerModelHolder.transform.position, playerModelHolder.transform.rotation, playerModelHolder.transform);
+		GameObject playerModelObject = Object.Instantiate(ConfigManager.Instance.prefabConfig.playerModel, playerModelHolder.transform.position, playerModelHolder.transform.rotation, playerModelHolder.transform);
 		// Moves the instantiated model and its children to layer 14, the layer this figure is put
 		// on for playerModelCamera.
-		UtilityFunctions.ChangeLayersRecursively(gameObject.transform, 14);
-		gameObject.transform.position = playerModelHolder.transform.position;
-		playerModelScript = gameObject.GetComponent<PlayerModel>();
+		UtilityFunctions.ChangeLayersRecursively(playerModelObject.transform, 14);
+		playerModelObject.transform.position = playerModelHolder.transform.position;
+		playerModelScript = playerModelObject.GetComponent<PlayerModel>();
 		if (player != null)
 		{
 			playerModelScript.SetPlayer(player, PlayerModel.ViewModes.FULL, null, 0f);

@@ -476,10 +476,10 @@ public class MatchEffectsPresenter : MonoBehaviour
 
 	private void InstantiateEffect(GameObject obj, Transform parent, out GameObject instantiatedGameObject)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(obj, Vector3.zero, Quaternion.identity);
-		gameObject.transform.SetParent(parent, worldPositionStays: false);
-		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-		instantiatedGameObject = gameObject;
+		GameObject instance = UnityEngine.Object.Instantiate(obj, Vector3.zero, Quaternion.identity);
+		instance.transform.SetParent(parent, worldPositionStays: false);
+		instance.transform.localScale = new Vector3(1f, 1f, 1f);
+		instantiatedGameObject = instance;
 	}
 
 	/// <summary>
