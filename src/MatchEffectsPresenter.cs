@@ -246,24 +246,24 @@ public class MatchEffectsPresenter : MonoBehaviour
 		// Clears earlier cards first, because the out overload used below does not destroy the
 		// card on the opposite side.
 		DestroyAnimatedPlayerCards();
-		InstantiateAnimatedPlayerCard(leftPlayer, Alignment.LEFT, MatchEffectAnimatedPlayerCard.PlayerAnimation.NO_ANIMATION, out MatchEffectAnimatedPlayerCard spawnedPlayerCard);
-		InstantiateAnimatedPlayerCard(rightPlayer, Alignment.RIGHT, MatchEffectAnimatedPlayerCard.PlayerAnimation.NO_ANIMATION, out MatchEffectAnimatedPlayerCard spawnedPlayerCard2);
+		InstantiateAnimatedPlayerCard(leftPlayer, Alignment.LEFT, MatchEffectAnimatedPlayerCard.PlayerAnimation.NO_ANIMATION, out MatchEffectAnimatedPlayerCard outgoingCard);
+		InstantiateAnimatedPlayerCard(rightPlayer, Alignment.RIGHT, MatchEffectAnimatedPlayerCard.PlayerAnimation.NO_ANIMATION, out MatchEffectAnimatedPlayerCard incomingCard);
 		// Both cards start at half scale. After the delay the outgoing left card shrinks to 0.4
 		// and fades to 0.3 alpha, while the incoming right card grows to 0.6.
-		spawnedPlayerCard.cardAnchor.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-		spawnedPlayerCard2.cardAnchor.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-		InstantiateEffect(subArrowDown, leftHolder.transform, out GameObject instantiatedGameObject);
-		InstantiateEffect(subArrowUp, rightHolder.transform, out GameObject instantiatedGameObject2);
+		outgoingCard.cardAnchor.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+		incomingCard.cardAnchor.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+		InstantiateEffect(subArrowDown, leftHolder.transform, out GameObject arrowDown);
+		InstantiateEffect(subArrowUp, rightHolder.transform, out GameObject arrowUp);
 		// The arrows start offset in opposite directions, 20/40 and -20/-40, and move on Y to -20
 		// and 20. The down arrow drops and the up arrow rises.
-		instantiatedGameObject.transform.localPosition = new Vector3(20f, 40f, 0f);
-		instantiatedGameObject2.transform.localPosition = new Vector3(-20f, -40f, 0f);
-		CanvasGroup subArrowCanvasGroup = instantiatedGameObject.GetComponent<CanvasGroup>();
-		CanvasGroup subArrowCanvasGroup2 = instantiatedGameObject2.GetComponent<CanvasGroup>();
+		arrowDown.transform.localPosition = new Vector3(20f, 40f, 0f);
+		arrowUp.transform.localPosition = new Vector3(-20f, -40f, 0f);
+		CanvasGroup arrowDownGroup = arrowDown.GetComponent<CanvasGroup>();
+		CanvasGroup arrowUpGroup = arrowUp.GetComponent<CanvasGroup>();
 		// The arrows are hidden until the delayed tween fades them in. Each arrow prefab must
 		// carry a CanvasGroup, or these lines fail.
-		subArrowCanvasGroup.alpha = 0f;
-		subArrowCanvasGroup2.alpha = 0f;
+		arrowDownGroup.alpha = 0f;
+		arrowUpGroup.alpha = 0f;
 		StartEffect(AnimationType.SIDES, delegate
 		{
 			SoundManager.Instance.soundConfig.matchSubstitutionsClappingForInjuries.Play();
@@ -278,15 +278,15 @@ public class MatchEffectsPresenter : MonoBehaviour
 				// Skips the tweens if the presenter has been destroyed during the delay.
 				if ((bool)this)
 				{
-					LeanTween.scale(spawnedPlayerCard.cardAnchor, new Vector3(0.4f, 0.4f, 0.4f), 1.5f).setEase(LeanTweenType.easeOutQuint);
-					LeanTween.moveLocalX(spawnedPlayerCard.cardAnchor, spawnedPlayerCard.cardAnchor.transform.localPosition.x + 0.35f, 1.5f).setEase(LeanTweenType.easeOutQuint);
-					LeanTween.scale(spawnedPlayerCard2.cardAnchor, new Vector3(0.6f, 0.6f, 0.6f), 1.5f).setEase(LeanTweenType.easeOutQuint);
-					LeanTween.moveLocalX(spawnedPlayerCard2.cardAnchor, spawnedPlayerCard2.cardAnchor.transform.localPosition.x + 0.35f, 1.5f).setEase(LeanTweenType.easeOutQuint);
-					LeanTween.alphaCanvas(spawnedPlayerCard.canvasGroup, 0.3f, 1.5f).setEase(LeanTweenType.easeOutQuint);
-					LeanTween.alphaCanvas(subArrowCanvasGroup, 1f, 0.2f);
-					LeanTween.alphaCanvas(subArrowCanvasGroup2, 1f, 0.2f);
-					LeanTween.moveLocalY(instantiatedGameObject, -20f, 1.5f).setEase(LeanTweenType.easeOutQuint);
-					LeanTween.moveLocalY(instantiatedGameObject2, 20f, 1.5f).setEase(LeanTweenType.easeOutQuint);
+					LeanTween.scale(outgoingCard.cardAnchor, new Vector3(0.4f, 0.4f, 0.4f), 1.5f).setEase(LeanTweenType.easeOutQuint);
+					LeanTween.moveLocalX(outgoingCard.cardAnchor, outgoingCard.cardAnchor.transform.localPosition.x + 0.35f, 1.5f).setEase(LeanTweenType.easeOutQuint);
+					LeanTween.scale(incomingCard.cardAnchor, new Vector3(0.6f, 0.6f, 0.6f), 1.5f).setEase(LeanTweenType.easeOutQuint);
+					LeanTween.moveLocalX(incomingCard.cardAnchor, incomingCard.cardAnchor.transform.localPosition.x + 0.35f, 1.5f).setEase(LeanTweenType.easeOutQuint);
+					LeanTween.alphaCanvas(outgoingCard.canvasGroup, 0.3f, 1.5f).setEase(LeanTweenType.easeOutQuint);
+					LeanTween.alphaCanvas(arrowDownGroup, 1f, 0.2f);
+					LeanTween.alphaCanvas(arrowUpGroup, 1f, 0.2f);
+					LeanTween.moveLocalY(arrowDown, -20f, 1.5f).setEase(LeanTweenType.easeOutQuint);
+					LeanTween.moveLocalY(arrowUp, 20f, 1.5f).setEase(LeanTweenType.easeOutQuint);
 				}
 			});
 		});
