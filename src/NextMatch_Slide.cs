@@ -571,8 +571,8 @@ public class NextMatch_Slide : Slide
 				LeanTween.moveLocalY(kickOffTutorialArrow, 375f, 1.5f).setLoopPingPong(-1);
 				LeanTween.alphaCanvas(kickOffTutorialArrow.GetComponent<CanvasGroup>(), 1f, 0.5f).setEase(LeanTweenType.easeInOutCubic).setDelay(0.1f);
 			}
-			List<Player> list = new List<Player>();
-			List<Player> list2 = new List<Player>();
+			List<Player> homePreviewPlayers = new List<Player>();
+			List<Player> awayPreviewPlayers = new List<Player>();
 			// Three outfield players are drawn per side for the preview models. Goalkeepers are
 			// re-rolled. A squad of only goalkeepers would never leave the loop, and duplicates
 			// are possible.
@@ -583,15 +583,15 @@ public class NextMatch_Slide : Slide
 				{
 					player = tutorialMatch.clubs.home.players[Random.Range(0, tutorialMatch.clubs.home.players.Count)];
 				}
-				list.Add(player);
+				homePreviewPlayers.Add(player);
 				player = tutorialMatch.clubs.away.players[Random.Range(0, tutorialMatch.clubs.away.players.Count)];
 				while (player.type_simplified == Player.PlayerTypeSimplified.goalkeeper)
 				{
 					player = tutorialMatch.clubs.away.players[Random.Range(0, tutorialMatch.clubs.away.players.Count)];
 				}
-				list2.Add(player);
+				awayPreviewPlayers.Add(player);
 			}
-			playerForMatchSystem.SetModelsForMatch(list, list2);
+			playerForMatchSystem.SetModelsForMatch(homePreviewPlayers, awayPreviewPlayers);
 			Render(true);
 		}
 	}
