@@ -1613,9 +1613,9 @@ public class NextMatch_Slide : Slide
 			{
 				if (JsonUtilityFunctions.CheckIfJTokenExists(currentSelectedMatchData["best_players"]))
 				{
-					List<Player> playersFromToken = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["home_team"]);
-					List<Player> playersFromToken2 = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["away_team"]);
-					playerForMatchSystem.SetModelsForMatch(playersFromToken, playersFromToken2);
+					List<Player> homeBestPlayers = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["home_team"]);
+					List<Player> awayBestPlayers = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["away_team"]);
+					playerForMatchSystem.SetModelsForMatch(homeBestPlayers, awayBestPlayers);
 				}
 				ChangeStatus(0);
 				if (leaguePlayIsLive)
@@ -1708,9 +1708,9 @@ public class NextMatch_Slide : Slide
 			{
 				if (JsonUtilityFunctions.CheckIfJTokenExists(currentSelectedMatchData["best_players"]))
 				{
-					List<Player> playersFromToken3 = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["home_team"]);
-					List<Player> playersFromToken4 = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["away_team"]);
-					playerForMatchSystem.SetModelsForMatch(playersFromToken3, playersFromToken4);
+					List<Player> homeBestPlayers = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["home_team"]);
+					List<Player> awayBestPlayers = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["away_team"]);
+					playerForMatchSystem.SetModelsForMatch(homeBestPlayers, awayBestPlayers);
 				}
 				ChangeStatus(0);
 				if (cupPlayIsLive)
@@ -1817,9 +1817,9 @@ public class NextMatch_Slide : Slide
 			{
 				if (JsonUtilityFunctions.CheckIfJTokenExists(currentSelectedMatchData["best_players"]))
 				{
-					List<Player> playersFromToken5 = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["home_team"]);
-					List<Player> playersFromToken6 = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["away_team"]);
-					playerForMatchSystem.SetModelsForMatch(playersFromToken5, playersFromToken6);
+					List<Player> homeBestPlayers = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["home_team"]);
+					List<Player> awayBestPlayers = Player.PlayersFromToken(currentSelectedMatchData["best_players"]["away_team"]);
+					playerForMatchSystem.SetModelsForMatch(homeBestPlayers, awayBestPlayers);
 				}
 				ChangeStatus(0);
 				if (championsPlayIsLive)
