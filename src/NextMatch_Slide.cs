@@ -1525,42 +1525,42 @@ public class NextMatch_Slide : Slide
 			{
 				return;
 			}
-			Privelia.Club club = Privelia.Club.ClubFromToken(data["home_team"]);
-			Privelia.Club club2 = Privelia.Club.ClubFromToken(data["away_team"]);
-			homeTeamName.text = InlineFlags.getFlag(club.country) + " " + club.nameMed;
-			homeTeamManagerName.text = "<sprite=10> " + club.managerName;
-			awayTeamName.text = club2.nameMed + InlineFlags.getFlag(club2.country);
-			awayTeamManagerName.text = club2.managerName + " <sprite=10>";
+			Privelia.Club homeClub = Privelia.Club.ClubFromToken(data["home_team"]);
+			Privelia.Club awayClub = Privelia.Club.ClubFromToken(data["away_team"]);
+			homeTeamName.text = InlineFlags.getFlag(homeClub.country) + " " + homeClub.nameMed;
+			homeTeamManagerName.text = "<sprite=10> " + homeClub.managerName;
+			awayTeamName.text = awayClub.nameMed + InlineFlags.getFlag(awayClub.country);
+			awayTeamManagerName.text = awayClub.managerName + " <sprite=10>";
 			// Highlighting only happens for an intra-franchise match. There the player's own side
 			// is found by user id, because the clubs alone cannot tell them apart. Otherwise both
 			// sides stay white.
-			if (club.franchiseId == club2.franchiseId)
+			if (homeClub.franchiseId == awayClub.franchiseId)
 			{
 				if (Config.DEBUG)
 				{
 					AlreRix.Log("homeTeam USER ID: " + data["home_team"]["user_id"] + "       datamanager: " + DataManager.Instance.USERID + string.Empty);
 				}
-				if (club.userId == DataManager.Instance.USERID)
+				if (homeClub.userId == DataManager.Instance.USERID)
 				{
-					homeTeamManagerName.text = "<sprite=10 tint=2> " + club.managerName;
+					homeTeamManagerName.text = "<sprite=10 tint=2> " + homeClub.managerName;
 					homeTeamName.color = ColorSwatches.GetTextColor(TextColorPresets.YELLOW);
 					homeTeamManagerName.color = ColorSwatches.GetTextColor(TextColorPresets.YELLOW);
 				}
 				else
 				{
-					homeTeamManagerName.text = club.managerName;
+					homeTeamManagerName.text = homeClub.managerName;
 					homeTeamName.color = ColorSwatches.GetTextColor(TextColorPresets.DEFAULT_WHITE);
 					homeTeamManagerName.color = ColorSwatches.GetTextColor(TextColorPresets.DEFAULT_WHITE);
 				}
-				if (club2.userId == DataManager.Instance.USERID)
+				if (awayClub.userId == DataManager.Instance.USERID)
 				{
-					awayTeamManagerName.text = club2.managerName + " <sprite=10 tint=2>";
+					awayTeamManagerName.text = awayClub.managerName + " <sprite=10 tint=2>";
 					awayTeamName.color = ColorSwatches.GetTextColor(TextColorPresets.YELLOW);
 					awayTeamManagerName.color = ColorSwatches.GetTextColor(TextColorPresets.YELLOW);
 				}
 				else
 				{
-					awayTeamManagerName.text = club2.managerName;
+					awayTeamManagerName.text = awayClub.managerName;
 					awayTeamName.color = ColorSwatches.GetTextColor(TextColorPresets.DEFAULT_WHITE);
 					awayTeamManagerName.color = ColorSwatches.GetTextColor(TextColorPresets.DEFAULT_WHITE);
 				}
