@@ -2023,25 +2023,25 @@ public class NextMatch_Slide : Slide
 		}
 		if (leagueMatchAvailable && !seasonUpdateLeague)
 		{
-			string text = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/League") + "</uppercase>\n<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/MatchdayXofY") + "</Aabb></size>";
-			text = text.Replace("[match_number]", matchStatusData["l"].ToObject<string>());
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/League") + "</uppercase>\n<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/MatchdayXofY") + "</Aabb></size>";
+			label = label.Replace("[match_number]", matchStatusData["l"].ToObject<string>());
 			// The league round total is fixed at 13 here and is not read from the server.
-			text = text.Replace("[total_rounds]", "13");
-			leagueButtons[0].labelText.text = text;
+			label = label.Replace("[total_rounds]", "13");
+			leagueButtons[0].labelText.text = label;
 			leagueButtons[0].ButtonColor = MainButton.ButtonColors.Green;
 		}
 		else if (!seasonUpdateLeague)
 		{
 			if (matchStatusData["l"].ToObject<string>().Equals("waiting"))
 			{
-				string text2 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/League") + "</uppercase>\n<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/WaitingForDraw") + "</Aabb></size>";
-				leagueButtons[0].labelText.text = text2;
+				string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/League") + "</uppercase>\n<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/WaitingForDraw") + "</Aabb></size>";
+				leagueButtons[0].labelText.text = label;
 				leagueButtons[0].ButtonColor = MainButton.ButtonColors.Green;
 			}
 			else
 			{
-				string text3 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/League") + "</uppercase>\n<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/Season Done") + "</Aabb></size>";
-				leagueButtons[0].labelText.text = text3;
+				string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/League") + "</uppercase>\n<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/Season Done") + "</Aabb></size>";
+				leagueButtons[0].labelText.text = label;
 				leagueButtons[0].ButtonColor = MainButton.ButtonColors.Blue;
 			}
 		}
@@ -2054,89 +2054,89 @@ public class NextMatch_Slide : Slide
 		// itself is unused, and the value is read again as an int.
 		if (!seasonUpdateCup && int.TryParse(matchStatusData["c"].ToObject<string>(), out result))
 		{
-			string text4 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n";
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n";
 			if (matchStatusData["c"].ToObject<int>() == 1)
 			{
-				text4 = text4 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Final") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Final") + "</Aabb></size>";
 			}
 			else if (matchStatusData["c"].ToObject<int>() == 2)
 			{
-				text4 = text4 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/SemiFinal") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/SemiFinal") + "</Aabb></size>";
 			}
 			else if (matchStatusData["c"].ToObject<int>() == 3)
 			{
-				text4 = text4 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/QuarterFinal") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/QuarterFinal") + "</Aabb></size>";
 			}
 			else if (matchStatusData["c"].ToObject<int>() == 4)
 			{
-				text4 = text4 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Roundof16") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Roundof16") + "</Aabb></size>";
 			}
 			else if (matchStatusData["c"].ToObject<int>() == 5)
 			{
-				text4 = text4 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Roundof32") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Roundof32") + "</Aabb></size>";
 			}
 			else if (matchStatusData["c"].ToObject<int>() == 6)
 			{
-				text4 = text4 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Round") + "</Aabb> 4</size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Round") + "</Aabb> 4</size>";
 			}
 			else if (matchStatusData["c"].ToObject<int>() == 7)
 			{
-				text4 = text4 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Round") + "</Aabb> 3</size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Round") + "</Aabb> 3</size>";
 			}
 			else if (matchStatusData["c"].ToObject<int>() == 8)
 			{
-				text4 = text4 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Round") + "</Aabb> 2</size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Round") + "</Aabb> 2</size>";
 			}
 			else if (matchStatusData["c"].ToObject<int>() == 9)
 			{
-				text4 = text4 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Round") + "</Aabb> 1</size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Round") + "</Aabb> 1</size>";
 			}
 			else
 			{
-				text4 = text4 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Round") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Round") + "</Aabb></size>";
 			}
-			leagueButtons[1].labelText.text = text4;
+			leagueButtons[1].labelText.text = label;
 			leagueButtons[1].ButtonColor = MainButton.ButtonColors.Green;
 		}
 		else if (!seasonUpdateCup && matchStatusData["c"].ToObject<string>() == "dnq")
 		{
-			string text5 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n";
-			text5 = text5 + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/NotQualified_CL") + "</Aabb></size>";
-			leagueButtons[1].labelText.text = text5;
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n";
+			label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/NotQualified_CL") + "</Aabb></size>";
+			leagueButtons[1].labelText.text = label;
 			leagueButtons[1].ButtonColor = MainButton.ButtonColors.Blue;
 		}
 		else if (!seasonUpdateCup && matchStatusData["c"].ToObject<string>() == "to_be_drawn")
 		{
-			string text6 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n";
-			text6 = text6 + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/WaitingForDraw") + "</Aabb></size>";
-			leagueButtons[1].labelText.text = text6;
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n";
+			label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/WaitingForDraw") + "</Aabb></size>";
+			leagueButtons[1].labelText.text = label;
 			leagueButtons[1].ButtonColor = MainButton.ButtonColors.Green;
 		}
 		else if (!seasonUpdateCup && matchStatusData["c"].ToObject<string>() == "winner")
 		{
-			string text7 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + " " + ScriptLocalization.Get("Matches/NextMatch/Winner") + "</uppercase>\n";
-			text7 = text7 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/Winner") + "</Aabb></size>";
-			leagueButtons[1].labelText.text = text7;
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + " " + ScriptLocalization.Get("Matches/NextMatch/Winner") + "</uppercase>\n";
+			label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/Winner") + "</Aabb></size>";
+			leagueButtons[1].labelText.text = label;
 			leagueButtons[1].ButtonColor = MainButton.ButtonColors.Blue;
 		}
 		else if (!seasonUpdateCup && matchStatusData["c"].ToObject<string>() == "runner_up")
 		{
-			string text8 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n";
-			text8 = text8 + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/RunnerUp") + "</Aabb></size>";
-			leagueButtons[1].labelText.text = text8;
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n";
+			label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/RunnerUp") + "</Aabb></size>";
+			leagueButtons[1].labelText.text = label;
 			leagueButtons[1].ButtonColor = MainButton.ButtonColors.Blue;
 		}
 		else if (!seasonUpdateCup && matchStatusData["c"].ToObject<string>().Equals("waiting"))
 		{
-			string text9 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/WaitingForDraw") + "</Aabb></size>";
-			leagueButtons[1].labelText.text = text9;
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/WaitingForDraw") + "</Aabb></size>";
+			leagueButtons[1].labelText.text = label;
 			leagueButtons[1].ButtonColor = MainButton.ButtonColors.Green;
 		}
 		else if (!seasonUpdateCup)
 		{
-			string text10 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n";
-			text10 = text10 + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/KnockedOut") + "</Aabb></size>";
-			leagueButtons[1].labelText.text = text10;
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Cup") + "</uppercase>\n";
+			label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/KnockedOut") + "</Aabb></size>";
+			leagueButtons[1].labelText.text = label;
 			leagueButtons[1].ButtonColor = MainButton.ButtonColors.Blue;
 		}
 		if (seasonUpdateCL)
@@ -2145,82 +2145,82 @@ public class NextMatch_Slide : Slide
 		}
 		if (!seasonUpdateCL && int.TryParse(matchStatusData["cl"].ToObject<string>(), out result))
 		{
-			string text11 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
 			if (matchStatusData["cl"].ToObject<int>() == 1)
 			{
-				text11 = text11 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Final") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Final") + "</Aabb></size>";
 			}
 			else if (matchStatusData["cl"].ToObject<int>() == 2)
 			{
-				text11 = text11 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/SemiFinal") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/SemiFinal") + "</Aabb></size>";
 			}
 			else if (matchStatusData["cl"].ToObject<int>() == 3)
 			{
-				text11 = text11 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/QuarterFinal") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/QuarterFinal") + "</Aabb></size>";
 			}
 			else if (matchStatusData["cl"].ToObject<int>() == 4)
 			{
-				text11 = text11 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Roundof16") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Roundof16") + "</Aabb></size>";
 			}
 			else if (matchStatusData["cl"].ToObject<int>() == 5)
 			{
-				text11 = text11 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Group Stage") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Group Stage") + "</Aabb></size>";
 			}
 			else
 			{
-				text11 = text11 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Group Stage") + "</Aabb></size>";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/RoundNames/Group Stage") + "</Aabb></size>";
 			}
-			leagueButtons[2].labelText.text = text11;
+			leagueButtons[2].labelText.text = label;
 			leagueButtons[2].ButtonColor = MainButton.ButtonColors.Green;
 		}
 		else if (!seasonUpdateCL)
 		{
 			if (matchStatusData["cl"].ToObject<string>() == "knocked_out")
 			{
-				string text12 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
-				text12 = text12 + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/KnockedOut") + "</Aabb></size>";
-				leagueButtons[2].labelText.text = text12;
+				string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/KnockedOut") + "</Aabb></size>";
+				leagueButtons[2].labelText.text = label;
 				leagueButtons[2].GetComponent<MainButton>().ButtonColor = MainButton.ButtonColors.Blue;
 			}
 			else if (matchStatusData["cl"].ToObject<string>() == "dnq")
 			{
-				string text13 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
-				text13 = text13 + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/NotQualified_CL") + "</Aabb></size>";
-				leagueButtons[2].labelText.text = text13;
+				string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/NotQualified_CL") + "</Aabb></size>";
+				leagueButtons[2].labelText.text = label;
 				leagueButtons[2].ButtonColor = MainButton.ButtonColors.Blue;
 			}
 			else if (matchStatusData["cl"].ToObject<string>() == "winner")
 			{
-				string text14 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + " " + ScriptLocalization.Get("Matches/NextMatch/Winner") + "</uppercase>\n";
-				text14 = text14 + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/Winner") + "</Aabb></size>";
-				leagueButtons[2].labelText.text = text14;
+				string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + " " + ScriptLocalization.Get("Matches/NextMatch/Winner") + "</uppercase>\n";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Tournaments/Winner") + "</Aabb></size>";
+				leagueButtons[2].labelText.text = label;
 				leagueButtons[2].GetComponent<MainButton>().ButtonColor = MainButton.ButtonColors.Blue;
 			}
 			else if (matchStatusData["cl"].ToObject<string>() == "runner_up")
 			{
-				string text15 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
-				text15 = text15 + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/RunnerUp") + "</Aabb></size>";
-				leagueButtons[2].labelText.text = text15;
+				string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/RunnerUp") + "</Aabb></size>";
+				leagueButtons[2].labelText.text = label;
 				leagueButtons[2].ButtonColor = MainButton.ButtonColors.Blue;
 			}
 			else if (matchStatusData["cl"].ToObject<string>() == "to_be_drawn")
 			{
-				string text16 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
-				text16 = text16 + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/WaitingForDraw") + "</Aabb></size>";
-				leagueButtons[2].labelText.text = text16;
+				string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/WaitingForDraw") + "</Aabb></size>";
+				leagueButtons[2].labelText.text = label;
 				leagueButtons[2].GetComponent<MainButton>().ButtonColor = MainButton.ButtonColors.Green;
 			}
 			else if (matchStatusData["cl"].ToObject<string>().Equals("waiting"))
 			{
-				string text17 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/WaitingForDraw") + "</Aabb></size>";
-				leagueButtons[2].labelText.text = text17;
+				string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/WaitingForDraw") + "</Aabb></size>";
+				leagueButtons[2].labelText.text = label;
 				leagueButtons[2].ButtonColor = MainButton.ButtonColors.Green;
 			}
 			else
 			{
-				string text18 = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
-				text18 = text18 + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/NotQualified_CL") + "</Aabb></size>";
-				leagueButtons[2].labelText.text = text18;
+				string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/TourneyNames/Champions League") + "</uppercase>\n";
+				label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/NotQualified_CL") + "</Aabb></size>";
+				leagueButtons[2].labelText.text = label;
 				leagueButtons[2].GetComponent<MainButton>().ButtonColor = MainButton.ButtonColors.Blue;
 			}
 		}
@@ -2228,23 +2228,23 @@ public class NextMatch_Slide : Slide
 		// missing day or "season_done" falls to the plain label.
 		if (JsonUtilityFunctions.CheckIfJTokenExists(dataForRewards["data"]["season_day"]) && !dataForRewards["data"]["season_day"].ToObject<string>().Equals("season_done"))
 		{
-			string text19 = "<uppercase>" + ScriptLocalization.Get("Tournaments/Challenges") + "</uppercase>\n";
-			text19 = text19 + "<size=20><Aabb>" + ScriptLocalization.Get("Misc/Season day X of 14") + "</Aabb></size>";
-			text19 = text19.Replace("[day]", dataForRewards["data"]["season_day"].ToObject<string>());
-			leagueButtons[3].labelText.text = text19;
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/Challenges") + "</uppercase>\n";
+			label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Misc/Season day X of 14") + "</Aabb></size>";
+			label = label.Replace("[day]", dataForRewards["data"]["season_day"].ToObject<string>());
+			leagueButtons[3].labelText.text = label;
 			leagueButtons[3].ButtonColor = MainButton.ButtonColors.Green;
 		}
 		else if (JsonUtilityFunctions.CheckIfJTokenExists(dataForRewards["data"]["season_day"]) && !dataForRewards["data"]["season_day"].ToObject<string>().Equals("season_done"))
 		{
-			string text20 = "<uppercase>" + ScriptLocalization.Get("Tournaments/Challenges") + "</uppercase>\n";
-			text20 = text20 + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/Season Done") + "</Aabb></size>";
-			leagueButtons[3].labelText.text = text20;
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/Challenges") + "</uppercase>\n";
+			label = label + "<size=20><Aabb>" + ScriptLocalization.Get("Matches/NextMatch/Season Done") + "</Aabb></size>";
+			leagueButtons[3].labelText.text = label;
 			leagueButtons[3].ButtonColor = MainButton.ButtonColors.Blue;
 		}
 		else
 		{
-			string text21 = "<uppercase>" + ScriptLocalization.Get("Tournaments/Challenges") + "</uppercase>\n";
-			leagueButtons[3].labelText.text = text21;
+			string label = "<uppercase>" + ScriptLocalization.Get("Tournaments/Challenges") + "</uppercase>\n";
+			leagueButtons[3].labelText.text = label;
 			leagueButtons[3].ButtonColor = MainButton.ButtonColors.Green;
 		}
 		// The live match locks the other competitions. Each rule greys the other tabs only when
