@@ -2458,54 +2458,54 @@ public class MatchController : MonoBehaviour
     /// <param name="tournamentInfo">Tournament info.</param>
     private void SetMatchDescription(JObject tournamentInfo = null)
     {
-        string matchType = string.Empty;
+        string matchTypeName = string.Empty;
 
         if(matchRunningType == MatchRunningType.TUTORIALMATCH || isTut)
         {
-            matchType = ScriptLocalization.Get("Tournaments/TourneyNames/Pre-Season Tournament") + " - " + ScriptLocalization.Get("Tournaments/RoundNames/Final");
+            matchTypeName = ScriptLocalization.Get("Tournaments/TourneyNames/Pre-Season Tournament") + " - " + ScriptLocalization.Get("Tournaments/RoundNames/Final");
         }
         else
         {
             switch (this.matchType)
             {
                 case "ld":
-                    matchType = ScriptLocalization.Get("Tournaments/TourneyNames/Ladder Match");
+                    matchTypeName = ScriptLocalization.Get("Tournaments/TourneyNames/Ladder Match");
                     break;
 
                 case "wt":
-                    matchType = ScriptLocalization.Get("Tournaments/TourneyNames/World Tour");
+                    matchTypeName = ScriptLocalization.Get("Tournaments/TourneyNames/World Tour");
                     break;
 
                 case "fl":
-                    matchType = ScriptLocalization.Get("Tournaments/TourneyNames/Fan League");
+                    matchTypeName = ScriptLocalization.Get("Tournaments/TourneyNames/Fan League");
                     break;
 
                 case "c":
-                    matchType = ScriptLocalization.Get("Tournaments/TourneyNames/Cup");
+                    matchTypeName = ScriptLocalization.Get("Tournaments/TourneyNames/Cup");
                     break;
 
                 case "l":
-                    matchType = ScriptLocalization.Get("Tournaments/TourneyNames/League");
+                    matchTypeName = ScriptLocalization.Get("Tournaments/TourneyNames/League");
                     break;
 
                 case "f":
-                    matchType = ScriptLocalization.Get("Tournaments/TourneyNames/Friendly");
+                    matchTypeName = ScriptLocalization.Get("Tournaments/TourneyNames/Friendly");
                     break;
 
                 case "cl":
-                    matchType = ScriptLocalization.Get("Tournaments/TourneyNames/Champions League");
+                    matchTypeName = ScriptLocalization.Get("Tournaments/TourneyNames/Champions League");
                     break;
 
                 case "clknl":
-                    matchType = ScriptLocalization.Get("Tournaments/TourneyNames/Champions League");
+                    matchTypeName = ScriptLocalization.Get("Tournaments/TourneyNames/Champions League");
                     break;
 
         		case "clf":
-                    matchType = ScriptLocalization.Get("Tournaments/TourneyNames/Champions League");
+                    matchTypeName = ScriptLocalization.Get("Tournaments/TourneyNames/Champions League");
                     break;
 
                 default:
-                    matchType = ScriptLocalization.Get("Tournaments/TourneyNames/Friendly");
+                    matchTypeName = ScriptLocalization.Get("Tournaments/TourneyNames/Friendly");
                     break;
             }
         }
@@ -2551,11 +2551,11 @@ public class MatchController : MonoBehaviour
                 description = description + " - " + legged ;
             }
 
-            matchTypeAndDescription = matchType + " - " + description;
+            matchTypeAndDescription = matchTypeName + " - " + description;
         }
         else
         {
-            matchTypeAndDescription = matchType;
+            matchTypeAndDescription = matchTypeName;
         }
    }
 
