@@ -2041,24 +2041,24 @@ public class MatchController : MonoBehaviour
                     }
                     if (param.sub != null)
                     {
-                        Player cp = match.clubs.FindPlayer(param.sub.player_in);
-                        Player mp = match.clubs.FindPlayer(param.sub.player_out);
+                        Player playerIn = match.clubs.FindPlayer(param.sub.player_in);
+                        Player playerOut = match.clubs.FindPlayer(param.sub.player_out);
 
                         // When injury is set, the injured player is shown. player_out is not used
                         // for the display in this case.
                         if (param.sub.injury > 0) //injury holds the injured player
                         {
-                            MatchPlayer mpRep = match.clubs.FindPlayer(param.sub.injury);
-                            mpRep.matchEvents.Add(MatchIcon.INJURY);
+                            MatchPlayer injuredPlayer = match.clubs.FindPlayer(param.sub.injury);
+                            injuredPlayer.matchEvents.Add(MatchIcon.INJURY);
 
-                            matchEvent.playerName1 = mpRep.name.fullName;
+                            matchEvent.playerName1 = injuredPlayer.name.fullName;
                             matchEvent.eventIcon1 = MatchIcon.INJURY;
 
                             playerEventChange = true;
 
                             if (param.sub.player_in > 0) //all replacements for injuries need to be listed for this to work
                             {
-                                matchEvent.playerName2 = cp.name.fullName;
+                                matchEvent.playerName2 = playerIn.name.fullName;
                                 matchEvent.eventIcon2 = MatchIcon.SUBIN;
 
                                 if (match.clubs.home.id == minEvt.club)
@@ -2074,15 +2074,15 @@ public class MatchController : MonoBehaviour
                             {
                                 matchEvent.playerName2 = string.Empty;
                                 matchEvent.eventIcon2 = MatchIcon.SUBOUT;
-                                mpRep.matchPositionEnum = MatchPlayer.FieldPositions.SUBOUT; //player off
+                                injuredPlayer.matchPositionEnum = MatchPlayer.FieldPositions.SUBOUT; //player off
 
                             }
                         }
                         else
                         {
-                            matchEvent.playerName1 = cp.name.fullName;
+                            matchEvent.playerName1 = playerIn.name.fullName;
                             matchEvent.eventIcon1 = MatchIcon.SUBIN;
-                            matchEvent.playerName2 = mp.name.fullName;
+                            matchEvent.playerName2 = playerOut.name.fullName;
                             matchEvent.eventIcon2 = MatchIcon.SUBOUT;
 
                             if (match.clubs.home.id == minEvt.club)
@@ -2096,7 +2096,7 @@ public class MatchController : MonoBehaviour
                         }
                         // Substitutions only use up a sub for the user's own club when player_in
                         // is known.
-                        if (cp != null && cp.clubID == DataManager.Instance.CLUBID)
+                        if (playerIn != null && playerIn.clubID == DataManager.Instance.CLUBID)
                         {
                             subs--;
                             tempSubs = subs;
