@@ -12,27 +12,27 @@ public class JsonUtilityFunctions : MonoBehaviour
 	/// </summary>
 	public static T[] CreateArray<T>(JToken token)
 	{
-		var those = token.ToObject<JToken[]>();
-		T[] them = new T[those.Length];
+		var tokens = token.ToObject<JToken[]>();
+		T[] result = new T[tokens.Length];
 
 		int i = 0;
-		foreach (var JProduct in those)
+		foreach (var element in tokens)
 		{
-			them[i++] = JProduct.ToObject<T>();
+			result[i++] = element.ToObject<T>();
 		}
-		return them;
+		return result;
 	}
 
 	public static List<T> CreateList<T>(JToken token)
 	{
-		var those = token.ToObject<JToken[]>();
-		List<T> them = new List<T>();
+		var tokens = token.ToObject<JToken[]>();
+		List<T> result = new List<T>();
 
-		foreach (var JProduct in those)
+		foreach (var element in tokens)
 		{
-			them.Add(JProduct.ToObject<T>());
+			result.Add(element.ToObject<T>());
 		}
-		return them;
+		return result;
 	}
 
 	/// <summary>
