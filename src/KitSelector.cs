@@ -262,39 +262,39 @@ public class KitSelector : MonoBehaviour  {
     /// </summary>
     void SetupPatternLists() {
         for(var i = 0; i < 88; i++) {
-            var tempstr = i.ToString();
+            var patternNumber = i.ToString();
             if(i < 10) {
-                tempstr = "0" + i;
+                patternNumber = "0" + i;
             }
-            string tempprefabname = "FPlayer_Color_PT";
+            string patternPrefix = "FPlayer_Color_PT";
             if(i != 36 && i != 39 && i != 43 && i != 70 && i != 72) {
-                _shirtPatterns.Add(tempprefabname + tempstr);
+                _shirtPatterns.Add(patternPrefix + patternNumber);
             }
 
         }
 
         for(var i = 0; i < 88; i++) {
-            var tempstr = i.ToString();
+            var patternNumber = i.ToString();
             if(i < 10) {
-                tempstr = "0" + i;
+                patternNumber = "0" + i;
             }
 
-            string tempprefabname = "FPlayer_Color_PT";
+            string patternPrefix = "FPlayer_Color_PT";
             if(i != 5 && i != 10 && i != 11 && i != 24 && i != 34 && i != 36 && i != 39 && i != 43 && i != 68 && i != 71 && i != 73 && i != 77 && i != 79 && i != 80 && i != 81 && i != 82 && i != 83 && i != 84 && i != 85 && i != 86 && i != 87) {
-                _shortsPatterns.Add(tempprefabname + tempstr);
+                _shortsPatterns.Add(patternPrefix + patternNumber);
             }
 
         }
 
         for(var i = 0; i < 88; i++) {
-            var tempstr = i.ToString();
+            var patternNumber = i.ToString();
             if(i < 10) {
-                tempstr = "0" + i;
+                patternNumber = "0" + i;
             }
 
-            string tempprefabname = "FPlayer_Color_PT";
+            string patternPrefix = "FPlayer_Color_PT";
             if(i != 6 && i != 22 && i != 25 && i != 31 && i != 36 && i != 39 && i != 37 && i != 41 && i != 43 && i != 47 && i != 70 && i != 76 && i != 77 && i != 78 && i != 79 && i != 80 && i != 81 && i != 82 && i != 83 && i != 84 && i != 85 && i != 86 && i != 87) {
-                _socksPatterns.Add(tempprefabname + tempstr);
+                _socksPatterns.Add(patternPrefix + patternNumber);
             }
 
         }
