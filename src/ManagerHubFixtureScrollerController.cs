@@ -34,14 +34,13 @@ public class ManagerHubFixtureScrollerController : MonoBehaviour, IEnhancedScrol
 
         // Expects data.matches to exist; a missing key throws before any row is built.
         JArray matchData = data["data"]["matches"].ToObject<JArray>();
-        List<Fixture> temporaryFixture = new List<Fixture>();
+        List<Fixture> fixtures = new List<Fixture>();
 
         for (int i = 0; i < matchData.Count; i++) {
-            Fixture returnFixture = Fixture.FixtureFromToken(matchData[i]);
-            temporaryFixture.Add(returnFixture);
+            fixtures.Add(Fixture.FixtureFromToken(matchData[i]));
         }
 
-        int max = temporaryFixture.Count;
+        int max = fixtures.Count;
 
         // Runs one step past the last fixture (i == max) to add the "show more" row, so an empty
         // list still yields that row.
@@ -50,34 +49,34 @@ public class ManagerHubFixtureScrollerController : MonoBehaviour, IEnhancedScrol
             ManagerHubCellData managerHubCellData = new ManagerHubCellData();
 
             if (i != max) {
-                managerHubCellData.matchType = MatchTypeString(temporaryFixture[i].match_type_text);
+                managerHubCellData.matchType = MatchTypeString(fixtures[i].match_type_text);
 
-                managerHubCellData.showScore = temporaryFixture[i].show_score;
+                managerHubCellData.showScore = fixtures[i].show_score;
 
-                managerHubCellData.clubName1 = temporaryFixture[i].homeTeam_Info.name_medium + InlineFlags.getFlag(temporaryFixture[i].homeTeam_Info.country);
-                managerHubCellData.clubName2 = temporaryFixture[i].awayTeam_Info.name_medium + InlineFlags.getFlag(temporaryFixture[i].awayTeam_Info.country);
+                managerHubCellData.clubName1 = fixtures[i].homeTeam_Info.name_medium + InlineFlags.getFlag(fixtures[i].homeTeam_Info.country);
+                managerHubCellData.clubName2 = fixtures[i].awayTeam_Info.name_medium + InlineFlags.getFlag(fixtures[i].awayTeam_Info.country);
 
-                managerHubCellData.club1Kit = temporaryFixture[i].homeTeam_Info.clubkit;
-                managerHubCellData.club2Kit = temporaryFixture[i].awayTeam_Info.clubkit;
-                managerHubCellData.clubManagerName1 = temporaryFixture[i].homeTeam_Info.manager_name;
-                managerHubCellData.clubManagerName2 = temporaryFixture[i].awayTeam_Info.manager_name;
-                managerHubCellData.clubId1 = temporaryFixture[i].homeTeam_Info.id;
-                managerHubCellData.clubId2 = temporaryFixture[i].awayTeam_Info.id;
+                managerHubCellData.club1Kit = fixtures[i].homeTeam_Info.clubkit;
+                managerHubCellData.club2Kit = fixtures[i].awayTeam_Info.clubkit;
+                managerHubCellData.clubManagerName1 = fixtures[i].homeTeam_Info.manager_name;
+                managerHubCellData.clubManagerName2 = fixtures[i].awayTeam_Info.manager_name;
+                managerHubCellData.clubId1 = fixtures[i].homeTeam_Info.id;
+                managerHubCellData.clubId2 = fixtures[i].awayTeam_Info.id;
 
-                if (temporaryFixture[i].show_score) {
-                    managerHubCellData.teamScore1 = temporaryFixture[i].home_score + string.Empty;
-                    managerHubCellData.teamScore2 = temporaryFixture[i].away_score + string.Empty;
+                if (fixtures[i].show_score) {
+                    managerHubCellData.teamScore1 = fixtures[i].home_score + string.Empty;
+                    managerHubCellData.teamScore2 = fixtures[i].away_score + string.Empty;
                 } else {
                     managerHubCellData.teamScore1 = "X";
                     managerHubCellData.teamScore2 = "X";
                 }
 
                 // Keeps only the day of month, e.g. "07".
-                managerHubCellData.calenderDate = temporaryFixture[i].match_time_formatted.Date.ToString("dd");
+                managerHubCellData.calenderDate = fixtures[i].match_time_formatted.Date.ToString("dd");
 
-                managerHubCellData.matchReadyToBePlayed = temporaryFixture[i].is_playable;
-                managerHubCellData.matchIsLive = temporaryFixture[i].is_live;
-                managerHubCellData.matchId = temporaryFixture[i].match_id;
+                managerHubCellData.matchReadyToBePlayed = fixtures[i].is_playable;
+                managerHubCellData.matchIsLive = fixtures[i].is_live;
+                managerHubCellData.matchId = fixtures[i].match_id;
 
                 // Playable but not live is marked blocked, so only live matches can be opened from
                 // this list.
