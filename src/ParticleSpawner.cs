@@ -246,7 +246,7 @@ public class ParticleSpawner : MonoBehaviour {
         // Each icon is delayed 0.02 s more than the one before, starting at 0.15 s. With 5 icons,
         // the delays are 0.15, 0.17, 0.19, 0.21, and 0.21 for the last one, which does not add a
         // step.
-        float num = 0.15f;
+        float delay = 0.15f;
 
         //moves all icons as described in the list made earlier
         for (int i = 0; i < spawnedIcons.Count; i++)
@@ -260,17 +260,17 @@ public class ParticleSpawner : MonoBehaviour {
                 // The move follows the destination transform, so the icons still reach it if it
                 // moves during flight.
                 LeanTween.move(spawnedIcons[index], endingDestination, movementTime)
-                    .setDelay(num)
+                    .setDelay(delay)
                     .setEase(LeanTweenType.easeOutQuad)
                     .setOnComplete(CompletedParticle);
             }
             else
             {
                 LeanTween.move(spawnedIcons[index], endingDestination, movementTime)
-                    .setDelay(num)
+                    .setDelay(delay)
                     .setEase(LeanTweenType.easeOutQuad)
                     .setOnComplete(() => { Destroy(spawnedIcons[index]); });
-                num = num + 0.02f;
+                delay = delay + 0.02f;
             }
 
 
