@@ -31,15 +31,15 @@ public class FlagConfig : ScriptableObject
     public Sprite GetFlagSpriteFromLanguage(string languageID)
     {
         Sprite retSprite = null;
-        string returnString = languageID.ToLower();
+        string countryCode = languageID.ToLower();
         // Length is taken from the original string, which matches the lower-cased copy, so the cut
         // is the same.
         if (languageID.Length > 2)
-            returnString = returnString.Remove(0, languageID.Length - 2);
-        Debug.Log(returnString);
+            countryCode = countryCode.Remove(0, languageID.Length - 2);
+        Debug.Log(countryCode);
         foreach (Sprite s in flagSprites)
         {
-            if (s.name == returnString)
+            if (s.name == countryCode)
             {
                 retSprite = s;
                 break;
