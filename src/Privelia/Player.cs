@@ -516,19 +516,19 @@ namespace Privelia
                 }
                 if (JsonUtilityFunctions.CheckIfJTokenExists(playerData["age"]))
                 {
-                    JToken dob = playerData["age"];
+                    JToken ageToken = playerData["age"];
                     Age tempAge = new Age();
-                    if (JsonUtilityFunctions.CheckIfJTokenExists(dob["years"]))
+                    if (JsonUtilityFunctions.CheckIfJTokenExists(ageToken["years"]))
                     {
-                        tempAge.ageInYears = dob["years"].ToObject<int>();
+                        tempAge.ageInYears = ageToken["years"].ToObject<int>();
                     }
-                    if (JsonUtilityFunctions.CheckIfJTokenExists(dob["months"]))
+                    if (JsonUtilityFunctions.CheckIfJTokenExists(ageToken["months"]))
                     {
-                        tempAge.ageInMonths = dob["months"].ToObject<int>();
+                        tempAge.ageInMonths = ageToken["months"].ToObject<int>();
                     }
-                    if (JsonUtilityFunctions.CheckIfJTokenExists(dob["days"]))
+                    if (JsonUtilityFunctions.CheckIfJTokenExists(ageToken["days"]))
                     {
-                        tempAge.ageInDays = dob["days"].ToObject<int>();
+                        tempAge.ageInDays = ageToken["days"].ToObject<int>();
                     }
                     player.age = tempAge;
 
