@@ -438,19 +438,19 @@ namespace Privelia
 				}
 				if(JsonUtilityFunctions.CheckIfJTokenExists(clubdata ["reputation_next_level"]))
 				{
-					var reputation_next_level = clubdata ["reputation_next_level"];
-					var Reputation_next_level = new ReputationNextLevel ();
-					// reputation_next_level is read by position rather than by key: index 0 is the
+					var reputationToken = clubdata ["reputation_next_level"];
+					var nextLevel = new ReputationNextLevel ();
+					// reputationToken is read by position rather than by key: index 0 is the
 					// current experience and index 1 is the next level's threshold.
-					if(JsonUtilityFunctions.CheckIfJTokenExists(reputation_next_level[0]))
+					if(JsonUtilityFunctions.CheckIfJTokenExists(reputationToken[0]))
 					{
-						Reputation_next_level.currentExperience = reputation_next_level [0].ToObject<int> ();
+						nextLevel.currentExperience = reputationToken [0].ToObject<int> ();
 					}
-					if(JsonUtilityFunctions.CheckIfJTokenExists(reputation_next_level[1]))
+					if(JsonUtilityFunctions.CheckIfJTokenExists(reputationToken[1]))
 					{
-						Reputation_next_level.nextLevelExperience = reputation_next_level [1].ToObject<int> ();
+						nextLevel.nextLevelExperience = reputationToken [1].ToObject<int> ();
 					}
-					club.reputationNextLevel = Reputation_next_level;
+					club.reputationNextLevel = nextLevel;
 				}
 				if(JsonUtilityFunctions.CheckIfJTokenExists(clubdata ["created"]))
 				{
