@@ -42,8 +42,8 @@ namespace Privelia
 		public static List<InvitableFriend> FriendsFromToken(JToken friends)
 		{
 			List<InvitableFriend> invitableFriends = new List<InvitableFriend>();
-			JArray jArrays = friends.ToObject<JArray>();
-			foreach (JToken jToken in jArrays)
+			JArray friendTokens = friends.ToObject<JArray>();
+			foreach (JToken jToken in friendTokens)
 			{
 				if ((object)jToken == null || !jToken.HasValues)
 				{
@@ -68,13 +68,13 @@ namespace Privelia
 				}
 				if (JsonUtilityFunctions.CheckIfJTokenExists(friendData["picture"]))
 				{
-					JToken item = friendData["picture"];
-					if (JsonUtilityFunctions.CheckIfJTokenExists(item["data"]))
+					JToken picture = friendData["picture"];
+					if (JsonUtilityFunctions.CheckIfJTokenExists(picture["data"]))
 					{
-						JToken jTokens = item["data"];
-						if (JsonUtilityFunctions.CheckIfJTokenExists(jTokens["url"]))
+						JToken pictureData = picture["data"];
+						if (JsonUtilityFunctions.CheckIfJTokenExists(pictureData["url"]))
 						{
-							friend.url = jTokens["url"].ToString();
+							friend.url = pictureData["url"].ToString();
 						}
 					}
 				}
