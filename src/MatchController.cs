@@ -982,9 +982,9 @@ public class MatchController : MonoBehaviour
         {
             // Relive action durations in seconds, from millisecond settings. Example: x2 = 2 and
             // base 250 give 0.5 s per plain action.
-            _actionSpeed1x = (float) ((float) match.settings.reliveTimes.x1 * match.settings.reliveTimes.baseValue) / 1000f;
-            _actionSpeed2x = (float)((float)match.settings.reliveTimes.x2 * match.settings.reliveTimes.baseValue) / 1000f;
-            _actionSpeed3x = (float)((float)match.settings.reliveTimes.x3 * match.settings.reliveTimes.baseValue) / 1000f;
+            _actionSpeed1x = match.settings.reliveTimes.x1 * match.settings.reliveTimes.baseValue / 1000f;
+            _actionSpeed2x = match.settings.reliveTimes.x2 * match.settings.reliveTimes.baseValue / 1000f;
+            _actionSpeed3x = match.settings.reliveTimes.x3 * match.settings.reliveTimes.baseValue / 1000f;
 
 
             // Defaults to 2. Settings other than 2 or 3 use the 1x speed.
