@@ -394,7 +394,7 @@ public class ManagerHub_Slide : Slide
 	{
 		// Two types replace the plain bar: "up_rising" shows current league against goal league,
 		// "world_beater" shows values as text only.
-		string type = (string) (achData["type"] + "");
+		string type = achData["type"] + "";
 		bool isClaimable = achData["claimable"].ToObject<bool>();
 		int goalValue = achData["goal_value"].ToObject<int>();
 		int currentValue = achData["current_value"].ToObject<int>();
