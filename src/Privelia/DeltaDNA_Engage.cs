@@ -104,15 +104,13 @@ namespace Privelia
 
         static Engagement GetDefaultEngagement(string point)
         {
-            Engagement options = new Engagement(GetDecisionPointString(point));
-
-            return options;
+            return new Engagement(GetDecisionPointString(point));
         }
 
         static string GetDecisionPointString(string point)
         {
             // The decision point is lower-cased, so "LEAGUE" and "league" reach the same campaign.
-            return point.ToString().ToLower();
+            return point.ToLower();
         }
 
 
