@@ -357,7 +357,7 @@ public class MatchField : MonoBehaviour {
 	}
 
 	public void SetPlayerFieldBox (FieldPositionBox fieldBox, MatchPlayer player, bool initField = false) {
-		TacticsPlayerBox newPlayerBox = Instantiate(playerBoxPrefab) as TacticsPlayerBox;
+		TacticsPlayerBox newPlayerBox = Instantiate(playerBoxPrefab);
 		newPlayerBox.transform.SetParent (fieldBox.transform);
 		// The scale 0.53 must match the punch-scale target in BestPlayerPlacement; otherwise the
 		// star boxes would end up a different size from the rest.

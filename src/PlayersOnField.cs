@@ -114,7 +114,7 @@ public class PlayersOnField : MonoBehaviour
 
     private void PlaceInBox(FieldPositionBox box, MatchPlayer player)
     {
-        TacticsPlayerBox playerBox = Instantiate(playerBoxPrefab) as TacticsPlayerBox;
+        TacticsPlayerBox playerBox = Instantiate(playerBoxPrefab);
         playerBox.transform.SetParent(box.transform);
         playerBox.transform.localScale = new Vector3(0.53f, 0.53f, 0.53f);
         playerBox.transform.localPosition = new Vector3(0, 10, 0);
