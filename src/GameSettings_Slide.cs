@@ -127,8 +127,7 @@ public class GameSettings_Slide : Slide
             I2.Loc.LocalizationManager.CurrentLanguage = language.nameUnity;
             languageButton.SetLabel(I2.Loc.LocalizationManager.FixRTL_IfNeeded(language.name));
 
-            var goToClass = PageManager.Instance.GetTopBar().gameObject.GetComponent<BurgerMenu>();
-            goToClass.SetMainMenuButtonNames();
+            PageManager.Instance.GetTopBar().gameObject.GetComponent<BurgerMenu>().SetMainMenuButtonNames();
 
             PageManager.Instance.GetTopBar().UpdateCurrencyLabelsNow();
             PageManager.Instance.ReloadPage();
