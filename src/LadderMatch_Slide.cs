@@ -187,26 +187,22 @@ public class LadderMatch_Slide : Slide
         // Claim Rewards Buttons
         claimWorldRewardBtn.ButtonClick = delegate
         {
-            string type = "ladder_global";
-            ClaimReward(type);
+            ClaimReward("ladder_global");
         };
 
         claimCountryRewardBtn.ButtonClick = delegate
         {
-            string type = "ladder_country";
-            ClaimReward(type);
+            ClaimReward("ladder_country");
         };
 
         claimFranchiseRewardBtn.ButtonClick = delegate
         {
-            string type = "ladder_franchise";
-            ClaimReward(type);
+            ClaimReward("ladder_franchise");
         };
 
         claimDivisionRewardBtn.ButtonClick = delegate
         {
-            string type = "ladder_division";
-            ClaimReward(type);
+            ClaimReward("ladder_division");
         };
         
         // Challenge buttons
