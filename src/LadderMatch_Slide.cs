@@ -271,9 +271,7 @@ public class LadderMatch_Slide : Slide
             {
               numberOfChallenges++;
               JToken opponentClubToken = savedData["opponents"][i]["club"].ToObject<JToken>();
-              Club _challClub = Club.ClubFromToken(opponentClubToken); 
-              
-              challengeClub.Add(_challClub);
+              challengeClub.Add(Club.ClubFromToken(opponentClubToken));
             }
         }
 
