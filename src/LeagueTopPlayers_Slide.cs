@@ -69,7 +69,6 @@ public class LeagueTopPlayers_Slide : Slide {
 
 		// The filter keys are the "stat_" options written by LeagueStats_Slide.LoadTopPlayersPage.
 		if (pageOptions.Has("stat_has_filter")) {
-			string statDivType = pageOptions.GetString("stat_division_type");
 			data ["division"] = pageOptions.GetString("stat_division_type") + pageOptions.GetString ("stat_division_league");
 			data ["group"] = pageOptions.GetInt ("stat_group") + "";
 		}
