@@ -61,9 +61,9 @@ public class LeagueRanksScrollerController : MonoBehaviour, IEnhancedScrollerDel
 				// The total is the plain sum of the four line averages, e.g. 70+65+60+55 = 250,
 				// and it is the only sort key.
 				singleClubData.totalTeamStrenght = clubAttAverage + clubMidAverage + clubDefAverage + clubGKAverage;
-				singleClubData.clubName = clubName + "";
+				singleClubData.clubName = clubName;
 				singleClubData.managerName = managerName + "";
-				singleClubData.leagueLevel = leagueLevel + "";
+				singleClubData.leagueLevel = leagueLevel;
 
 				listOfCellData.Add(singleClubData);
 			}
