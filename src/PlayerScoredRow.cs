@@ -37,10 +37,7 @@ public class PlayerScoredRow : MonoBehaviour
         }
         else
         {
-            string end = "'";
-            string current = gameMinute.text;
-            string newText = current + sep + start + end;
-            gameMinute.text = newText;
+            gameMinute.text = gameMinute.text + sep + start + "'";
         }
     }
 
