@@ -433,9 +433,8 @@ namespace Privelia
 			}
 		}
 
-		private static Fixture.Team_Info setTeamInfo(JToken teamInfoToken)
+		private static Fixture.Team_Info setTeamInfo(JToken infoToken)
 		{
-			JToken infoToken = teamInfoToken;
 			Fixture.Team_Info teamInfo = new Fixture.Team_Info();
 			if (JsonUtilityFunctions.CheckIfJTokenExists(infoToken["country"]))
 			{
