@@ -278,18 +278,12 @@ namespace Privelia
 
         public static Player TransferFromToken(JToken transferData)
         {
-            Player player = new Player();
-            player = PlayerFromToken(transferData);
-
-            return player;
+            return PlayerFromToken(transferData);
         }
 
         public static Player ClubFromToken(JToken clubdata)
         {
-            Player user = new Player();
-            user = PlayerFromToken(clubdata);
-
-            return user;
+            return PlayerFromToken(clubdata);
         }
 
         public static void PlayerFromJTokenConstructor(JToken playerData, Player player)
