@@ -189,8 +189,6 @@ public class LeagueStats_Slide : Slide {
 	/// </summary>
 	private void LoadTopPlayersPage() {
 		PageOptions pageOptions = new PageOptions();
-		// LeagueTopPlayers_Slide reads this key back as the literal "PageType", so both must stay
-		// equal.
 		pageOptions.Add(OPTS_STAT_ID, stringDataTypeToLoad);
 
 		PageOptions pageOptionsLoad = PageManager.Instance.GetPageOptions();

@@ -39,19 +39,19 @@ public class LeagueTopPlayers_Slide : Slide {
 	}
 
 	protected override void OnShow() {
-		// "PageType" must match LeagueStats_Slide.OPTS_STAT_ID. Any value other than goals,
-		// assists or rating keeps the previous dataTypeToLoad and headers.
-		if (PageManager.Instance.GetPageOptions ().GetString ("PageType").Equals ("goals")) {
+		// Any value other than goals, assists or rating keeps the previous dataTypeToLoad and
+		// headers.
+		if (PageManager.Instance.GetPageOptions ().GetString (LeagueStats_Slide.OPTS_STAT_ID).Equals ("goals")) {
 			pageHeaderLabel.text = ScriptLocalization.Get ("Players/Stats/Top Goalscorer");
 			pageAmountLabel.text = ScriptLocalization.Get ("Players/Stats/Goals(scored by player)");
 			dataTypeToLoad = "goals";
 		}
-		else if(PageManager.Instance.GetPageOptions().GetString("PageType").Equals("assists")) {
+		else if(PageManager.Instance.GetPageOptions().GetString(LeagueStats_Slide.OPTS_STAT_ID).Equals("assists")) {
 			pageHeaderLabel.text = ScriptLocalization.Get ("Players/Stats/Top Assistmaker");
 			pageAmountLabel.text = ScriptLocalization.Get ("Players/Stats/Assists");
             dataTypeToLoad = "assists";
 		}
-		else if (PageManager.Instance.GetPageOptions().GetString("PageType").Equals("rating")) {
+		else if (PageManager.Instance.GetPageOptions().GetString(LeagueStats_Slide.OPTS_STAT_ID).Equals("rating")) {
 			pageHeaderLabel.text = ScriptLocalization.Get ("Players/Stats/Top Performer");
 			pageAmountLabel.text = ScriptLocalization.Get ("Players/Stats/AvrRating");
             dataTypeToLoad = "rating";
