@@ -97,18 +97,18 @@ public class MatchEffectAnimatedPlayerCard : MonoBehaviour
 			playerModelCamera.gameObject.transform.position = new Vector3(1000f, 0f, 0f);
 			// The card starts already at its final ±20° yaw, so the tween toward the same angle
 			// moves nothing visible; it only leaves an id for OnDestroy to cancel.
-			cardAnchor.transform.localEulerAngles = new Vector3(0f, 20f, 0f);
+			cardAnchor.transform.localEulerAngles = new Vector3(0f, CARD_ROTATION_ANGLE, 0f);
 			// Nudges the figure 10° further toward the same side the card tilts; this adds to
 			// whatever yaw the holder already has, so repeated calls accumulate.
 			playerModelHolder.transform.localEulerAngles = new Vector3(0f, playerModelHolder.transform.localEulerAngles.y + 10f);
-			activeRotationTween = LeanTween.rotateY(cardAnchor, 20f, 1.5f).setEase(LeanTweenType.easeOutQuad).id;
+			activeRotationTween = LeanTween.rotateY(cardAnchor, CARD_ROTATION_ANGLE, 1.5f).setEase(LeanTweenType.easeOutQuad).id;
 		}
 		else
 		{
 			playerModelCamera.gameObject.transform.position = new Vector3(-1000f, 0f, 0f);
-			cardAnchor.transform.localEulerAngles = new Vector3(0f, -20f, 0f);
+			cardAnchor.transform.localEulerAngles = new Vector3(0f, -CARD_ROTATION_ANGLE, 0f);
 			playerModelHolder.transform.localEulerAngles = new Vector3(0f, playerModelHolder.transform.localEulerAngles.y - 10f);
-			activeRotationTween = LeanTween.rotateY(cardAnchor, -20f, 1.5f).setEase(LeanTweenType.easeOutQuad).id;
+			activeRotationTween = LeanTween.rotateY(cardAnchor, -CARD_ROTATION_ANGLE, 1.5f).setEase(LeanTweenType.easeOutQuad).id;
 		}
 	}
 
