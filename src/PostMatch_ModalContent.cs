@@ -299,7 +299,7 @@ public class PostMatch_ModalContent : MonoBehaviour
         LeanTween.delayedCall(gameObject, soundDelay, () => SoundManager.Instance.soundConfig.postMatchWonMatch.Play());
 
         // Clears the stored tutorial match time now that the tutorial match has ended.
-        PlayerPrefs.DeleteKey("MATCH_TUTORIAL_TIME");
+        PlayerPrefs.DeleteKey(MatchController.PLAYER_PREF_TUT_MATCH_TIME);
 
         // Retention rewards are requested at most once, only between FIRST_MATCH_CHECK and
         // FIRST_MATCH_DONE, and FIRST_MATCH_DONE is set whether or not the request goes out.
