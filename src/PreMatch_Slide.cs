@@ -101,14 +101,14 @@ public class PreMatch_Slide : Slide, IDragHandler, IEndDragHandler
         // example, a 1080-pixel-wide screen needs a delta above 10.8 pixels. A rightward drag only
         // acts while the away pitch is showing, and a leftward drag only while the home pitch is
         // showing, so the page can never slide past either end.
-        if (allowedToChangePage && eventData.delta.x > Screen.width * 1.0f / 100.0f && showingAway)
+        if (allowedToChangePage && eventData.delta.x > Screen.width * DRAG_THRESHOLD_PERCENT / 100.0f && showingAway)
         {
             SlideOver();
             // This latch lets one continuous drag change the page at most once. OnEndDrag releases
             // it.
             allowedToChangePage = false;
         }
-        if (allowedToChangePage && eventData.delta.x < -Screen.width * 1.0f / 100.0f && !showingAway)
+        if (allowedToChangePage && eventData.delta.x < -Screen.width * DRAG_THRESHOLD_PERCENT / 100.0f && !showingAway)
         {
             SlideOver();
             allowedToChangePage = false;
