@@ -48,7 +48,7 @@ namespace Privelia
             try
             {
                 Trophy_DeltaDNA.EventBuilder eventparams = new Trophy_DeltaDNA.EventBuilder();
-                eventparams.AddParam("accept", accept);
+                eventparams.AddParam(Parameters.ACCEPT, accept);
 
                 AddUserValues(eventparams);
                 // The event name is spelled "reponse" here, and the recorded event is matched by
