@@ -1511,8 +1511,7 @@ public class NextMatch_Slide : Slide
 			isReadyForFinals = true;
 			FinaleIsPrepared.SetActive(true);
 		}
-		// State 10 is never passed by the callers shown. Every other state rewrites the team names
-		// and colours.
+		// No caller passes state 10; every other state rewrites the team names and colours.
 		if (i != 10)
 		{
 			homeTeamName.color = ColorSwatches.GetTextColor(TextColorPresets.DEFAULT_WHITE);
