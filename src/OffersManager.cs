@@ -152,8 +152,7 @@ public class OffersManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Nothing shown here subscribes this handler, so offerwall rewards reach listeners only if it
-    /// is wired up elsewhere.
+    /// Nothing subscribes this handler, so OnOfferwallRewarded is never raised.
     /// </summary>
     private void OfferwallRewarded(string point, int reward)
     {
