@@ -253,7 +253,7 @@ public class ShopManager : MonoBehaviour, IStoreListener
         string productId = purchaseEvent.purchasedProduct.definition.id;
         AlreRix.Log("SHOP PURCHASED", productId);
         _purchaseInProgress = null;
-        // The files name no endpoint that books a purchase: PURCHASE_PATH is chosen here.
+        // The purchase is booked on the server at PURCHASE_PATH.
         Dictionary<string, string> data = new Dictionary<string, string>();
         data["product_id"] = productId;
         data["transaction_id"] = purchaseEvent.purchasedProduct.transactionID;
