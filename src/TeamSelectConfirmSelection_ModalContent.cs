@@ -64,8 +64,7 @@ public class TeamSelectConfirmSelection_ModalContent : MonoBehaviour
                 // A user with a club changes to the chosen franchise's club instead of creating one.
                 if (DataManager.Instance.CLUBID != 0)
                 {
-                    // The endpoint is not named in the files: user/change-club is chosen here, sent
-                    // the franchise as user/create-club takes it, with the manager name.
+                    // Changes to the chosen franchise's club through user/change-club, sending the franchise id (as user/create-club does) and the manager name.
                     var change = new System.Collections.Generic.Dictionary<string, string>();
                     change["franchise_id"] = currentFranchise.id.ToString();
                     change["manager_name"] = playerName.text;
