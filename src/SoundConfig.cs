@@ -143,8 +143,7 @@ public class AudioContainerMusicWithIntro
     [Range(0f, 1f)]
     public float loopVolume = 0.8f;
     /// <summary>
-    /// Passed on to SoundManager as the point at which the loop starts; the shown code does not
-    /// check it against the intro length.
+    /// Passed on to SoundManager as the point at which the loop starts; SoundManager does not check it against the intro length.
     /// </summary>
     public float secondsBeforeLoop;
 
