@@ -376,7 +376,7 @@ public class Tactics_Slide : Slide
         {
             //avoid more then 11 (wiz) and 12 (tmd) slots for exceptions/mistakes
 
-            if((int)_playersOnFieldList[_iterator].fieldPositionEnum <= 24)
+            if((int)_playersOnFieldList[_iterator].fieldPositionEnum <= PositionConstants.LAST_PITCH_POSITION)
                  currentFormation.Add(_playersOnFieldList[_iterator].fieldPositionEnum);
 
             currentPLayerLineUp.Add(_playersOnFieldList[_iterator].id);
