@@ -915,7 +915,7 @@ public class Tactics_Slide : Slide
         //+substitute error shows all icons for subs
         foreach (FieldPositionBox fieldPositionBox in tacticsField.fieldPositions)
         {
-            if (tacticsList.GetOnFieldCount() >= 11 || alreadyOnfield)
+            if (tacticsList.GetOnFieldCount() >= PositionConstants.MAX_STARTERS || alreadyOnfield)
             {
                 if (fieldPositionBox.bench || fieldPositionBox.boxSet || alreadyOnfield)
                 {
