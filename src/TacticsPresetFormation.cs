@@ -347,7 +347,7 @@ public class TacticsPresetFormation : MonoBehaviour
         // otherwise the formation error is shown.
         if (!formationSaved)
         {
-            if (tacticsPresetSelectScript.currentTacticsFormation.Count == 11)
+            if (tacticsPresetSelectScript.currentTacticsFormation.Count == Privelia.PositionConstants.MAX_STARTERS)
             {
                 tacticsPresetSelectScript.ToggleFormationError(false);
                 // Calling SetFormation again rebuilds savedFormation, so it must run before the
