@@ -188,9 +188,9 @@ public class TacticsPresetSelect_Modal : MonoBehaviour
         // A saved line-up needs 16 players, and any picked line-up needs an 11-position formation;
         // otherwise the dialog stays open and shows an error.
         if ((savedLineup.Count != 16 && !useBestLineUp) ||
-            (useBestLineUp && savedFormation.Count != 11) ||
-            (lineUpHasChanged && savedFormation.Count != 11) ||
-            (tacticsChosenLineUp != -1 && savedFormation.Count != 11))
+            (useBestLineUp && savedFormation.Count != Privelia.PositionConstants.MAX_STARTERS) ||
+            (lineUpHasChanged && savedFormation.Count != Privelia.PositionConstants.MAX_STARTERS) ||
+            (tacticsChosenLineUp != -1 && savedFormation.Count != Privelia.PositionConstants.MAX_STARTERS))
         {
             seperatorLine.SetActive(false);
             text_error.text = string.Empty + I2.Loc.ScriptLocalization.Get("Matches/Preset/errortxt_applyerror");
