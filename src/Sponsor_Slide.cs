@@ -577,7 +577,7 @@ public class Sponsor_Slide : Slide
         stamp.transform.localScale = new Vector3(1, 1, 1);
     }
 
-    private void TrainingTimer()
+    private void ContractExpiryTimer()
     {
         timerLeftBeforeExpire -= Time.deltaTime;
         // More than two days left shows whole days, rounded up. 200000 s gives 2 + 1 = 3 days.
@@ -630,7 +630,7 @@ public class Sponsor_Slide : Slide
     {
         if (timerHasBeenSet)
         {
-            TrainingTimer();
+            ContractExpiryTimer();
         }
     }
 }
