@@ -19,7 +19,7 @@ public class TimerMatches : MonoBehaviour
     {
         timeLeftBeforeMatch = 80000;
     }
-    void TrainingTimer()
+    void MatchTimer()
     {
         timeLeftBeforeMatch -= Time.deltaTime;
 
@@ -66,6 +66,6 @@ public class TimerMatches : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-            TrainingTimer();
+            MatchTimer();
     }
 }
