@@ -93,7 +93,7 @@ public class Tactics_Slide : Slide
     /// retention flow, or after that flow has finished. It marks both B and the next-match arrow as
     /// done.
     /// </summary>
-    public void CompleteTutorialA()
+    public void CompleteTutorialB()
     {
         if (!TutorialProgress.IsEventCompleted(TutorialEvent.RETENTION_DAY1_ISON) && !TutorialProgress.IsEventCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_B) && TutorialProgress.IsEventCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_A)
             || TutorialProgress.IsEventCompleted(TutorialEvent.RETENTION_DAY1_ISON) && TutorialProgress.IsEventCompleted(TutorialEvent.RETENTION_DAY1_ISDONE) && !TutorialProgress.IsEventCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_B) && TutorialProgress.IsEventCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_A))
@@ -307,7 +307,7 @@ public class Tactics_Slide : Slide
         if (!TutorialProgress.IsEventCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_A))
         {
             TutorialProgress.MarkEventAsCompleted(TutorialEvent.TACTICS_LONGPRESS_TUTORIAL_A);
-            CompleteTutorialA();
+            CompleteTutorialB();
         }
     }
 
