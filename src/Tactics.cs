@@ -370,14 +370,14 @@ public class Tactics : MonoBehaviour
         }
         // The delta is signed. For example, 850 after and 870 before gives -20, which animates as
         // a decrease. An equal total also takes the "not increased" branch.
-        var cacheStrColor = cacheStr - currentTeamStrength; 
+        var strengthChange = cacheStr - currentTeamStrength; 
         if (currentTeamStrength >= cacheStr && ignoreFirstFieldChangeSound == false)
         {
-            tacticsField.AnimateTeamStrength(false, cacheStrColor);
+            tacticsField.AnimateTeamStrength(false, strengthChange);
         }
         else if (currentTeamStrength < cacheStr && ignoreFirstFieldChangeSound == false)
         {
-            tacticsField.AnimateTeamStrength(true, cacheStrColor);
+            tacticsField.AnimateTeamStrength(true, strengthChange);
             
         }
         strength.text = cacheStr.ToString("n0");
