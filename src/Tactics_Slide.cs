@@ -384,14 +384,14 @@ public class Tactics_Slide : Slide
         }
 
         //Set Strength text
-        float oldStrength = currentTeamStrength - this.currentTeamStrength;
+        float strengthChange = currentTeamStrength - this.currentTeamStrength;
         if (this.currentTeamStrength >= currentTeamStrength && !ignoreFirstFieldChangeSound)
         {
-            tacticsField.AnimateTeamStrength(false, oldStrength);
+            tacticsField.AnimateTeamStrength(false, strengthChange);
         }
         else if (this.currentTeamStrength < currentTeamStrength && !ignoreFirstFieldChangeSound)
         {
-            tacticsField.AnimateTeamStrength(true, oldStrength);
+            tacticsField.AnimateTeamStrength(true, strengthChange);
         }
 
 
