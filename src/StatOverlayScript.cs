@@ -290,9 +290,8 @@ public class StatOverlayScript : MonoBehaviour
                 p.skillSum.defense = p.skillSum.SkillSumArray[2];
                 p.skillSum.goalkeeper = p.skillSum.SkillSumArray[3];
 
-                // Holds the sum of all three outfield gains, not only attack and midfield.
-                int attackandMidGain = attackSkillGain + midSkillGain + defSkillGain;
-                tempData.gainSkill = "" + attackandMidGain;
+                int outfieldGain = attackSkillGain + midSkillGain + defSkillGain;
+                tempData.gainSkill = "" + outfieldGain;
                 attValueSquadNumber = attValueSquadNumber + attackSkillGain;
                 defValueSquadNumber = defValueSquadNumber + defSkillGain;
                 midValueSquadNumber = midValueSquadNumber + midSkillGain;
