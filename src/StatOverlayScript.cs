@@ -526,22 +526,22 @@ public class StatOverlayScript : MonoBehaviour
     {
         // The enum values only seed the array and are overwritten immediately with the parsed
         // skill sums.
-        int[] player1Gain = { (int)skillGainMost.attack, (int)skillGainMost.midfield, (int)skillGainMost.defense, (int)skillGainMost.goalkeeping };
-        player1Gain[0] = int.Parse(dataSquad[0].attackSkill);
-        player1Gain[1] = int.Parse(dataSquad[0].midSkill);
-        player1Gain[2] = int.Parse(dataSquad[0].defenseSkill);
-        player1Gain[3] = int.Parse(dataSquad[0].keeperSkill);
+        int[] player1Skills = { (int)skillGainMost.attack, (int)skillGainMost.midfield, (int)skillGainMost.defense, (int)skillGainMost.goalkeeping };
+        player1Skills[0] = int.Parse(dataSquad[0].attackSkill);
+        player1Skills[1] = int.Parse(dataSquad[0].midSkill);
+        player1Skills[2] = int.Parse(dataSquad[0].defenseSkill);
+        player1Skills[3] = int.Parse(dataSquad[0].keeperSkill);
         // Ties go to attack first, then midfield, then defense. Goalkeeping wins only when its
         // value is at least the other three, which for outfield players (keeper "0") needs all
         // outfield sums to be 0 as well.
-        if (player1Gain[0] >= player1Gain[1] && player1Gain[0] >= player1Gain[2] && player1Gain[0] >= player1Gain[3])
+        if (player1Skills[0] >= player1Skills[1] && player1Skills[0] >= player1Skills[2] && player1Skills[0] >= player1Skills[3])
         {
             player1MostGain = skillGainMost.attack;
             player1GainAmount = dataSquad[0].attackSkillGain;
 
             // The remaining two skills are ordered largest first so the secondary and tertiary
             // gains line up with the medium and low circles.
-            if (player1Gain[1] >= player1Gain[2])
+            if (player1Skills[1] >= player1Skills[2])
             {
                 player1GainAmountSecondary = dataSquad[0].midSkillGain;
                 player1GainAmountTiertiary = dataSquad[0].defSkillGain;
@@ -553,12 +553,12 @@ public class StatOverlayScript : MonoBehaviour
             }
 
         }
-        else if (player1Gain[1] >= player1Gain[0] && player1Gain[1] >= player1Gain[2] && player1Gain[1] >= player1Gain[3])
+        else if (player1Skills[1] >= player1Skills[0] && player1Skills[1] >= player1Skills[2] && player1Skills[1] >= player1Skills[3])
         {
             player1MostGain = skillGainMost.midfield;
             player1GainAmount = dataSquad[0].midSkillGain;
 
-            if (player1Gain[0] >= player1Gain[2])
+            if (player1Skills[0] >= player1Skills[2])
             {
                 player1GainAmountSecondary = dataSquad[0].attackSkillGain;
                 player1GainAmountTiertiary = dataSquad[0].defSkillGain;
@@ -570,12 +570,12 @@ public class StatOverlayScript : MonoBehaviour
             }
 
         }
-        else if (player1Gain[2] >= player1Gain[1] && player1Gain[2] >= player1Gain[0] && player1Gain[2] >= player1Gain[3])
+        else if (player1Skills[2] >= player1Skills[1] && player1Skills[2] >= player1Skills[0] && player1Skills[2] >= player1Skills[3])
         {
             player1MostGain = skillGainMost.defense;
             player1GainAmount = dataSquad[0].defSkillGain;
 
-            if (player1Gain[0] >= player1Gain[1])
+            if (player1Skills[0] >= player1Skills[1])
             {
                 player1GainAmountSecondary = dataSquad[0].attackSkillGain;
                 player1GainAmountTiertiary = dataSquad[0].midSkillGain;
@@ -587,7 +587,7 @@ public class StatOverlayScript : MonoBehaviour
             }
 
         }
-        else if (player1Gain[3] >= player1Gain[0] && player1Gain[3] >= player1Gain[2] && player1Gain[3] >= player1Gain[1])
+        else if (player1Skills[3] >= player1Skills[0] && player1Skills[3] >= player1Skills[2] && player1Skills[3] >= player1Skills[1])
         {
             player1MostGain = skillGainMost.goalkeeping;
             player1GainAmount = dataSquad[0].keeperSkillGain;
@@ -595,18 +595,18 @@ public class StatOverlayScript : MonoBehaviour
         }
 
 
-        int[] player2Gain = { (int)skillGainMost.attack, (int)skillGainMost.midfield, (int)skillGainMost.defense, (int)skillGainMost.goalkeeping };
-        player2Gain[0] = int.Parse(dataSquad[1].attackSkill);
-        player2Gain[1] = int.Parse(dataSquad[1].midSkill);
-        player2Gain[2] = int.Parse(dataSquad[1].defenseSkill);
-        player2Gain[3] = int.Parse(dataSquad[1].keeperSkill);
+        int[] player2Skills = { (int)skillGainMost.attack, (int)skillGainMost.midfield, (int)skillGainMost.defense, (int)skillGainMost.goalkeeping };
+        player2Skills[0] = int.Parse(dataSquad[1].attackSkill);
+        player2Skills[1] = int.Parse(dataSquad[1].midSkill);
+        player2Skills[2] = int.Parse(dataSquad[1].defenseSkill);
+        player2Skills[3] = int.Parse(dataSquad[1].keeperSkill);
 
-        if (player2Gain[0] >= player2Gain[1] && player2Gain[0] >= player2Gain[2] && player2Gain[0] >= player2Gain[3])
+        if (player2Skills[0] >= player2Skills[1] && player2Skills[0] >= player2Skills[2] && player2Skills[0] >= player2Skills[3])
         {
             player2MostGain = skillGainMost.attack;
             player2GainAmount = dataSquad[1].attackSkillGain;
 
-            if (player2Gain[1] >= player2Gain[2])
+            if (player2Skills[1] >= player2Skills[2])
             {
                 player2GainAmountSecondary = dataSquad[1].midSkillGain;
                 player2GainAmountTiertiary = dataSquad[1].defSkillGain;
@@ -618,12 +618,12 @@ public class StatOverlayScript : MonoBehaviour
             }
 
         }
-        else if (player2Gain[1] >= player2Gain[0] && player2Gain[1] >= player2Gain[2] && player2Gain[1] >= player2Gain[3])
+        else if (player2Skills[1] >= player2Skills[0] && player2Skills[1] >= player2Skills[2] && player2Skills[1] >= player2Skills[3])
         {
             player2MostGain = skillGainMost.midfield;
             player2GainAmount = dataSquad[1].midSkillGain;
 
-            if (player2Gain[0] >= player2Gain[2])
+            if (player2Skills[0] >= player2Skills[2])
             {
                 player2GainAmountSecondary = dataSquad[1].attackSkillGain;
                 player2GainAmountTiertiary = dataSquad[1].defSkillGain;
@@ -635,12 +635,12 @@ public class StatOverlayScript : MonoBehaviour
             }
 
         }
-        else if (player2Gain[2] >= player2Gain[1] && player2Gain[2] >= player2Gain[0] && player2Gain[2] >= player2Gain[3])
+        else if (player2Skills[2] >= player2Skills[1] && player2Skills[2] >= player2Skills[0] && player2Skills[2] >= player2Skills[3])
         {
             player2MostGain = skillGainMost.defense;
             player2GainAmount = dataSquad[1].defSkillGain;
 
-            if (player2Gain[0] >= player2Gain[1])
+            if (player2Skills[0] >= player2Skills[1])
             {
                 player2GainAmountSecondary = dataSquad[1].attackSkillGain;
                 player2GainAmountTiertiary = dataSquad[1].midSkillGain;
@@ -652,7 +652,7 @@ public class StatOverlayScript : MonoBehaviour
             }
 
         }
-        else if (player2Gain[3] >= player2Gain[0] && player2Gain[3] >= player2Gain[2] && player2Gain[3] >= player2Gain[1])
+        else if (player2Skills[3] >= player2Skills[0] && player2Skills[3] >= player2Skills[2] && player2Skills[3] >= player2Skills[1])
         {
             player2MostGain = skillGainMost.goalkeeping;
             player2GainAmount = dataSquad[1].keeperSkillGain;
@@ -662,18 +662,18 @@ public class StatOverlayScript : MonoBehaviour
 
 
 
-        int[] player3Gain = { (int)skillGainMost.attack, (int)skillGainMost.midfield, (int)skillGainMost.defense, (int)skillGainMost.goalkeeping };
-        player3Gain[0] = int.Parse(dataSquad[2].attackSkill);
-        player3Gain[1] = int.Parse(dataSquad[2].midSkill);
-        player3Gain[2] = int.Parse(dataSquad[2].defenseSkill);
-        player3Gain[3] = int.Parse(dataSquad[2].keeperSkill);
+        int[] player3Skills = { (int)skillGainMost.attack, (int)skillGainMost.midfield, (int)skillGainMost.defense, (int)skillGainMost.goalkeeping };
+        player3Skills[0] = int.Parse(dataSquad[2].attackSkill);
+        player3Skills[1] = int.Parse(dataSquad[2].midSkill);
+        player3Skills[2] = int.Parse(dataSquad[2].defenseSkill);
+        player3Skills[3] = int.Parse(dataSquad[2].keeperSkill);
 
-        if (player3Gain[0] >= player3Gain[1] && player3Gain[0] >= player3Gain[2] && player3Gain[0] >= player3Gain[3])
+        if (player3Skills[0] >= player3Skills[1] && player3Skills[0] >= player3Skills[2] && player3Skills[0] >= player3Skills[3])
         {
             player3MostGain = skillGainMost.attack;
             player3GainAmount = dataSquad[2].attackSkillGain;
 
-            if (player3Gain[1] >= player3Gain[2])
+            if (player3Skills[1] >= player3Skills[2])
             {
                 player3GainAmountSecondary = dataSquad[2].midSkillGain;
                 player3GainAmountTiertiary = dataSquad[2].defSkillGain;
@@ -685,12 +685,12 @@ public class StatOverlayScript : MonoBehaviour
             }
 
         }
-        else if (player3Gain[1] >= player3Gain[0] && player3Gain[1] >= player3Gain[2] && player3Gain[1] >= player3Gain[3])
+        else if (player3Skills[1] >= player3Skills[0] && player3Skills[1] >= player3Skills[2] && player3Skills[1] >= player3Skills[3])
         {
             player3MostGain = skillGainMost.midfield;
             player3GainAmount = dataSquad[2].midSkillGain;
 
-            if (player3Gain[0] >= player3Gain[2])
+            if (player3Skills[0] >= player3Skills[2])
             {
                 player3GainAmountSecondary = dataSquad[2].attackSkillGain;
                 player3GainAmountTiertiary = dataSquad[2].defSkillGain;
@@ -702,12 +702,12 @@ public class StatOverlayScript : MonoBehaviour
             }
 
         }
-        else if (player3Gain[2] >= player3Gain[1] && player3Gain[2] >= player3Gain[0] && player3Gain[2] >= player3Gain[3])
+        else if (player3Skills[2] >= player3Skills[1] && player3Skills[2] >= player3Skills[0] && player3Skills[2] >= player3Skills[3])
         {
             player3MostGain = skillGainMost.defense;
             player3GainAmount = dataSquad[2].defSkillGain;
 
-            if (player3Gain[0] >= player3Gain[1])
+            if (player3Skills[0] >= player3Skills[1])
             {
                 player3GainAmountSecondary = dataSquad[2].attackSkillGain;
                 player3GainAmountTiertiary = dataSquad[2].midSkillGain;
@@ -719,7 +719,7 @@ public class StatOverlayScript : MonoBehaviour
             }
 
         }
-        else if (player3Gain[3] >= player3Gain[0] && player3Gain[3] >= player3Gain[2] && player3Gain[3] >= player3Gain[1])
+        else if (player3Skills[3] >= player3Skills[0] && player3Skills[3] >= player3Skills[2] && player3Skills[3] >= player3Skills[1])
         {
             player3MostGain = skillGainMost.goalkeeping;
             player3GainAmount = dataSquad[2].keeperSkillGain;
