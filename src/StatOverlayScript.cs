@@ -827,25 +827,25 @@ public class StatOverlayScript : MonoBehaviour
     {
         // worldPositionStays is true, so the local position and scale are reset right after
         // instantiation.
-        GameObject flex1 = Instantiate(flexMan, playerCard1.transform, true);
+        GameObject flexObject = Instantiate(flexMan, playerCard1.transform, true);
 
-        flex1.transform.SetAsLastSibling();
-        flex1.transform.localPosition = Vector3.zero;
-        flex1.transform.localScale = Vector3.one;
+        flexObject.transform.SetAsLastSibling();
+        flexObject.transform.localPosition = Vector3.zero;
+        flexObject.transform.localScale = Vector3.one;
 
-        TrainingFlex fex1 = flex1.GetComponent<TrainingFlex>();
-        fex1.trainingLabel.text = $"{dataSquad[0].totalTi}";
+        TrainingFlex flex = flexObject.GetComponent<TrainingFlex>();
+        flex.trainingLabel.text = $"{dataSquad[0].totalTi}";
         // Enlarged by 15 to offset the card's small scale.
-        fex1.personCanvas.transform.localScale = Vector3.one * 15;
+        flex.personCanvas.transform.localScale = Vector3.one * 15;
         if (player1MostGain == skillGainMost.goalkeeping)
         {
-            fex1.particleDestination.transform.position = playerCard1.GetComponentInChildren<PlayerCardController2D>().goalCircle.transform.position;
+            flex.particleDestination.transform.position = playerCard1.GetComponentInChildren<PlayerCardController2D>().goalCircle.transform.position;
         }
         else
         {
-            fex1.particleDestination.transform.position = playerCard1.GetComponentInChildren<PlayerCardController2D>().highCircle.transform.position;
+            flex.particleDestination.transform.position = playerCard1.GetComponentInChildren<PlayerCardController2D>().highCircle.transform.position;
         }
-        fex1.StartFlex();
+        flex.StartFlex();
         Invoke("Screenshake", 2.4f);
 
 
@@ -853,48 +853,48 @@ public class StatOverlayScript : MonoBehaviour
 
     void ArrowActivation2()
     {
-        GameObject flex1 = Instantiate(flexMan, playerCard2.transform, true);
+        GameObject flexObject = Instantiate(flexMan, playerCard2.transform, true);
 
-        flex1.transform.SetAsLastSibling();
-        flex1.transform.localPosition = Vector3.zero;
-        flex1.transform.localScale = Vector3.one;
+        flexObject.transform.SetAsLastSibling();
+        flexObject.transform.localPosition = Vector3.zero;
+        flexObject.transform.localScale = Vector3.one;
 
-        TrainingFlex fex1 = flex1.GetComponent<TrainingFlex>();
-        fex1.trainingLabel.text = $"{dataSquad[1].totalTi}";
-        fex1.personCanvas.transform.localScale = Vector3.one * 15;
+        TrainingFlex flex = flexObject.GetComponent<TrainingFlex>();
+        flex.trainingLabel.text = $"{dataSquad[1].totalTi}";
+        flex.personCanvas.transform.localScale = Vector3.one * 15;
         if (player2MostGain == skillGainMost.goalkeeping)
         {
-            fex1.particleDestination.transform.position = playerCard2.GetComponentInChildren<PlayerCardController2D>().goalCircle.transform.position;
+            flex.particleDestination.transform.position = playerCard2.GetComponentInChildren<PlayerCardController2D>().goalCircle.transform.position;
         }
         else
         {
-            fex1.particleDestination.transform.position = playerCard2.GetComponentInChildren<PlayerCardController2D>().highCircle.transform.position;
+            flex.particleDestination.transform.position = playerCard2.GetComponentInChildren<PlayerCardController2D>().highCircle.transform.position;
         }
-        fex1.StartFlex();
+        flex.StartFlex();
         Invoke("Screenshake", 2.4f);
 
     }
 
     void ArrowActivation3()
     {
-        GameObject flex1 = Instantiate(flexMan, playerCard3.transform, true);
+        GameObject flexObject = Instantiate(flexMan, playerCard3.transform, true);
 
-        flex1.transform.SetAsLastSibling();
-        flex1.transform.localPosition = Vector3.zero;
-        flex1.transform.localScale = Vector3.one;
+        flexObject.transform.SetAsLastSibling();
+        flexObject.transform.localPosition = Vector3.zero;
+        flexObject.transform.localScale = Vector3.one;
 
-        TrainingFlex fex1 = flex1.GetComponent<TrainingFlex>();
-        fex1.trainingLabel.text = $"{dataSquad[2].totalTi}";
-        fex1.personCanvas.transform.localScale = Vector3.one * 15;
+        TrainingFlex flex = flexObject.GetComponent<TrainingFlex>();
+        flex.trainingLabel.text = $"{dataSquad[2].totalTi}";
+        flex.personCanvas.transform.localScale = Vector3.one * 15;
         if (player3MostGain == skillGainMost.goalkeeping)
         {
-            fex1.particleDestination.transform.position = playerCard3.GetComponentInChildren<PlayerCardController2D>().goalCircle.transform.position;
+            flex.particleDestination.transform.position = playerCard3.GetComponentInChildren<PlayerCardController2D>().goalCircle.transform.position;
         }
         else
         {
-            fex1.particleDestination.transform.position = playerCard3.GetComponentInChildren<PlayerCardController2D>().highCircle.transform.position;
+            flex.particleDestination.transform.position = playerCard3.GetComponentInChildren<PlayerCardController2D>().highCircle.transform.position;
         }
-        fex1.StartFlex();
+        flex.StartFlex();
         Invoke("Screenshake", 2.4f);
         // Fires 3.1s after Activations starts (1s + 2.1s), just before the last shake, and updates
         // all three cards at once.
