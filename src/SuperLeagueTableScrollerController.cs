@@ -224,9 +224,9 @@ public class SuperLeagueTableScrollerController : MonoBehaviour, IEnhancedScroll
 
         if (myReportScroller != null)
         {
-            JToken dividion_division = data["data"]["clubs"];
+            JToken clubsToken = data["data"]["clubs"];
             standingPos = 1;
-            foreach (var clubToken in dividion_division.ToObject<JToken[]>())
+            foreach (var clubToken in clubsToken.ToObject<JToken[]>())
             {
                 SuperLeagueTableCellData cellData = new SuperLeagueTableCellData();
                 Club clubData = Club.ClubFromToken(clubToken);
