@@ -306,7 +306,7 @@ public class TopAppBar : MonoBehaviour
                 // Store the size of the scrollbar, do the calculations for the top container size and add the element markers with their size
                 Vector2 scrollBarSize = ScrollContainer.sizeDelta;
                 // Example: width 600 with 3 slides gives (600 - 2*5)/3 ≈ 196.67 per marker.
-                float   totalSize     = (scrollBarSize.x - (separatorW * (_numberOfSlides - 1))) / _numberOfSlides;
+                float   markerWidth   = (scrollBarSize.x - (separatorW * (_numberOfSlides - 1))) / _numberOfSlides;
 
                 // Remove the existing scrollmarkers
                 foreach (Transform child in ScrollContainer)
@@ -326,9 +326,9 @@ public class TopAppBar : MonoBehaviour
 
                         // Half a unit narrower and shifted 0.25, leaving a 0.25 gap on each side.
                         // With 196.67, markers sit at x 0.25, 201.92 and 403.58.
-                        slideMarkerClone.sizeDelta = new Vector2(totalSize - .5f, markerHeight);
+                        slideMarkerClone.sizeDelta = new Vector2(markerWidth - .5f, markerHeight);
                         slideMarkerClone.localPosition = new Vector3(
-                                i * (totalSize + separatorW) + .25f,
+                                i * (markerWidth + separatorW) + .25f,
                                 0,
                                 slideMarkerClone.localPosition.z);
 
@@ -348,7 +348,7 @@ public class TopAppBar : MonoBehaviour
 
                 activeSlide.transform.GetChild(0).GetComponent<Image>().color = ConfigManager.Instance.colorConfig.topBarSliderActive;
 
-                activeSlide.sizeDelta = new Vector2(totalSize, markerHeight);
+                activeSlide.sizeDelta = new Vector2(markerWidth, markerHeight);
 
                 OnPageSwipe(0, PageManager.Instance.CurrentSlideIndex);
 
