@@ -114,31 +114,31 @@ public class TacticsPlayerList : MonoBehaviour, IEnhancedScrollerDelegate
 						.ThenByDescending(p => SortMid(p))
 						.ThenByDescending(p => p.skillSum.attack)
 						.ToList();
-			int youthPos = 0;
+			int splitterPos = 0;
 			int count = 0;
-			bool hasYouth = false;
+			bool hasNewSignings = false;
 			// Grouping only happens if some new, non-youth player is on the bench and not a sub.
 			// The moved group still includes new players on the field; those are filtered out
 			// later.
 			if (players.Any(x => x.is_new && !x.is_youth && !x.onField && !x.IsSub()))
 			{
-				hasYouth = true;
-				List<MatchPlayer> youngePlayers = new List<MatchPlayer>();
-				youngePlayers = players.Where(x => x.is_new && !x.is_youth).ToList();
-				youngePlayers = youngePlayers
+				hasNewSignings = true;
+				List<MatchPlayer> newSignings = new List<MatchPlayer>();
+				newSignings = players.Where(x => x.is_new && !x.is_youth).ToList();
+				newSignings = newSignings
 					.OrderByDescending(p => p.skillSum.goalkeeper)
 					.ThenByDescending(p => SortDef(p))
 					.ThenByDescending(p => SortMid(p))
 					.ThenByDescending(p => p.skillSum.attack)
 					.ToList();
-				for (int i = 0; i < youngePlayers.Count; i++)
+				for (int i = 0; i < newSignings.Count; i++)
 				{
-					players.Remove(youngePlayers[i]);
+					players.Remove(newSignings[i]);
 				}
-				players.InsertRange(0,youngePlayers);
+				players.InsertRange(0,newSignings);
 				// count reaches this value on the first non-new player, so the splitter row goes
 				// just before it. Example: 3 new players gives 4.
-				youthPos = youngePlayers.Count + 1;
+				splitterPos = newSignings.Count + 1;
 			}
 			foreach (var player in players)
 			{
@@ -169,9 +169,9 @@ public class TacticsPlayerList : MonoBehaviour, IEnhancedScrollerDelegate
 					break;
 				}
 
-				if (hasYouth && youthPos == count && players.Count > 1)
+				if (hasNewSignings && splitterPos == count && players.Count > 1)
 				{
-					hasYouth = false;
+					hasNewSignings = false;
 					data.isYouthSplitter = true;
 					listData.Add(data);
 					data = new TacticsPlayerListData();
