@@ -39,7 +39,7 @@ public class TransferSelect_Slide : Slide {
 	/// <summary>
 	/// Id of the only player clickable during the tutorial; 0 means any player may be picked.
 	/// </summary>
-	private long matchIdToClick = 0; 
+	private long playerIdToClick = 0; 
 	
     /// <summary>
     /// The button handler is reassigned on every enable, so repeated enables do not stack handlers.
@@ -97,10 +97,10 @@ public class TransferSelect_Slide : Slide {
 	
 	/// <summary>
 	/// Outside the tutorial any selection proceeds; during it only the player matching
-	/// matchIdToClick opens the transfer page.
+	/// playerIdToClick opens the transfer page.
 	/// </summary>
 	void SelectNewPlayer() {
-		if ((matchIdToClick != 0 && currentSelectedPlayer.id == matchIdToClick) || matchIdToClick == 0)
+		if ((playerIdToClick != 0 && currentSelectedPlayer.id == playerIdToClick) || playerIdToClick == 0)
 		{
 			DataManager.Instance.SetTransferSearchComparison(currentSelectedPlayer);
 			PageManager.Instance.ShowPage(PageState.Page_Transfer, PageOptions.GetInstance("player", currentSelectedPlayer), true);
@@ -139,11 +139,11 @@ public class TransferSelect_Slide : Slide {
 		playerCardSpawnPoint.gameObject.SetActive(false);
 		ConfigManager.Instance.modalConfig.PopStaffModal(PersonnelTypes.SPORTING_DIRECTOR, ScriptLocalization.Get("Staff/Staff_modals/Select our weakest link"), ScriptLocalization.Get("Misc/Buttons/Okay"), PageState.Page_Empty, 0);
 		// The returned id restricts both SelectPlayer and SelectNewPlayer to that one player.
-		matchIdToClick = playersOnField.TransferSelectTutorial();
+		playerIdToClick = playersOnField.TransferSelectTutorial();
 	}
 
 	public void SelectPlayer(Player player) {
-		if ((matchIdToClick != 0 && player.id == matchIdToClick) || matchIdToClick == 0)
+		if ((playerIdToClick != 0 && player.id == playerIdToClick) || playerIdToClick == 0)
 		{
 			ConfigManager.Instance.soundConfig.generalClickOnButtonDown.Play();
 			currentSelectedPlayer = player;
