@@ -34,7 +34,7 @@ public class WageHandler : MonoBehaviour
             spendingExceedsFunds = false;
         }
         // Full bar width; spent and available widths always sum to this.
-        float x = 451;
+        float barWidth = 451;
         // Zero inputs become 0.01 so the division below never yields NaN or infinity.
         if (currentWageSpent == 0f)
         {
@@ -45,12 +45,12 @@ public class WageHandler : MonoBehaviour
             currentWageAvailable = 0.01f;
         }
         float spentPercentage = currentWageSpent / currentWageAvailable;
-        float spentX = spentPercentage * x;
-        float availX = x - spentX;
+        float spentX = spentPercentage * barWidth;
+        float availX = barWidth - spentX;
         // Overspending clamps the bar to fully spent so the available width never goes negative.
         if (spendingExceedsFunds)
         {
-            spentX = x;
+            spentX = barWidth;
             availX = 0f;
         }
         // Under 150 units the spent part is too narrow for its label, so the minimum-mode label is
@@ -77,7 +77,7 @@ public class WageHandler : MonoBehaviour
         {
             // An unlimited budget overrides the computed widths and shows an all-available bar.
             wageSpent.sizeDelta = new Vector2(0f, wageAvailable.sizeDelta.y);
-            wageAvailable.sizeDelta = new Vector2(x, wageSpent.sizeDelta.y);
+            wageAvailable.sizeDelta = new Vector2(barWidth, wageSpent.sizeDelta.y);
             wageUnlimitedLabel.gameObject.SetActive(true);
         }
         else
