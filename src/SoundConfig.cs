@@ -77,10 +77,10 @@ public class AudioContainerSoundArray
     {
         if (clips.Length > 0) 
         {
-            AudioClip randomClipOfThese = clips[clipNumber];
-            if (randomClipOfThese != null) 
+            AudioClip chosenClip = clips[clipNumber];
+            if (chosenClip != null) 
             {
-                SoundManager.Instance.PlayClip(SoundManager.Instance.SoundSource, randomClipOfThese, volume, usePitchVariation);
+                SoundManager.Instance.PlayClip(SoundManager.Instance.SoundSource, chosenClip, volume, usePitchVariation);
             }
         }
     }
@@ -92,10 +92,10 @@ public class AudioContainerSoundArray
     {
         if (clips.Length > 0)
         {
-            AudioClip randomClipOfThese = clips[clipNumber];
-            if (randomClipOfThese != null)
+            AudioClip chosenClip = clips[clipNumber];
+            if (chosenClip != null)
             {
-                SoundManager.Instance.PlayClip(SoundManager.Instance.SoundSource, randomClipOfThese, volume, usePitchVariation, startTime);
+                SoundManager.Instance.PlayClip(SoundManager.Instance.SoundSource, chosenClip, volume, usePitchVariation, startTime);
             }
         }
     }
