@@ -83,38 +83,37 @@ public class SettingsNationalityScrollerController : MonoBehaviour, IEnhancedScr
             int inRowCounter = 1;
             for (int i = 0; i < preSortedData.Count; i++)
             {
-                SettingsNationalityData dividerTitle = new SettingsNationalityData();
-                dividerTitle = new SettingsNationalityData();
-                dividerTitle.isCountryDivider = true;
-                dividerTitle.countryDividerIndex = i;
-                _postSortedData.Add(dividerTitle);
+                SettingsNationalityData row = new SettingsNationalityData();
+                row.isCountryDivider = true;
+                row.countryDividerIndex = i;
+                _postSortedData.Add(row);
 
                 inRowCounter = 1;
 
-                dividerTitle = new SettingsNationalityData();
+                row = new SettingsNationalityData();
 
                 // Example: 14 countries give rows of 6, 6 and 2; the last row is added after the
                 // loop.
                 for (int ii = 0; ii < preSortedData[i].Count; ii++)
                 {
-                    dividerTitle.countryNames[inRowCounter-1] = preSortedData[i][ii].countryName;
-                    dividerTitle.countryContinent = preSortedData[i][ii].countryContinent;
-                    dividerTitle.flagSprites[inRowCounter-1] = preSortedData[i][ii].flagSprite;
-                    dividerTitle.flagIds[inRowCounter-1] = preSortedData[i][ii].flagId;
+                    row.countryNames[inRowCounter-1] = preSortedData[i][ii].countryName;
+                    row.countryContinent = preSortedData[i][ii].countryContinent;
+                    row.flagSprites[inRowCounter-1] = preSortedData[i][ii].flagSprite;
+                    row.flagIds[inRowCounter-1] = preSortedData[i][ii].flagId;
                     inRowCounter++;
 
                     // A new row starts only when another country is left, so a group with an exact
                     // multiple of six gets no empty trailing row.
                     if (inRowCounter > 6 && preSortedData[i].Count > ii + 1)
                     {
-                        _postSortedData.Add(dividerTitle);
+                        _postSortedData.Add(row);
 
                         inRowCounter = 1;
-                        dividerTitle = new SettingsNationalityData();
+                        row = new SettingsNationalityData();
                     }
                 }
                 // A continent with no countries still adds a divider followed by one empty row.
-                _postSortedData.Add(dividerTitle);
+                _postSortedData.Add(row);
             }
 
             // The delegate is set before ReloadData, because the reload reads its row count and
