@@ -260,11 +260,11 @@ public class TeamSelect_Slide : Slide
 
     public void StartParticles()
     {
-        GameObject holder2 = Instantiate(particle2);
-        holder2.transform.position = new Vector3(0f, 0f, -10f);
+        GameObject particle2Instance = Instantiate(particle2);
+        particle2Instance.transform.position = new Vector3(0f, 0f, -10f);
 
-        GameObject holder1 = Instantiate(particle3);
-        holder1.transform.position = new Vector3(0f, 0f, -10f);
+        GameObject particle3Instance = Instantiate(particle3);
+        particle3Instance.transform.position = new Vector3(0f, 0f, -10f);
 
         //Circle goes here
         GameObject effect1Holder = Instantiate(effect1);
