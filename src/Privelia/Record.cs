@@ -417,64 +417,64 @@ public class Record
 			{
 				// The server key says "goals in a season", but it fills seasonGoals: a per-player
 				// best for one season, with the season number.
-				JToken Elem1 = recordData["most_goals_in_a_season"];
+				JToken sectionToken = recordData["most_goals_in_a_season"];
 
 				// A fresh object per section means a section is either fully replaced or left
 				// untouched. Sub-fields missing from the JSON stay at 0 or null inside it.
-				SeasonGoals Elem = new SeasonGoals();
+				SeasonGoals section = new SeasonGoals();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_id"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_id"]))
 				{
-					Elem.player_id = Elem1["player_id"].ToObject<long>();
+					section.player_id = sectionToken["player_id"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_name"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_name"]))
 				{
-					Elem.player_name = Elem1["player_name"].ToObject<string>();
+					section.player_name = sectionToken["player_name"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_country"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_country"]))
 				{
-					Elem.player_country = Elem1["player_country"].ToObject<string>();
+					section.player_country = sectionToken["player_country"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["season"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["season"]))
 				{
-					Elem.season = Elem1["season"].ToObject<long>();
+					section.season = sectionToken["season"].ToObject<long>();
 				}
-			 	Record.seasonGoals = Elem;
+			 	Record.seasonGoals = section;
 
 			}
 
 			//SeasonAssists
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_assists_in_a_season"]))
 			{
-				JToken Elem1 = recordData["most_assists_in_a_season"];
+				JToken sectionToken = recordData["most_assists_in_a_season"];
 
-				SeasonAssists Elem = new SeasonAssists();
+				SeasonAssists section = new SeasonAssists();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_id"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_id"]))
 				{
-					Elem.player_id = Elem1["player_id"].ToObject<long>();
+					section.player_id = sectionToken["player_id"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_name"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_name"]))
 				{
-					Elem.player_name = Elem1["player_name"].ToObject<string>();
+					section.player_name = sectionToken["player_name"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_country"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_country"]))
 				{
-					Elem.player_country = Elem1["player_country"].ToObject<string>();
+					section.player_country = sectionToken["player_country"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["season"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["season"]))
 				{
-					Elem.season = Elem1["season"].ToObject<long>();
+					section.season = sectionToken["season"].ToObject<long>();
 				}
-			 	Record.seasonAssists = Elem;
+			 	Record.seasonAssists = section;
 			 
 			}
 
@@ -484,31 +484,31 @@ public class Record
 				// Rating is read as a long, like every other amount. A fractional rating here
 				// would be converted to a whole number or fail, and a failure ends parsing for
 				// every later section.
-				JToken Elem1 = recordData["highest_rating_in_a_season"];
+				JToken sectionToken = recordData["highest_rating_in_a_season"];
 
-				SeasonRating Elem = new SeasonRating();
+				SeasonRating section = new SeasonRating();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_id"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_id"]))
 				{
-					Elem.player_id = Elem1["player_id"].ToObject<long>();
+					section.player_id = sectionToken["player_id"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_name"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_name"]))
 				{
-					Elem.player_name = Elem1["player_name"].ToObject<string>();
+					section.player_name = sectionToken["player_name"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_country"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_country"]))
 				{
-					Elem.player_country = Elem1["player_country"].ToObject<string>();
+					section.player_country = sectionToken["player_country"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["season"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["season"]))
 				{
-					Elem.season = Elem1["season"].ToObject<long>();
+					section.season = sectionToken["season"].ToObject<long>();
 				}
-			 	Record.seasonRating = Elem;
+			 	Record.seasonRating = section;
 			 
 			}
 
@@ -518,27 +518,27 @@ public class Record
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_matches_played"]))
 			{
 				// All-time player records (matches, goals, assists) carry no season field.
-				JToken Elem1 = recordData["most_matches_played"];
+				JToken sectionToken = recordData["most_matches_played"];
 
-				MostMatches Elem = new MostMatches();
+				MostMatches section = new MostMatches();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_id"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_id"]))
 				{
-					Elem.player_id = Elem1["player_id"].ToObject<long>();
+					section.player_id = sectionToken["player_id"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_name"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_name"]))
 				{
-					Elem.player_name = Elem1["player_name"].ToObject<string>();
+					section.player_name = sectionToken["player_name"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_country"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_country"]))
 				{
-					Elem.player_country = Elem1["player_country"].ToObject<string>();
+					section.player_country = sectionToken["player_country"].ToObject<string>();
 				}
-				Record.mostMatches = Elem;
+				Record.mostMatches = section;
 				 
 			}
 
@@ -548,54 +548,54 @@ public class Record
 			//MostGoals
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_goals"]))
 			{
-				JToken Elem1 = recordData["most_goals"];
+				JToken sectionToken = recordData["most_goals"];
 
-				MostGoals Elem = new MostGoals();
+				MostGoals section = new MostGoals();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_id"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_id"]))
 				{
-					Elem.player_id = Elem1["player_id"].ToObject<long>();
+					section.player_id = sectionToken["player_id"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_name"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_name"]))
 				{
-					Elem.player_name = Elem1["player_name"].ToObject<string>();
+					section.player_name = sectionToken["player_name"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_country"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_country"]))
 				{
-					Elem.player_country = Elem1["player_country"].ToObject<string>();
+					section.player_country = sectionToken["player_country"].ToObject<string>();
 				}
-				Record.mostGoals = Elem;
+				Record.mostGoals = section;
 				 
 			}
 
 			//MostAssists
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_assists"]))
 			{
-				JToken Elem1 = recordData["most_assists"];
+				JToken sectionToken = recordData["most_assists"];
 
-				MostAssists Elem = new MostAssists();
+				MostAssists section = new MostAssists();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_id"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_id"]))
 				{
-					Elem.player_id = Elem1["player_id"].ToObject<long>();
+					section.player_id = sectionToken["player_id"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_name"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_name"]))
 				{
-					Elem.player_name = Elem1["player_name"].ToObject<string>();
+					section.player_name = sectionToken["player_name"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_country"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_country"]))
 				{
-					Elem.player_country = Elem1["player_country"].ToObject<string>();
+					section.player_country = sectionToken["player_country"].ToObject<string>();
 				}
-				Record.mostAssists = Elem;
+				Record.mostAssists = section;
 				 
 			}
 
@@ -605,54 +605,54 @@ public class Record
 			// Transfer records carry no player_country, unlike the per-player stat records.
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_expensive_purchase"]))
 			{
-				JToken Elem1 = recordData["most_expensive_purchase"];
+				JToken sectionToken = recordData["most_expensive_purchase"];
 
-				MostExpensivePurchase Elem = new MostExpensivePurchase();
+				MostExpensivePurchase section = new MostExpensivePurchase();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_id"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_id"]))
 				{
-					Elem.player_id = Elem1["player_id"].ToObject<long>();
+					section.player_id = sectionToken["player_id"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_name"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_name"]))
 				{
-					Elem.player_name = Elem1["player_name"].ToObject<string>();
+					section.player_name = sectionToken["player_name"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["season"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["season"]))
 				{
-					Elem.season = Elem1["season"].ToObject<long>();
+					section.season = sectionToken["season"].ToObject<long>();
 				}
-				Record.mostExpensivePurchase = Elem;
+				Record.mostExpensivePurchase = section;
 				 
 			}
 
 
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_expensive_sale"]))
 			{
-				JToken Elem1 = recordData["most_expensive_sale"];
+				JToken sectionToken = recordData["most_expensive_sale"];
 
-				MostExpensiveSale Elem = new MostExpensiveSale();
+				MostExpensiveSale section = new MostExpensiveSale();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_id"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_id"]))
 				{
-					Elem.player_id = Elem1["player_id"].ToObject<long>();
+					section.player_id = sectionToken["player_id"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["player_name"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["player_name"]))
 				{
-					Elem.player_name = Elem1["player_name"].ToObject<string>();
+					section.player_name = sectionToken["player_name"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["season"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["season"]))
 				{
-					Elem.season = Elem1["season"].ToObject<long>();
+					section.season = sectionToken["season"].ToObject<long>();
 				}
-				Record.mostExpensiveSale = Elem;
+				Record.mostExpensiveSale = section;
 				 
 			}
 
@@ -662,153 +662,153 @@ public class Record
 			// raw strings and are not parsed into scores here.
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["greatest_loss"]))
 			{
-				JToken Elem1 = recordData["greatest_loss"];
+				JToken sectionToken = recordData["greatest_loss"];
 
-				BiggestDefeat Elem = new BiggestDefeat();
+				BiggestDefeat section = new BiggestDefeat();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["result"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["result"]))
 				{
-					Elem.result = Elem1["result"].ToObject<string>();
+					section.result = sectionToken["result"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["time"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["time"]))
 				{
-					Elem.time = Elem1["time"].ToObject<long>();
+					section.time = sectionToken["time"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["opponent"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["opponent"]))
 				{
-					Elem.opponent = Elem1["opponent"].ToObject<string>();
+					section.opponent = sectionToken["opponent"].ToObject<string>();
 				}
-				Record.biggestDefeat = Elem;
+				Record.biggestDefeat = section;
 				 
 			}
 
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["biggest_win"]))
 			{
-				JToken Elem1 = recordData["biggest_win"];
+				JToken sectionToken = recordData["biggest_win"];
 
-				BiggestVictory Elem = new BiggestVictory();
+				BiggestVictory section = new BiggestVictory();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["result"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["result"]))
 				{
-					Elem.result = Elem1["result"].ToObject<string>();
+					section.result = sectionToken["result"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["time"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["time"]))
 				{
-					Elem.time = Elem1["time"].ToObject<long>();
+					section.time = sectionToken["time"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["opponent"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["opponent"]))
 				{
-					Elem.opponent = Elem1["opponent"].ToObject<string>();
+					section.opponent = sectionToken["opponent"].ToObject<string>();
 				}
-				Record.biggestVictory = Elem;
+				Record.biggestVictory = section;
 
 			}
 
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_goals_in_a_match"]))
 			{
-				JToken Elem1 = recordData["most_goals_in_a_match"];
+				JToken sectionToken = recordData["most_goals_in_a_match"];
 
-				MostGoalsInMatch Elem = new MostGoalsInMatch();
+				MostGoalsInMatch section = new MostGoalsInMatch();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["result"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["result"]))
 				{
-					Elem.result = Elem1["result"].ToObject<string>();
+					section.result = sectionToken["result"].ToObject<string>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["time"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["time"]))
 				{
-					Elem.time = Elem1["time"].ToObject<long>();
+					section.time = sectionToken["time"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["opponent"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["opponent"]))
 				{
-					Elem.opponent = Elem1["opponent"].ToObject<string>();
+					section.opponent = sectionToken["opponent"].ToObject<string>();
 				}
-				Record.mostGoalsInMatch = Elem;
+				Record.mostGoalsInMatch = section;
 			}
 
 			// The streak start comes from "time_from" and is stored in the property named time. A
 			// rename on either side must keep this mapping.
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_matches_won_in_a_row"]))
 			{
-				JToken Elem1 = recordData["most_matches_won_in_a_row"];
+				JToken sectionToken = recordData["most_matches_won_in_a_row"];
 
-				MatchesWonInARow Elem = new MatchesWonInARow();
+				MatchesWonInARow section = new MatchesWonInARow();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["time_from"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["time_from"]))
 				{
-					Elem.time = Elem1["time_from"].ToObject<long>();
+					section.time = sectionToken["time_from"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["time_to"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["time_to"]))
 				{
-					Elem.time_to = Elem1["time_to"].ToObject<long>();
+					section.time_to = sectionToken["time_to"].ToObject<long>();
 				}
-				Record.matchesWonInARow = Elem;
+				Record.matchesWonInARow = section;
 			}
 
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_matches_lost_in_a_row"]))
 			{
-				JToken Elem1 = recordData["most_matches_lost_in_a_row"];
+				JToken sectionToken = recordData["most_matches_lost_in_a_row"];
 
-				MatchesLostInARow Elem = new MatchesLostInARow();
+				MatchesLostInARow section = new MatchesLostInARow();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["time_from"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["time_from"]))
 				{
-					Elem.time = Elem1["time_from"].ToObject<long>();
+					section.time = sectionToken["time_from"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["time_to"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["time_to"]))
 				{
-					Elem.time_to = Elem1["time_to"].ToObject<long>();
+					section.time_to = sectionToken["time_to"].ToObject<long>();
 				}
-				Record.matchesLostInARow = Elem;
+				Record.matchesLostInARow = section;
 			}
 
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["longest_streak_without_conceding"]))
 			{
-				JToken Elem1 = recordData["longest_streak_without_conceding"];
+				JToken sectionToken = recordData["longest_streak_without_conceding"];
 
-				MatchesWithoutConceding Elem = new MatchesWithoutConceding();
+				MatchesWithoutConceding section = new MatchesWithoutConceding();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["time_from"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["time_from"]))
 				{
-					Elem.time = Elem1["time_from"].ToObject<long>();
+					section.time = sectionToken["time_from"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["time_to"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["time_to"]))
 				{
-					Elem.time_to = Elem1["time_to"].ToObject<long>();
+					section.time_to = sectionToken["time_to"].ToObject<long>();
 				}
-				Record.matchesWithoutConceding = Elem;
+				Record.matchesWithoutConceding = section;
 			}
 
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["longest_streak_without_scoring"]))
 			{
-				JToken Elem1 = recordData["longest_streak_without_scoring"];
+				JToken sectionToken = recordData["longest_streak_without_scoring"];
 
-				MatchesWithoutScoring Elem = new MatchesWithoutScoring();
+				MatchesWithoutScoring section = new MatchesWithoutScoring();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["time_from"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["time_from"]))
 				{
-					Elem.time = Elem1["time_from"].ToObject<long>();
+					section.time = sectionToken["time_from"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["time_to"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["time_to"]))
 				{
-					Elem.time_to = Elem1["time_to"].ToObject<long>();
+					section.time_to = sectionToken["time_to"].ToObject<long>();
 				}
-				Record.matchesWithoutScoring = Elem;
+				Record.matchesWithoutScoring = section;
 
 			}
 
@@ -816,102 +816,102 @@ public class Record
 			// most variants are parsed independently of each other.
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["fewest_points_season"]))
 			{
-				JToken Elem1 = recordData["fewest_points_season"];
+				JToken sectionToken = recordData["fewest_points_season"];
 
-				FewestPointsSeason Elem = new FewestPointsSeason();
+				FewestPointsSeason section = new FewestPointsSeason();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["season"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["season"]))
 				{
-					Elem.season = Elem1["season"].ToObject<long>();
+					section.season = sectionToken["season"].ToObject<long>();
 				}
-				Record.fewestPointsSeason = Elem;
+				Record.fewestPointsSeason = section;
 			}
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["fewest_goals_scored_season"]))
 			{
-				JToken Elem1 = recordData["fewest_goals_scored_season"];
+				JToken sectionToken = recordData["fewest_goals_scored_season"];
 
-				FewestGoalsSeason Elem = new FewestGoalsSeason();
+				FewestGoalsSeason section = new FewestGoalsSeason();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["season"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["season"]))
 				{
-					Elem.season = Elem1["season"].ToObject<long>();
+					section.season = sectionToken["season"].ToObject<long>();
 				}
-				Record.fewestGoalsSeason = Elem;
+				Record.fewestGoalsSeason = section;
 			}
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["fewest_goals_against_season"]))
 			{
-				JToken Elem1 = recordData["fewest_goals_against_season"];
+				JToken sectionToken = recordData["fewest_goals_against_season"];
 
-				FewestGoalsAgainstSeason Elem = new FewestGoalsAgainstSeason();
+				FewestGoalsAgainstSeason section = new FewestGoalsAgainstSeason();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["season"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["season"]))
 				{
-					Elem.season = Elem1["season"].ToObject<long>();
+					section.season = sectionToken["season"].ToObject<long>();
 				}
-				Record.fewestGoalsAgainstSeason = Elem;
+				Record.fewestGoalsAgainstSeason = section;
 			}
 
 
 
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_points_season"]))
 			{
-				JToken Elem1 = recordData["most_points_season"];
+				JToken sectionToken = recordData["most_points_season"];
 
-				MostPointsSeason Elem = new MostPointsSeason();
+				MostPointsSeason section = new MostPointsSeason();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["season"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["season"]))
 				{
-					Elem.season = Elem1["season"].ToObject<long>();
+					section.season = sectionToken["season"].ToObject<long>();
 				}
-				Record.mostPointsSeason = Elem;
+				Record.mostPointsSeason = section;
 			}
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_goals_scored_season"]))
 			{
-				JToken Elem1 = recordData["most_goals_scored_season"];
+				JToken sectionToken = recordData["most_goals_scored_season"];
 
-				MostGoalsSeason Elem = new MostGoalsSeason();
+				MostGoalsSeason section = new MostGoalsSeason();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["season"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["season"]))
 				{
-					Elem.season = Elem1["season"].ToObject<long>();
+					section.season = sectionToken["season"].ToObject<long>();
 				}
-				Record.mostGoalsSeason = Elem;
+				Record.mostGoalsSeason = section;
 			}
 			if (JsonUtilityFunctions.CheckIfJTokenExists(recordData["most_goals_against_season"]))
 			{
-				JToken Elem1 = recordData["most_goals_against_season"];
+				JToken sectionToken = recordData["most_goals_against_season"];
 
-				MostGoalsAgainstSeason Elem = new MostGoalsAgainstSeason();
+				MostGoalsAgainstSeason section = new MostGoalsAgainstSeason();
 
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["amount"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["amount"]))
 				{
-					Elem.amount = Elem1["amount"].ToObject<long>();
+					section.amount = sectionToken["amount"].ToObject<long>();
 				}
-				if (JsonUtilityFunctions.CheckIfJTokenExists(Elem1["season"]))
+				if (JsonUtilityFunctions.CheckIfJTokenExists(sectionToken["season"]))
 				{
-					Elem.season = Elem1["season"].ToObject<long>();
+					section.season = sectionToken["season"].ToObject<long>();
 				}
-				Record.mostGoalsAgainstSeason = Elem;
+				Record.mostGoalsAgainstSeason = section;
 			}
 
 
