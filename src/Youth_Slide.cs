@@ -1402,9 +1402,9 @@ public partial class Youth_Slide : Slide
         }
         else if (data["error"].ToObject<string>() == "cant_sell_player")
         {
-            string toooffer = ScriptLocalization.Get("Staff/Staff_modal/toogreattalent_tosell");
-            toooffer = toooffer.Replace("[player]", playerToSellName);
-            ConfigManager.Instance.modalConfig.PopStaffModal(PersonnelTypes.SPORTING_DIRECTOR, toooffer, ScriptLocalization.Get("Misc/Buttons/Okay"), PageState.Page_Empty, 0);
+            string message = ScriptLocalization.Get("Staff/Staff_modal/toogreattalent_tosell");
+            message = message.Replace("[player]", playerToSellName);
+            ConfigManager.Instance.modalConfig.PopStaffModal(PersonnelTypes.SPORTING_DIRECTOR, message, ScriptLocalization.Get("Misc/Buttons/Okay"), PageState.Page_Empty, 0);
         }
     }
 
