@@ -1633,21 +1633,21 @@ public class Transfer_Slide : Slide
 
 			if (playerTypeSet)
 			{
-				string theString = string.Empty;
+				string playerTypesParam = string.Empty;
 				// The types are joined with commas, for example [3, 7, 9] becomes "3,7,9". An
 				// empty list sends an empty string.
 				for (int i = 0; i < playerTypesToLookFor.Count; i++)
 				{
 					if (i == 0)
 					{
-						theString += string.Empty + playerTypesToLookFor[i] + string.Empty;
+						playerTypesParam += string.Empty + playerTypesToLookFor[i] + string.Empty;
 					}
 					else
 					{
-						theString += "," + playerTypesToLookFor[i] + string.Empty;
+						playerTypesParam += "," + playerTypesToLookFor[i] + string.Empty;
 					}
 				}
-				args["player_types"] = theString;
+				args["player_types"] = playerTypesParam;
 			}
 
 			// The affordable sentinel sends affordable=1 with max_price 0. Any real cap, including
@@ -1806,19 +1806,19 @@ public class Transfer_Slide : Slide
 		{
 			playerTypesToLookFor = DataManager.Instance.CURRENT_TRANSFER_PARAMETERS.typesValues;
 
-			string theString = string.Empty;
+			string playerTypesParam = string.Empty;
 			for (int i = 0; i < playerTypesToLookFor.Count; i++)
 			{
 				if (i == 0)
 				{
-					theString += string.Empty + playerTypesToLookFor[i] + string.Empty;
+					playerTypesParam += string.Empty + playerTypesToLookFor[i] + string.Empty;
 				}
 				else
 				{
-					theString += "," + playerTypesToLookFor[i] + string.Empty;
+					playerTypesParam += "," + playerTypesToLookFor[i] + string.Empty;
 				}
 			}
-			args["player_types"] = theString;
+			args["player_types"] = playerTypesParam;
 		}
 		// The offset is the number of players already in the binder, so the server returns the
 		// next page.
