@@ -77,8 +77,8 @@ public class worldTourProgressBlast : MonoBehaviour {
 		LeanTween.value(gameObject,0,2,3).setEase(LeanTweenType.easeInOutCirc).setOnUpdate(UpdateDegreesMaterial);
 		// The offset from the current x to 575, added back below, so the plane always lands at 575
 		// wherever it starts.
-		float tempPlaneX = 575 - planeHolder.GetComponent<RectTransform>().anchoredPosition.x;
-		float moveX = planeHolder.GetComponent<RectTransform>().anchoredPosition.x + tempPlaneX;
+		float offsetToEnd = 575 - planeHolder.GetComponent<RectTransform>().anchoredPosition.x;
+		float moveX = planeHolder.GetComponent<RectTransform>().anchoredPosition.x + offsetToEnd;
 		LeanTween.moveX(planeHolder.GetComponent<RectTransform>(),moveX,3.0f);
 		holder.GetComponent<Animator>().Play("travelBarAnimation");
 	}
