@@ -48,8 +48,7 @@ namespace Privelia
 
             if (JsonUtilityFunctions.CheckIfJTokenExists(postMatchToken["mom"]))
             {
-                long mom = postMatchToken["mom"].ToObject<long>();
-                postMatchContainer.mom = mom;
+                postMatchContainer.mom = postMatchToken["mom"].ToObject<long>();
             }
 
             if (JsonUtilityFunctions.CheckIfJTokenExists(postMatchToken["attendance_cash"]))
