@@ -186,10 +186,9 @@ namespace Privelia
                 var xpList = new Dictionary<string, int>();
                 foreach (var kvp in content)
                 {
-                    var xptoken = kvp.Value;
                     // Dictionary.Add throws on a repeated key, but a JObject holds each key once,
                     // so every source key maps to exactly one entry.
-                    xpList.Add(kvp.Key, xptoken.ToObject<int>());
+                    xpList.Add(kvp.Key, kvp.Value.ToObject<int>());
                 }
                 teamXP.breakdown = xpList;
             }
@@ -222,8 +221,7 @@ namespace Privelia
                 var rList = new Dictionary<string, float>();
                 foreach (var kvp in content)
                 {
-                    var xptoken = kvp.Value;
-                    rList.Add(kvp.Key, xptoken.ToObject<float>());
+                    rList.Add(kvp.Key, kvp.Value.ToObject<float>());
                 }
                 ratings.home = rList;
             }
@@ -234,8 +232,7 @@ namespace Privelia
                 var rList = new Dictionary<string, float>();
                 foreach (var kvp in content)
                 {
-                    var xptoken = kvp.Value;
-                    rList.Add(kvp.Key, xptoken.ToObject<float>());
+                    rList.Add(kvp.Key, kvp.Value.ToObject<float>());
                 }
                 ratings.away = rList;
             }
