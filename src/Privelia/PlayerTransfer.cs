@@ -72,11 +72,7 @@ namespace Privelia
                     // zero for numbers, null for strings and club.
                     if (JsonUtilityFunctions.CheckIfJTokenExists(transferList[index]["club"]))
                     {
-                        {
-                            JToken clubToken = transferList[index]["club"];
-                            var cl = Club.ClubFromToken(clubToken);
-                            pTransfer.club = cl;
-                        }
+                        pTransfer.club = Club.ClubFromToken(transferList[index]["club"]);
                     }
 
                     if (JsonUtilityFunctions.CheckIfJTokenExists(transferList[index]["season"]))
