@@ -123,44 +123,37 @@ public class TacticsStyle : MonoBehaviour
         {
             if (JsonUtilityFunctions.CheckIfJTokenExists(tacticsData["mentality"]))
             {
-                var mentality = tacticsData["mentality"].ToObject<int>();
-                tactics.mentality = (mentality);
+                tactics.mentality = tacticsData["mentality"].ToObject<int>();
             }
 
             if (JsonUtilityFunctions.CheckIfJTokenExists(tacticsData["playing_style"]))
             {
-                var playingStyle = tacticsData["playing_style"].ToObject<int>();
-                tactics.playingStyle = (playingStyle);
+                tactics.playingStyle = tacticsData["playing_style"].ToObject<int>();
             }
 
             if (JsonUtilityFunctions.CheckIfJTokenExists(tacticsData["focus_side"]))
             {
-                var focusSide = tacticsData["focus_side"].ToObject<int>();
-                tactics.focusSide = (focusSide);
+                tactics.focusSide = tacticsData["focus_side"].ToObject<int>();
             }
 
             if (JsonUtilityFunctions.CheckIfJTokenExists(tacticsData["captain"]))
             {
-                var captain = tacticsData["captain"].ToObject<int>();
-                tactics.captain = (captain);
+                tactics.captain = tacticsData["captain"].ToObject<int>();
             }
 
             if (JsonUtilityFunctions.CheckIfJTokenExists(tacticsData["corners"]))
             {
-                var corners = tacticsData["corners"].ToObject<int>();
-                tactics.corners = (corners);
+                tactics.corners = tacticsData["corners"].ToObject<int>();
             }
 
             if (JsonUtilityFunctions.CheckIfJTokenExists(tacticsData["penalty"]))
             {
-                var penalty = tacticsData["penalty"].ToObject<int>();
-                tactics.penalty = (penalty);
+                tactics.penalty = tacticsData["penalty"].ToObject<int>();
             }
 
             if (JsonUtilityFunctions.CheckIfJTokenExists(tacticsData["freekick"]))
             {
-                var freekick = tacticsData["freekick"].ToObject<int>();
-                tactics.freekick = (freekick);
+                tactics.freekick = tacticsData["freekick"].ToObject<int>();
             }
            
 
