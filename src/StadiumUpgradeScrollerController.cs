@@ -253,13 +253,12 @@ public class StadiumUpgradeScrollerController : MonoBehaviour, IEnhancedScroller
     /// <returns>The cell for the scroller to use</returns>
     public EnhancedScrollerCellView GetCellView(EnhancedScroller scroller, int dataIndex, int cellIndex)
     {
-        int dataValue = dataIndex;
 
         // first we try to find a recyclable view, otherwise a new one is created from the prefab
         StadiumUpgradeCellView cellView = scroller.GetCellView(stadiumUpgradeCellView) as StadiumUpgradeCellView;
 
         // pass the data to the cell's view which will update its UI
-        cellView.SetData(listData[dataValue]);
+        cellView.SetData(listData[dataIndex]);
         
         // return the cell to the scroller
         return cellView;
