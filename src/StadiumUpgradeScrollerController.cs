@@ -72,8 +72,7 @@ public class StadiumUpgradeScrollerController : MonoBehaviour, IEnhancedScroller
 
 			// Current Unix time in whole seconds, stored as the start time of any build found in
 			// progress.
-			double timeNow = (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
-			long nowtimestamp = (long)timeNow;
+			long nowtimestamp = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
 
 			foreach (var item in facilitiesData)
 			{
