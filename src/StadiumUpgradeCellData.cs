@@ -75,7 +75,7 @@ public class StadiumUpgradeCellView : EnhancedScrollerCellView
 	{
 		// For example level 12 is tier 2 and shows 10 stars unless it can upgrade or is building;
 		// tier 0 shows no star at all.
-		switch (((int)condition / 5))
+		switch (condition / 5)
 		{
 			case 0:
 				break;
