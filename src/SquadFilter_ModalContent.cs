@@ -71,8 +71,7 @@ public class SquadFilter_ModalContent : MonoBehaviour
             OnFilterSelect(sortMethod);
 
         // A fresh enumerator per change, so each choice gets its own delayed close.
-        IEnumerator a = CloseModal();
-        StartCoroutine(a);
+        StartCoroutine(CloseModal());
     }
 
     void ChangeDisplayOptions(Squad_Slide.DisplayOption dispMethod)
@@ -80,8 +79,7 @@ public class SquadFilter_ModalContent : MonoBehaviour
         if (OnDisplaySelect != null)
             OnDisplaySelect(dispMethod);
 
-        IEnumerator a = CloseModal();
-        StartCoroutine(a);
+        StartCoroutine(CloseModal());
     }
 
     IEnumerator CloseModal()
