@@ -294,8 +294,7 @@ public class Sponsor_Slide : Slide
             {
                 ParticleSpawner.StaticSpawner(contractAmountMoneyLabel.gameObject.transform, PageManager.Instance.GetTopBar().buttonPro.transform, ParticleSpawner.ParticleType.Pro, 20, 0.5f, ParticleSpawner.EffectType.Nothing);
             }
-            IEnumerator coroutine = GoToFirstSlide(1.5f);
-            StartCoroutine(coroutine);
+            StartCoroutine(GoToFirstSlide(1.5f));
         } else if (JsonUtilityFunctions.CheckIfJTokenExists(data["error"]) && data["error"].ToObject<string>().Equals("not_enough_credits"))
         {
             PlayerPrefs.SetInt("NegotiationGamePlayed", 0);
