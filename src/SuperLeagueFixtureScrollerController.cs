@@ -41,8 +41,7 @@ public class SuperLeagueFixtureScrollerController : MonoBehaviour, IEnhancedScro
 		
 		for (int i = 0; i < cells.Count; i++)
 		{
-			Fixture fix = Fixture.FixtureFromToken(cells[i]);
-			teamGameList.Add(fix);
+			teamGameList.Add(Fixture.FixtureFromToken(cells[i]));
 		}
 
 		for(int j = 0; j < teamGameList.Count; j++)
@@ -123,8 +122,7 @@ public class SuperLeagueFixtureScrollerController : MonoBehaviour, IEnhancedScro
         this.enhancedScroller.Delegate = this;
 
         // Auto scroll to the oldest unplayed match
-        IEnumerator coroutine = ScrollToPosition(indexOfOldestUnplayedMatch);
-        StartCoroutine(coroutine);
+        StartCoroutine(ScrollToPosition(indexOfOldestUnplayedMatch));
     }
 
 
