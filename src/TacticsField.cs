@@ -354,7 +354,7 @@ public class TacticsField : MonoBehaviour
     /// </summary>
     void PlaceInBox(FieldPositionBox fieldBox, MatchPlayer player)
     {
-        TacticsPlayerBox newPlayerBox = Instantiate(playerBoxPrefab) as TacticsPlayerBox;
+        TacticsPlayerBox newPlayerBox = Instantiate(playerBoxPrefab);
         newPlayerBox.transform.SetParent(fieldBox.transform);
         newPlayerBox.transform.localScale = new Vector3(0.53f, 0.53f, 0.53f);
         newPlayerBox.transform.localPosition = new Vector3(0, 10, 0);
