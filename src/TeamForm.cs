@@ -55,7 +55,7 @@ public class TeamForm : MonoBehaviour {
 			if (o == null)
 				continue;
 
-			Transform p = Instantiate (o) as Transform;
+			Transform p = Instantiate (o);
 			UtilityFunctions.SetGameObjectParent(p, t);
 			// Alpha rises linearly from 0.25 for the oldest shown result to 1.0 for the latest.
 			// For example, with "WWDLW" and limit 3, start is 2 and div is 2, giving 0.25, 0.625
