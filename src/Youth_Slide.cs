@@ -485,7 +485,6 @@ public partial class Youth_Slide : Slide
             stringSeconds = "" + seconds + "";
         }
         youthPullTimer.text = stringHours + stringMinutes + stringSeconds;
-        youthPullTimer.text = youthPullTimer.text + "";
     }
 
     /// <summary>
@@ -631,7 +630,7 @@ public partial class Youth_Slide : Slide
                     }
                     else
                     {
-                        freeInLabel.text = freeInTemplate + ""; // This is just "Drops x per day"
+                        freeInLabel.text = freeInTemplate; // This is just "Drops x per day"
                         RemoveBonusOffers();
                         buttonPullPaid.SetLabelPro((long)(tiers[currentTier][0]), "");
                     }
@@ -639,7 +638,7 @@ public partial class Youth_Slide : Slide
                 else // No discount offer
                 {
                     RemoveBonusOffers();
-                    freeInLabel.text = freeInTemplate + ""; // This is just "Drops x per day"
+                    freeInLabel.text = freeInTemplate; // This is just "Drops x per day"
                     buttonPullPaid.SetLabelPro((long)(tiers[currentTier][0]), "");
                 }
                 buttonPullPaid.CancelConfirmAnimation(doInstantly: true);
@@ -734,7 +733,7 @@ public partial class Youth_Slide : Slide
         // The closing color tag is added after the replace, so it goes at the end of the whole
         // text.
         nextSearch = nextSearch.Replace("[countdown]", "<color=orange>" + searchNotReadyLabel.SecondsToTimeString(Pro11Helper.TimeUntilEndOfToday())) + " </color>";
-        nextSearchAvailableIn.text = nextSearch + "";
+        nextSearchAvailableIn.text = nextSearch;
     }
 
     private void RemoveBonusOffers()
