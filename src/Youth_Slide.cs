@@ -900,8 +900,7 @@ public partial class Youth_Slide : Slide
         LeanTween.alphaCanvas(fadeBackground.GetComponent<CanvasGroup>(), 1f, 1.5f);
         boosterPackEffect.SetActive(true);
 
-        var soundEffect = SoundManager.Instance.soundConfig.youthPackAppears;
-        soundEffect.Play();
+        SoundManager.Instance.soundConfig.youthPackAppears.Play();
     }
 
     /// <summary>
@@ -910,8 +909,7 @@ public partial class Youth_Slide : Slide
     /// </summary>
     public void SpawnPlayerCard2D()
     {
-        var soundEffect = SoundManager.Instance.soundConfig.youthPackExplodes;
-        soundEffect.Play();
+        SoundManager.Instance.soundConfig.youthPackExplodes.Play();
         cardGlow1 = Instantiate(cardSpawnGlowPrefab);
         cardGlow1.transform.SetParent(playerCardsHolder.transform, false);
         cardGlow1.transform.localScale = Vector3.one;
