@@ -608,8 +608,7 @@ public class Transfer_Slide : Slide
         {
 			// This path needs data to hold at least one transfer. It is reached only after a real
 			// LoadData response.
-			Player playerFromToken = Player.PlayerFromToken(data["data"]["transfers"][0]);
-			player = playerFromToken;
+			player = Player.PlayerFromToken(data["data"]["transfers"][0]);
 			weakestLinkActivated = true;
 		}
 		else
