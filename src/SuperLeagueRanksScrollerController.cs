@@ -21,9 +21,7 @@ public class SuperLeagueRanksScrollerController : MonoBehaviour, IEnhancedScroll
 		if(leagueRanksScroller != null)
         {
 			listOfCellData = new List<SuperLeagueRanksScrollerData>();
-			var teams = data["data"]["clubs"];
-			var teamList = teams.ToObject<JToken[]>();
-			foreach (JToken cell in teamList)
+			foreach (JToken cell in data["data"]["clubs"].ToObject<JToken[]>())
 			{
 				Club team = Club.ClubFromToken(cell);
 
@@ -51,7 +49,7 @@ public class SuperLeagueRanksScrollerController : MonoBehaviour, IEnhancedScroll
 
 				item.clubName = clubName + string.Empty;
 				item.managerName = managerName + string.Empty;
-				item.leagueLevel = leagueLevel + string.Empty;
+				item.leagueLevel = leagueLevel;
 
 				listOfCellData.Add(item);
 			}
