@@ -224,8 +224,7 @@ public class StatOverlayScript : MonoBehaviour
     {
 
         // The label shows only the bonus above 100%. For example, 130 becomes "+30%".
-        float tempExtra = extraTrainingFromMiniGame - 100;
-        extraScoreTextLabel.text = "+" + tempExtra + "%";
+        extraScoreTextLabel.text = "+" + (extraTrainingFromMiniGame - 100) + "%";
         extraScoreGameObject.SetActive(true);
 
         LeanTween.moveLocal(extraScoreGameObject, extraScoreDestination.transform.localPosition, 0.5f).setDelay(0.5f)
@@ -313,8 +312,7 @@ public class StatOverlayScript : MonoBehaviour
             else
             {
                 tempData.isAKeeper = true;
-                int goalSkill = p.skillSum.goalkeeper;
-                tempData.keeperSkill = "" + goalSkill;
+                tempData.keeperSkill = "" + p.skillSum.goalkeeper;
                 tempData.attackSkill = "0";
                 tempData.midSkill = "0";
                 tempData.defenseSkill = "0";
