@@ -252,7 +252,6 @@ public class StadiumUpgradeScrollerController : MonoBehaviour, IEnhancedScroller
     /// <returns>The cell for the scroller to use</returns>
     public EnhancedScrollerCellView GetCellView(EnhancedScroller scroller, int dataIndex, int cellIndex)
     {
-
         // first we try to find a recyclable view, otherwise a new one is created from the prefab
         StadiumUpgradeCellView cellView = scroller.GetCellView(stadiumUpgradeCellView) as StadiumUpgradeCellView;
 
