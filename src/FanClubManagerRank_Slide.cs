@@ -94,18 +94,7 @@ public class FanClubManagerRank_Slide : Slide
             {
                 if (!JsonUtilityFunctions.CheckIfJTokenExists(data["data"]["season_update"]))
                 {
-                    if (JsonUtilityFunctions.CheckIfJTokenExists(data["error"]))
-                    {
-                        string errorString = data["error"].ToObject<string>();
-                        if (errorString.Equals("no_franchise"))
-                        {
-                            changeFranchiseObj.SetActive(true);
-                            changeFranchiseBtn.ButtonClick = delegate { ConfigManager.Instance.modalConfig.PopFranchiseFanModal(OnFranchiseChange); };
-                            string noFranchiseString = I2.Loc.ScriptLocalization.Get("Staff/Staff_modals/nofranchise_chosen_txt");
-                            changeFranchiseText.text = noFranchiseString.Replace("[franchise_medium]", DataManager.Instance.FRANCHISENAMEMED);
-                        }
-                    }
-                    else if (JsonUtilityFunctions.CheckIfJTokenExists(data["data"]["clubs"]))
+                    if (JsonUtilityFunctions.CheckIfJTokenExists(data["data"]["clubs"]))
                     {
                         List<Privelia.Club> clubs = new List<Privelia.Club>();
                         foreach (JToken t in data["data"]["clubs"])
