@@ -83,7 +83,8 @@ public class FanSectionClubFranchiseRank_Slide : Slide
 
         if (data["data"] != null)
         {
-            fanSectionGlobalRankScrollerController.FillData(data, isNewPageLoad, currentSelectedCountrySuffix);
+            // The controller takes an empty suffix as the global view, which this slide calls "world".
+            fanSectionGlobalRankScrollerController.FillData(data, isNewPageLoad, currentSelectedCountrySuffix == "world" ? string.Empty : currentSelectedCountrySuffix);
             magicScrollButton.Set();
             magicScrollContent.Set();           
             magicScrollTrophys.Set();

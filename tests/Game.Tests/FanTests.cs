@@ -395,9 +395,10 @@ namespace Game.Tests
                 Assert.Equal("world", sent["country"]);
                 Assert.Equal("21", sent["limit"]);
                 Assert.Equal("0", sent["offset"]);
-                // The world list holds only what the server ranks.
+                // The world list adds the own fan club after the ranked ones.
                 List<FanSectionGlobalRankCellView> cells = Cells<FanSectionGlobalRankCellView>();
-                Assert.Equal(3, cells.Count);
+                Assert.Equal(4, cells.Count);
+                Assert.Equal("Northbridge Rovers", cells[3].clubNameLabel.text);
                 Assert.Equal("Rheinfeld 04", cells[0].clubNameLabel.text);
                 Assert.Equal("88.50", cells[0].clubTotalScore.text);
                 Assert.Equal("<50", cells[1].clubActiveManagers.text);
