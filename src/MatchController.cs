@@ -444,8 +444,8 @@ public class MatchController : MonoBehaviour
                         }
 
                         // ContainsKey looks the minute up against minTotal. A minute already in
-                        // the report only gets its new data appended, without moving the clock or
-                        // re-running SetMatchStateForMin.
+                        // the report is not added again and does not move the clock or re-run
+                        // SetMatchStateForMin.
                         if (!JsonUtilityFunctions.CheckIfJTokenExists(jToken["half"]) && !JsonUtilityFunctions.CheckIfJTokenExists(jToken["match_end"]))
                         {
                             //status only message, no play data for a minute
@@ -505,7 +505,11 @@ public class MatchController : MonoBehaviour
                             else
                             {
                                 Privelia.MatchReport.AddToLiveReport(jToken, match.report);
-                                UpdateMatchMinuteData(minuteRec);
+                                // A minute whose stats are already recorded is not played again.
+                                if (minuteRec > _lastUpdatedStatsMin)
+                                {
+                                    UpdateMatchMinuteData(minuteRec);
+                                }
                                 EndMainActions(minuteRec);
                             }
 

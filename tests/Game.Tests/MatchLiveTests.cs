@@ -100,6 +100,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MinuteSentTwiceByTheFeedIsCountedOnce()
+        {
+            // The feed repeats minute 9, Irwin's goal.
+            string feed = System.IO.File.ReadAllText(System.IO.Path.Combine(Server.StubServer.FindDataDir(), "live", "9.json"));
+            Newtonsoft.Json.Linq.JArray messages = Newtonsoft.Json.Linq.JArray.Parse(feed);
+            messages.Insert(9, messages[8].DeepClone());
+            using (GameRun run = OpenLiveMatch(server => server.Set("live/9", messages.ToString())))
+            {
+                MatchController controller = Controller();
+                Assert.True(RunLive(() => Modal.Instance.IsVisible && run.Screen.Contains("Matches/Postmatch/Victory")), run.Screen);
+                Assert.Equal(3, controller.matchStats[501].goals);
+                Assert.Equal("3", PlayerLoop.FindActive("textHomeScore").GetComponent<TMPro.TextMeshProUGUI>().text);
+            }
+        }
+
+        [Fact]
         public void BoosterPlayedDuringTheLiveMatchReachesTheServerAsALiveOrder()
         {
             using (GameRun run = OpenLiveMatch(server => server.Set("live/9", HoldAfterMinute(20))))
