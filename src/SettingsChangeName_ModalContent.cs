@@ -87,10 +87,9 @@ public class SettingsChangeName_ModalContent : MonoBehaviour
             {
                 OnNameChange();
             }
-            // The loading overlay is hidden only on success, but the modal closes either way.
-            PageManager.HideLoadingOverlay();
         }
 
+        PageManager.HideLoadingOverlay();
         Modal.Instance.Hide();
     }
 

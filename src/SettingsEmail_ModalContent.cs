@@ -57,13 +57,13 @@ public class SettingsEmail_ModalContent : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs the callback without checking the response for an error, unlike the name and
-    /// nationality dialogs.
+    /// Runs the callback only when the response has no error, like the name and nationality
+    /// dialogs.
     /// </summary>
     void OnDataSuccess(JObject data)
     {
         
-        if (OnEmailChanged != null)
+        if (OnEmailChanged != null && !JsonUtilityFunctions.CheckIfJTokenExists(data["error"]))
         {
             OnEmailChanged();
         }

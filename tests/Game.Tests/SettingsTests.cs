@@ -94,6 +94,16 @@ namespace Game.Tests
                 run.Tap("buttonConfirm");
                 Assert.Null(run.Server.LastFields("user/set-user-email"));
                 Assert.False(Modal.Instance.IsVisible);
+
+                // A refused email is not taken as changed: the settings are not loaded again.
+                run.Server.Set("user/set-user-email", "{\"error\":\"email_taken\"}");
+                int loads = run.Server.Requests.Count(r => r == "POST user/get-settings");
+                run.Tap("emailButton");
+                Assert.True(PlayerLoop.Type("inputField", "coach@mail.example"));
+                run.Tap("buttonConfirm");
+                Assert.Equal("coach@mail.example", run.Server.LastFields("user/set-user-email")["email"]);
+                Assert.False(Modal.Instance.IsVisible);
+                Assert.Equal(loads, run.Server.Requests.Count(r => r == "POST user/get-settings"));
             }
         }
 
@@ -152,6 +162,7 @@ namespace Game.Tests
                 Assert.Equal("Alex Marlow", DataManager.Instance.User.managerName);
                 Assert.DoesNotContain("Sam Keeling", run.Screen);
                 Assert.False(Modal.Instance.IsVisible);
+                Assert.False(PageManager.Instance.loadingOverlay.activeSelf);
             }
         }
 
