@@ -122,7 +122,7 @@ public class ChampionsLeagueGroupViewScroller : MonoBehaviour
         // name and shirt.
         for (int i = 0; i < clubCount; i++)
         {
-            for (int j = 0; j < clubsInGroup.Length; j++)
+            for (int j = 0; j < clubCount; j++)
             {
                 if (clubStandingIDs[i] == clubsInGroup[j].id)
                 {
@@ -285,7 +285,7 @@ public class ChampionsLeagueGroupViewScroller : MonoBehaviour
             // shirts.
             for (int i = 0; i < clubCount; i++)
             {
-                for (int j = 0; j < clubsInGroup.Length; j++)
+                for (int j = 0; j < clubCount; j++)
                 {
                     if (clubStandingIDs[i] == clubsInGroup[j].id)
                     {

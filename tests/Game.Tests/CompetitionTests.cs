@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using DraroLin;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -170,6 +171,28 @@ namespace Game.Tests
                 GoToSlide(run, 0);
                 Assert.Contains("Tournaments/Group A", run.Screen);
                 Assert.Contains("Aurora FC", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void InternationalCupGroupOfThreeShowsItsThreeClubs()
+        {
+            // Helvetia Basel B (713) leaves our group B with its standing and matches.
+            JObject cup = JObject.Parse(File.ReadAllText(Path.Combine(Server.StubServer.FindDataDir(), "tournament", "get-international-cup.json")));
+            JToken group = cup["data"]["all_groups_standings"]["B"];
+            foreach (string list in new[] { "clubs", "standings", "matches" })
+            {
+                group[list] = new JArray(group[list].Where(t => !t.ToString().Contains("713")));
+            }
+            using (GameRun run = AtTournaments())
+            {
+                run.Server.Set("tournament/get-international-cup", cup.ToString());
+                run.Tap("buttonChampions");
+                run.WaitForPage(PageState.Page_Tournaments_CL_GroupView);
+                Assert.Contains("Tournaments/Group B", run.Screen);
+                Assert.Contains("Northbridge Rovers", run.Screen);
+                Assert.Contains("Sol Levante B", run.Screen);
+                Assert.DoesNotContain("Helvetia", run.Screen);
             }
         }
 
