@@ -348,12 +348,12 @@ public partial class Youth_Slide : Slide
             sevenSliderPositions.SetActive(false);
             sixSliderPositions.SetActive(false);
 
-            // Picks the marker layout and slider range: up to 4 pulls use 4 stops, 7 or more use 7
-            // stops.
+            // Picks the marker layout and slider range: up to 4 pulls use the 4-marker layout with
+            // one stop per pull, 7 or more use 7 stops.
             if (pulls.Count <= 4)
             {
                 fourSliderPositions.SetActive(true);
-                sliderForQuality.maxValue = 4;
+                sliderForQuality.maxValue = pulls.Count;
             }
             if (pulls.Count == 5)
 {

@@ -127,6 +127,10 @@ namespace Game.Tests
                 run.OpenFromMenu("buttonMenuYouth", PageState.Page_Youth);
                 Assert.Contains("POST player/get-youth", run.Server.Requests);
                 Assert.NotNull(PlayerLoop.FindActive("buttonPullFree"));
+                // The slider's last stop is the last of the three pulls.
+                PlayerLoop.FindActive("QualitySlider").GetComponent<UnityEngine.UI.Slider>().value = 4;
+                Assert.Contains("<sprite=12>150", run.Screen);
+                PlayerLoop.FindActive("QualitySlider").GetComponent<UnityEngine.UI.Slider>().value = 1;
                 run.Tap("buttonPullFree");
                 PlayerLoop.RunFrames(400);
                 Assert.Equal("0", run.Server.LastFields("player/pull-youth2")["youth_type"]);
